@@ -1,0 +1,13 @@
+using CALMEDOR.Classes;
+
+namespace CALMEDOR.Pages;
+
+public partial class DraftRoomAdminModePage : ContentPage
+{
+    private sealed partial class bbb
+    {
+        public bbb()
+        {
+        }
+    }
+}

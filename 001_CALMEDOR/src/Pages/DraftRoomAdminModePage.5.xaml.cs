@@ -1,0 +1,11 @@
+using CommunityToolkit.Maui.Extensions;
+using CALMEDOR.Services;
+using CALMEDOR.ViewModels;
+using Microsoft.Maui.Controls;
+
+namespace CALMEDOR.Pages
+{
+    public partial class DraftRoomAdminModePage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.Maui.Controls.Shapes;
+using Microsoft.Maui.Controls;
+using CALMEDOR.Models;
+using System.Text.Json;
+namespace CALMEDOR.Pages;
+
+public partial class DraftRoomPage : ContentPage
+{
+}

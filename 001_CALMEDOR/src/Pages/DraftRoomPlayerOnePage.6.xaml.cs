@@ -1,0 +1,14 @@
+using Microsoft.Maui.Controls;
+
+namespace CALMEDOR.Pages;
+
+public partial class DraftRoomPlayerOnePage : ContentPage
+{
+    private sealed partial class bbr {
+        /// <summary>
+        /// Parameterless constructor sets no state; instances carry no fields.
+        /// </summary>
+        public bbr() {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CALMEDOR.Pages;
+
+public partial class LobbyLeaguesPage : ContentPage
+{
+    private sealed partial class beh
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Microsoft.Maui.Controls;
+using CALMEDOR.Services.Tournament;
+using CALMEDOR.ViewModel;
+using CALMEDOR.Builders;
+namespace CALMEDOR.Pages;
+
+/// <summary>
+/// Page for a 6-team, 3-way playoff tournament.
+/// </summary>
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class Playoffs6T3WPage : ContentPage
+{
+}

@@ -1,0 +1,135 @@
+using CommunityToolkit.Maui.Core.Extensions;
+using CommunityToolkit.Mvvm.Input;
+using CALMEDOR.Communications;
+using CALMEDOR.Enums;
+using CALMEDOR.ViewModels;
+using CALMEDOR.Views;
+
+namespace CALMEDOR.Pages;
+
+public partial class SetLineupPage : ContentPage
+{
+    public SetLineupPage(SetLineupPageViewModel vm)
+    {
+        InitializeComponent();
+
+        // The visual state is picked once, from the lineup's lock flag at construction; a later
+        // change to AreGamesLocked does not switch states here.
+        if (vm.Lineup.AreGamesLocked)
+            VisualStateManager.GoToState(this, "GamesAreLocked");
+        else
+            VisualStateManager.GoToState(this, "Normal");
+
+        // BindingContext is set after the state is chosen, so any state setters apply before
+        // bindings resolve against the view model.
+        this.BindingContext = vm;
+    }
+
+    /// <summary>
+    /// The factory builds a fresh view tree for every slot, so no view is shared between rows.
+    /// </summary>
+    private static DataTemplate CreateStartingSlotTemplate() => new(() =>
+    {
+        // Slot templates bind to the slot view model, so page commands are reached by walking up
+        // to the nearest ancestor whose BindingContext is a SetLineupPageViewModel.
+        static Binding PageBinding(string path) =>
+            new(path, source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(SetLineupPageViewModel)));
+
+        // Each element needs its own recognizer instance; one recognizer cannot be shared across
+        // several views.
+        static TapGestureRecognizer MoveTap()
+        {
+            var tap = new TapGestureRecognizer();
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, PageBinding(nameof(SetLineupPageViewModel.StartingSlotMoveActionCommand)));
+            // "." passes the whole slot view model as the parameter, so the move command receives
+            // the slot, not the player.
+            tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+            return tap;
+        }
+
+        static Label PlayerLabel(string path)
+        {
+            var label = new Label();
+            label.SetBinding(Label.TextProperty, $"{nameof(StartingLineupSlotViewModel.Player)}.{path}");
+            return label;
+        }
+
+        var slotButton = new Button();
+        slotButton.SetBinding(VisualElement.StyleProperty, nameof(StartingLineupSlotViewModel.StartingSlotButtonStyle));
+        slotButton.SetBinding(Button.CommandProperty, PageBinding(nameof(SetLineupPageViewModel.StartingSlotMoveActionCommand)));
+        slotButton.SetBinding(Button.CommandParameterProperty, ".");
+
+        var slotLabel = new Label();
+        slotLabel.SetBinding(Label.TextProperty, nameof(StartingLineupSlotViewModel.SlotLabelFormatted));
+        slotLabel.SetBinding(VisualElement.StyleProperty, nameof(StartingLineupSlotViewModel.LineupMoveButtonTextStyle));
+        slotLabel.GestureRecognizers.Add(MoveTap());
+
+        var moveImage = new Image();
+        moveImage.SetBinding(VisualElement.IsVisibleProperty, nameof(StartingLineupSlotViewModel.ShowMoveButton));
+        moveImage.GestureRecognizers.Add(MoveTap());
+
+        var moveArrowImage = new Image();
+        moveArrowImage.SetBinding(VisualElement.IsVisibleProperty, nameof(StartingLineupSlotViewModel.ShowMoveButton));
+        moveArrowImage.GestureRecognizers.Add(MoveTap());
+
+        var lockedImage = new Image();
+        lockedImage.SetBinding(VisualElement.IsVisibleProperty, nameof(StartingLineupSlotViewModel.ShowLockedImage));
+        // The locked image also carries the move tap, so tapping a locked slot still reaches the
+        // move command with the slot as its parameter.
+        lockedImage.GestureRecognizers.Add(MoveTap());
+
+        var headshotImage = new Image();
+        headshotImage.SetBinding(Image.SourceProperty, $"{nameof(StartingLineupSlotViewModel.Player)}.{nameof(RosteredPlayerViewModel.HeadshotImageUrl)}");
+
+        var nameAndInjury = new VerticalStackLayout
+        {
+            PlayerLabel(nameof(RosteredPlayerViewModel.FirstInitialAndLastName)),
+        };
+        // Width comes from the player view model, which keeps the name and injury column aligned
+        // across rows.
+        nameAndInjury.SetBinding(VisualElement.WidthRequestProperty, $"{nameof(StartingLineupSlotViewModel.Player)}.{nameof(RosteredPlayerViewModel.MaxColumnWidthForNameAndInjury)}");
+
+        var injuryLabel = PlayerLabel(nameof(RosteredPlayerViewModel.InjuryStatus));
+        nameAndInjury.Add(injuryLabel);
+
+        var positionLabel = PlayerLabel(nameof(RosteredPlayerViewModel.Position));
+        positionLabel.SetBinding(VisualElement.StyleProperty, $"{nameof(StartingLineupSlotViewModel.Player)}.{nameof(RosteredPlayerViewModel.PositionColorStyle)}");
+
+        var playerDetails = new VerticalStackLayout
+        {
+            new HorizontalStackLayout { nameAndInjury, positionLabel, PlayerLabel(nameof(RosteredPlayerViewModel.NFLTeam)) },
+            new HorizontalStackLayout
+            {
+                PlayerLabel(nameof(RosteredPlayerViewModel.NextGameOpponent)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.NextGameKickoff)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.ByeWeek)),
+            },
+            new HorizontalStackLayout
+            {
+                PlayerLabel(nameof(RosteredPlayerViewModel.ProjectedFantasyPointsLabel)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.PositionRank)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.OpponentPositionRank)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.StartingPercentage)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.OwnedPercentage)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.AvgFP)),
+                PlayerLabel(nameof(RosteredPlayerViewModel.LastWeekFP)),
+            },
+        };
+
+        var playerRow = new HorizontalStackLayout { headshotImage, playerDetails };
+        var playerCardTap = new TapGestureRecognizer();
+        playerCardTap.SetBinding(TapGestureRecognizer.CommandProperty, PageBinding(nameof(SetLineupPageViewModel.ShowPlayerCardCommand)));
+        // Unlike the move taps, the player card tap passes only the slot's Player.
+        playerCardTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(StartingLineupSlotViewModel.Player));
+        playerRow.GestureRecognizers.Add(playerCardTap);
+
+        return new HorizontalStackLayout
+        {
+            new Grid { slotButton, slotLabel },
+            moveImage,
+            moveArrowImage,
+            lockedImage,
+            playerRow,
+        };
+    });
+}

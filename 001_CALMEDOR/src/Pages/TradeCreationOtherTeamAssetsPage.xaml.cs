@@ -1,0 +1,19 @@
+using CALMEDOR.ViewModels;
+
+namespace CALMEDOR.Pages;
+
+public partial class TradeCreationOtherTeamAssetsPage : ContentPage
+{
+    /// <summary>
+    /// View model is supplied through constructor injection, so the page must be resolved from DI.
+    /// </summary>
+    public TradeCreationOtherTeamAssetsPage(TradeCreationOtherTeamAssetsPageViewModel tradeCreationOtherTeamAssetsPageViewModel)
+    {
+        InitializeComponent();
+        // Set after InitializeComponent so the XAML Appearing behavior and bindings resolve
+        // against this view model.
+        BindingContext = tradeCreationOtherTeamAssetsPageViewModel;
+    }
+
+
+}

@@ -1,0 +1,31 @@
+namespace CALMEDOR.ViewModels
+{
+    using MvvmHelpers;
+    using MvvmHelpers.Commands;
+    using Rg.Plugins.Popup.Services;
+    using System;
+    using Xamarin.Essentials;
+    using Xamarin.Forms;
+
+    /// <summary>
+    /// View model for the popup shown when a draft is paused; its only action closes it.
+    /// </summary>
+    public class DraftPausedPopupViewModel : ViewModelBase
+    {
+        public AsyncCommand CloseCommand { get; }
+
+        public DraftPausedPopupViewModel()
+        {
+            Title = "Draft Paused";
+
+            CloseCommand = new AsyncCommand(Close);
+
+        }
+
+        private async System.Threading.Tasks.Task Close()
+        {
+            // Pops the top popup, assumed to be this one.
+            await PopupNavigation.Instance.PopAsync(true);
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using CALMEDOR.Services;
+using CALMEDOR.Shared.Models;
+using MvvmHelpers;
+using MvvmHelpers.Commands;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace CALMEDOR.ViewModels
+{
+    /// <summary>
+    /// Lists each league team's FAAB balance for the current session and league team.
+    /// </summary>
+    public class FAABBalancesViewModel : ViewModelBase
+    {
+        #region Properties
+        private bool networkConnectionFound = true;
+        public bool NetworkConnectionFound
+        {
+            get { return networkConnectionFound; }
+            set { SetProperty(ref networkConnectionFound, value); OnPropertyChanged(nameof(NetworkConnectionNotFound)); }
+        }
+        public bool NetworkConnectionNotFound
+        {
+            get { return !networkConnectionFound; }
+        }
+        ObservableRangeCollection<TeamFAABInfo> teamFAABBalances;
+        public ObservableRangeCollection<TeamFAABInfo> TeamFAABBalances
+        {
+            get => teamFAABBalances;
+            set => teamFAABBalances = value;
+        }
+        #endregion
+
+        #region Constructor
+        public FAABBalancesViewModel()
+        {
+            Title = "FAAB Balances";
+            TeamFAABBalances = new ObservableRangeCollection<TeamFAABInfo>();
+            PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
+            CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
+        }
+        #endregion
+
+        #region Commands
+        public AsyncCommand PageAppearingCommand { get; }
+        public AsyncCommand CloseCommand { get; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Any exception while loading is swallowed, so a failure leaves the list as it was.
+        /// </summary>
+        private async Task Appearing()
+        {
+            try
+            {
+                /// Verify NetWork Connectivity
+                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+                await Refresh();
+            }
+            catch (Exception)
+            {
+            }
+        }
+        /// <summary>
+        /// Offline, nothing is fetched and the list keeps its earlier contents.
+        /// </summary>
+        private async Task Refresh()
+        {
+            if (!networkConnectionFound)
+            {
+                return;
+            }
+            /// Get the list of FAAB Balances
+            var teamFAABBalances = await CALMEDORWebAPIService.GetFAABBalancesForLeagueTeams(new FAABStateInputModel(App.sessionID, App.ltuid));
+            // Appends without clearing first, so each appearance adds the fetched teams again
+            // after any already shown.
+            TeamFAABBalances.AddRange(teamFAABBalances, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+        }
+        private async Task Close()
+        {
+            await Shell.Current.GoToAsync("..");
+        }
+        private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        {
+            if (e.NetworkAccess == NetworkAccess.Internet)
+            {
+                networkConnectionFound = true;
+                return;
+            }
+            networkConnectionFound = false;
+        }
+        #endregion
+    }
+}

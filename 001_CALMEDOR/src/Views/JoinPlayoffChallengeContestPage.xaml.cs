@@ -1,0 +1,54 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Essentials;
+using CALMEDOR.ViewModels;
+
+namespace CALMEDOR.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class JoinPlayoffChallengeContestPage : ContentPage
+    {
+        public JoinPlayoffChallengeContestPage()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            var current = Connectivity.NetworkAccess;
+
+            // Subscribed on every appearance and removed in OnDisappearing.
+            // Connectivity.ConnectivityChanged is static, so without the removal, handlers would
+            // pile up on each return to the page and keep it alive after it closes.
+            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
+        }
+
+        void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        {
+            var access = e.NetworkAccess;
+        }
+
+        private void Num200DollarTeamsImageButton_Clicked(System.Object sender, System.EventArgs e)
+        {
+            // Focusing a Picker opens its chooser, so the image button acts as a trigger for the
+            // picker.
+            Num200DollarTeamsPicker.Focus();
+        }
+
+        private void Num35DollarTeamsImageButton_Clicked(System.Object sender, System.EventArgs e)
+        {
+            Num35DollarTeamsPicker.Focus();
+        }
+
+    }
+}

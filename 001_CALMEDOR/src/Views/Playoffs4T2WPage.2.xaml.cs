@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CALMEDOR.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Playoffs4T2WPage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,138 @@
+using Xamarin.CommunityToolkit.Behaviors;
+using Xamarin.Forms;
+
+namespace CALMEDOR.Views
+{
+    public partial class ProfilePage : ContentPage
+    {
+        /// <summary>
+        /// Builds the page in code; bindings resolve against BindingContext, set elsewhere.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            CALMEDORProfilePage = this;
+
+            var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            Behaviors.Add(appearingBehavior);
+
+            var backButton = new Button { Text = "Back", HorizontalOptions = LayoutOptions.Start };
+            backButton.SetBinding(Button.CommandProperty, "BackCommand");
+
+            var profileButton = new Button { Text = "Profile" };
+            profileButton.SetBinding(Button.CommandProperty, "ShowProfileCommand");
+            profileButton.SetBinding(Button.StyleProperty, "ProfileButtonStyle");
+
+            var accountTransactionsButton = new Button { Text = "Account Transactions" };
+            accountTransactionsButton.SetBinding(Button.CommandProperty, "ShowAccountTransactionsCommand");
+            accountTransactionsButton.SetBinding(Button.StyleProperty, "AccountTransactionsButtonStyle");
+
+            var profileUnderline = new BoxView { HeightRequest = 2, Color = Color.Accent };
+            profileUnderline.SetBinding(IsVisibleProperty, "ProfileUnderlineVisible");
+
+            var accountTransactionsUnderline = new BoxView { HeightRequest = 2, Color = Color.Accent };
+            accountTransactionsUnderline.SetBinding(IsVisibleProperty, "AccountTransactionsUnderlineVisible");
+
+            var tabsGrid = new Grid
+            {
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition { Width = GridLength.Star },
+                    new ColumnDefinition { Width = GridLength.Star }
+                },
+                RowDefinitions =
+                {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto }
+                }
+            };
+            tabsGrid.Children.Add(profileButton, 0, 0);
+            tabsGrid.Children.Add(accountTransactionsButton, 1, 0);
+            tabsGrid.Children.Add(profileUnderline, 0, 1);
+            tabsGrid.Children.Add(accountTransactionsUnderline, 1, 1);
+
+            Entry CreateEntry(string path, string placeholder, bool isPassword = false)
+            {
+                var entry = new Entry { Placeholder = placeholder, IsPassword = isPassword };
+                entry.SetBinding(Entry.TextProperty, path);
+                return entry;
+            }
+
+            StatePicker = new Picker { Title = "State" };
+            StatePicker.SetBinding(Picker.ItemsSourceProperty, "States");
+            StatePicker.SetBinding(Picker.SelectedItemProperty, "State");
+
+            CountryPicker = new Picker { Title = "Country" };
+            CountryPicker.SetBinding(Picker.ItemsSourceProperty, "Countries");
+            CountryPicker.SetBinding(Picker.SelectedItemProperty, "Country");
+
+            var updateUserProfileButton = new Button { Text = "Update" };
+            updateUserProfileButton.SetBinding(Button.CommandProperty, "UpdateUserProfileCommand");
+
+            var validationMessageLabel = new Label { TextColor = Color.Red };
+            validationMessageLabel.SetBinding(Label.TextProperty, "UpdateUserProfileValidationMessage");
+
+            var changeEmailAddressButton = new Button { Text = "Change" };
+            changeEmailAddressButton.SetBinding(Button.CommandProperty, "ShowConfirmChangeEmailAddressPopupCommand");
+
+            var changePhoneNumberButton = new Button { Text = "Change" };
+            changePhoneNumberButton.SetBinding(Button.CommandProperty, "ShowConfirmChangePhoneNumberPopupCommand");
+
+            var closeYourAccountButton = new Button { Text = "Close Your Account" };
+            closeYourAccountButton.SetBinding(Button.CommandProperty, "CloseYourAccountCommand");
+
+            var emailAddressEntry = CreateEntry("UserProfileVM.EmailAddress", "Email Address");
+            emailAddressEntry.HorizontalOptions = LayoutOptions.FillAndExpand;
+
+            var phoneNumberChangeEntry = CreateEntry("UserProfileVM.PhoneNumber", "Phone Number");
+            phoneNumberChangeEntry.HorizontalOptions = LayoutOptions.FillAndExpand;
+
+            var profileSection = new StackLayout
+            {
+                Children =
+                {
+                    CreateEntry("UserProfileVM.FirstName", "First Name"),
+                    CreateEntry("UserProfileVM.LastName", "Last Name"),
+                    CreateEntry("UserProfileVM.DisplayName", "Display Name"),
+                    CreateEntry("UserProfileVM.PhoneNumber", "Phone Number"),
+                    CreateEntry("UserProfileVM.Address1", "Address 1"),
+                    CreateEntry("UserProfileVM.Address2", "Address 2"),
+                    CreateEntry("UserProfileVM.City", "City"),
+                    StatePicker,
+                    CreateEntry("UserProfileVM.ZIP", "ZIP"),
+                    CountryPicker,
+                    CreateEntry("CurrentPassword", "Current Password", true),
+                    CreateEntry("NewPassword", "New Password", true),
+                    CreateEntry("ConfirmNewPassword", "Confirm New Password", true),
+                    updateUserProfileButton,
+                    validationMessageLabel,
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        Children = { emailAddressEntry, changeEmailAddressButton }
+                    },
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        Children = { phoneNumberChangeEntry, changePhoneNumberButton }
+                    },
+                    closeYourAccountButton
+                }
+            };
+            profileSection.SetBinding(IsVisibleProperty, "ShowProfileSection");
+
+            Content = new ScrollView
+            {
+                Content = new StackLayout
+                {
+                    Children =
+                    {
+                        backButton,
+                        tabsGrid,
+                        profileSection
+                    }
+                }
+            };
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using CALMEDOR.Common;
+using CALMEDOR.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CALMEDOR.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class RegistrationPage : ContentPage
+    {
+    }
+}

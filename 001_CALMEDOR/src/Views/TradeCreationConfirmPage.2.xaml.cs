@@ -1,0 +1,11 @@
+using CALMEDOR.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CALMEDOR.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TradeCreationConfirmPage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Linq;using System.Text;namespace CALMEDOR.Shared.Models{public class DiscountForLeaguePurchase{public int ItemCode { get; set; }public string ItemDescription { get; set; }public int Price { get; set; }public int CALMEDORLeagueTypeID { get; set; }}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;namespace CALMEDOR.Shared.Models{public class LeagueOpenSpots{public int LeagueID { get; set; }public int NumberOfUnownedTeams { get; set; }public int NumberOfTeams { get; set; }}}
