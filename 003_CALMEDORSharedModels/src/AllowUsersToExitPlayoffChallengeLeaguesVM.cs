@@ -1,6 +1,6 @@
 using System;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     /// <summary>
     /// Holds exit data for the two playoff challenge formats, each with its own lock date and

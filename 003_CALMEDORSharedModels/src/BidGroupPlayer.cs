@@ -1,4 +1,4 @@
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
 	/// <summary>
 	/// Minimal player identity used for bid-group entries.

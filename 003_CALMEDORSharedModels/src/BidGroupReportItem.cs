@@ -1,6 +1,6 @@
 using System;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
 	/// <summary>
 	/// One bid row in a bid-group results report. It pairs the requested player with the optional

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     public class DraftRoomEntryVM
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     // draft state info for mobile
     public class DraftRoomMobileVM_DraftState

@@ -1,6 +1,6 @@
 using System;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     public class TeamSummaryItemForMobile
     {
@@ -35,20 +35,20 @@ namespace CALMEDOR.Shared.Models
             }
         }
         // text color
-        public Xamarin.Forms.Color TeamFlyoutTextColor
+        public Color TeamFlyoutTextColor
         {
             get
             {
                 // Reads the theme on each get; nothing raises a change, so a theme switch shows
                 // only after a rebind.
-                return (Xamarin.Forms.OSAppTheme.Dark == Xamarin.Forms.Application.Current.RequestedTheme) ? (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["TextColorDark"] : (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["TextColorLight"];
+                return (AppTheme.Dark == Application.Current.RequestedTheme) ? (Color)Application.Current.Resources["TextColorDark"] : (Color)Application.Current.Resources["TextColorLight"];
             }
         }
-        public Xamarin.Forms.Color TeamFlyoutTextColorGray
+        public Color TeamFlyoutTextColorGray
         {
             get
             {
-                return (Xamarin.Forms.OSAppTheme.Dark == Xamarin.Forms.Application.Current.RequestedTheme) ? (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["SystemGray0Dark"] : (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["SystemGray0Light"];
+                return (AppTheme.Dark == Application.Current.RequestedTheme) ? (Color)Application.Current.Resources["SystemGray0Dark"] : (Color)Application.Current.Resources["SystemGray0Light"];
             }
         }
         // for links and label suffixes

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     /// <summary>
     /// Payload for the mobile My Teams screen.
     /// </summary>
-    public class MyTeamsViewModelForMobile
+    public class MyTeamsVM
     {
         /// <summary>
         /// the user's account balance
@@ -21,6 +21,8 @@ namespace CALMEDOR.Shared.Models
         /// the current version of the Xamarin app
         /// </summary>
         public decimal XamarinAppVersion { get; set; }
+
+        public decimal MAUIAppVersion { get; set; }
 
         /// <summary>
         /// the ID of the notification that was last sent to a user's device
@@ -106,7 +108,7 @@ namespace CALMEDOR.Shared.Models
         /// TargetedMobilePopupCampaignsForUser, MobilePopupToDisplay and NonEligiblePlayersOnIRVM
         /// are not created here and can be null.
         /// </summary>
-        public MyTeamsViewModelForMobile()
+        public MyTeamsVM()
         {
             this.Teams = new List<MyTeamsTeam>();
             this.MainEventPurchases = new List<MyTeamsMainEventPurchase>();

@@ -34,4 +34,4 @@ public decimal AmountToReduceLeaguePriceWithPromoCodeApplied { get; set; }public
 #region INotifyPropertyChanged impementation
 public event PropertyChangedEventHandler PropertyChanged;private void NotifyPropertyChanged([CallerMemberName] string propertyName = ""){if (PropertyChanged != null)PropertyChanged.Invoke(this, new PropertyChangedEventArgs(propertyName));}
 #endregion
-}public class PromoCodeValidForPlayoffChallengePurchase{public string PromoCode { get; set; }public int PromoCodeType { get; set; }public decimal PromoPrice { get; set; }public decimal LeaguePriceWithPromoCodeApplied { get; set; }public decimal AmountToReduceLeaguePriceWithPromoCodeApplied { get; set; }public string PromoCodeDescription { get; set; }}}
+}}

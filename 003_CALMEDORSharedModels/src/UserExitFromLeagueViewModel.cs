@@ -1,6 +1,6 @@
 using System;
 
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     // this transpose the response message from the web api for team exit - separate from the VM that makes the determination of how this should go down
     public class UserExitFromLeagueViewModel

@@ -8,6 +8,7 @@ namespace CALMEDOR.Communications
     public class AdminSearchLeague
     {
         public string DbID { get; set; } = default!;
+        public string Description { get; set; } = default!;
         public int LeagueID { get; set; }
         public int CALMEDORLeagueTypeID { get; set; }
         public string CALMEDORLeagueTypeDescription { get; set; } = default!;

@@ -939,6 +939,7 @@ namespace CALMEDOR.Communications
         public int TeamID { get; set; }
         public string TeamName { get; set; }
         public string Message { get; set; }
+        public int MostRecentChatID { get; set; }
         #endregion
         #region Constructors
         public DraftRoomChatMessagesInputModel()

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Syncfusion.Maui.ListView;
-using CALMEDOR.Common;
 using CALMEDOR.Communications;
 
 namespace CALMEDOR.Communications

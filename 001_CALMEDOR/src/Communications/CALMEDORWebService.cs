@@ -14,7 +14,8 @@ namespace CALMEDOR.Communications;
 
 public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
 {
-    const string ServerUrl = "https://api.fantasyleagues.example/api/";
+    // The environment variable CALMEDOR_API_URL points the app at another server; the default stays.
+    static readonly string ServerUrl = Environment.GetEnvironmentVariable("CALMEDOR_API_URL") ?? "https://api.fantasyleagues.example/api/";
 
     private static string JsonString(object value) => value == null ? string.Empty : JsonEncodedText.Encode(value.ToString() ?? string.Empty).ToString();
 
@@ -1919,7 +1920,7 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
 
     public async Task<IEnumerable<AdminSearchLeague>> AdminLeagueSearch(LeagueSearchInputModel inputModel)
     {
-        var payload = @"{""sessionID"": """ + inputModel.SessionID + @""",""queryMode"": """ + inputModel.QueryMode.ToString() + @""",""leagueID"": """ + JsonString(inputModel.LeagueID) + @"""}";
+        var payload = @"{""sessionID"": """ + inputModel.SessionID + @""",""queryMode"": """ + inputModel.QueryMode.ToString() + @""",""leagueID"": """ + JsonString(inputModel.LeagueIDFilter) + @"""}";
         var responseObject = await GetResponseModel("Account/AdminLeagueSearch", payload);
         
         if (responseObject.ResultCode == 1)

@@ -11,7 +11,6 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Syncfusion.Maui.ListView;
-using CALMEDOR.Common;
 using CALMEDOR.Communications;
 
 namespace CALMEDOR.Communications

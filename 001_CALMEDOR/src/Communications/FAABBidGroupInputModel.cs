@@ -27,6 +27,10 @@ namespace CALMEDOR.Communications
 
         public int NFLWeek { get; set; } = 0;
 
+        public bool IsPostWaiversBid { get; set; }
+
+        public string BidStatus { get; set; }
+
         public FAABBidGroupInputModel(string sessionID, int bidGroupID)
         {
             SessionID = sessionID;

@@ -11,6 +11,7 @@ namespace CALMEDOR.Communications
         public string? DraftingMethodFilter { get; set; } = default!;
         public string? LeagueTypeIDFilter { get; set; } = default!;
         public string? EntryFeeFilter { get; set; } = default!;
+        public int QueryMode { get; set; }
 
         public LeagueSearchInputModel() { }
 

@@ -5,7 +5,6 @@ using Mopups.Services;
 using System;
 using System.Linq;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Utilities;
 
 
 

@@ -9,6 +9,7 @@ namespace CALMEDOR.Communications
         /// <summary>
         /// TeamID stays 0 when the two-argument constructor is used.
         /// </summary>
+        public string SessionID { get; set; }
         public int LeagueID { get; set; }
         public int WeekNum { get; set; }
         public int TeamID { get; set; }

@@ -8,8 +8,6 @@ using System;
 using System.Diagnostics.Contracts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Syncfusion.Maui.ListView;
-using CALMEDOR.Common;
-using CALMEDOR.Data.DataModels.Notifications;
 using CALMEDOR.Communications;
 
 

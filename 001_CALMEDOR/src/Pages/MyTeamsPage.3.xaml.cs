@@ -7,13 +7,6 @@ namespace CALMEDOR.Pages;
 
 public partial class MyTeamsPage : ContentPage
 {
-    public MyTeamsPage(MyTeamsPageViewModel vm)
-	{
-		InitializeComponent();
-		BindingContext = vm;
-		BuildLayout();
-	}
-
 	private void BuildLayout()
 	{
 		var nonIRPlayersPanel = new VerticalStackLayout { Padding = 10, Spacing = 10 };

@@ -1,6 +1,5 @@
 using FFImageLoading.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.Utils.ChatFunctions;
 using CALMEDOR.ViewModels;
 using System.ComponentModel.DataAnnotations;
 

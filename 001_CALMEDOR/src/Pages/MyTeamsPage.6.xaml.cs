@@ -1,37 +1,21 @@
-using Android.Icu.Util;
 using CommunityToolkit.Maui.Views;
 using FFImageLoading;
-using FFImageLoading.Config;
 using FFImageLoading.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.MessagesCenter;
-using CALMEDOR.Messing;
-using CALMEDOR.Models;
-using CALMEDOR.Popups;
 using CALMEDOR.Services;
-using CALMEDOR.Styles;
-using CALMEDOR.Templates;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Layouts;
 using Newtonsoft.Json;
 using Plugin.Firebase.CloudMessaging;
 using Syncfusion.Maui.Inputs;
-using Syncfusion.Maui.ListView;
 using System.Net.Http;
 using static Microsoft.Maui.ApplicationModel.Permissions;
-using static Plugin.Firebase.CloudMessaging.CloudMessagingImplementation;
 
 namespace CALMEDOR.Pages;
 
 public partial class MyTeamsPage : ContentPage
 {
-    public MyTeamsPage(MyTeamsPageViewModel viewModel)
-    {
-
-        InitializeComponent(); 
-    }
-
     /// <summary>
     /// Builds the per-banner view for the carousel; each item's BindingContext is a MobileBannerAd,
     /// so commands must bind to the view model explicitly.

@@ -14,12 +14,17 @@ public partial class MyTeamsPage : ContentPage
     /// </summary>
     private IDispatcherTimer _carouselTimer;
 
+    private CarouselView MainCarouselView;
+
     public MyTeamsPage(MyTeamsPageViewModel myTeamsPageViewModel)
     {
         try
         {
             InitializeComponent();
             BindingContext = myTeamsPageViewModel;
+            BuildLayout();
+
+            (BindingContext as MyTeamsPageViewModel)?.AppearingCommand.Execute(null);
         }
         catch (Exception ex)
         {
@@ -81,5 +86,9 @@ public partial class MyTeamsPage : ContentPage
 
             }
         });
+    }
+
+    private void CarouselView_BindingContextChanged(object sender, EventArgs e)
+    {
     }
 }

@@ -36,7 +36,7 @@ namespace CALMEDOR.ViewModels
             await GetApplicationSettings();
 
             // Display the site outage page if the site is offline.
-            SiteOutageStatus siteOutageStatus = await calmedorWebService.GetSystemOutageStatus();
+            ResponseModel siteOutageStatus = await calmedorWebService.GetSystemOutageStatus();
             // Settings, session and theme are already applied before this check, so the outage
             // page sees them too.
             if (siteOutageStatus.Status == true)
@@ -78,7 +78,7 @@ namespace CALMEDOR.ViewModels
         private async Task GetApplicationSettings()
         {
             // Get SiteSettings.
-            CALMEDORApplicationSettings calmedorApplicationSettings = await calmedorWebService.GetCALMEDORApplicationSettingsViewModel();
+            CALMEDORApplicationSettingsViewModel calmedorApplicationSettings = await calmedorWebService.GetCALMEDORApplicationSettingsViewModel();
 
             calmedorApplicationSettings.UpdateSiteSettings();
 

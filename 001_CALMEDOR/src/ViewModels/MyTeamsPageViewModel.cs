@@ -23,8 +23,11 @@ public partial class MyTeamsPageViewModel : BaseViewModel
     private bool timerFunctionsStopped = true;
     private bool firstLoad = true;
 
+    /// <summary>
+    /// Starts true, so the refresh indicator shows from first display.
+    /// </summary>
     [ObservableProperty]
-    bool refreshingVM;
+    bool refreshingVM = true;
 
     [ObservableProperty]
     string accountBalance = "0";
@@ -813,18 +816,6 @@ public partial class MyTeamsPageViewModel : BaseViewModel
     async Task ShowUsersIncompletePurchases()
     {
         await Shell.Current.GoToAsync("incompletepurchasespage");
-    }
-
-    [RelayCommand]
-    async Task ShowNonIRPlayersOnIR()
-    {
-        var t = new NonIRPlayersOnIRPopupViewModel(calmedorWebService)
-        {
-            NonEligiblePlayersOnIRVM = MyTeamsVMObject.NonEligiblePlayersOnIRVM
-        };
-
-        var nonIRPlayersOnIRPopup = new NonIRPlayersOnIRPopup(t);
-        await MopupService.Instance.PushAsync(nonIRPlayersOnIRPopup, true);
     }
 
     async Task<bool> CheckIfAppLaunchedFromPushNotification()

@@ -1,6 +1,6 @@
-using CALMEDOR.Services;
-using MvvmHelpers;
-using MvvmHelpers.Commands;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CALMEDOR.Communications;
 using System;
 using System.Threading.Tasks;
 
@@ -9,33 +9,30 @@ namespace CALMEDOR.ViewModels
     /// <summary>
     /// Shows the server's outage text; the splash page routes here when the outage status is set.
     /// </summary>
-    public class SiteOutageViewModel : ViewModelBase
+    [INotifyPropertyChanged]
+    public partial class SiteOutageViewModel : BaseViewModel
     {
-        private string siteOutageMessage = string.Empty;
-        public string SiteOutageMessage
+        private readonly IFFPCWebService calmedorWebService;
+
+        [ObservableProperty]
+        string siteOutageMessage = string.Empty;
+
+        public SiteOutageViewModel(IFFPCWebService calmedorWebService)
         {
-            get { return siteOutageMessage; }
-            set { SetProperty(ref siteOutageMessage, value); }
+            this.calmedorWebService = calmedorWebService;
         }
 
-        public AsyncCommand PageAppearingCommand { get; }
-        public AsyncCommand PageDisappearingCommand { get; }
-
-        public SiteOutageViewModel()
-        {
-            PageAppearingCommand = new AsyncCommand(Appearing);
-            PageDisappearingCommand = new AsyncCommand(Disappearing);
-        }
-
-        private async Task Appearing()
+        [RelayCommand]
+        private async Task PageAppearing()
         {         
             // The message is fetched again on each appearance, so it reflects the server's current
             // text.
-            var sysStatus = await CALMEDORWebAPIService.GetSystemOutageStatus();
+            var sysStatus = await calmedorWebService.GetSystemOutageStatus();
             SiteOutageMessage = sysStatus.Message;
         }
 
-        private async Task Disappearing()
+        [RelayCommand]
+        private async Task PageDisappearing()
         {
         }
     }

@@ -1,9 +1,8 @@
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     using System.Threading.Tasks;
-    using Rg.Plugins.Popup.Pages;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
+    using CALMEDOR.ViewModels;
+    using Mopups.Pages;
 
     /// <summary>
     /// Represents a page for a broswer wrapper popup.
@@ -16,15 +15,17 @@ namespace CALMEDOR.Views
         /// <summary>
         /// Initializes a new instance of the <see cref="BrowserWrapperPopup"/> class.
         /// </summary>
+        /// <param name="viewModel">The <see cref="BrowserWrapperPopupViewModel"/> the popup binds to.</param>
         /// <param name="title">A <see cref="string"/> that represrnt the title to display on the page.</param>
         /// <param name="targetUrl">A <see cref="string"/> that represent the url to navigate to.</param>
         /// <param name="sourceType">
         /// A <see cref="int"/> that represents the source type to navigate to that can either
         /// be a url page or a constructed Html source.
         /// </param>
-        public BrowserWrapperPopup(string title, string targetUrl, int sourceType = 1)
+        public BrowserWrapperPopup(BrowserWrapperPopupViewModel viewModel, string title, string targetUrl, int sourceType = 1)
         {
             this.InitializeComponent();
+            this.BindingContext = viewModel;
 
             // We clear CloseWhenBackgroundIsClicked so that the Popup stays open when the user taps outside of the popup
             this.CloseWhenBackgroundIsClicked = false;

@@ -1,5 +1,4 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using CALMEDOR.ViewModels;
 
 namespace CALMEDOR.Views
 {
@@ -7,12 +6,13 @@ namespace CALMEDOR.Views
     public partial class SiteOutagePage : ContentPage
     {
         /// <summary>
-        /// Binding context and appearing/disappearing commands are all wired in XAML.
+        /// View model comes in through the constructor; the appearing/disappearing commands are wired in XAML.
         /// </summary>
-        public SiteOutagePage()
+        public SiteOutagePage(SiteOutageViewModel siteOutageViewModel)
         {
-            // Creates the view model, so bindings resolve only after this call.
             InitializeComponent();
+            // Set after InitializeComponent so the XAML bindings resolve against it.
+            BindingContext = siteOutageViewModel;
         }
     }
 }

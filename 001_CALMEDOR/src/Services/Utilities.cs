@@ -1,0 +1,16 @@
+using System.Text;
+
+namespace CALMEDOR.Services
+{
+    /// <summary>
+    /// String helpers for the web service payloads and the chat texts, which travel Base64 encoded.
+    /// </summary>
+    public static class Utilities
+    {
+        public static string NullToString(object value) => value?.ToString() ?? string.Empty;
+
+        public static string Base64Encode(string plainText) => Convert.ToBase64String(Encoding.UTF8.GetBytes(plainText ?? string.Empty));
+
+        public static string Base64Decode(string base64EncodedData) => Encoding.UTF8.GetString(Convert.FromBase64String(base64EncodedData ?? string.Empty));
+    }
+}
