@@ -28,24 +28,54 @@ namespace CALMEDOR
             services.AddSingleton<AppShell>();
             services.AddSingleton<AppShellViewModel>();
 
+            // Start
             services.AddTransient<LoadingPage>();
             services.AddTransient<LoadingPageViewModel>();
             services.AddTransient<SiteOutagePage>();
             services.AddTransient<SiteOutageViewModel>();
+            Routing.RegisterRoute(RouteNames.SiteOutagePage, typeof(SiteOutagePage));
+
+            // Sign-in, sign-out, forgot password, registration and profile
             services.AddTransient<LoginPage>();
             services.AddTransient<LoginPageViewModel>();
-            services.AddTransient<MyTeamsPage>();
-            services.AddTransient<MyTeamsPageViewModel>();
-            services.AddTransient<LobbyPage>();
-            services.AddTransient<LobbyPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LoginPage, typeof(LoginPage));
+
+            // Funds, purchases, activity, More menu and admin
             services.AddTransient<UserActivityPage>();
             services.AddTransient<UserActivityPageViewModel>();
             services.AddTransient<UserMoreMenuPage>();
             services.AddTransient<UserMoreMenuPageViewModel>();
             services.AddTransient<BrowserWrapperPopupViewModel>();
 
-            Routing.RegisterRoute(RouteNames.SiteOutagePage, typeof(SiteOutagePage));
-            Routing.RegisterRoute(RouteNames.LoginPage, typeof(LoginPage));
+            // My Teams
+            services.AddTransient<MyTeamsPage>();
+            services.AddTransient<MyTeamsPageViewModel>();
+
+            // League menu, standings, transactions, leaderboard, FAAB balances, team settings, future picks
+
+            // Lobby, league categories, joining leagues and contests, PlayerOne league creation
+            services.AddTransient<LobbyPage>();
+            services.AddTransient<LobbyPageViewModel>();
+
+            // League chat, direct messages, lobby chat and league messages
+
+            // Draft entry and draft room
+
+            // Draft room admin mode and the PlayerOne draft room
+
+            // Set lineup, edit lineup, moves, player card, lineup import and export
+
+            // Weekly and playoff challenge lineups, adding players, the PlayerOne lineup
+
+            // Scoreboards and playoff brackets
+
+            // League bid groups
+
+            // Global bid groups
+
+            // Trades
+
+            // Dynasty renewals, future season deposits and teams for sale
 
             return builder;
         }
