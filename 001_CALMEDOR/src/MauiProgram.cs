@@ -39,6 +39,19 @@ namespace CALMEDOR
             services.AddTransient<LoginPage>();
             services.AddTransient<LoginPageViewModel>();
             Routing.RegisterRoute(RouteNames.LoginPage, typeof(LoginPage));
+            services.AddTransient<ForgotPasswordPage>();
+            services.AddTransient<ForgotPasswordPageViewModel>();
+            Routing.RegisterRoute(RouteNames.ForgotPasswordPage, typeof(ForgotPasswordPage));
+            services.AddTransient<RegistrationPage>();
+            services.AddTransient<RegistrationPageViewModel>();
+            Routing.RegisterRoute(RouteNames.RegistrationPage, typeof(RegistrationPage));
+            services.AddTransient<UserVerificationPendingPage>();
+            services.AddTransient<UserVerificationPendingPageViewModel>();
+            Routing.RegisterRoute(RouteNames.UserVerificationPendingPage, typeof(UserVerificationPendingPage));
+            services.AddTransient<ProfilePage>();
+            services.AddTransient<ProfilePageViewModel>();
+            Routing.RegisterRoute(RouteNames.ProfilePage, typeof(ProfilePage));
+            services.AddSingleton<CALMEDOR.Services.ILocationService, CALMEDOR.Services.LocationService>();
 
             // Funds, purchases, activity, More menu and admin
             services.AddTransient<UserActivityPage>();

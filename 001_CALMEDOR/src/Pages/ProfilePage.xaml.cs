@@ -4,12 +4,11 @@ namespace CALMEDOR.Pages;
 
 public partial class ProfilePage : ContentPage
 {
-	public ProfilePage()
+	public ProfilePage(ProfilePageViewModel viewModel)
 	{
 		InitializeComponent();
 
-        // Built after InitializeComponent so the page's Navigation is handed to the view model.
-        this.BindingContext = new ProfilePageViewModel(Navigation);
+        this.BindingContext = viewModel;
     }
 
 }

@@ -6,13 +6,10 @@ using Microsoft.Maui.Controls;
 namespace CALMEDOR.Pages;
 public partial class UserVerificationPendingPage : ContentPage
     {
-	public UserVerificationPendingPage()
+	public UserVerificationPendingPage(CALMEDOR.ViewModels.UserVerificationPendingPageViewModel viewModel)
 	{
 		InitializeComponent();
-		// Binds this page's BindingContext to the nearest ancestor ContentPage's context, so the
-		// view model is inherited from the host page rather than assigned here.
-		this.SetBinding(Microsoft.Maui.Controls.BindableObject.BindingContextProperty, new Binding(nameof(BindingContext), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(ContentPage))));
-
+		BindingContext = viewModel;
     }
 
     private void StateImageButton_Clicked(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
-using CALMEDOR.Communications.Account;
 using CALMEDOR.Services;
 using Microsoft.Maui.Devices.Sensors;
 using System;

@@ -1,6 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
+using CALMEDOR.Pages;
 using CALMEDOR.Services;
 using System.Collections.ObjectModel;
 

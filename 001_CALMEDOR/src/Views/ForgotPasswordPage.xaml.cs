@@ -1,18 +1,17 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ForgotPasswordPage : ContentPage
 	{
 		/// <summary>
-		/// Binding context is created in XAML, so no view model is injected here.
+		/// The view model is supplied by the caller, typically dependency injection.
 		/// </summary>
-		public ForgotPasswordPage ()
+		public ForgotPasswordPage (ForgotPasswordPageViewModel viewModel)
 		{
-			// Must run first; it builds the view model and Appearing command binding.
 			InitializeComponent ();
+			BindingContext = viewModel;
 		}
 	}
 }

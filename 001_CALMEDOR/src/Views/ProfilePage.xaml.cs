@@ -1,7 +1,6 @@
-using Xamarin.CommunityToolkit.Behaviors;
-using Xamarin.Forms;
+using CommunityToolkit.Maui.Behaviors;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class ProfilePage : ContentPage
     {
@@ -10,10 +9,8 @@ namespace CALMEDOR.Views
         /// </summary>
         private void InitializeComponent()
         {
-            CALMEDORProfilePage = this;
-
             var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
 
             var backButton = new Button { Text = "Back", HorizontalOptions = LayoutOptions.Start };
@@ -27,10 +24,10 @@ namespace CALMEDOR.Views
             accountTransactionsButton.SetBinding(Button.CommandProperty, "ShowAccountTransactionsCommand");
             accountTransactionsButton.SetBinding(Button.StyleProperty, "AccountTransactionsButtonStyle");
 
-            var profileUnderline = new BoxView { HeightRequest = 2, Color = Color.Accent };
+            var profileUnderline = new BoxView { HeightRequest = 2 };
             profileUnderline.SetBinding(IsVisibleProperty, "ProfileUnderlineVisible");
 
-            var accountTransactionsUnderline = new BoxView { HeightRequest = 2, Color = Color.Accent };
+            var accountTransactionsUnderline = new BoxView { HeightRequest = 2 };
             accountTransactionsUnderline.SetBinding(IsVisibleProperty, "AccountTransactionsUnderlineVisible");
 
             var tabsGrid = new Grid
@@ -46,10 +43,10 @@ namespace CALMEDOR.Views
                     new RowDefinition { Height = GridLength.Auto }
                 }
             };
-            tabsGrid.Children.Add(profileButton, 0, 0);
-            tabsGrid.Children.Add(accountTransactionsButton, 1, 0);
-            tabsGrid.Children.Add(profileUnderline, 0, 1);
-            tabsGrid.Children.Add(accountTransactionsUnderline, 1, 1);
+            tabsGrid.Add(profileButton, 0, 0);
+            tabsGrid.Add(accountTransactionsButton, 1, 0);
+            tabsGrid.Add(profileUnderline, 0, 1);
+            tabsGrid.Add(accountTransactionsUnderline, 1, 1);
 
             Entry CreateEntry(string path, string placeholder, bool isPassword = false)
             {
@@ -58,18 +55,18 @@ namespace CALMEDOR.Views
                 return entry;
             }
 
-            StatePicker = new Picker { Title = "State" };
+            var StatePicker = new Picker { Title = "State" };
             StatePicker.SetBinding(Picker.ItemsSourceProperty, "States");
             StatePicker.SetBinding(Picker.SelectedItemProperty, "State");
 
-            CountryPicker = new Picker { Title = "Country" };
+            var CountryPicker = new Picker { Title = "Country" };
             CountryPicker.SetBinding(Picker.ItemsSourceProperty, "Countries");
             CountryPicker.SetBinding(Picker.SelectedItemProperty, "Country");
 
             var updateUserProfileButton = new Button { Text = "Update" };
             updateUserProfileButton.SetBinding(Button.CommandProperty, "UpdateUserProfileCommand");
 
-            var validationMessageLabel = new Label { TextColor = Color.Red };
+            var validationMessageLabel = new Label { TextColor = Colors.Red };
             validationMessageLabel.SetBinding(Label.TextProperty, "UpdateUserProfileValidationMessage");
 
             var changeEmailAddressButton = new Button { Text = "Change" };
@@ -81,25 +78,25 @@ namespace CALMEDOR.Views
             var closeYourAccountButton = new Button { Text = "Close Your Account" };
             closeYourAccountButton.SetBinding(Button.CommandProperty, "CloseYourAccountCommand");
 
-            var emailAddressEntry = CreateEntry("UserProfileVM.EmailAddress", "Email Address");
+            var emailAddressEntry = CreateEntry("EmailAddress", "Email Address");
             emailAddressEntry.HorizontalOptions = LayoutOptions.FillAndExpand;
 
-            var phoneNumberChangeEntry = CreateEntry("UserProfileVM.PhoneNumber", "Phone Number");
+            var phoneNumberChangeEntry = CreateEntry("PhoneNumber", "Phone Number");
             phoneNumberChangeEntry.HorizontalOptions = LayoutOptions.FillAndExpand;
 
             var profileSection = new StackLayout
             {
                 Children =
                 {
-                    CreateEntry("UserProfileVM.FirstName", "First Name"),
-                    CreateEntry("UserProfileVM.LastName", "Last Name"),
-                    CreateEntry("UserProfileVM.DisplayName", "Display Name"),
-                    CreateEntry("UserProfileVM.PhoneNumber", "Phone Number"),
-                    CreateEntry("UserProfileVM.Address1", "Address 1"),
-                    CreateEntry("UserProfileVM.Address2", "Address 2"),
-                    CreateEntry("UserProfileVM.City", "City"),
+                    CreateEntry("FirstName", "First Name"),
+                    CreateEntry("LastName", "Last Name"),
+                    CreateEntry("DisplayName", "Display Name"),
+                    CreateEntry("PhoneNumber", "Phone Number"),
+                    CreateEntry("Address1", "Address 1"),
+                    CreateEntry("Address2", "Address 2"),
+                    CreateEntry("City", "City"),
                     StatePicker,
-                    CreateEntry("UserProfileVM.ZIP", "ZIP"),
+                    CreateEntry("ZIP", "ZIP"),
                     CountryPicker,
                     CreateEntry("CurrentPassword", "Current Password", true),
                     CreateEntry("NewPassword", "New Password", true),
