@@ -109,7 +109,7 @@ namespace CALMEDOR.ViewModels
             // is signed in at that moment.
             var model = new MyTeamsInputModel(SiteSettings.SessionID);
 
-            List<MobileMyTeamsFilter> filters = await calmedorWebService.GetMyTeamsFilters(model);
+            IEnumerable<MobileMyTeamsFilter> filters = await calmedorWebService.GetMyTeamsFilters(model);
             // An empty list leaves every filter at its default of true. If an ID appears twice,
             // the later entry wins.
             foreach(MobileMyTeamsFilter filter in filters)

@@ -1,9 +1,7 @@
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsFiltersPopup : PopupPage
@@ -12,9 +10,28 @@ namespace CALMEDOR.Views
         /// The page never sets its own BindingContext. Every binding below resolves only once the
         /// caller assigns an object that exposes these member names.
         /// </summary>
-        public MyTeamsFiltersPopup()
+        private MyTeamsFiltersPopup CALMEDORMyTeamsFiltersPopup;
+        private TaskCompletionSource<bool> _taskCompletionSource;
+
+        public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
+
+        public MyTeamsFiltersPopup(MyTeamsFiltersPopupViewModel viewModel)
         {
             InitializeLayout();
+            BindingContext = viewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            _taskCompletionSource = new TaskCompletionSource<bool>();
+            ((MyTeamsFiltersPopupViewModel)BindingContext).AppearingCommand.Execute(null);
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            _taskCompletionSource.SetResult(true);
         }
 
         private void InitializeLayout()
@@ -106,12 +123,12 @@ namespace CALMEDOR.Views
 
         /// <summary>
         /// Each row gives two routes to the same filter. Ticking the checkbox writes the bound
-        /// property directly through the two-way binding. Tapping the label runs the command
-        /// instead and never touches the checkbox itself.
+        /// property through the two-way binding, then runs the command that saves it. Tapping the
+        /// label runs the command alone and never touches the checkbox itself.
         /// </summary>
         private static View CreateFilterRow(string text, string filterPath, string commandPath)
         {
-            var checkBox = new CheckBox { VerticalOptions = LayoutOptions.Center };
+            var checkBox = new CheckBox { VerticalOptions = LayoutOptions.Center, AutomationId = text };
             // TwoWay is what pushes a tick back into the view model. With the default one-way mode
             // for this property, ticking would change only the on-screen box.
             checkBox.SetBinding(CheckBox.IsCheckedProperty, filterPath, BindingMode.TwoWay);
@@ -127,6 +144,7 @@ namespace CALMEDOR.Views
             // tapped.
             tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);
             label.GestureRecognizers.Add(tap);
+            checkBox.CheckedChanged += (s, e) => tap.Command?.Execute(null);
 
             return new StackLayout
             {

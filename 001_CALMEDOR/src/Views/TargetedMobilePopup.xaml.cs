@@ -1,9 +1,8 @@
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using System.Threading.Tasks;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TargetedMobilePopup : PopupPage
@@ -16,9 +15,10 @@ namespace CALMEDOR.Views
         /// </summary>
         public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
 
-        public TargetedMobilePopup()
+        public TargetedMobilePopup(TargetedMobilePopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
 
             // Background taps never dismiss it.
             CloseWhenBackgroundIsClicked = false;

@@ -1,9 +1,8 @@
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using CALMEDOR.ViewModels;
+using Mopups.Pages;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UsersAvailableCreditsPopup : PopupPage
@@ -12,9 +11,10 @@ namespace CALMEDOR.Views
 
         public Task<string> PopupClosedTask { get { return _taskCompletionSource.Task; } }
 
-        public UsersAvailableCreditsPopup()
+        public UsersAvailableCreditsPopup(UsersAvailableCreditsPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
 
             CloseWhenBackgroundIsClicked = false;
         }
