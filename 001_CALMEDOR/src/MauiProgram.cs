@@ -50,6 +50,9 @@ namespace CALMEDOR
             // My Teams
             services.AddTransient<MyTeamsPage>();
             services.AddTransient<MyTeamsPageViewModel>();
+            services.AddTransient<UserAwardPrizeSelectionPage>();
+            services.AddTransient<UserAwardPrizeSelectionPageViewModel>();
+            Routing.RegisterRoute(RouteNames.UserAwardPrizeSelectionPage, typeof(UserAwardPrizeSelectionPage));
 
             // League menu, standings, transactions, leaderboard, FAAB balances, team settings, future picks
 

@@ -20,7 +20,23 @@ public partial class MyTeamsPage : ContentPage
 		closeNonIRPlayersButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowNonIRPlayersOnIRCommand));
 		nonIRPlayersPanel.Children.Add(closeNonIRPlayersButton);
 
-		var teamsList = new CollectionView();
+		var filtersButton = new Button { Text = "Filters" };
+		filtersButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowMyTeamsFiltersCommand));
+
+		var unclaimedPrizesButton = new Button { Text = "Unclaimed Prizes" };
+		unclaimedPrizesButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUsersUnclaimedPrizesCommand));
+		unclaimedPrizesButton.SetBinding(IsVisibleProperty, nameof(MyTeamsPageViewModel.ShowUserHasUnclaimedPrizesPanel));
+
+		MainCarouselView = new CarouselView { ItemTemplate = CreateCarouselBannerTemplate((MyTeamsPageViewModel)BindingContext) };
+		MainCarouselView.SetBinding(ItemsView.ItemsSourceProperty, nameof(MyTeamsPageViewModel.BannerAds));
+		MainCarouselView.SetBinding(CarouselView.LoopProperty, nameof(MyTeamsPageViewModel.LoopBannerCarousel));
+		MainCarouselView.SetBinding(HeightRequestProperty, nameof(MyTeamsPageViewModel.CarouselSectionHeight));
+		// A section height of 0 (no banners, or the user hid the carousel) hides it.
+		var carouselHidden = new DataTrigger(typeof(CarouselView)) { Binding = new Binding(nameof(MyTeamsPageViewModel.CarouselSectionHeight)), Value = 0 };
+		carouselHidden.Setters.Add(new Setter { Property = IsVisibleProperty, Value = false });
+		MainCarouselView.Triggers.Add(carouselHidden);
+
+		var teamsList = new CollectionView { ItemTemplate = new DataTemplate(CreateTeamCard) };
 		teamsList.SetBinding(ItemsView.ItemsSourceProperty, nameof(MyTeamsPageViewModel.FilteredTeamsCollection));
 
 		var refreshView = new RefreshView { Content = teamsList };
@@ -35,7 +51,7 @@ public partial class MyTeamsPage : ContentPage
 				new RowDefinition(GridLength.Star)
 			}
 		};
-		layout.Add(showNonIRPlayersButton, 0, 0);
+		layout.Add(new VerticalStackLayout { Children = { MainCarouselView, showNonIRPlayersButton, filtersButton, unclaimedPrizesButton } }, 0, 0);
 		layout.Add(refreshView, 0, 1);
 		// Shares row 1 with the refresh view and is added after it, so the panel draws over the
 		// team list while visible.

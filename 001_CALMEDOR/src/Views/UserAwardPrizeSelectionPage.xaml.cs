@@ -1,16 +1,14 @@
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UserAwardPrizeSelectionPage : ContentPage
     {
-        public UserAwardPrizeSelectionPage()
+        public UserAwardPrizeSelectionPage(UserAwardPrizeSelectionPageViewModel viewModel)
         {
-            // Builds the XAML tree, which also creates the view model set as BindingContext.
             InitializeComponent();
+            BindingContext = viewModel;
         }
     }
 }
