@@ -56,6 +56,9 @@ namespace CALMEDOR
             // Lobby, league categories, joining leagues and contests, PlayerOne league creation
             services.AddTransient<LobbyPage>();
             services.AddTransient<LobbyPageViewModel>();
+            services.AddTransient<LobbyLeaguesPage>();
+            services.AddTransient<LobbyLeaguesPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LobbyLeaguesPage, typeof(LobbyLeaguesPage));
 
             // League chat, direct messages, lobby chat and league messages
 

@@ -1,6 +1,4 @@
 using CALMEDOR.Communications;
-using CALMEDOR.CustomControls;
-using CALMEDOR.Helpers;
 using CALMEDOR.ViewModels;
 
 #if IOS
@@ -25,15 +23,6 @@ public partial class LobbyLeaguesPage : ContentPage
 #if ANDROID
     private Android.Widget.ProgressBar? _nativeSpinner;
 #endif
-
-    public LobbyLeaguesPage(LobbyLeaguesPageViewModel viewModel) : base()
-    {
-        // Hide the back arrow in the NavigationBar
-        MainThread.BeginInvokeOnMainThread(() => NavigationPage.SetHasNavigationBar(this, false));
-
-        BindingContext = viewModel;
-    }
-
 
     #region League Item Template
 
