@@ -58,6 +58,9 @@ namespace CALMEDOR
             services.AddTransient<LobbyPageViewModel>();
 
             // League chat, direct messages, lobby chat and league messages
+            services.AddTransient<LobbyChatPage>();
+            services.AddTransient<LobbyChatPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LobbyChatPage, typeof(LobbyChatPage));
 
             // Draft entry and draft room
 

@@ -1,42 +1,38 @@
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
+using CommunityToolkit.Mvvm.Messaging;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LobbyChatPage : ContentPage
     {
-        /// <summary>
-        /// Null whenever BindingContext is not a LobbyChatViewModel; the XAML sets one before
-        /// InitializeComponent returns, so the constructor can use it.
-        /// </summary>
-        LobbyChatViewModel ViewModel => BindingContext as LobbyChatViewModel;
-        public LobbyChatPage()
+        LobbyChatPageViewModel ViewModel => BindingContext as LobbyChatPageViewModel;
+        public LobbyChatPage(LobbyChatPageViewModel lobbyChatPageViewModel)
         {
             InitializeComponent();
-            
+            BindingContext = lobbyChatPageViewModel;
+
             ScrollToBottomOfChatMessages(this, new EventArgs());
         }
 
         protected void ScrollToBottomOfChatMessages(object sender, EventArgs e)
         {
-            // Only installs the callback; the view model decides when to scroll. Marshalled to the
-            // main thread because the callback may run off it. An empty list skips scrolling,
-            // avoiding index -1.
-            ViewModel.RefreshScrollDown = () =>
+            // Only installs the callback; the view model decides when to scroll by sending the
+            // last message after it replaces the list. Marshalled to the main thread because the
+            // callback may run off it. An empty list skips scrolling, avoiding index -1.
+            WeakReferenceMessenger.Default.Register<ChatRoomMessage>(this, (r, m) =>
             {
                 if(ViewModel.LobbyChatMessages.Count > 0)
                 {
-                    Device.BeginInvokeOnMainThread(() =>
+                    MainThread.BeginInvokeOnMainThread(() =>
                     {
-                        sflvMessages.ScrollTo(ViewModel.LobbyChatMessages[ViewModel.LobbyChatMessages.Count - 1], Syncfusion.ListView.XForms.ScrollToPosition.End, false);
+                        sflvMessages.ScrollTo(ViewModel.LobbyChatMessages[ViewModel.LobbyChatMessages.Count - 1], ScrollToPosition.End, false);
                     });
                 }
 
-            };
+            });
         }
     }
 }

@@ -22,7 +22,8 @@ namespace Syncfusion.Maui.ListView
     public enum AutoFitMode
     {
         None,
-        Height
+        Height,
+        DynamicHeight
     }
 
     public enum CachingStrategy
@@ -197,6 +198,10 @@ namespace Syncfusion.Maui.ListView
         public void ResetSwipeItem(bool animate = true)
         {
         }
+
+        /// <summary>Brings the item into view.</summary>
+        public void ScrollTo(object obj, ScrollToPosition position, bool disableAnimation = false)
+            => ScrollTo(obj, null, position, !disableAnimation);
 
         void ApplySelectionMode()
         {
