@@ -61,6 +61,21 @@ namespace CALMEDOR
             services.AddTransient<LobbyChatPage>();
             services.AddTransient<LobbyChatPageViewModel>();
             Routing.RegisterRoute(RouteNames.LobbyChatPage, typeof(LobbyChatPage));
+            services.AddTransient<LeagueChatPage>();
+            services.AddTransient<LeagueChatPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeagueChatPage, typeof(LeagueChatPage));
+            services.AddTransient<LeagueChatChannelPage>();
+            services.AddTransient<LeagueChatChannelPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeagueChatChannelPage, typeof(LeagueChatChannelPage));
+            services.AddTransient<CreateDirectMessageChatChannelPage>();
+            services.AddTransient<CreateDirectMessageChatChannelPageViewModel>();
+            Routing.RegisterRoute(RouteNames.CreateDirectMessageChatChannelPage, typeof(CreateDirectMessageChatChannelPage));
+            services.AddTransient<LeagueMessagesPage>();
+            services.AddTransient<LeagueMessagesPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeagueMessagesPage, typeof(LeagueMessagesPage));
+            services.AddTransient<ViewMessageThreadPage>();
+            services.AddTransient<ViewMessageThreadPageViewModel>();
+            Routing.RegisterRoute(RouteNames.ViewMessageThreadPage, typeof(ViewMessageThreadPage));
 
             // Draft entry and draft room
 

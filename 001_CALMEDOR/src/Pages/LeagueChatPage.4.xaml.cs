@@ -1,26 +1,16 @@
 using CommunityToolkit.Maui.Views;
-using CALMEDOR.Constants;
-using CALMEDOR.services;
 using CALMEDOR.Views;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.Messaging;
-using CALMEDOR.Models.Payloads;
 using Plugin.Maui.Audio;
 using Syncfusion.Maui.ListView;
-using CommunityToolkit.Maui.Layouts;
 using Syncfusion.Maui.Inputs;
-using CALMEDOR.Utils;
 using FFImageLoading.Maui;
 namespace CALMEDOR.Pages;
 public partial class LeagueChatPage : ContentPage
 {
-	public LeagueChatPage()
-	{
-		InitializeComponent();
-	}
-
 	private DataTemplate CreateLeagueChannelNotificationTemplate()
 	{
 		// The factory runs once per created row, so each row gets its own grid, image and handler

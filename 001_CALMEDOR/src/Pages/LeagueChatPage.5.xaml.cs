@@ -7,8 +7,10 @@ namespace CALMEDOR.Pages;
 
 public partial class LeagueChatPage : ContentPage
 {
-	private sealed partial class bec
+	private sealed partial class DirectMessageSwipeTemplateContent
 	{
+		internal LeagueChatPage root;
+
 		/// <summary>
 		/// Each call builds a new tree, so every row gets its own images and handlers. Two equal
 		/// star columns split the swipe area in half: mute at column 0, hide at column 1.
@@ -57,5 +59,36 @@ public partial class LeagueChatPage : ContentPage
 			grid3.Children.Add(grid2);
 			return grid3;
 		}
+	}
+
+	/// <summary>
+	/// One channel row: who is in the channel, when it was last posted to and the last message.
+	/// A tap on the row opens the channel.
+	/// </summary>
+	private class LeagueChannelItemTemplateContent
+	{
+		internal LeagueChatPage root;
+
+		internal object LoadDataTemplate()
+		{
+			var participants = new Label { FontAttributes = FontAttributes.Bold };
+			participants.SetBinding(Label.TextProperty, "ParticipantsList");
+			var sincePosted = new Label();
+			sincePosted.SetBinding(Label.TextProperty, "LastPostedMessage.SincePosted");
+			var preview = new Label { TextType = TextType.Html };
+			preview.SetBinding(Label.TextProperty, "LastPostedMessagePreview");
+
+			var row = new VerticalStackLayout { Padding = new Thickness(8, 6, 10, 0), Children = { participants, sincePosted, preview } };
+			var tap = new TapGestureRecognizer();
+			tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.OpenLeagueChatChannelCommand", source: root));
+			tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "ChatChannelID");
+			row.GestureRecognizers.Add(tap);
+			return row;
+		}
+	}
+
+	/// <summary>A direct message channel row looks like the league channel's.</summary>
+	private sealed class DirectMessageItemTemplateContent : LeagueChannelItemTemplateContent
+	{
 	}
 }

@@ -62,7 +62,7 @@ public partial class LeagueChatPage : ContentPage
 		leagueChannelIndex = -1;
 	}
 
-	private void lvLeagueChannel_SwipeEnded(Object sender, SwipeEndedEventArgs e)
+	private void lvLeagueChannel_SwipeEnded(Object sender, Syncfusion.Maui.ListView.SwipeEndedEventArgs e)
 	{
 		leagueChannelIndex = e.Index;
 
@@ -141,7 +141,7 @@ public partial class LeagueChatPage : ContentPage
 		dmChannelIndex = -1;
 	}
 
-	private void lvDMChannel_SwipeEnded(Object sender, SwipeEndedEventArgs e)
+	private void lvDMChannel_SwipeEnded(Object sender, Syncfusion.Maui.ListView.SwipeEndedEventArgs e)
 	{
 		dmChannelIndex = e.Index;
 

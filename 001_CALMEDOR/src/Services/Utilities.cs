@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.Json;
 
 namespace CALMEDOR.Services
 {
@@ -12,5 +13,10 @@ namespace CALMEDOR.Services
         public static string Base64Encode(string plainText) => Convert.ToBase64String(Encoding.UTF8.GetBytes(plainText ?? string.Empty));
 
         public static string Base64Decode(string base64EncodedData) => Encoding.UTF8.GetString(Convert.FromBase64String(base64EncodedData ?? string.Empty));
+
+        /// <summary>
+        /// The int a ResponseModel carries in Data, which System.Text.Json leaves as a JsonElement.
+        /// </summary>
+        public static int GetIntValueFromJsonKindObjectValue(object jsonKindObjectValue) => ((JsonElement)jsonKindObjectValue).GetInt32();
     }
 }

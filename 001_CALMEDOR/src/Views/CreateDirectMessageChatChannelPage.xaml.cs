@@ -1,19 +1,15 @@
 using CALMEDOR.ViewModels;
-using Syncfusion.ListView.XForms;
 
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CreateDirectMessageChatChannelPage : ContentPage
 	{
-		public CreateDirectMessageChatChannelPage ()
+		public CreateDirectMessageChatChannelPage (CreateDirectMessageChatChannelPageViewModel createDirectMessageChatChannelPageViewModel)
 		{
-			// Also creates the XAML-declared view model, whose commands the page's Appearing event
-			// triggers.
+			// The view model's commands are triggered by the page's Appearing event.
 			InitializeComponent ();
+			BindingContext = createDirectMessageChatChannelPageViewModel;
 		}
 	}
 }

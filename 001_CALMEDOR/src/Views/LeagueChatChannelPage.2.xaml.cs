@@ -1,12 +1,15 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Internals;
-using Xamarin.CommunityToolkit.Behaviors;
+using Microsoft.Maui.Controls.Internals;
+using CommunityToolkit.Maui.Behaviors;
 using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class LeagueChatChannelPage : ContentPage
     {
+        LeagueChatChannelPage CALMEDORLeagueChatChannelPage;
+        Syncfusion.Maui.ListView.SfListView sflvMessages;
+        DataTemplate RightSwipeTemplate;
+
         /// <summary>
         /// Builds the page in code: header row 40, content fills the rest, input row 74 overlaps
         /// it.
@@ -16,7 +19,7 @@ namespace CALMEDOR.Views
             var resources = Application.Current.Resources;
 
             var rootGrid = new Grid();
-            var messagesList = new Syncfusion.ListView.XForms.SfListView();
+            var messagesList = new Syncfusion.Maui.ListView.SfListView();
             var rightSwipeTemplate = new DataTemplate();
             var messageTemplate = new DataTemplate();
             var contentGrid = new Grid();
@@ -47,10 +50,9 @@ namespace CALMEDOR.Views
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = (Color)resources["Blue3"];
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new LeagueChatChannelViewModel();
 
             var appearingBehavior = new EventToCommandBehavior();
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             appearingBehavior.EventName = "Appearing";
             Behaviors.Add(appearingBehavior);
 
@@ -92,14 +94,14 @@ namespace CALMEDOR.Views
             backButton.Source = "arrow_left_white.png";
             backButton.VerticalOptions = LayoutOptions.Center;
             backButton.HorizontalOptions = LayoutOptions.Start;
-            backButton.BackgroundColor = Color.Transparent;
+            backButton.BackgroundColor = Colors.Transparent;
             backButton.Padding = new Thickness(0, 0, 30, 0);
             headerGrid.Children.Add(backButton);
 
             var titleLabel = new Label();
             Grid.SetColumn(titleLabel, 1);
             titleLabel.SetBinding(Label.TextProperty, "ChatChannelVM.Title");
-            titleLabel.TextColor = Color.White;
+            titleLabel.TextColor = Colors.White;
             titleLabel.FontSize = 17;
             titleLabel.FontAttributes = FontAttributes.Bold;
             titleLabel.HorizontalOptions = LayoutOptions.Center;
@@ -125,32 +127,29 @@ namespace CALMEDOR.Views
 
             Grid.SetRow(messagesList, 0);
             messagesList.AllowSwiping = true;
-            messagesList.SwipeStarted += ListView_SwipeStarted;
+            messagesList.SwipeStarting += ListView_SwipeStarted;
             messagesList.SwipeEnded += ListView_SwipeEnded;
             messagesList.HorizontalOptions = LayoutOptions.FillAndExpand;
             messagesList.VerticalOptions = LayoutOptions.StartAndExpand;
             messagesList.Margin = new Thickness(0, 10, 0, 0);
-            messagesList.SetValue(Layout.PaddingProperty, new Thickness(10, 10, 10, 5));
-            messagesList.AutoFitMode = Syncfusion.ListView.XForms.AutoFitMode.DynamicHeight;
-            messagesList.SetBinding(Syncfusion.ListView.XForms.SfListView.ItemsSourceProperty, "ChatMessages");
-            messagesList.SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple;
-            messagesList.SetValue(Syncfusion.ListView.XForms.SfListView.ListViewCachingStrategyProperty, Syncfusion.ListView.XForms.ListViewCachingStrategy.CreateNewTemplate);
+            messagesList.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(10, 10, 10, 5));
+            messagesList.AutoFitMode = Syncfusion.Maui.ListView.AutoFitMode.DynamicHeight;
+            messagesList.SetBinding(Syncfusion.Maui.ListView.SfListView.ItemsSourceProperty, "ChatMessages");
+            messagesList.SelectionMode = Syncfusion.Maui.ListView.SelectionMode.Multiple;
+            messagesList.SetValue(Syncfusion.Maui.ListView.SfListView.CachingStrategyProperty, Syncfusion.Maui.ListView.CachingStrategy.CreateNewTemplate);
 
             var swipeStartedBehavior = new EventToCommandBehavior();
-            swipeStartedBehavior.EventName = "SwipeStarted";
+            swipeStartedBehavior.EventName = "SwipeStarting";
             swipeStartedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "SwipeStartedCommand");
             messagesList.Behaviors.Add(swipeStartedBehavior);
 
-            var rightSwipeLoader = new RightSwipeTemplateLoader();
-            rightSwipeLoader.parentValues = new object[] { rightSwipeTemplate, messagesList, contentGrid, contentFrame, rootGrid, this };
-            rightSwipeLoader.root = this;
-            ((IDataTemplate)rightSwipeTemplate).LoadTemplate = rightSwipeLoader.LoadDataTemplate;
-            messagesList.RightSwipeTemplate = rightSwipeTemplate;
+            rightSwipeTemplate.LoadTemplate = LoadDataTemplate;
+            messagesList.EndSwipeTemplate = rightSwipeTemplate;
 
             var messageLoader = new MessageItemTemplateLoader();
             messageLoader.parentValues = new object[] { messageTemplate, messagesList, contentGrid, contentFrame, rootGrid, this };
             messageLoader.root = this;
-            ((IDataTemplate)messageTemplate).LoadTemplate = messageLoader.LoadDataTemplate;
+            messageTemplate.LoadTemplate = messageLoader.LoadDataTemplate;
             messagesList.ItemTemplate = messageTemplate;
 
             contentGrid.Children.Add(messagesList);
@@ -173,7 +172,7 @@ namespace CALMEDOR.Views
             var inputFrame = new Frame();
             Grid.SetRow(inputFrame, 1);
             Grid.SetColumn(inputFrame, 0);
-            inputFrame.SetAppThemeColor(Frame.BorderColorProperty, (Color)resources["SystemGray4Light"], (Color)resources["SystemGray4Dark"]);
+            inputFrame.SetAppThemeColor(Microsoft.Maui.Controls.Frame.BorderColorProperty, (Color)resources["SystemGray4Light"], (Color)resources["SystemGray4Dark"]);
             inputFrame.CornerRadius = 18;
             inputFrame.Margin = new Thickness(5, 12, 5, 16);
             inputFrame.Padding = new Thickness(3, 3, 3, 3);
@@ -190,18 +189,18 @@ namespace CALMEDOR.Views
             messageEntry.SetBinding(Entry.TextProperty, "Message");
             messageEntry.FontSize = 15;
             messageEntry.Placeholder = "Start typing...";
-            messageEntry.BackgroundColor = Color.Transparent;
+            messageEntry.BackgroundColor = Colors.Transparent;
             messageEntry.SetAppThemeColor(Entry.PlaceholderColorProperty, (Color)resources["SystemGray6Light"], (Color)resources["SystemGray6Dark"]);
             messageEntry.VerticalOptions = LayoutOptions.Center;
             messageEntry.HorizontalOptions = LayoutOptions.FillAndExpand;
             inputInnerGrid.Children.Add(messageEntry);
 
             var sendButton = new ImageButton();
-            sendButton.SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.VisualElement.CanBecomeFirstResponderProperty, true);
+            sendButton.SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.VisualElement.CanBecomeFirstResponderProperty, true);
             sendButton.SetBinding(ImageButton.CommandProperty, "AddMessageCommand");
             sendButton.Source = "icon_sendmessage.png";
             Grid.SetColumn(sendButton, 1);
-            sendButton.BackgroundColor = Color.Transparent;
+            sendButton.BackgroundColor = Colors.Transparent;
             sendButton.Margin = new Thickness(0, 0, 5, 0);
             sendButton.VerticalOptions = LayoutOptions.Center;
             sendButton.HorizontalOptions = LayoutOptions.End;

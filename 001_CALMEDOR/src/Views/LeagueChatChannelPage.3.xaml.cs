@@ -1,6 +1,4 @@
-using Xamarin.Forms;
-
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
 	public partial class LeagueChatChannelPage : ContentPage
 	{
@@ -12,7 +10,7 @@ namespace CALMEDOR.Views
 		{
 			var deleteImage = new Image
 			{
-				BackgroundColor = Color.Transparent,
+				BackgroundColor = Colors.Transparent,
 				HeightRequest = 26,
 				WidthRequest = 26,
 				Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("icon_trash.png")

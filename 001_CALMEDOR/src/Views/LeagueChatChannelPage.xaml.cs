@@ -1,28 +1,26 @@
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Views.TemplateSelectors;
-using Syncfusion.ListView.XForms;
+using Syncfusion.Maui.ListView;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueChatChannelPage : ContentPage
     {
         /// <summary>
-        /// Null when BindingContext is not a LeagueChatChannelViewModel; every member below that
+        /// Null when BindingContext is not a LeagueChatChannelPageViewModel; every member below that
         /// goes through it then throws NullReferenceException.
         /// </summary>
-        LeagueChatChannelViewModel ViewModel => BindingContext as LeagueChatChannelViewModel;
+        LeagueChatChannelPageViewModel ViewModel => BindingContext as LeagueChatChannelPageViewModel;
 
-        public LeagueChatChannelPage()
+        public LeagueChatChannelPage(LeagueChatChannelPageViewModel leagueChatChannelPageViewModel)
         {
             try
             {
                 InitializeComponent();
+                BindingContext = leagueChatChannelPageViewModel;
 
                 // Only stores the scroll callback on the view model; nothing scrolls until the
                 // view model invokes RefreshScrollDown.
@@ -43,9 +41,9 @@ namespace CALMEDOR.Views
                 {
                     // Posted to the main thread so the callback can be invoked from any thread,
                     // and the scroll runs after the pending list update.
-                    Device.BeginInvokeOnMainThread(() =>
+                    MainThread.BeginInvokeOnMainThread(() =>
                     {
-                        sflvMessages.ScrollTo(ViewModel.ChatMessages[ViewModel.ChatMessages.Count - 1], Syncfusion.ListView.XForms.ScrollToPosition.End, false);
+                        sflvMessages.ScrollTo(ViewModel.ChatMessages[ViewModel.ChatMessages.Count - 1], ScrollToPosition.End, false);
                     });
                 }
             };
@@ -62,22 +60,22 @@ namespace CALMEDOR.Views
                 ViewModel.DeleteMessage(message);
             }
 
-            sflvMessages.ResetSwipe(false);
+            sflvMessages.ResetSwipeItem(false);
         }
 
         private int itemIndex = -1;
         private Image deleteImage;
 
-        void ListView_SwipeStarted(System.Object sender, Syncfusion.ListView.XForms.SwipeStartedEventArgs e)
+        void ListView_SwipeStarted(System.Object sender, SwipeStartingEventArgs e)
         {
             // Occurs when swiping starts.
             itemIndex = -1;
         }
 
-        void ListView_SwipeEnded(System.Object sender, Syncfusion.ListView.XForms.SwipeEndedEventArgs e)
+        void ListView_SwipeEnded(System.Object sender, Syncfusion.Maui.ListView.SwipeEndedEventArgs e)
         {
             // Occurs when swiping end and also before swipeoffset animation starts.
-            itemIndex = e.ItemIndex;
+            itemIndex = e.Index;
         }
 
         void deleteImage_BindingContextChanged(object sender, EventArgs e)
@@ -88,12 +86,33 @@ namespace CALMEDOR.Views
             {
                 deleteImage = sender as Image;
 
-                var parent = deleteImage.Parent as Xamarin.Forms.View;
+                var parent = deleteImage.Parent as View;
 
                 parent.GestureRecognizers.Add(new TapGestureRecognizer()
                 {
                     Command = new Command(() => DeleteMessage())
                 });
+            }
+        }
+
+        /// <summary>
+        /// One message row: the author's team, the decoded text and how long ago it was posted.
+        /// </summary>
+        class MessageItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal LeagueChatChannelPage root;
+
+            internal object LoadDataTemplate()
+            {
+                var teamLabel = new Label { FontAttributes = FontAttributes.Bold };
+                teamLabel.SetBinding(Label.TextProperty, "Author.TeamName");
+                var messageLabel = new Label();
+                messageLabel.SetBinding(Label.TextProperty, "MessageBodyDecoded");
+                var sincePostedLabel = new Label { FontSize = 12 };
+                sincePostedLabel.SetBinding(Label.TextProperty, "SincePosted");
+
+                return new VerticalStackLayout { Padding = new Thickness(0, 5, 0, 5), Children = { teamLabel, messageLabel, sincePostedLabel } };
             }
         }
     }

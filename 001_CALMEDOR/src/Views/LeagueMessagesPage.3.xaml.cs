@@ -1,10 +1,8 @@
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
     using CALMEDOR.ViewModels;
 
-    public partial class LeagueMessagesPage : Xamarin.Forms.ContentPage
+    public partial class LeagueMessagesPage : ContentPage
     {
         /// <summary>
         /// Builds the page in code; every binding path resolves against the page's BindingContext,
@@ -13,7 +11,7 @@ namespace CALMEDOR.Views
         private void BuildLayout()
         {
             var backButton = new Button { Text = "Back", HorizontalOptions = LayoutOptions.Start };
-            backButton.SetBinding(Button.CommandProperty, nameof(LeagueMessagesViewModel.BackCommand));
+            backButton.SetBinding(Button.CommandProperty, nameof(LeagueMessagesPageViewModel.BackCommand));
 
             var titleLabel = new Label { FontAttributes = FontAttributes.Bold, HorizontalOptions = LayoutOptions.Center };
             // Unlike the other bindings, these paths go through LeagueMessagesPageVM, so they only
@@ -22,18 +20,18 @@ namespace CALMEDOR.Views
             titleLabel.SetBinding(Label.TextColorProperty, "LeagueMessagesPageVM.MessageBoardTextColor");
 
             var messagesList = new ListView { HasUnevenRows = true, VerticalOptions = LayoutOptions.FillAndExpand };
-            messagesList.SetBinding(ListView.ItemsSourceProperty, nameof(LeagueMessagesViewModel.LeagueMessages));
+            messagesList.SetBinding(ListView.ItemsSourceProperty, nameof(LeagueMessagesPageViewModel.LeagueMessages));
 
             var subjectEntry = new Entry();
             // TwoWay pushes typed subject and body back to the view model, which the submit
             // command reads.
-            subjectEntry.SetBinding(Entry.TextProperty, nameof(LeagueMessagesViewModel.MessageSubject), BindingMode.TwoWay);
+            subjectEntry.SetBinding(Entry.TextProperty, nameof(LeagueMessagesPageViewModel.MessageSubject), BindingMode.TwoWay);
 
             var bodyEditor = new Editor { HeightRequest = 120 };
-            bodyEditor.SetBinding(Editor.TextProperty, nameof(LeagueMessagesViewModel.MessageBody), BindingMode.TwoWay);
+            bodyEditor.SetBinding(Editor.TextProperty, nameof(LeagueMessagesPageViewModel.MessageBody), BindingMode.TwoWay);
 
             var submitButton = new Button { Text = "Submit" };
-            submitButton.SetBinding(Button.CommandProperty, nameof(LeagueMessagesViewModel.SubmitMessageCommand));
+            submitButton.SetBinding(Button.CommandProperty, nameof(LeagueMessagesPageViewModel.SubmitMessageCommand));
 
             // Child order sets the on-screen order from top to bottom.
             Content = new StackLayout

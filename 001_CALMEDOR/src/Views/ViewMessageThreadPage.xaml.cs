@@ -1,24 +1,19 @@
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.Forms.Internals;
-using MvvmHelpers.Commands;
-using Xamarin.CommunityToolkit.Behaviors;
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ViewMessageThreadPage : ContentPage
     {
 
         /// <summary>
-        /// Binding context, the view model, is set in XAML, so this constructor only loads the
-        /// markup.
+        /// The view model comes in through the constructor.
         /// </summary>
-        public ViewMessageThreadPage()
+        public ViewMessageThreadPage(ViewMessageThreadPageViewModel viewMessageThreadPageViewModel)
         {
-            // The Appearing event is forwarded to PageAppearingCommand through a behavior declared
+            // The Appearing event is forwarded to AppearingCommand through a behavior declared
             // in XAML.
             InitializeComponent();
+            BindingContext = viewMessageThreadPageViewModel;
         }
     }
 }

@@ -123,6 +123,9 @@ namespace Syncfusion.Maui.ListView
         public static readonly BindableProperty StartSwipeTemplateProperty =
             BindableProperty.Create(nameof(StartSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
+        public static readonly BindableProperty EndSwipeTemplateProperty =
+            BindableProperty.Create(nameof(EndSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
+
         public static readonly BindableProperty CachingStrategyProperty =
             BindableProperty.Create(nameof(CachingStrategy), typeof(CachingStrategy), typeof(SfListView), CachingStrategy.RecycleTemplate);
 
@@ -179,6 +182,12 @@ namespace Syncfusion.Maui.ListView
         {
             get => (DataTemplate)GetValue(StartSwipeTemplateProperty);
             set => SetValue(StartSwipeTemplateProperty, value);
+        }
+
+        public DataTemplate EndSwipeTemplate
+        {
+            get => (DataTemplate)GetValue(EndSwipeTemplateProperty);
+            set => SetValue(EndSwipeTemplateProperty, value);
         }
 
         public CachingStrategy CachingStrategy
