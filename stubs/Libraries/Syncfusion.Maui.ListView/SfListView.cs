@@ -22,7 +22,8 @@ namespace Syncfusion.Maui.ListView
     public enum AutoFitMode
     {
         None,
-        Height
+        Height,
+        DynamicHeight
     }
 
     public enum CachingStrategy
@@ -122,6 +123,9 @@ namespace Syncfusion.Maui.ListView
         public static readonly BindableProperty StartSwipeTemplateProperty =
             BindableProperty.Create(nameof(StartSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
+        public static readonly BindableProperty EndSwipeTemplateProperty =
+            BindableProperty.Create(nameof(EndSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
+
         public static readonly BindableProperty CachingStrategyProperty =
             BindableProperty.Create(nameof(CachingStrategy), typeof(CachingStrategy), typeof(SfListView), CachingStrategy.RecycleTemplate);
 
@@ -180,6 +184,12 @@ namespace Syncfusion.Maui.ListView
             set => SetValue(StartSwipeTemplateProperty, value);
         }
 
+        public DataTemplate EndSwipeTemplate
+        {
+            get => (DataTemplate)GetValue(EndSwipeTemplateProperty);
+            set => SetValue(EndSwipeTemplateProperty, value);
+        }
+
         public CachingStrategy CachingStrategy
         {
             get => (CachingStrategy)GetValue(CachingStrategyProperty);
@@ -197,6 +207,10 @@ namespace Syncfusion.Maui.ListView
         public void ResetSwipeItem(bool animate = true)
         {
         }
+
+        /// <summary>Brings the item into view.</summary>
+        public void ScrollTo(object obj, ScrollToPosition position, bool disableAnimation = false)
+            => ScrollTo(obj, null, position, !disableAnimation);
 
         void ApplySelectionMode()
         {
