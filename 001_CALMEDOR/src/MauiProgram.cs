@@ -60,6 +60,13 @@ namespace CALMEDOR
             // League chat, direct messages, lobby chat and league messages
 
             // Draft entry and draft room
+            services.AddSingleton<Plugin.Maui.Audio.IAudioManager, Plugin.Maui.Audio.AudioManager>();
+            services.AddTransient<DraftEntryPage>();
+            services.AddTransient<DraftEntryPageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftEntryPage, typeof(DraftEntryPage));
+            services.AddTransient<DraftRoomPage>();
+            services.AddTransient<DraftRoomPageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftRoomPage, typeof(DraftRoomPage));
 
             // Draft room admin mode and the PlayerOne draft room
 

@@ -1,7 +1,6 @@
 using Microsoft.Maui.Controls;
 using CommunityToolkit.Maui.Views;
 using CALMEDOR.Communications;
-using CALMEDOR.Enums;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Controls.Shapes;

@@ -50,3 +50,11 @@ public partial class DraftPausedPopup : PopupPage
         _taskCompletionSource.SetResult("Closed");
     }
 }
+
+/// <summary>
+/// The paused draft states that the popup tells apart (DraftCurrentState 4 is the overnight pause).
+/// </summary>
+public enum DraftRoomDoorTeamDraftRoomState
+{
+    DRAFT_STATE_WEEKLY_OFF = 4
+}

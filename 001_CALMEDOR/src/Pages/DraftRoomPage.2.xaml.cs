@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Controls;
-using CALMEDOR.Models;
 using System.Text.Json;
 namespace CALMEDOR.Pages;
 

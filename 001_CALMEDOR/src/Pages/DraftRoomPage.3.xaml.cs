@@ -1,10 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
-using Converters;
-using FFImageLoading.Views;
 using CALMEDOR;
 using CALMEDOR.Communications;
-using CALMEDOR.EFDomain;
-using CALMEDOR.ServerDTO.DTO;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;

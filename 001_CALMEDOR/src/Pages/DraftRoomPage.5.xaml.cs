@@ -4,7 +4,7 @@ using Microsoft.Maui.Controls;
 
 namespace CALMEDOR.Pages
 {
-    public class DraftRoomPage : ContentPage
+    public partial class DraftRoomPage : ContentPage
     {
         /// <summary>
         /// Built once per page and shared by every row of the queue list.
@@ -16,7 +16,7 @@ namespace CALMEDOR.Pages
             // Row controls sit inside a DataTemplate whose BindingContext is the queued player, so
             // commands must be found by walking up to the nearest ancestor whose BindingContext is
             // a DraftRoomPageViewModel.
-            return new Binding(path, source: new RelativeSource(RelativeSourceMode.FindAncestorBindingContext, typeof(DraftRoomPageViewModel)));
+            return new Binding(path, source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(DraftRoomPageViewModel)));
         }
 
         private static DataTemplate CreateQueuedPlayerTemplate()

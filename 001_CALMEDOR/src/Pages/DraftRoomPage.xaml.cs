@@ -1,5 +1,3 @@
-using CALMEDOR.Resources.Localization;
-using CALMEDOR.Shared.Models;
 using CALMEDOR.ViewModels;
 
 using CommunityToolkit.Mvvm.Messaging;
@@ -24,6 +22,8 @@ public partial class DraftRoomPage : ContentPage
         BindingContext = draftRoomPageViewModel;
 
         vm = draftRoomPageViewModel;
+
+        queueListView.ItemTemplate = queuedPlayerTemplate;
 
         // Receives messages from the ViewModel.
         WeakReferenceMessenger.Default.Register<string>(this, (r, messageCode) =>

@@ -1,11 +1,9 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using CALMEDOR.Common;
 using CALMEDOR.Communications;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
-using Mopups.PreBaked.PageModels.Base;
 using Mopups.Services;
 using System;
 using System.Collections.Generic;

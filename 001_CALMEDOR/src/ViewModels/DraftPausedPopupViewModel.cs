@@ -2,19 +2,17 @@ namespace CALMEDOR.ViewModels
 {
     using MvvmHelpers;
     using MvvmHelpers.Commands;
-    using Rg.Plugins.Popup.Services;
+    using Mopups.Services;
     using System;
-    using Xamarin.Essentials;
-    using Xamarin.Forms;
 
     /// <summary>
     /// View model for the popup shown when a draft is paused; its only action closes it.
     /// </summary>
-    public class DraftPausedPopupViewModel : ViewModelBase
+    public class DraftPausedPausedPopupViewModel : MvvmHelpers.BaseViewModel
     {
         public AsyncCommand CloseCommand { get; }
 
-        public DraftPausedPopupViewModel()
+        public DraftPausedPausedPopupViewModel()
         {
             Title = "Draft Paused";
 
@@ -25,7 +23,7 @@ namespace CALMEDOR.ViewModels
         private async System.Threading.Tasks.Task Close()
         {
             // Pops the top popup, assumed to be this one.
-            await PopupNavigation.Instance.PopAsync(true);
+            await MopupService.Instance.PopAsync(true);
         }
     }
 }

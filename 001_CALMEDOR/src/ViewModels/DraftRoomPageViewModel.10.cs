@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
-using CALMEDOR.ModalPopups;
 using CALMEDOR.Services;
 using Plugin.Maui.Audio;
 using System.Runtime.CompilerServices;
@@ -9,7 +8,6 @@ using System.Runtime.CompilerServices;
 namespace CALMEDOR.ViewModels
 {
     [QueryProperty(nameof(LTUID), nameof(LTUID))]
-    [ObservableObject]
     public partial class DraftRoomPageViewModel : BaseViewModel
     {
         public enum SoundEffect
@@ -17,6 +15,15 @@ namespace CALMEDOR.ViewModels
             DraftStarted,
             UserIsOnTheClock,
             FifteenSecondsLeftForUsersPick
+        }
+
+        /// <summary>
+        /// The draft room event types that applyDraftRoomEvents reads (EventTypeID).
+        /// </summary>
+        public enum DraftRoomEventType
+        {
+            Drafting = 1,
+            ReActivating = 2
         }
 
         public async Task CancelTimersAsync()
@@ -59,7 +66,7 @@ namespace CALMEDOR.ViewModels
                 }, null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
 
                 SiteSettings._refreshChatMessagesTimer = new System.Threading.Timer((s) => {
-                    if (keepRunningTimerFunctions && PlayerViewMode == (int)PlayerViewModes.Chat)
+                    if (keepRunningTimerFunctions && PlayerViewMode == 5)
                         _ = refreshChatMessages();
                     if (!keepRunningTimerFunctions)
                         timerFunctionsStopped = true;
@@ -97,7 +104,7 @@ namespace CALMEDOR.ViewModels
                     // false after a cancel and stopping again relies on CancelTimersAsync
                     // disposing the timers.
                     SiteSettings._refreshDraftStateTimer = new System.Threading.Timer(async (s) => await refreshDraftState(), null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
-                    SiteSettings._refreshChatMessagesTimer = new System.Threading.Timer(async (s) => { if (PlayerViewMode == (int)PlayerViewModes.Chat) await refreshChatMessages(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+                    SiteSettings._refreshChatMessagesTimer = new System.Threading.Timer(async (s) => { if (PlayerViewMode == 5) await refreshChatMessages(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
                     SiteSettings._refreshDraftOrderTimer = new System.Threading.Timer(async (s) => { if (DraftRoomVM.DraftStateInfo.DraftCurrentState != 0 || DraftRoomVM.DraftOrderNotificationSent || DraftOrderHasBeenSet) return; await checkIfDraftOrderSet(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(20));
                     timerFunctionsStopped = false;
                 }

@@ -4,17 +4,13 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using FFImageLoading;
-using FFImageLoading.Work;
 using CALMEDOR;
-using CALMEDOR.Classes;
 using CALMEDOR.Communications;
-using CALMEDOR.Database;
 using CALMEDOR.Views;
 using Microsoft.VisualBasic;
 using Mopups.Services;
 using Newtonsoft.Json;
 using Plugin.Firebase.CloudMessaging;
-using Plugin.Firebase.CloudMessaging.EventArgs;
 using System;
 
 namespace CALMEDOR.ViewModels

@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.ApplicationModel;
-using CALMEDOR.Helpers;
 using Syncfusion.Maui.ListView;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
@@ -11,7 +10,6 @@ using Microsoft.Maui.Layouts;
 namespace CALMEDOR.ViewModels
 {
     [QueryProperty(nameof(LTUID), nameof(LTUID))]
-    [ObservableObject]
     public partial class DraftRoomPageViewModel : BaseViewModel
     {
         /// <summary>

@@ -12,15 +12,13 @@ using System.Diagnostics;
 using CALMEDOR.Communications;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using FFImageLoading.Extensions;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
 using Mopups.Services;
-using Mopups.PreBaked.PageModels;
 
 namespace CALMEDOR.ViewModels
 {
-    public partial class DraftRoomPageViewModel : BaseViewModel, INotifyPropertyChanged
+    public partial class DraftRoomPageViewModel : BaseViewModel
     {
         #region Relay Commands
 
@@ -237,7 +235,7 @@ namespace CALMEDOR.ViewModels
             PlayerViewMode = 5;
         }
 
-        private async void refreshChatMessages()
+        private async Task refreshChatMessages()
         {
             try
             {
@@ -360,7 +358,7 @@ namespace CALMEDOR.ViewModels
         [RelayCommand]
         private async Task DisappearingAsync()
         {
-            await stopAllTimerFunctions();
+            await CancelTimersAsync();
         }
 
         private async void setupTimerFunctions()
@@ -391,29 +389,6 @@ namespace CALMEDOR.ViewModels
                 }
                 timerFunctionsStopped = true;
             });
-
-            //Here we provide a simple loop for any pending event proessing
-            //Process pending draft events in queue
-            _ = Task.Run(async () =>
-            {
-                while (keepRunningTimerFunctions)
-                {
-                    try
-                    {
-                        if (DraftEvents.Count > 0)
-                        {
-                            // Dequeue next draft event
-                            DraftRoomMobileVM_DraftRoomEvent evt = null;
-                            // TryDequeue suits a concurrent queue; events are handled one at a
-                            // time, one per second at most.
-                            DraftEvents.TryDequeue(out evt);
-                            if (evt != null) { await processDraftRoomEvent(evt); }
-                        }
-                    }
-                    catch (Exception ex) { }
-                    await Task.Delay(1000);
-                }
-            });
         }
 
         public async void restartTimerFunctions()
@@ -443,7 +418,7 @@ namespace CALMEDOR.ViewModels
 
         #region Privates Methods
 
-        private async void refreshDraftState()
+        private async Task refreshDraftState()
         {
             // Polls come every second but this method awaits a network call; the flag makes a new
             // poll skip rather than overlap one still in progress.
@@ -499,7 +474,7 @@ namespace CALMEDOR.ViewModels
             }
         }
 
-        private async void checkIfDraftOrderSet()
+        private async Task checkIfDraftOrderSet()
         {
             if (await calmedorWebService.GetDraftOrderSetState(new DraftRoomInputModel(DraftRoomVM.LeagueID)))
             {

@@ -5,7 +5,6 @@ using CALMEDOR.Services;
 using CALMEDOR.Views;
 using Mopups.Enums;
 using Mopups.Services;
-using Plugin.Firebase.Auth;
 using Plugin.Maui.Audio;
 using Syncfusion.Maui.ListView;
 using System.Collections.ObjectModel;

@@ -193,6 +193,9 @@ namespace Syncfusion.Maui.ListView
 
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded { add { } remove { } }
 
+        // No item can be dragged without a screen, so this is never raised.
+        public event EventHandler<ItemDraggingEventArgs> ItemDragging { add { } remove { } }
+
         /// <summary>Closes an open swipe view; none is ever open without a screen.</summary>
         public void ResetSwipeItem(bool animate = true)
         {
