@@ -97,6 +97,13 @@ namespace CALMEDOR
             Routing.RegisterRoute(RouteNames.ViewMessageThreadPage, typeof(ViewMessageThreadPage));
 
             // Draft entry and draft room
+            services.AddSingleton<Plugin.Maui.Audio.IAudioManager, Plugin.Maui.Audio.AudioManager>();
+            services.AddTransient<DraftEntryPage>();
+            services.AddTransient<DraftEntryPageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftEntryPage, typeof(DraftEntryPage));
+            services.AddTransient<DraftRoomPage>();
+            services.AddTransient<DraftRoomPageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftRoomPage, typeof(DraftRoomPage));
 
             // Draft room admin mode and the PlayerOne draft room
 
