@@ -11,10 +11,16 @@ namespace CALMEDOR
         private readonly AppShell appShell;
         private readonly IFFPCWebService calmedorWebService;
 
+        /// <summary>
+        /// The app's services, for pages that resolve their view model themselves.
+        /// </summary>
+        public static IServiceProvider ServiceProvider { get; private set; }
+
         public App(AppShell appShell,IFFPCWebService calmedorWebService, IServiceProvider serviceProvider)
         {
             this.appShell = appShell;
             this.calmedorWebService = calmedorWebService;
+            ServiceProvider = serviceProvider;
 
             try
             {

@@ -64,6 +64,9 @@ namespace CALMEDOR
             // Draft room admin mode and the PlayerOne draft room
 
             // Set lineup, edit lineup, moves, player card, lineup import and export
+            services.AddTransient<SetLineupPage>();
+            services.AddTransient<SetLineupPageViewModel>();
+            Routing.RegisterRoute(RouteNames.SetLineupPage, typeof(SetLineupPage));
 
             // Weekly and playoff challenge lineups, adding players, the PlayerOne lineup
 

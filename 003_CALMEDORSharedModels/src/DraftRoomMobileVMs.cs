@@ -10,6 +10,7 @@ namespace CALMEDOR.Communications
         public int UsersTeamID { get; set; }
         public string LeagueName { get; set; }
         public string UsersTeamName { get; set; }
+        public bool ChopLeague { get; set; }
         // General data
         public string NavLeagueTeamDescription { get; set; }
 

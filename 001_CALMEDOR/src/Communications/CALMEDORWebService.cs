@@ -928,6 +928,13 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
         return responseModel.Data.ToString();
     }
 
+    public async Task<bool> CommishMessageInteract(MessageInteractInputModel inputModel)
+    {
+        var payload = @"{""SiteUserID"": """ + inputModel.SiteUserID.ToString() + @""",""LeagueID"": """ + inputModel.LeagueID.ToString() + @""",""MessageText"": """ + JsonString(inputModel.MessageText) + @""",""MessageType"": """ + inputModel.MessageType.ToString() + @"""}";
+        var responseModel = await GetResponseModelNewtonsoft("Team/CommishMessageInteractVM", payload);
+        return Convert.ToBoolean(responseModel.Data);
+    }
+
     public async Task<LineupViewModelForMobile> GetTeamLineup(TeamRosterInputModel inputModel)
     {
         var payload = @"{""leagueID"": """ + inputModel.LeagueID.ToString() + @""",""teamID"": """ + inputModel.TeamID.ToString() + @""",""nflWeek"": """ + inputModel.NFLWeek.ToString() + @""",""superflexLeague"": """ + inputModel.SuperflexLeague.ToString() + @"""}";

@@ -141,6 +141,7 @@ namespace CALMEDOR.Communications
 
         Task<LeagueDetailsVMForMobile> GetLeagueDetailsVMForMobile(LeagueDetailsInputModel inputModel);
         Task<string> GetCommishMsg(LeagueInputModel inputModel);
+        Task<bool> CommishMessageInteract(MessageInteractInputModel inputModel);
         Task<LineupViewModelForMobile> GetTeamLineup(TeamRosterInputModel inputModel);
         Task<LineupSwapViewModelForMobile> GetTeamLineupSwapActions(TeamRosterSwapInputModel inputModel);
         Task<LineupSwapViewModelForMobile> GetTeamLineupSwapActionsForStartingSlot(TeamRosterSwapInputModel inputModel);

@@ -16,6 +16,7 @@ namespace CALMEDOR.Communications
         public List<RosteredPlayerViewModel> BenchPlayers { get; set; }
         public List<RosteredPlayerViewModel> InjuredReserves { get; set; }
         public List<string> DynastyDraftPicksSummary { get; set; }
+        public bool AreGamesLocked { get; set; }
         /// <summary>
         /// Lists start empty, and PlayerTerminatedThisWeek starts as a blank player rather than
         /// null, so bindings don't meet null collections.

@@ -1,4 +1,5 @@
 using Microsoft.Maui.Controls;
+using CommunityToolkit.Maui.Core;
 using CALMEDOR.Communications; // For RosteredPlayerViewModel
 using CALMEDOR.ViewModels; // For SetLineupPageViewModel
 using System.Linq; // Added for Any()

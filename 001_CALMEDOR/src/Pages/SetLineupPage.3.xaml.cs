@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Models;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Graphics;

@@ -1,7 +1,7 @@
+using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
-using CALMEDOR.Enums;
 using CALMEDOR.ViewModels;
 using CALMEDOR.Views;
 
@@ -23,6 +23,107 @@ public partial class SetLineupPage : ContentPage
         // BindingContext is set after the state is chosen, so any state setters apply before
         // bindings resolve against the view model.
         this.BindingContext = vm;
+    }
+
+    /// <summary>
+    /// The page has no XAML: the layout is built here, in the plainest form, from the view
+    /// model's sections (league and team, roster warning, starters, bench, IR and the lineup
+    /// actions). Appearing and Disappearing run the view model's page commands.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        Title = "Set Lineup";
+        Behaviors.Add(new EventToCommandBehavior { EventName = nameof(Appearing) });
+        ((EventToCommandBehavior)Behaviors[0]).SetBinding(EventToCommandBehavior.CommandProperty, nameof(SetLineupPageViewModel.PageAppearingCommand));
+        Behaviors.Add(new EventToCommandBehavior { EventName = nameof(Disappearing) });
+        ((EventToCommandBehavior)Behaviors[1]).SetBinding(EventToCommandBehavior.CommandProperty, nameof(SetLineupPageViewModel.PageDisappearingCommand));
+
+        static Label BoundLabel(string path, string commandPath = null)
+        {
+            var label = new Label();
+            label.SetBinding(Label.TextProperty, path);
+            if (commandPath != null)
+            {
+                var tap = new TapGestureRecognizer();
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);
+                label.GestureRecognizers.Add(tap);
+            }
+            return label;
+        }
+
+        static Button CommandButton(string text, string commandPath)
+        {
+            var button = new Button { Text = text };
+            button.SetBinding(Button.CommandProperty, commandPath);
+            return button;
+        }
+
+        // Bench and IR rows: the position button moves the player, the name opens the card.
+        static DataTemplate RosteredPlayerTemplate() => new(() =>
+        {
+            static Binding PageBinding(string path) =>
+                new(path, source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(SetLineupPageViewModel)));
+
+            var moveButton = new Button();
+            moveButton.SetBinding(Button.TextProperty, nameof(RosteredPlayerViewModel.BenchPositionLabel));
+            moveButton.SetBinding(Button.CommandProperty, PageBinding(nameof(SetLineupPageViewModel.MovePlayerCommand)));
+            moveButton.SetBinding(Button.CommandParameterProperty, ".");
+
+            var nameLabel = new Label();
+            nameLabel.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.FirstInitialAndLastName));
+            var cardTap = new TapGestureRecognizer();
+            cardTap.SetBinding(TapGestureRecognizer.CommandProperty, PageBinding(nameof(SetLineupPageViewModel.ShowPlayerCardCommand)));
+            cardTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+            nameLabel.GestureRecognizers.Add(cardTap);
+
+            var positionLabel = new Label();
+            positionLabel.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.NFLTeamAndPositionLabel));
+
+            return new HorizontalStackLayout { moveButton, nameLabel, positionLabel };
+        });
+
+        var starters = new VerticalStackLayout();
+        BindableLayout.SetItemTemplate(starters, CreateStartingSlotTemplate());
+        starters.SetBinding(BindableLayout.ItemsSourceProperty, nameof(SetLineupPageViewModel.StartingLineup));
+        starters.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowStarters));
+
+        var bench = new VerticalStackLayout();
+        BindableLayout.SetItemTemplate(bench, RosteredPlayerTemplate());
+        bench.SetBinding(BindableLayout.ItemsSourceProperty, nameof(SetLineupPageViewModel.Bench));
+
+        var injuredReserves = new VerticalStackLayout();
+        BindableLayout.SetItemTemplate(injuredReserves, RosteredPlayerTemplate());
+        injuredReserves.SetBinding(BindableLayout.ItemsSourceProperty, nameof(SetLineupPageViewModel.InjuredReserves));
+        injuredReserves.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowIRSection));
+
+        var rosterViolation = BoundLabel(nameof(SetLineupPageViewModel.IRRosterViolationMessage));
+        rosterViolation.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowRosterViolationMessage));
+
+        var lineup = new VerticalStackLayout
+        {
+            rosterViolation,
+            starters,
+            BoundLabel(nameof(SetLineupPageViewModel.BenchHeading)),
+            bench,
+            injuredReserves,
+            new HorizontalStackLayout
+            {
+                CommandButton("Edit Lineup", nameof(SetLineupPageViewModel.EditLineupCommand)),
+                CommandButton("Drop", nameof(SetLineupPageViewModel.DropPlayerCommand)),
+                CommandButton("Manage IR", nameof(SetLineupPageViewModel.ManageIRCommand)),
+            },
+        };
+        lineup.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowLineup));
+
+        Content = new ScrollView
+        {
+            Content = new VerticalStackLayout
+            {
+                BoundLabel("ViewingLeague.NavLeagueTeamDescription", nameof(SetLineupPageViewModel.ShowLeaguesModalCommand)),
+                BoundLabel("ViewingLeagueTeamDetails.TeamName", nameof(SetLineupPageViewModel.ShowLeagueTeamsModalCommand)),
+                lineup,
+            },
+        };
     }
 
     /// <summary>

@@ -1,10 +1,8 @@
 using System.Threading.Tasks;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeamSelectorPopup : PopupPage
@@ -13,9 +11,10 @@ namespace CALMEDOR.Views
 
         public Task<string> PopupClosedTask { get { return _taskCompletionSource.Task; } }
 
-        public TeamSelectorPopup()
+        public TeamSelectorPopup(TeamSelectorPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
             CloseWhenBackgroundIsClicked = false;
         }
 

@@ -5,17 +5,15 @@ using System.Threading.Tasks;
 
 using MvvmHelpers;
 using MvvmHelpers.Commands;
-using Xamarin.Essentials;
-using Xamarin.Forms;
 
-using CALMEDOR.Views;
-using CALMEDOR.Services;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 
 namespace CALMEDOR.ViewModels
 {
-    public class SetLineupViewModel : ViewModelBase
+    public class SetLineupPageViewModel : MvvmHelpers.BaseViewModel
     {
+        private readonly IFFPCWebService calmedorWebService;
+
         public bool doNotRefresh;
         bool networkConnectionFound = true;
         bool keepRunningTimerFunctions = true;
@@ -289,6 +287,7 @@ namespace CALMEDOR.ViewModels
         public ObservableRangeCollection<RosteredPlayerViewModel> Bench { get; set; }
         public ObservableRangeCollection<RosteredPlayerViewModel> InjuredReserves { get; set; }
         public ObservableRangeCollection<string> DynastyDraftPicksSummary { get; set; }
+        public LineupViewModelForMobile Lineup { get; set; } = new LineupViewModelForMobile();
 
         public AsyncCommand PageAppearingCommand { get; }
         public AsyncCommand PageDisappearingCommand { get; }
@@ -308,11 +307,13 @@ namespace CALMEDOR.ViewModels
         public AsyncCommand DropPlayerCommand { get; }
         public AsyncCommand ManageIRCommand { get; }
         public AsyncCommand CreateTradeOfferCommand { get; }
-        public AsyncCommand<RosteredPlayerViewModel> PlayerCardCommand { get; }
+        public AsyncCommand<RosteredPlayerViewModel> ShowPlayerCardCommand { get; }
         public AsyncCommand<RosteredPlayerViewModel> MovePlayerCommand { get; }
+        public AsyncCommand<StartingLineupSlotViewModel> StartingSlotMoveActionCommand { get; }
 
-        public SetLineupViewModel()
+        public SetLineupPageViewModel(IFFPCWebService calmedorWebService)
         {
+            this.calmedorWebService = calmedorWebService;
             Title = "Set Lineup";
             StartingLineup = new ObservableRangeCollection<StartingLineupSlotViewModel>();
             Bench = new ObservableRangeCollection<RosteredPlayerViewModel>();
@@ -336,8 +337,9 @@ namespace CALMEDOR.ViewModels
             TerminatePlayerCommand = new AsyncCommand(TerminatePlayer);
             DropPlayerCommand = new AsyncCommand(DropPlayer);
             ManageIRCommand = new AsyncCommand(ManageIR);
-            PlayerCardCommand = new AsyncCommand<RosteredPlayerViewModel>(ShowPlayerCard);
+            ShowPlayerCardCommand = new AsyncCommand<RosteredPlayerViewModel>(ShowPlayerCard);
             MovePlayerCommand = new AsyncCommand<RosteredPlayerViewModel>(MovePlayer);
+            StartingSlotMoveActionCommand = new AsyncCommand<StartingLineupSlotViewModel>(StartingSlotMoveAction);
         }
 
         async Task Appearing()
@@ -369,23 +371,21 @@ namespace CALMEDOR.ViewModels
                     ShowLineup = false;
 
                     // The nav list must be loaded before updateViewForSelectedLeague, which looks
-                    // up the current league in it by App.ltuid; the previous/next/modal commands
+                    // up the current league in it by SiteSettings.LTUID; the previous/next/modal commands
                     // also depend on it.
-                    UsersTeamsForNav = (await CALMEDORWebAPIService.GetUsersTeamsForNav(new SessVarsInputModel(App.sessionID))).ToList();
+                    UsersTeamsForNav = (await calmedorWebService.GetUsersTeamsForNav(new SessVarsInputModel(SiteSettings.SessionID))).ToList();
                     await updateViewForSelectedLeague();
                     await updateUnreadChatMessageStatus();
 
                     // Only started on a refreshing appearance, so a return with doNotRefresh set
                     // relies on the timer still running from before.
                     setupTimerFunctions();
-                    Plugin.GoogleAnalytics.GoogleAnalytics.Current.Tracker.SendView("Mobile - Set Lineup");
                 }
             }
             catch (Exception ex)
             {
-                // Any failure while loading is logged and swallowed; the finally block still
-                // clears IsBusy so the page does not stay in the busy state.
-                await CALMEDORWebAPIService.WriteToAppErrorLog(new AppErrorReport("SetLineup", "Appearing", string.Empty, string.Empty, ex.Message));
+                // Any failure while loading is swallowed; the finally block still clears IsBusy
+                // so the page does not stay in the busy state.
             }
             finally
             {
@@ -409,12 +409,12 @@ namespace CALMEDOR.ViewModels
             // endpoint.
             if (timerFunctionsStopped)
             {
-                // Timer function that checks for unread league chat messages every 15 seconds
-                Device.StartTimer(TimeSpan.FromSeconds(15), () =>
+                // Timer function that checks for unread league chat messages every 15 seconds.
+                // It is kept in SiteSettings so that App.OnSleep can dispose it.
+                SiteSettings._refreshUnreadChatMessagesOnSetLineupStatusTimer = new Timer((s) =>
                 {
-                    // Device.StartTimer runs this callback on the UI thread; the unread-chat call
-                    // is started but not awaited, so the callback returns at once and the next
-                    // tick can begin before this one's web request has completed.
+                    // The unread-chat call is started but not awaited, so the callback returns at
+                    // once and the next tick can begin before this one's web request has completed.
                     if (keepRunningTimerFunctions)
                     {
                         updateUnreadChatMessageStatus();
@@ -423,20 +423,28 @@ namespace CALMEDOR.ViewModels
                     // timerFunctionsStopped stays false for up to 15 seconds after the page goes
                     // away; an Appearing inside that window finds the old timer still running and
                     // starts no new one, which lets the old timer carry on.
+                    // Disposing the timer ends the loop; the next setupTimerFunctions call can
+                    // then start a new one because timerFunctionsStopped is true again.
                     if (keepRunningTimerFunctions == false)
                     {
                         timerFunctionsStopped = true;
+                        SiteSettings._refreshUnreadChatMessagesOnSetLineupStatusTimer.Dispose();
                     }
-                    // Returning false ends the Device.StartTimer loop; the next
-                    // setupTimerFunctions call can then start a new one because
-                    // timerFunctionsStopped is true again.
-                    return keepRunningTimerFunctions; // True = Repeat again, False = Stop the timer
-                });
+                }, null, TimeSpan.FromSeconds(15), TimeSpan.FromSeconds(15));
 
-                // Set after StartTimer so the first tick, which comes 15 seconds later, cannot see
-                // a stale true value.
+                // Set after the timer is made so the first tick, which comes 15 seconds later,
+                // cannot see a stale true value.
                 timerFunctionsStopped = false;
             }
+        }
+
+        /// <summary>
+        /// Called by App.OnResume: App.OnSleep disposed the timer, so a new one is started.
+        /// </summary>
+        public void restartTimerFunctions()
+        {
+            timerFunctionsStopped = true;
+            setupTimerFunctions();
         }
 
         async Task updateViewForSelectedLeague()
@@ -447,20 +455,20 @@ namespace CALMEDOR.ViewModels
                 return;
             }
 
-            // Find returns null when App.ltuid is not in the nav list; ViewingLeague is then null,
-            // and the next request still uses App.ltuid.
-            ViewingLeague = UsersTeamsForNav.Find(x => x.LTUID == App.ltuid);
-            ViewingLeagueDetails = await CALMEDORWebAPIService.GetLeagueDetailsVMForMobile(new LeagueDetailsInputModel(App.sessionID, App.ltuid));
+            // Find returns null when SiteSettings.LTUID is not in the nav list; ViewingLeague is then null,
+            // and the next request still uses SiteSettings.LTUID.
+            ViewingLeague = UsersTeamsForNav.Find(x => x.LTUID == SiteSettings.LTUID);
+            ViewingLeagueDetails = await calmedorWebService.GetLeagueDetailsVMForMobile(new LeagueDetailsInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
 
             // Redirect weekly challenge leagues and playoff challenge leagues to their own page
             if (ViewingLeagueDetails.WeeklyChallengeLeague)
             {
-                await Shell.Current.GoToAsync($"//MyTeamsPage/{nameof(WeeklyGameSetLineupPage)}");
+                await Shell.Current.GoToAsync($"//MyTeamsPage/{RouteNames.WeeklyChallengeSetLineupPage}");
                 return;
             }
             else if (ViewingLeagueDetails.PlayoffChallengeLeague)
             {
-                string nextPage = "PlayoffChallengeSetLineupPage";
+                string nextPage = RouteNames.PlayoffChallengeSetLineupPage;
                 await Shell.Current.GoToAsync($"{nextPage}");
             }
 
@@ -469,20 +477,20 @@ namespace CALMEDOR.ViewModels
             ShowIRSection = ViewingLeagueDetails.DynastyLeague ? true : false;
             ShowDynastyDraftPicksSection = ViewingLeagueDetails.DynastyLeague ? true : false;
 
-            // Always starts on the user's own team (App.teamID); viewing another team happens only
+            // Always starts on the user's own team (SiteSettings.TeamID); viewing another team happens only
             // through ShowLeagueTeamsModal. A null result here would fail in
             // updateViewForSelectedLeagueTeam.
-            ViewingLeagueTeamDetails = ViewingLeagueDetails.Teams.Find(x => x.TeamID == App.teamID);
+            ViewingLeagueTeamDetails = ViewingLeagueDetails.Teams.Find(x => x.TeamID == SiteSettings.TeamID);
 
             await updateViewForSelectedLeagueTeam();
 
-            string commishMsg = await CALMEDORWebAPIService.GetCommishMsg(new LeagueInputModel(App.leagueID));
+            string commishMsg = await calmedorWebService.GetCommishMsg(new LeagueInputModel(SiteSettings.LeagueID));
             // An empty string means there is no commissioner message. The service call with the
             // message and 1 returns true when the alert should be shown, so the same message is
             // not necessarily shown on every refresh.
             if (commishMsg != string.Empty)
             {
-                bool problem2 = await CALMEDORWebAPIService.CommishMessageInteract(new MessageInteractInputModel(App.siteUserID, App.leagueID, commishMsg, 1));
+                bool problem2 = await calmedorWebService.CommishMessageInteract(new MessageInteractInputModel(SiteSettings.SiteUserID, SiteSettings.LeagueID, commishMsg, 1));
                 if (problem2)
                 {
                     await Application.Current.MainPage.DisplayAlert("Commissioner Message", commishMsg, "OK");
@@ -512,7 +520,7 @@ namespace CALMEDOR.ViewModels
             // Action rows depend on whose team is shown. The user's own team gets one action set
             // picked in this order: dynasty, then terminator, then best ball, then FAAB/no FAAB.
             // Another team gets actions only in a dynasty league.
-            if (ViewingLeagueTeamDetails.TeamID == App.teamID)
+            if (ViewingLeagueTeamDetails.TeamID == SiteSettings.TeamID)
             {
                 if (ViewingLeagueDetails.DynastyLeague)
                 {
@@ -526,7 +534,7 @@ namespace CALMEDOR.ViewModels
                 {
                     // Terminator actions only apply in NFL weeks 2 to 17 inclusive; week 1 or week
                     // 18 shows no actions and a row height of 0.
-                    if (App.nflWeek >= 2 && App.nflWeek <= 17)
+                    if (SiteSettings.NFLWeek >= 2 && SiteSettings.NFLWeek <= 17)
                     {
                         ShowTerminatorActions = true;
                         LeagueActionsRowHeight = 100;
@@ -558,8 +566,9 @@ namespace CALMEDOR.ViewModels
             }
 
             // Loads the roster of the team being viewed, not always the user's own, for the
-            // current App.nflWeek.
-            LineupViewModelForMobile lineup = await CALMEDORWebAPIService.GetTeamLineup(new TeamRosterInputModel(App.leagueID, ViewingLeagueTeamDetails.TeamID, App.nflWeek, ViewingLeagueDetails.SuperflexLeague));
+            // current SiteSettings.NFLWeek.
+            LineupViewModelForMobile lineup = await calmedorWebService.GetTeamLineup(new TeamRosterInputModel(SiteSettings.LeagueID, ViewingLeagueTeamDetails.TeamID, SiteSettings.NFLWeek, ViewingLeagueDetails.SuperflexLeague));
+            Lineup = lineup;
             if (ViewingLeagueDetails.DynastyLeague)
             {
                 // Only one IR warning is shown, chosen in this order: too many players on IR
@@ -635,7 +644,7 @@ namespace CALMEDOR.ViewModels
 
             // Only set in terminator weeks 2 to 17; outside that range both sections and the
             // message keep whatever values they had from the last terminator league viewed.
-            if (lineup.TerminatorLeague && App.nflWeek >= 2 && App.nflWeek <= 17)
+            if (lineup.TerminatorLeague && SiteSettings.NFLWeek >= 2 && SiteSettings.NFLWeek <= 17)
             {
                 ShowTerminatePlayerRequiredSection = lineup.TerminatorDropPlayerRequired;
                 ShowTerminatedPlayerSection = !lineup.TerminatorDropPlayerRequired;
@@ -659,9 +668,9 @@ namespace CALMEDOR.ViewModels
 
         async Task ShowPreviousLeague()
         {
-            // If App.ltuid is not in the list, nothing happens. Switching wraps around: from index
+            // If SiteSettings.LTUID is not in the list, nothing happens. Switching wraps around: from index
             // 0 it goes to the last team, so with 3 teams the order is 0 → 2 → 1 → 0.
-            TeamSummaryItemForMobile teamInfoForNav = UsersTeamsForNav.Find(x => x.LTUID == App.ltuid);
+            TeamSummaryItemForMobile teamInfoForNav = UsersTeamsForNav.Find(x => x.LTUID == SiteSettings.LTUID);
             if (teamInfoForNav != null)
             {
                 int newIndex = 0;
@@ -678,9 +687,9 @@ namespace CALMEDOR.ViewModels
                 // The App-wide IDs are changed before the reload because
                 // updateViewForSelectedLeague and the service calls read them, not this view
                 // model's own state.
-                App.leagueID = UsersTeamsForNav[newIndex].LeagueID;
-                App.teamID = UsersTeamsForNav[newIndex].UsersTeamID;
-                App.ltuid = UsersTeamsForNav[newIndex].LTUID;
+                SiteSettings.LeagueID = UsersTeamsForNav[newIndex].LeagueID;
+                SiteSettings.TeamID = UsersTeamsForNav[newIndex].UsersTeamID;
+                SiteSettings.LTUID = UsersTeamsForNav[newIndex].LTUID;
                 // Not awaited, so the command finishes at once, errors in the reload are not
                 // observed, and fast repeated taps can run overlapping reloads.
                 updateViewForSelectedLeague();
@@ -689,7 +698,7 @@ namespace CALMEDOR.ViewModels
 
         async Task ShowNextLeague()
         {
-            TeamSummaryItemForMobile teamInfoForNav = UsersTeamsForNav.Find(x => x.LTUID == App.ltuid);
+            TeamSummaryItemForMobile teamInfoForNav = UsersTeamsForNav.Find(x => x.LTUID == SiteSettings.LTUID);
             if (teamInfoForNav != null)
             {
                 int newIndex = 0;
@@ -704,17 +713,18 @@ namespace CALMEDOR.ViewModels
                     newIndex = oldIndex + 1;
                 }
 
-                App.leagueID = UsersTeamsForNav[newIndex].LeagueID;
-                App.teamID = UsersTeamsForNav[newIndex].UsersTeamID;
-                App.ltuid = UsersTeamsForNav[newIndex].LTUID;
+                SiteSettings.LeagueID = UsersTeamsForNav[newIndex].LeagueID;
+                SiteSettings.TeamID = UsersTeamsForNav[newIndex].UsersTeamID;
+                SiteSettings.LTUID = UsersTeamsForNav[newIndex].LTUID;
                 updateViewForSelectedLeague();
             }
         }
 
         async Task ShowLeaguesModal()
         {
-            TeamSelectorPopup modalPage = new TeamSelectorPopup();
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(modalPage);
+            TeamSelectorPopupViewModel viewModel = new TeamSelectorPopupViewModel(calmedorWebService);
+            var modalPage = new Pages.TeamSelectorPopup(viewModel);
+            await Mopups.Services.MopupService.Instance.PushAsync(modalPage);
             // Popup has now opened and calling program is now waiting
 
             // Wait for response from the Popup
@@ -722,17 +732,18 @@ namespace CALMEDOR.ViewModels
             TeamSummaryItemForMobile teamInfoForNav = UsersTeamsForNav.Find(x => x.LTUID == selectedLTUID);
             if (teamInfoForNav != null)
             {
-                App.leagueID = teamInfoForNav.LeagueID;
-                App.teamID = teamInfoForNav.UsersTeamID;
-                App.ltuid = teamInfoForNav.LTUID;
+                SiteSettings.LeagueID = teamInfoForNav.LeagueID;
+                SiteSettings.TeamID = teamInfoForNav.UsersTeamID;
+                SiteSettings.LTUID = teamInfoForNav.LTUID;
                 updateViewForSelectedLeague();
             }
         }
 
         async Task ShowLeagueTeamsModal()
         {
-            LeagueTeamSelectorPopup modalPage = new LeagueTeamSelectorPopup();
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(modalPage);
+            LeagueTeamSelectorPopupViewModel viewModel = new LeagueTeamSelectorPopupViewModel(calmedorWebService);
+            var modalPage = new Pages.LeagueTeamSelectorPopup(viewModel);
+            await Mopups.Services.MopupService.Instance.PushAsync(modalPage);
             // Popup has now opened and calling program is now waiting
 
             // Wait for response from the Popup
@@ -752,61 +763,61 @@ namespace CALMEDOR.ViewModels
 
         async Task ShowLiveScoring()
         {
-            string nextPage = $"{nameof(ScoreboardPage)}";
+            string nextPage = $"{RouteNames.ScoreboardPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ShowPlayers()
         {
-            string nextPage = $"{nameof(LeagueMenuPage)}";
+            string nextPage = $"{RouteNames.LeagueMenuPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ShowLeagueChat()
         {
-            string nextPage = $"{nameof(LeagueChatPage)}";
+            string nextPage = $"{RouteNames.LeagueChatPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ShowLeague()
         {
-            string nextPage = $"{nameof(LeagueMenuPage)}";
+            string nextPage = $"{RouteNames.LeagueMenuPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ManageTrades()
         {
-            string nextPage = $"{nameof(TradesLandingPage)}";
+            string nextPage = $"{RouteNames.TradesLandingPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ManageBidGroups()
         {
-            string nextPage = $"{nameof(BidGroupsLandingPage)}";
+            string nextPage = $"{RouteNames.BidGroupsLandingPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task EditLineup()
         {
-            string nextPage = $"{nameof(EditLineupPage)}";
+            string nextPage = $"{RouteNames.EditLineupPage}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task TerminatePlayer()
         {
-            string nextPage = $"{nameof(EditLineupPage)}?Mode=Terminate";
+            string nextPage = $"{RouteNames.EditLineupPage}?Mode=Terminate";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task DropPlayer()
         {
-            string nextPage = $"{nameof(EditLineupPage)}?Mode=Drop";
+            string nextPage = $"{RouteNames.EditLineupPage}?Mode=Drop";
             await Shell.Current.GoToAsync(nextPage);
         }
 
         async Task ManageIR()
         {
-            string nextPage = $"{nameof(EditLineupPage)}?Mode=ManageIR";
+            string nextPage = $"{RouteNames.EditLineupPage}?Mode=ManageIR";
             await Shell.Current.GoToAsync(nextPage);
         }
 
@@ -823,11 +834,11 @@ namespace CALMEDOR.ViewModels
 
             doNotRefresh = true;
 
-            // The offer goes from the user's team (App.teamID) to the team being viewed, and is
+            // The offer goes from the user's team (SiteSettings.TeamID) to the team being viewed, and is
             // passed serialized in the route query.
-            TradeOfferViewModelForMobile newTradeOffer = new TradeOfferViewModelForMobile(App.teamID, ViewingLeagueTeamDetails.TeamID);
+            TradeOfferViewModelForMobile newTradeOffer = new TradeOfferViewModelForMobile(SiteSettings.TeamID, ViewingLeagueTeamDetails.TeamID);
 
-            string nextPage = "TradeCreationOtherTeamAssetsPage?TradeOfferSerialized=" + newTradeOffer.TradeOfferSerialized;
+            string nextPage = RouteNames.TradeCreationOtherTeamAssetsPage + "?TradeOfferSerialized=" + newTradeOffer.TradeOfferSerialized;
             await Shell.Current.GoToAsync(nextPage);
         }
 
@@ -842,7 +853,7 @@ namespace CALMEDOR.ViewModels
 
             // SourcePageID=1 tells the player card page where it was opened from; the number is
             // only passed along.
-            string nextPage = $"{nameof(PlayerCardPage)}?SourcePageID=1&LeagueID={App.leagueID}&PlayerID={playerSelected.PlayerID}";
+            string nextPage = $"{RouteNames.PlayerCardPage}?SourcePageID=1&LeagueID={SiteSettings.LeagueID}&PlayerID={playerSelected.PlayerID}";
             await Shell.Current.GoToAsync(nextPage);
         }
 
@@ -867,11 +878,33 @@ namespace CALMEDOR.ViewModels
 
             if (!String.IsNullOrEmpty(player.PlayerID))
             {
-                // The player to move is passed through App.movePlayerID, not the route, so it must
+                // The player to move is passed through SiteSettings.MovePlayerID, not the route, so it must
                 // be set before navigating.
-                App.movePlayerID = player.PlayerID;
-                string nextPage = $"{nameof(EditLineupMovePlayerPage)}";
+                SiteSettings.MovePlayerID = player.PlayerID;
+                string nextPage = $"{RouteNames.EditLineupMovePlayerPage}";
                 await Shell.Current.GoToAsync(nextPage);
+            }
+        }
+
+        /// <summary>
+        /// A slot with a player moves that player as MovePlayer does; an open slot opens the
+        /// starting-slot screen, which reads the slot from SiteSettings.MoveOpenSlot.
+        /// </summary>
+        async Task StartingSlotMoveAction(StartingLineupSlotViewModel slot)
+        {
+            if (slot == null)
+            {
+                return;
+            }
+
+            if (slot.Player != null && !String.IsNullOrEmpty(slot.Player.PlayerID))
+            {
+                await MovePlayer(slot.Player);
+            }
+            else
+            {
+                SiteSettings.MoveOpenSlot = slot;
+                await Shell.Current.GoToAsync(RouteNames.EditLineupMoveStartingSlotPage);
             }
         }
 
@@ -879,7 +912,7 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                ResponseModel response = await CALMEDORWebAPIService.CheckForUnreadLeagueChatMessage(new ChatInputModel(App.sessionID, App.ltuid));
+                ResponseModel response = await calmedorWebService.CheckForUnreadLeagueChatMessage(new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
                 // The alert is only changed when the service reports success; a failed response
                 // keeps the previous alert state. The Data value is converted with
                 // Convert.ToBoolean, so it must be a boolean or a string such as "True".
@@ -890,7 +923,6 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception ex)
             {
-                await CALMEDORWebAPIService.WriteToAppErrorLog(new AppErrorReport("SetLineupViewModel", "updateUnreadChatMessageStatus", string.Empty, string.Empty, ex.Message));
             }
         }
 
