@@ -68,6 +68,15 @@ namespace CALMEDOR
             // Weekly and playoff challenge lineups, adding players, the PlayerOne lineup
 
             // Scoreboards and playoff brackets
+            services.AddTransient<ScoreboardPage>();
+            services.AddTransient<ScoreboardPageViewModel>();
+            Routing.RegisterRoute(RouteNames.ScoreboardPage, typeof(ScoreboardPage));
+            services.AddTransient<ScoreboardChopPage>();
+            services.AddTransient<ScoreboardChopPageViewModel>();
+            Routing.RegisterRoute(RouteNames.ScoreboardChopPage, typeof(ScoreboardChopPage));
+            services.AddTransient<ScoreboardPlayerOnePage>();
+            services.AddTransient<ScoreboardPlayerOnePageViewModel>();
+            Routing.RegisterRoute(RouteNames.ScoreboardPlayerOnePage, typeof(ScoreboardPlayerOnePage));
 
             // League bid groups
 

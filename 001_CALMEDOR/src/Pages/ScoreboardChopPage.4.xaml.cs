@@ -1,11 +1,6 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Maui.Views;
 using CALMEDOR.Communications;
-using CALMEDOR.Pages.Mopups;
-using CALMEDOR.PageViewModels;
-using CALMEDOR.PageViewModels.Mopups;
-using CALMEDOR.Templates;
-using Mopups.Extensions;
 using Mopups.Pages;
 using Plugin.Maui.Audio;
 using System.Timers;

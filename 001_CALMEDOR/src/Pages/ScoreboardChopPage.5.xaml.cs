@@ -1,5 +1,4 @@
 using CALMEDOR.Communications;
-using CALMEDOR.CustomControls;
 using System.Text.Json;
 
 namespace CALMEDOR.Pages;
@@ -12,7 +11,7 @@ public partial class ScoreboardChopPage : ContentPage
 	/// Team1Player. Only Position, FirstInitialAndLastName, StatsText and FantasyPoints also have
 	/// setters.
 	/// </summary>
-	private sealed class Team1PlayerBindings
+	private sealed partial class Team1PlayerBindings
 	{
 		public Team1PlayerBindings()
 		{

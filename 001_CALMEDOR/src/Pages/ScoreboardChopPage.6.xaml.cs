@@ -10,28 +10,8 @@ public partial class ScoreboardChopPage : ContentPage
     /// FirstInitialAndLastName, StatsText and FantasyPoints have setters. Every other value can
     /// only be read.
     /// </summary>
-    private sealed class Team1PlayerBindings
+    private sealed partial class Team1PlayerBindings
     {
-        /// <summary>
-        /// Returns the player's game status colour with true. If either link in the path is null,
-        /// it returns the default tuple with false instead.
-        /// </summary>
-        private static (Color Item1, bool Item2) GetGameStatusColor(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusColor, true);
-                }
-            }
-            // Returns the default tuple when the slot or its Team1Player is null. The second item
-            // is then false, which means the path is broken and Item1 must not be shown. Item1 is
-            // then the default Color, not any real colour.
-            return default(ValueTuple<Color, bool>);
-        }
         /// <summary>
         /// Returns the first object in the path, the slot itself. Its Team1Player changes must also
         /// be observed, because replacing the player changes every value below it.
@@ -50,40 +30,6 @@ public partial class ScoreboardChopPage : ContentPage
             // setter check for null, but this member does not.
             return slot.Team1Player;
         }
-        /// <summary>
-        /// Position can be read and written. The matching setter follows the same null rules as
-        /// this getter.
-        /// </summary>
-        private static (string Item1, bool Item2) GetPosition(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).Position, true);
-                }
-            }
-            return default(ValueTuple<string, bool>);
-        }
-        /// <summary>
-        /// Writes through to Team1Player only when both links in the path exist. Otherwise the
-        /// value is silently discarded.
-        /// </summary>
-        private static void SetPosition(ScoreboardStartingSlotViewModel slot, string value)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    ((ScoreboardPlayerViewModel)target).Position = value;
-                    return;
-                }
-            }
-        }
         private static object PositionSlot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -91,24 +37,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object PositionPlayer(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        /// <summary>
-        /// GameStatusTextColor is read by six separate getters, numbered 1 to 6, and each one
-        /// serves its own element. All six read the same property, so a change to it reaches all
-        /// six elements together.
-        /// </summary>
-        private static (Color Item1, bool Item2) GetGameStatusTextColor1(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
         }
         private static object GameStatusTextColor1Slot(ScoreboardStartingSlotViewModel slot)
         {
@@ -118,23 +46,6 @@ public partial class ScoreboardChopPage : ContentPage
         {
             return slot.Team1Player;
         }
-        /// <summary>
-        /// HeadshotImageUrl is returned as it stands. A null URL with true is a real value from the
-        /// player, while a null with false means the path is broken.
-        /// </summary>
-        private static (string Item1, bool Item2) GetHeadshotImageUrl(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).HeadshotImageUrl, true);
-                }
-            }
-            return default(ValueTuple<string, bool>);
-        }
         private static object HeadshotImageUrlSlot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -142,19 +53,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object HeadshotImageUrlPlayer(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        private static (Color Item1, bool Item2) GetGameStatusTextColor2(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
         }
         private static object GameStatusTextColor2Slot(ScoreboardStartingSlotViewModel slot)
         {
@@ -164,39 +62,6 @@ public partial class ScoreboardChopPage : ContentPage
         {
             return slot.Team1Player;
         }
-        /// <summary>
-        /// Reads the player's short display name. The setter below writes it back along the same
-        /// path.
-        /// </summary>
-        private static (string Item1, bool Item2) GetFirstInitialAndLastName(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).FirstInitialAndLastName, true);
-                }
-            }
-            return default(ValueTuple<string, bool>);
-        }
-        /// <summary>
-        /// Like every setter in this class, this is a no-op when the slot or Team1Player is null.
-        /// </summary>
-        private static void SetFirstInitialAndLastName(ScoreboardStartingSlotViewModel slot, string value)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    ((ScoreboardPlayerViewModel)target).FirstInitialAndLastName = value;
-                    return;
-                }
-            }
-        }
         private static object FirstInitialAndLastNameSlot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -204,19 +69,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object FirstInitialAndLastNamePlayer(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        private static (Color Item1, bool Item2) GetGameStatusTextColor3(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
         }
         private static object GameStatusTextColor3Slot(ScoreboardStartingSlotViewModel slot)
         {
@@ -251,19 +103,6 @@ public partial class ScoreboardChopPage : ContentPage
         {
             return slot.Team1Player;
         }
-        private static (Color Item1, bool Item2) GetGameStatusTextColor4(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
-        }
         private static object GameStatusTextColor4Slot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -271,39 +110,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object GameStatusTextColor4Player(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        /// <summary>
-        /// StatsText is one of the four values that can be written back through the path.
-        /// </summary>
-        private static (string Item1, bool Item2) GetStatsText(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).StatsText, true);
-                }
-            }
-            return default(ValueTuple<string, bool>);
-        }
-        /// <summary>
-        /// The write lands on Team1Player, so every getter for that player reflects the new
-        /// StatsText.
-        /// </summary>
-        private static void SetStatsText(ScoreboardStartingSlotViewModel slot, string value)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    ((ScoreboardPlayerViewModel)target).StatsText = value;
-                    return;
-                }
-            }
         }
         private static object StatsTextSlot(ScoreboardStartingSlotViewModel slot)
         {
@@ -313,19 +119,6 @@ public partial class ScoreboardChopPage : ContentPage
         {
             return slot.Team1Player;
         }
-        private static (Color Item1, bool Item2) GetGameStatusTextColor5(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
-        }
         private static object GameStatusTextColor5Slot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -334,22 +127,6 @@ public partial class ScoreboardChopPage : ContentPage
         {
             return slot.Team1Player;
         }
-        /// <summary>
-        /// GameStatusLabel is read-only here, and no setter exists for it.
-        /// </summary>
-        private static (string Item1, bool Item2) GetGameStatusLabel(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusLabel, true);
-                }
-            }
-            return default(ValueTuple<string, bool>);
-        }
         private static object GameStatusLabelSlot(ScoreboardStartingSlotViewModel slot)
         {
             return slot;
@@ -357,41 +134,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object GameStatusLabelPlayer(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        /// <summary>
-        /// Reads FantasyPoints as a decimal. The flag must be checked before the value is trusted.
-        /// </summary>
-        private static (decimal Item1, bool Item2) GetFantasyPoints(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).FantasyPoints, true);
-                }
-            }
-            // When the path is broken this returns 0m with false. A player who really scored zero
-            // returns 0m with true, so only the flag tells the two apart.
-            return default(ValueTuple<decimal, bool>);
-        }
-        /// <summary>
-        /// Does nothing when the slot or Team1Player is null. The value is then dropped and no
-        /// error is raised, so a caller cannot tell that the write was lost.
-        /// </summary>
-        private static void SetFantasyPoints(ScoreboardStartingSlotViewModel slot, decimal value)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    ((ScoreboardPlayerViewModel)target).FantasyPoints = value;
-                    return;
-                }
-            }
         }
         private static object FantasyPointsSlot(ScoreboardStartingSlotViewModel slot)
         {
@@ -403,23 +145,6 @@ public partial class ScoreboardChopPage : ContentPage
         private static object FantasyPointsPlayer(ScoreboardStartingSlotViewModel slot)
         {
             return slot.Team1Player;
-        }
-        /// <summary>
-        /// This is the sixth reader of GameStatusTextColor, and its null handling matches the other
-        /// five.
-        /// </summary>
-        private static (Color Item1, bool Item2) GetGameStatusTextColor6(ScoreboardStartingSlotViewModel slot)
-        {
-            object target = slot;
-            if (slot != null)
-            {
-                target = ((ScoreboardStartingSlotViewModel)target).Team1Player;
-                if (target != null)
-                {
-                    return (((ScoreboardPlayerViewModel)target).GameStatusTextColor, true);
-                }
-            }
-            return default(ValueTuple<Color, bool>);
         }
         private static object GameStatusTextColor6Slot(ScoreboardStartingSlotViewModel slot)
         {

@@ -4,8 +4,6 @@ using Syncfusion.Maui.ListView;
 using System.Runtime.CompilerServices;
 using Microsoft.Maui.Controls.Shapes;
 using CALMEDOR.Communications;
-using CALMEDOR.ComputedClasses;
-using CALMEDOR.Shared.Models;
 using Microsoft.Maui.Controls.Compatibility;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Controls.PlatformConfiguration;

@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using CALMEDOR.Controls;
 using CALMEDOR.ViewModels;
 using CALMEDOR.Communications;
 
@@ -17,10 +16,13 @@ public partial class ScoreboardChopPage : ContentPage
         InitializeComponent();
     }
 
-    public ScoreboardChopPage(int selectedIndex)
+    public ScoreboardChopPage(ScoreboardChopPageViewModel viewModel)
     {
         InitializeComponent();
         // Each page gets its own new view model.
-        BindingContext = new ScoreboardChopPageViewModel();
+        BindingContext = viewModel;
+
+        this.Appearing += async (sender, e) => await (ViewModel?.AppearingCommand.ExecuteAsync(null) ?? Task.CompletedTask);
+        this.Disappearing += async (sender, e) => await (ViewModel?.DisappearingCommand.ExecuteAsync(null) ?? Task.CompletedTask);
     }
 }

@@ -11,6 +11,38 @@ public partial class ScoreboardPage : ContentPage
 		// The view model comes in through the constructor and is set after InitializeComponent, so
 		// bindings declared in XAML resolve against it.
 		BindingContext = viewModel;
+		AddPageLifecycleBehaviors();
+
+		// The markup holds only the slot template; the screen itself is put together from the
+		// sections built in code.
+		var teamScoresButton = CreateCommandButton("Team Scores", nameof(ScoreboardPageViewModel.ShowTeamScoresModeCommand));
+		teamScoresButton.SetBinding(IsVisibleProperty, nameof(ScoreboardPageViewModel.ShowTeamScoresMenuItem));
+		var statsMenu = new HorizontalStackLayout
+		{
+			Children =
+			{
+				CreateCommandButton("Less Stats", nameof(ScoreboardPageViewModel.ShowLessStatsModeCommand)),
+				CreateCommandButton("More Stats", nameof(ScoreboardPageViewModel.ShowMoreStatsModeCommand)),
+				teamScoresButton,
+				CreateCommandButton("Playoffs", nameof(ScoreboardPageViewModel.ShowPlayoffsCommand))
+			}
+		};
+		statsMenu.SetBinding(IsVisibleProperty, nameof(ScoreboardPageViewModel.ShowStatsDetailLevelMenuSection));
+
+		var startingSlots = new CollectionView { ItemTemplate = (DataTemplate)Resources["ScoreboardStartingSlotTemplate"] };
+		startingSlots.SetBinding(ItemsView.ItemsSourceProperty, $"{nameof(ScoreboardPageViewModel.MatchupScoreboardVMInstance)}.{nameof(MatchupScoreboardViewModelForMobile.StartingSlots)}");
+
+		var matchups = new CollectionView { ItemTemplate = CreateMatchupItemTemplate() };
+		matchups.SetBinding(ItemsView.ItemsSourceProperty, nameof(ScoreboardPageViewModel.Matchups));
+		matchups.SetBinding(IsVisibleProperty, nameof(ScoreboardPageViewModel.ShowTeamScores));
+
+		Content = new ScrollView
+		{
+			Content = new VerticalStackLayout
+			{
+				Children = { BuildLeagueNavigation(), BuildWeekSelector(), statsMenu, BuildMatchupHeader(), startingSlots, matchups }
+			}
+		};
 	}
 
 	/// <summary>

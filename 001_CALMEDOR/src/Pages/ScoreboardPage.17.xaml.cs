@@ -20,7 +20,7 @@ public partial class ScoreboardPage : ContentPage
     /// The Clicked handlers for the four team pickers and the section header grid are attached only
     /// when bindClicked is true. Otherwise the pickers keep the visibility set in XAML.
     /// </summary>
-    public ScoreboardPage(ScoreboardViewModel viewModel, bool bindClicked = false)
+    public ScoreboardPage(ScoreboardPageViewModel viewModel, bool bindClicked = false)
     {
         InitializeComponent();
 

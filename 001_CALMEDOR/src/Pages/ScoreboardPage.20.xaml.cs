@@ -6,16 +6,6 @@ using CALMEDOR.ViewModels;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ScoreboardPage : ContentPage
 {
-    /// <summary>
-    /// Receives the view model from the caller; the page never builds its own, so whatever
-    /// registers the page must also be able to supply this view model.
-    /// </summary>
-    public ScoreboardPage(ScoreboardPageViewModel vm)
-    {
-        InitializeComponent();
-        BindingContext = vm;
-    }
-
     private static View CreateHomeTeamView()
     {
         var tap = new TapGestureRecognizer();

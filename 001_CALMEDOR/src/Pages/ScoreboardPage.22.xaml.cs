@@ -50,7 +50,7 @@ public partial class ScoreboardPage : ContentPage
             // ScoreboardPageViewModel.
             tap.SetBinding(TapGestureRecognizer.CommandProperty,
                 new Binding(nameof(ScoreboardPageViewModel.ShowMatchupDetailsCommand),
-                    source: new RelativeSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScoreboardPageViewModel))));
+                    source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScoreboardPageViewModel))));
             // Binding to "." passes the tapped row's own binding context, the matchup item itself,
             // as the command parameter, so the command receives the matchup that was tapped.
             tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));

@@ -11,7 +11,7 @@ public partial class ScoreboardPage : ContentPage
     /// model, unlike the row bindings below.
     /// </summary>
     private static BindingBase ShowMatchupDetailsCommandBinding() =>
-        Binding.Create(static (ScoreboardPageViewModel viewModel) => viewModel.ShowMatchupDetailsCommand);
+        new Binding(nameof(ScoreboardPageViewModel.ShowMatchupDetailsCommand));
 
     /// <summary>
     /// Row bindings take MatchupScoreSummaryForMobile as source, so they only resolve where the

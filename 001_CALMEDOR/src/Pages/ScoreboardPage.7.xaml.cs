@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
-using CALMEDOR.Platforms;
 using CALMEDOR.ViewModels;
 
 namespace CALMEDOR.Pages;
@@ -12,8 +11,8 @@ public partial class ScoreboardPage : ContentPage
     /// BindingContext is a ScoreboardPageViewModel, so slot templates whose own context is a slot
     /// can still reach page commands.
     /// </summary>
-    private static readonly RelativeSource PageViewModelSource =
-        new RelativeSource(RelativeSourceMode.FindAncestorBindingContext, typeof(ScoreboardPageViewModel));
+    private static readonly RelativeBindingSource PageViewModelSource =
+        new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScoreboardPageViewModel));
 
     private static void BindSwipeCommand(BindableObject swipeItem)
     {

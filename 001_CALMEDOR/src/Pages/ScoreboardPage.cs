@@ -16,7 +16,7 @@ namespace CALMEDOR.Pages
             string LogoUrl = null,
             string SelectedTeamLogoUrl = null);
 
-        private sealed class ScoreboardContext
+        private sealed partial class ScoreboardContext
         {
             public ScoreboardContext()
             {

@@ -150,9 +150,12 @@ public partial class ScoreboardPage : ContentPage
         var awayTeamProjected = new Label();
         awayTeamProjected.SetBinding(Label.TextProperty, $"{matchup}.{nameof(MatchupScoreboardViewModelForMobile.AwayTeamProjectedFantasyPoints)}");
 
+        var awayTeamPoints = new Label();
+        awayTeamPoints.SetBinding(Label.TextProperty, $"{matchup}.{nameof(MatchupScoreboardViewModelForMobile.AwayTeamFantasyPoints)}");
+
         matchupHeader.Add(new VerticalStackLayout
         {
-            Children = { awayTeamChampBadge, awayTeamName, awayTeamProjected }
+            Children = { awayTeamChampBadge, awayTeamName, awayTeamProjected, awayTeamPoints }
         }, 1, 0);
 
         return matchupHeader;

@@ -79,12 +79,12 @@ public partial class ScoreboardPlayerOnePage : ContentPage
         // section is visible.
         lessStatsSection.SetBinding(VisualElement.BackgroundColorProperty, nameof(ScoreboardPlayerOnePageViewModel.ThemeColor1));
 
-        var lessStatsStartingSlots = new CollectionView();
+        var lessStatsStartingSlots = new CollectionView { ItemTemplate = (DataTemplate)Resources["StartingSlotTemplate"] };
         // The less and more sections bind the same StartingSlots and BenchSlots collections. Only
         // their IsVisible flags decide which one appears, and a change to either collection shows
         // in both.
         lessStatsStartingSlots.SetBinding(ItemsView.ItemsSourceProperty, "MatchupScoreboardVMInstance.StartingSlots");
-        var lessStatsBenchSlots = new CollectionView();
+        var lessStatsBenchSlots = new CollectionView { ItemTemplate = (DataTemplate)Resources["StartingSlotTemplate"] };
         lessStatsBenchSlots.SetBinding(ItemsView.ItemsSourceProperty, "MatchupScoreboardVMInstance.BenchSlots");
         lessStatsSection.Add(lessStatsStartingSlots);
         lessStatsSection.Add(lessStatsBenchSlots);
@@ -92,14 +92,14 @@ public partial class ScoreboardPlayerOnePage : ContentPage
         var moreStatsSection = new VerticalStackLayout();
         moreStatsSection.SetBinding(VisualElement.IsVisibleProperty, nameof(ScoreboardPlayerOnePageViewModel.ShowTeamDetailsMoreStats));
 
-        var moreStatsStartingSlots = new CollectionView();
+        var moreStatsStartingSlots = new CollectionView { ItemTemplate = (DataTemplate)Resources["StartingSlotTemplate"] };
         moreStatsStartingSlots.SetBinding(ItemsView.ItemsSourceProperty, "MatchupScoreboardVMInstance.StartingSlots");
-        var moreStatsBenchSlots = new CollectionView();
+        var moreStatsBenchSlots = new CollectionView { ItemTemplate = (DataTemplate)Resources["StartingSlotTemplate"] };
         moreStatsBenchSlots.SetBinding(ItemsView.ItemsSourceProperty, "MatchupScoreboardVMInstance.BenchSlots");
         moreStatsSection.Add(moreStatsStartingSlots);
         moreStatsSection.Add(moreStatsBenchSlots);
 
-        var matchupsList = new CollectionView();
+        var matchupsList = new CollectionView { ItemTemplate = CreateHomeTeamTemplate() };
         // Matchups comes from the page view model, not MatchupScoreboardVMInstance. It is added
         // outside statsDetailSection, so ShowStatsDetailLevelMenuSection does not hide it.
         matchupsList.SetBinding(ItemsView.ItemsSourceProperty, nameof(ScoreboardPlayerOnePageViewModel.Matchups));

@@ -1,12 +1,8 @@
 using CommunityToolkit.Mvvm.Messaging;
 using FFImageLoading.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.Popups;
-using CALMEDOR.Resources.Themes;
 using CALMEDOR.Services;
 using CALMEDOR.Views;
-using CALMEDOR.Utils;
-using CALMEDOR.Utils.Logger;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Media;
@@ -34,33 +30,33 @@ public partial class ScoreboardPlayerOnePage : ContentPage
             var statusBar = new BoxView { WidthRequest = 4 };
             // The bar takes GameStatusColor, while every text in the row takes
             // GameStatusTextColor.
-            statusBar.SetBinding(BoxView.ColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusColor);
+            statusBar.SetBinding(BoxView.ColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusColor);
 
             var positionLabel = new Label { VerticalOptions = LayoutOptions.Center };
-            positionLabel.SetBinding(Label.TextProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.Position);
-            positionLabel.SetBinding(Label.TextColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
+            positionLabel.SetBinding(Label.TextProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.Position);
+            positionLabel.SetBinding(Label.TextColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
 
             var headshotImage = new CachedImage { WidthRequest = 40, HeightRequest = 40 };
-            headshotImage.SetBinding(CachedImage.SourceProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.HeadshotImageUrl);
+            headshotImage.SetBinding(CachedImage.SourceProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.HeadshotImageUrl);
 
             var nameLabel = new Label();
-            nameLabel.SetBinding(Label.TextColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
-            nameLabel.SetBinding(Label.TextProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.FirstInitialAndLastName);
+            nameLabel.SetBinding(Label.TextColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
+            nameLabel.SetBinding(Label.TextProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.FirstInitialAndLastName);
 
             var teamLabel = new Label();
-            teamLabel.SetBinding(Label.TextColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
+            teamLabel.SetBinding(Label.TextColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
             // The property carries its own leading space because the name row below has no spacing
             // between its children.
-            teamLabel.SetBinding(Label.TextProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.NFLTeamFormattedStringLeadingSpace);
+            teamLabel.SetBinding(Label.TextProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.NFLTeamFormattedStringLeadingSpace);
 
             var gameStatusLabel = new Label();
-            gameStatusLabel.SetBinding(Label.TextColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
-            gameStatusLabel.SetBinding(Label.TextProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusLabel);
+            gameStatusLabel.SetBinding(Label.TextColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
+            gameStatusLabel.SetBinding(Label.TextProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusLabel);
 
             var pointsLabel = new Label { VerticalOptions = LayoutOptions.Center };
             // Always two decimals: 7.5 shows as "7.50" and 0 as "0.00".
-            pointsLabel.SetBinding(Label.TextProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.FantasyPoints, stringFormat: "{0:0.00}");
-            pointsLabel.SetBinding(Label.TextColorProperty, (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
+            pointsLabel.SetBinding(Label.TextProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.FantasyPoints, stringFormat: "{0:0.00}");
+            pointsLabel.SetBinding(Label.TextColorProperty, static (ScoreboardStartingSlotViewModel slot) => slot.Team1Player.GameStatusTextColor);
 
             var nameRow = new HorizontalStackLayout { nameLabel, teamLabel };
             var details = new VerticalStackLayout { VerticalOptions = LayoutOptions.Center };

@@ -1,12 +1,6 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Maui.Views;
 using CALMEDOR.Communications;
-using CALMEDOR.Resources.Styles.WF;
-using CALMEDOR.Resources.WF;
-using CALMEDOR.Util.Application;
-using CALMEDOR.Util.Communications;
-using CALMEDOR.Util.Communications.WebFocus;
-using CALMEDOR.Util.Logs;
 
 namespace CALMEDOR.Pages
 {
