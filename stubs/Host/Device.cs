@@ -1,6 +1,6 @@
 // Stand-in for the phone (device) and MAUI's renderer: the device side that MAUI expects from a
 // platform — the main-thread loop, dispatcher and timers, do-nothing handlers, the alert
-// subscription, and in-memory Preferences/Connectivity/DeviceInfo/FileSystem/AppInfo/Vibration.
+// subscription, and in-memory Preferences/Connectivity/DeviceInfo/FileSystem/AppInfo/Vibration/Geolocation.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
@@ -9,6 +9,7 @@ using System.Text;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
+using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Networking;
@@ -202,8 +203,8 @@ sealed class MemoryPreferences : IPreferences
         : v is T t ? t : (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
 }
 
-/// <summary>The handset: always online, an Android phone, files in a temp folder, vibration does nothing.</summary>
-sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibration
+/// <summary>The handset: always online, an Android phone, files in a temp folder, vibration does nothing, always at one place.</summary>
+sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibration, IGeolocation
 {
     public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "calmedor-host", Environment.ProcessId.ToString());
     // IConnectivity
@@ -241,6 +242,16 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
     public void Vibrate() { }
     public void Vibrate(TimeSpan duration) { }
     public void Cancel() { }
+    // IGeolocation (a fixed place: Columbus, Ohio)
+    static readonly Location Here = new(39.9612, -82.9988);
+    public Task<Location> GetLastKnownLocationAsync() => Task.FromResult(Here);
+    public Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken) => Task.FromResult(Here);
+    public bool IsListeningForeground => false;
+    public bool IsEnabled => true;
+    public event EventHandler<GeolocationLocationChangedEventArgs> LocationChanged { add { } remove { } }
+    public event EventHandler<GeolocationListeningFailedEventArgs> ListeningFailed { add { } remove { } }
+    public Task<bool> StartListeningForegroundAsync(GeolocationListeningRequest request) => Task.FromResult(false);
+    public void StopListeningForeground() { }
 
     /// <summary>Puts the handset behind MAUI's static entry points (Connectivity.Current, Preferences.Default, ...).</summary>
     public void Install(IPreferences preferences, UiLoop ui)
@@ -251,6 +262,7 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
         Call(typeof(FileSystem), "SetCurrent", this);
         Call(typeof(AppInfo), "SetCurrent", this);
         Call(typeof(Vibration), "SetDefault", this);
+        Call(typeof(Geolocation), "SetDefault", this);
         Call(typeof(Preferences), "SetDefault", preferences);
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => ui.OnUiThread), (Action<Action>)(a => ui.Enqueue(a)));
     }

@@ -55,11 +55,11 @@ namespace CALMEDOR.Pages
                 return entry;
             }
 
-            var StatePicker = new Picker { Title = "State" };
+            var StatePicker = new Picker { Title = "State", ItemDisplayBinding = new Binding("Name") };
             StatePicker.SetBinding(Picker.ItemsSourceProperty, "States");
             StatePicker.SetBinding(Picker.SelectedItemProperty, "State");
 
-            var CountryPicker = new Picker { Title = "Country" };
+            var CountryPicker = new Picker { Title = "Country", ItemDisplayBinding = new Binding("Name") };
             CountryPicker.SetBinding(Picker.ItemsSourceProperty, "Countries");
             CountryPicker.SetBinding(Picker.SelectedItemProperty, "Country");
 
