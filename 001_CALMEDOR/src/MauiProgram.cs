@@ -62,6 +62,9 @@ namespace CALMEDOR
             // Draft entry and draft room
 
             // Draft room admin mode and the PlayerOne draft room
+            services.AddTransient<DraftRoomPlayerOnePage>();
+            services.AddTransient<DraftRoomPlayerOnePageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftRoomPlayerOnePage, typeof(DraftRoomPlayerOnePage));
 
             // Set lineup, edit lineup, moves, player card, lineup import and export
 

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using CALMEDOR.Models;
 using CALMEDOR.Services;
 using Plugin.Maui.Audio;
 

@@ -1,6 +1,5 @@
 namespace CALMEDOR.Pages;
 
-[global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Pages\\DraftRoomPlayerOnePage.xaml")]
 public partial class DraftRoomPlayerOnePage : global::Microsoft.Maui.Controls.ContentPage
 {
 	/// <summary>

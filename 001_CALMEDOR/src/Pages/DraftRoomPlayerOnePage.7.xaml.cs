@@ -17,11 +17,7 @@ public partial class DraftRoomPlayerOnePage : ContentPage
             // Row elements inherit the item as their BindingContext, so page-level commands and
             // column toggles must climb to the nearest ancestor whose BindingContext is the page
             // view model.
-            var pageViewModel = new RelativeSource
-            {
-                Mode = RelativeSourceMode.FindAncestorBindingContext,
-                AncestorType = typeof(DraftRoomPlayerOnePageViewModel)
-            };
+            var pageViewModel = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(DraftRoomPlayerOnePageViewModel));
 
             var root = new Grid
             {
@@ -239,7 +235,7 @@ public partial class DraftRoomPlayerOnePage : ContentPage
     /// Builds a tap that runs a page view model command with the tapped row's item as parameter;
     /// each element needs its own instance because a recognizer belongs to one view.
     /// </summary>
-    private static TapGestureRecognizer CreatePlayerTap(RelativeSource pageViewModel, string commandPath)
+    private static TapGestureRecognizer CreatePlayerTap(RelativeBindingSource pageViewModel, string commandPath)
     {
         var tap = new TapGestureRecognizer();
         tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(commandPath, source: pageViewModel));

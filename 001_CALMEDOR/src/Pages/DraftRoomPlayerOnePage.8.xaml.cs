@@ -4,7 +4,6 @@ using UIKit;
 
 namespace CALMEDOR.Pages;
 
-using CommunityToolkit.Maui.Popups;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 

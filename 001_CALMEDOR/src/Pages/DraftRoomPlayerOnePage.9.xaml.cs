@@ -6,19 +6,6 @@ namespace CALMEDOR.Pages;
 public partial class DraftRoomPlayerOnePage : ContentPage
 {
     /// <summary>
-    /// DraftRoomPlayerOnePage constructor
-    /// </summary>
-    public DraftRoomPlayerOnePage(DraftRoomPlayerOnePageViewModel draftRoomPlayerOnePageViewModel)
-    {
-        InitializeComponent ();
-        BindingContext = draftRoomPlayerOnePageViewModel;
-
-        // The template needs the view model as its command source, so it is built here in code
-        // rather than declared in XAML.
-        QueuedPlayersCollectionView.ItemTemplate = CreateQueuedPlayerItemTemplate(draftRoomPlayerOnePageViewModel);
-    }
-
-    /// <summary>
     /// Builds the item layout for a queued player
     /// </summary>
     private static DataTemplate CreateQueuedPlayerItemTemplate(DraftRoomPlayerOnePageViewModel viewModel)
@@ -107,23 +94,6 @@ public partial class DraftRoomPlayerOnePage : ContentPage
     }
 
     /// <summary>
-    /// Override to handle back button navigation
-    /// </summary>
-    protected override bool OnBackButtonPressed()
-    {
-        // Call the ViewModel's back button handler
-        if (BindingContext is DraftRoomPlayerOnePageViewModel viewModel)
-        {
-            // Returning true below means the page never pops by itself; any navigation on back
-            // press happens only through the view model's handler.
-            viewModel.OnBackButtonPressed();
-        }
-        
-        // Return true to prevent default back navigation since we handle it ourselves
-        return true;
-    }
-
-    /// <summary>
     /// Override to initialize when the page appears
     /// </summary>
     protected override void OnAppearing()
@@ -140,7 +110,7 @@ public partial class DraftRoomPlayerOnePage : ContentPage
             {
                 try
                 {
-                    await viewModel.InitializeAsync();
+                    await viewModel.AppearingCommand.ExecuteAsync(null);
                     
                     // Refresh the UI on the main thread
                     MainThread.BeginInvokeOnMainThread(() =>
@@ -150,7 +120,7 @@ public partial class DraftRoomPlayerOnePage : ContentPage
                         // Clearing ItemsSource first makes the view rebuild from the collection
                         // even when the same instance is assigned again after InitializeAsync has
                         // filled it.
-                        QueuedPlayersCollectionView.ItemsSource = viewModel.QueuedPlayers;
+                        QueuedPlayersCollectionView.ItemsSource = viewModel.DraftQueueCollection;
                     });
                 }
                 catch (Exception ex)

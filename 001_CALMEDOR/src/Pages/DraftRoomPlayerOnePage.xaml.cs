@@ -1,6 +1,4 @@
-using CALMEDOR.Message;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Utilities;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using System;
@@ -25,6 +23,7 @@ public partial class DraftRoomPlayerOnePage : ContentPage
 
             BindingContext = draftRoomPlayerOnePageViewModel;
             vm = draftRoomPlayerOnePageViewModel;
+            AvailablePlayersCollectionView.ItemTemplate = CreateAvailablePlayerItemTemplate();
 
             // The page registers as a weak recipient, so the registration does not keep the page
             // alive.

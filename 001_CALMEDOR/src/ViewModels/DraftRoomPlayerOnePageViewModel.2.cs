@@ -4,7 +4,6 @@ using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using CALMEDOR.Classes;
 
 namespace CALMEDOR.ViewModels;
 

@@ -691,7 +691,7 @@ namespace CALMEDOR.ViewModels
                     // during the wait; a pause set mid-wait then skips that tick.
                     if (TimerIsPaused == false)
                     {
-                        startTimerFunctions();
+                        refreshDraftStateTimerCallback(null);
                     }
                 }
             });
@@ -720,7 +720,7 @@ namespace CALMEDOR.ViewModels
 
                     if (TimerIsPaused == false)
                     {
-                        startTimerFunctions();
+                        timerCallback2(null);
                     }
                 }
             });

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
-using CALMEDOR.Controls;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
 using Microsoft.Maui.Controls;
@@ -14,8 +13,6 @@ using System.Text.Json;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Storage;
-using CALMEDOR.Contracts.Communications.Other;
-using CALMEDOR.Encryption;
 using static Microsoft.Maui.Storage.FileSystem;
 
 namespace CALMEDOR.ViewModels
@@ -53,8 +50,8 @@ namespace CALMEDOR.ViewModels
                     {
                         // Only Paused and Resumed raise the popup. showingPausedModal stops a
                         // second popup while one is still awaited.
-                        if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Paused ||
-                            DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Resumed)
+                        if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Paused ||
+                            DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Resumed)
                         {
                             showingPausedModal = true;
                             DraftPausedPausedPopupViewModel vm = new DraftPausedPausedPopupViewModel();
@@ -73,8 +70,8 @@ namespace CALMEDOR.ViewModels
                     if (!InLoadupPhase)
                     {
                         //Check for Draft Started Event
-                        if (UIDraftState == (short)DraftRoomVM.DraftState.NotStarted &&
-                            DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Active)
+                        if (UIDraftState == (short)DraftCurrentState.NotStarted &&
+                            DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Active)
                         {
                             PlaySoundAndVibrate(SoundEffect.DraftStarted);
                         }
@@ -103,7 +100,7 @@ namespace CALMEDOR.ViewModels
                         // Passing the last seen event ID asks only for events after it.
                         // applyDraftRoomEvents then advances that ID.
                         IEnumerable<DraftRoomMobileVM_DraftRoomEvent> recentDraftEvents =
-                            await calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID));
+                            await calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
 
                         // applyDraftRoomEvents reads the element at Count() - 1, which throws on
                         // an empty sequence. This check keeps it from running on an empty result.
@@ -191,7 +188,7 @@ namespace CALMEDOR.ViewModels
                     PreviousTeamOnClock = DraftRoomVM.DraftStateInfo.OnClockTeamID;
 
                     //change the view for the user is on the clock and we are in the Active state    
-                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Active)
+                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Active)
                     {
                         if (userOnClock)
                         {
@@ -211,7 +208,7 @@ namespace CALMEDOR.ViewModels
                 //Begin ***********************************************
                 //Update the Draft Pick button if needed
                 //either a paused status or this is the pick and the draft is in an active state
-                if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Active && userOnClock)
+                if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Active && userOnClock)
                 {
                     if (!ShowDraftButton)
                     {
@@ -221,7 +218,7 @@ namespace CALMEDOR.ViewModels
                         });
                     }
                 }
-                else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftRoomVM.DraftState.Paused && userOnClock)
+                else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Paused && userOnClock)
                 {
                     if (!ShowDraftButton)
                     {

@@ -7,7 +7,6 @@ using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Services;
 using CALMEDOR.Communications;
 using CALMEDOR.Views;
-using CALMEDOR.Helpers;
 using CommunityToolkit.Maui.Views;
 
 namespace CALMEDOR.ViewModels;

@@ -26,6 +26,102 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
         this.preferences = preferences;
     }
 
+    public string LTUID { get; set; }
+
+    IFFPCWebService calmedorWebService;
+    IAudioManager audioManager;
+    IPreferences preferences;
+    IAudioPlayer _player;
+
+    DraftRoomViewModelForMobile DraftRoomVM;
+    PlayerOneTheme theme;
+    int ThemeID;
+    IEnumerable<QueuedPlayerForMobile> teamDraftQueue;
+    List<TeamRosterComposition> TeamRosterSettings;
+    Team rosterViewteam;
+    bool showDraftButton;
+    bool RookiesOnly;
+    bool PositionsRequireImmediateFillingToMeetMinimumRequirements;
+
+    bool UpdatingDraftOrder;
+    bool DraftOrderHasBeenSet;
+    bool DraftStateUpdating;
+    bool UpdatingRecentEvents;
+    bool InLoadupPhase;
+    bool TimerIsPaused;
+    int autoDraftProcessingCounter;
+    private bool queueRedrawInProgress;
+    private bool queueDraggingInProgress;
+    private bool updateRunningDraftMethodInProgress;
+    private bool fifteenSecondWarningPlayed;
+    private bool showingPausedModal;
+    private bool soundPlaying;
+    private bool draftRoomVMPopulated;
+
+    int PreviousTeamOnClock = 0;
+    int UIDraftState = 0;
+    int UIDraftRound = 0;
+    int UIDraftRoundPick = 0;
+    int UILastDraftRoomEventID = 0;
+    int NumberOfPicksUntilUsersTeamOnClock;
+
+    [ObservableProperty]
+    private string pickClock;
+
+    [ObservableProperty]
+    private bool showPickClock;
+
+    [ObservableProperty]
+    private bool showStartDraftButton;
+
+    [ObservableProperty]
+    private Style userOnClockStyle;
+
+    [ObservableProperty]
+    [NotifyPropertyChangedFor(nameof(DraftSpeedButtonIcon))]
+    private int currentDraftSpeed;
+
+    /// <summary>
+    /// The server's DraftCurrentState codes: 0 waiting to start, 1 on the clock, 2 paused,
+    /// 3 ended, 4 paused overnight.
+    /// </summary>
+    public enum DraftCurrentState
+    {
+        NotStarted = 0,
+        Drafting = 1,
+        Active = 1,
+        Paused = 2,
+        PendingStart = 3,
+        Overnight = 4,
+        Resumed = 4
+    }
+
+    public enum DraftRoomEventType
+    {
+        DraftPlayer = 1,
+        RemovePlayer = 2
+    }
+
+    public enum PlayerOneDraftRoom_BottomSectionDisplayMode
+    {
+        AvailablePlayers = 1,
+        Queue = 2,
+        Picks = 3,
+        Board = 4
+    }
+
+    public enum PlayerOneDraftRoom_DraftPicksPanelDisplayMode
+    {
+        DraftOrder = 1,
+        DraftHistory = 2
+    }
+
+    public enum PlayerOneDraftRoom_DraftBoardRankOrAdpMode
+    {
+        ADP = 1,
+        Rank = 2
+    }
+
     // Control variables
     private bool firstLoad = true;
 
