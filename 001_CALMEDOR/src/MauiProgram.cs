@@ -106,6 +106,9 @@ namespace CALMEDOR
             Routing.RegisterRoute(RouteNames.DraftRoomPage, typeof(DraftRoomPage));
 
             // Draft room admin mode and the PlayerOne draft room
+            services.AddTransient<DraftRoomPlayerOnePage>();
+            services.AddTransient<DraftRoomPlayerOnePageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftRoomPlayerOnePage, typeof(DraftRoomPlayerOnePage));
 
             // Set lineup, edit lineup, moves, player card, lineup import and export
             services.AddTransient<SetLineupPage>();
