@@ -51,7 +51,7 @@ namespace CommunityToolkit.Maui.Behaviors
             set => SetValue(CommandParameterProperty, value);
         }
 
-        /// <summary>Turns the event's arguments into the command's parameter when no CommandParameter is set.</summary>
+        /// <summary>Turns the event's arguments into the command's parameter when no CommandParameter is set; without it the arguments themselves are the parameter.</summary>
         public IValueConverter EventArgsConverter
         {
             get => (IValueConverter)GetValue(EventArgsConverterProperty);
@@ -110,8 +110,8 @@ namespace CommunityToolkit.Maui.Behaviors
             if (command == null)
                 return;
             var parameter = CommandParameter;
-            if (parameter == null && EventArgsConverter != null)
-                parameter = EventArgsConverter.Convert(eventArgs, typeof(object), null, CultureInfo.CurrentUICulture);
+            if (parameter == null)
+                parameter = EventArgsConverter != null ? EventArgsConverter.Convert(eventArgs, typeof(object), null, CultureInfo.CurrentUICulture) : eventArgs;
             if (command.CanExecute(parameter))
                 command.Execute(parameter);
         }
