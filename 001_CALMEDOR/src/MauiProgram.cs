@@ -76,6 +76,7 @@ namespace CALMEDOR
             services.AddTransient<ViewMessageThreadPage>();
             services.AddTransient<ViewMessageThreadPageViewModel>();
             Routing.RegisterRoute(RouteNames.ViewMessageThreadPage, typeof(ViewMessageThreadPage));
+            DependencyService.Register<IMessage, ToastMessage>();
 
             // Draft entry and draft room
 

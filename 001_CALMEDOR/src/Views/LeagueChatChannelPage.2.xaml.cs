@@ -100,7 +100,7 @@ namespace CALMEDOR.Pages
 
             var titleLabel = new Label();
             Grid.SetColumn(titleLabel, 1);
-            titleLabel.SetBinding(Label.TextProperty, "ChatChannelVM.Title");
+            titleLabel.SetBinding(Label.TextProperty, "ChatChannelVMObject.Title");
             titleLabel.TextColor = Colors.White;
             titleLabel.FontSize = 17;
             titleLabel.FontAttributes = FontAttributes.Bold;
@@ -132,7 +132,7 @@ namespace CALMEDOR.Pages
             messagesList.HorizontalOptions = LayoutOptions.FillAndExpand;
             messagesList.VerticalOptions = LayoutOptions.StartAndExpand;
             messagesList.Margin = new Thickness(0, 10, 0, 0);
-            messagesList.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(10, 10, 10, 5));
+            messagesList.SetValue(Syncfusion.Maui.ListView.SfListView.PaddingProperty, new Thickness(10, 10, 10, 5));
             messagesList.AutoFitMode = Syncfusion.Maui.ListView.AutoFitMode.DynamicHeight;
             messagesList.SetBinding(Syncfusion.Maui.ListView.SfListView.ItemsSourceProperty, "ChatMessages");
             messagesList.SelectionMode = Syncfusion.Maui.ListView.SelectionMode.Multiple;
