@@ -59,6 +59,11 @@ namespace CALMEDOR
             services.AddTransient<LobbyLeaguesPage>();
             services.AddTransient<LobbyLeaguesPageViewModel>();
             Routing.RegisterRoute(RouteNames.LobbyLeaguesPage, typeof(LobbyLeaguesPage));
+            services.AddTransient<LeagueCategoryInfoPage>();
+            Routing.RegisterRoute(RouteNames.LeagueCategoryInfoPage, typeof(LeagueCategoryInfoPage));
+            services.AddTransient<JoinLeaguePage>();
+            services.AddTransient<JoinLeaguePageViewModel>();
+            Routing.RegisterRoute(RouteNames.JoinLeaguePage, typeof(JoinLeaguePage));
 
             // League chat, direct messages, lobby chat and league messages
 

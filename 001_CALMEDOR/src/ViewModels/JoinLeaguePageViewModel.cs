@@ -9,6 +9,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace CALMEDOR.ViewModels
 {
     [QueryProperty(nameof(LeagueID), nameof(LeagueID))]
+    [ObservableObject]
     public partial class JoinLeaguePageViewModel : BaseViewModel
     {
         private readonly IFFPCWebService calmedorWebService;

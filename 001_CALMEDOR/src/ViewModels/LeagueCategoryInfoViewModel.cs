@@ -1,7 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
-using Xamarin.Forms;
 using MvvmHelpers.Commands;
 
 namespace CALMEDOR.ViewModels
@@ -11,7 +9,7 @@ namespace CALMEDOR.ViewModels
     /// reads it after that.
     /// </summary>
     [QueryProperty("TargetUrl", "TargetUrl")]
-    public class LeagueCategoryInfoViewModel : ViewModelBase
+    public class LeagueCategoryInfoViewModel : MvvmHelpers.BaseViewModel
     {
         string sourcePageUrl;
 

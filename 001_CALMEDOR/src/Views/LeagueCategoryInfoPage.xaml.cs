@@ -1,7 +1,4 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueCategoryInfoPage : ContentPage
