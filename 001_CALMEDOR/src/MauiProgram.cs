@@ -64,6 +64,9 @@ namespace CALMEDOR
             services.AddTransient<JoinLeaguePage>();
             services.AddTransient<JoinLeaguePageViewModel>();
             Routing.RegisterRoute(RouteNames.JoinLeaguePage, typeof(JoinLeaguePage));
+            services.AddTransient<JoinPlayoffChallengeContestPage>();
+            services.AddTransient<JoinPlayoffChallengeContestPageViewModel>();
+            Routing.RegisterRoute(RouteNames.JoinPlayoffChallengeContestPage, typeof(JoinPlayoffChallengeContestPage));
 
             // League chat, direct messages, lobby chat and league messages
 

@@ -1,14 +1,11 @@
 using CALMEDOR.Services;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Xamarin.Forms;
 using MvvmHelpers;
 using MvvmHelpers.Commands;
-using CALMEDOR.Views;
-using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Services;
+using Mopups.Services;
 
 namespace CALMEDOR.ViewModels
 {
@@ -16,7 +13,7 @@ namespace CALMEDOR.ViewModels
     /// View model for the popup used to enter playoff challenge contests, with separate quantity
     /// pickers for the two team prices.
     /// </summary>
-    public class JoinPlayoffChallengePopupViewModel : ViewModelBase
+    public class JoinPlayoffChallengePopupViewModel : MvvmHelpers.BaseViewModel
     {
         public PlayoffChallengeJoinContestsVM playoffChallengeJoinContestsVMObject;
 
@@ -137,7 +134,7 @@ namespace CALMEDOR.ViewModels
         private async Task Close()
         {
             PopupAction = "cancelled";
-            await PopupNavigation.Instance.PopAsync(true);
+            await MopupService.Instance.PopAsync(true);
         }
 
         private async Task Join()

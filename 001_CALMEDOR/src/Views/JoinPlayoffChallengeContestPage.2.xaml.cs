@@ -1,10 +1,8 @@
-using Xamarin.Forms;
-
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
 
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class JoinPlayoffChallengeContestPage : ContentPage
     {
@@ -45,7 +43,7 @@ namespace CALMEDOR.Views
             howMany200DollarTeamsLabel.SetBinding(IsVisibleProperty, "Display200DollarTeamsForSaleOption");
             howMany200DollarTeamsLabel.SetBinding(Label.TextProperty, "HowMany200DollarTeamsToPurchaseLabel");
 
-            Num200DollarTeamsPicker = new Picker();
+            Num200DollarTeamsPicker = new Picker { Title = "$200 teams", ItemDisplayBinding = new Binding("Name") };
             Num200DollarTeamsPicker.SetBinding(IsVisibleProperty, "Display200DollarTeamsForSaleOption");
             Num200DollarTeamsPicker.SetBinding(Picker.ItemsSourceProperty, "NumberOf200DollarTeamsToPurchaseOptions");
             // SelectedItem has to match an item from the bound options list by equality, or the
@@ -59,7 +57,7 @@ namespace CALMEDOR.Views
             howMany35DollarTeamsLabel.SetBinding(IsVisibleProperty, "Display35DollarTeamsForSaleOption");
             howMany35DollarTeamsLabel.SetBinding(Label.TextProperty, "HowMany35DollarTeamsToPurchaseLabel");
 
-            Num35DollarTeamsPicker = new Picker();
+            Num35DollarTeamsPicker = new Picker { Title = "$35 teams", ItemDisplayBinding = new Binding("Name") };
             Num35DollarTeamsPicker.SetBinding(IsVisibleProperty, "Display35DollarTeamsForSaleOption");
             Num35DollarTeamsPicker.SetBinding(Picker.ItemsSourceProperty, "NumberOf35DollarTeamsToPurchaseOptions");
             Num35DollarTeamsPicker.SetBinding(Picker.SelectedItemProperty, "NumberOf35DollarTeamsToPurchase");
@@ -67,18 +65,18 @@ namespace CALMEDOR.Views
             var separator35DollarTeams = new BoxView { HeightRequest = 1 };
             separator35DollarTeams.SetBinding(IsVisibleProperty, "Display35DollarTeamsForSaleOption");
 
-            var teamNameEntry = new Entry();
+            var teamNameEntry = new Entry { Placeholder = "Team Name" };
             teamNameEntry.SetBinding(Entry.TextProperty, "TeamName");
 
-            var coManagerAddedCheckBox = new CheckBox();
+            var coManagerAddedCheckBox = new CheckBox { AutomationId = "Co-Manager" };
             // The co-manager name and email entries are not tied to this checkbox, so they stay
             // visible whether it is checked or not.
             coManagerAddedCheckBox.SetBinding(CheckBox.IsCheckedProperty, "ContestsPurchaseViewModel.CoManagerAdded");
 
-            var coManagerNameEntry = new Entry();
+            var coManagerNameEntry = new Entry { Placeholder = "Co-Manager Name" };
             coManagerNameEntry.SetBinding(Entry.TextProperty, "CoManagerName");
 
-            var coManagerEmailAddressEntry = new Entry { Keyboard = Keyboard.Email };
+            var coManagerEmailAddressEntry = new Entry { Placeholder = "Co-Manager Email", Keyboard = Keyboard.Email };
             coManagerEmailAddressEntry.SetBinding(Entry.TextProperty, "CoManagerEmailAddress");
 
             var credit200DollarLabel = new Label();
@@ -95,6 +93,13 @@ namespace CALMEDOR.Views
             var promoCodeLabel = new Label();
             // OneWay, because a label never writes back to the source.
             promoCodeLabel.SetBinding(Label.TextProperty, "ContestsPurchaseViewModel.PromoCode", BindingMode.OneWay);
+
+            var validationMessageLabel = new Label { TextColor = Colors.Red };
+            validationMessageLabel.SetBinding(Label.TextProperty, "ValidationMessage");
+            validationMessageLabel.SetBinding(IsVisibleProperty, "ShowValidationMessage");
+
+            var joinButton = new Button { Text = "Join" };
+            joinButton.SetBinding(Button.CommandProperty, "JoinLeagueCommand");
 
             var joinLeagueForm = new StackLayout
             {
@@ -116,7 +121,9 @@ namespace CALMEDOR.Views
                     credit200DollarLabel,
                     credit35DollarLabel,
                     promoCodesView,
-                    promoCodeLabel
+                    promoCodeLabel,
+                    validationMessageLabel,
+                    joinButton
                 }
             };
             joinLeagueForm.SetBinding(IsVisibleProperty, "ShowJoinLeagueForm");

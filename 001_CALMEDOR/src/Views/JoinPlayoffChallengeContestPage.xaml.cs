@@ -1,17 +1,33 @@
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
 using CALMEDOR.ViewModels;
+using CommunityToolkit.Maui.Behaviors;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JoinPlayoffChallengeContestPage : ContentPage
     {
+        private Picker Num200DollarTeamsPicker;
+        private Picker Num35DollarTeamsPicker;
+
         public JoinPlayoffChallengeContestPage()
         {
             InitializeComponent();
+        }
+
+        public JoinPlayoffChallengeContestPage(JoinPlayoffChallengeContestPageViewModel vm) : this() =>
+            BindingContext = vm;
+
+        /// <summary>
+        /// The page has no XAML: the layout comes from CreateContestLayout.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var appearing = new EventToCommandBehavior { EventName = nameof(Appearing) };
+            appearing.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
+            appearing.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+            Behaviors.Add(appearing);
+
+            Content = CreateContestLayout();
         }
 
         protected override void OnAppearing()

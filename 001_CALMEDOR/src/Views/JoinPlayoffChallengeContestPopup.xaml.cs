@@ -1,14 +1,10 @@
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using System;
 using System.Threading.Tasks;
-using Xamarin.CommunityToolkit.Behaviors;
-using Xamarin.CommunityToolkit.Extensions;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JoinPlayoffChallengePopup : PopupPage
