@@ -67,6 +67,9 @@ namespace CALMEDOR
             services.AddTransient<JoinPlayoffChallengeContestPage>();
             services.AddTransient<JoinPlayoffChallengeContestPageViewModel>();
             Routing.RegisterRoute(RouteNames.JoinPlayoffChallengeContestPage, typeof(JoinPlayoffChallengeContestPage));
+            services.AddTransient<TestPage>();
+            services.AddTransient<TestPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TestPage, typeof(TestPage));
 
             // League chat, direct messages, lobby chat and league messages
 
