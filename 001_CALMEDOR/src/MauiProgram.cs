@@ -70,6 +70,9 @@ namespace CALMEDOR
             services.AddTransient<TestPage>();
             services.AddTransient<TestPageViewModel>();
             Routing.RegisterRoute(RouteNames.TestPage, typeof(TestPage));
+            services.AddTransient<PlayerOneCreateLeaguePage>();
+            services.AddTransient<PlayerOneCreateLeaguePageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayerOneCreateLeaguePage, typeof(PlayerOneCreateLeaguePage));
 
             // League chat, direct messages, lobby chat and league messages
 
