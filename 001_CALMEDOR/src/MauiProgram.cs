@@ -75,6 +75,20 @@ namespace CALMEDOR
             services.AddTransient<LobbyLeaguesPage>();
             services.AddTransient<LobbyLeaguesPageViewModel>();
             Routing.RegisterRoute(RouteNames.LobbyLeaguesPage, typeof(LobbyLeaguesPage));
+            services.AddTransient<LeagueCategoryInfoPage>();
+            Routing.RegisterRoute(RouteNames.LeagueCategoryInfoPage, typeof(LeagueCategoryInfoPage));
+            services.AddTransient<JoinLeaguePage>();
+            services.AddTransient<JoinLeaguePageViewModel>();
+            Routing.RegisterRoute(RouteNames.JoinLeaguePage, typeof(JoinLeaguePage));
+            services.AddTransient<JoinPlayoffChallengeContestPage>();
+            services.AddTransient<JoinPlayoffChallengeContestPageViewModel>();
+            Routing.RegisterRoute(RouteNames.JoinPlayoffChallengeContestPage, typeof(JoinPlayoffChallengeContestPage));
+            services.AddTransient<TestPage>();
+            services.AddTransient<TestPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TestPage, typeof(TestPage));
+            services.AddTransient<PlayerOneCreateLeaguePage>();
+            services.AddTransient<PlayerOneCreateLeaguePageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayerOneCreateLeaguePage, typeof(PlayerOneCreateLeaguePage));
 
             // League chat, direct messages, lobby chat and league messages
             services.AddTransient<LobbyChatPage>();
