@@ -67,6 +67,18 @@ namespace CALMEDOR
             services.AddTransient<SetLineupPage>();
             services.AddTransient<SetLineupPageViewModel>();
             Routing.RegisterRoute(RouteNames.SetLineupPage, typeof(SetLineupPage));
+            services.AddTransient<EditLineupPage>();
+            services.AddTransient<EditLineupPageViewModel>();
+            Routing.RegisterRoute(RouteNames.EditLineupPage, typeof(EditLineupPage));
+            services.AddTransient<EditLineupMovePlayerPage>();
+            services.AddTransient<EditLineupMovePlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.EditLineupMovePlayerPage, typeof(EditLineupMovePlayerPage));
+            services.AddTransient<EditLineupMoveStartingSlotPage>();
+            services.AddTransient<EditLineupMoveStartingSlotPageViewModel>();
+            Routing.RegisterRoute(RouteNames.EditLineupMoveStartingSlotPage, typeof(EditLineupMoveStartingSlotPage));
+            services.AddTransient<PlayerCardPage>();
+            services.AddTransient<PlayerCardPageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayerCardPage, typeof(PlayerCardPage));
 
             // Weekly and playoff challenge lineups, adding players, the PlayerOne lineup
 

@@ -5,13 +5,6 @@ namespace CALMEDOR.Pages;
 
 public partial class EditLineupMovePlayerPage : ContentPage
 {
-    public EditLineupMovePlayerPage(EditLineupMovePlayerPageViewModel editLineupMovePlayerPageViewModel)
-    {
-        InitializeComponent();
-
-        this.BindingContext = editLineupMovePlayerPageViewModel;      
-    }
-
     /// <summary>
     /// One shared static template builds a fresh view per row through CreateLineupActionView, so no
     /// controls are shared between rows.

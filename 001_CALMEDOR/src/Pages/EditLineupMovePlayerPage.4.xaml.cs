@@ -1,5 +1,4 @@
 using FFImageLoading;
-using CALMEDOR.Model;
 using CALMEDOR.Services;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;

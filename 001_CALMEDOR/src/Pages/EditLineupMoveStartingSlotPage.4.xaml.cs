@@ -9,15 +9,6 @@ public partial class EditLineupMoveStartingSlotPage : ContentPage
 {
  	private EditLineupMoveStartingSlotPageViewModel? vm = null;
 
-	public EditLineupMoveStartingSlotPage(EditLineupMoveStartingSlotPageViewModel viewModel)
-	{
-        vm = viewModel;
-        BindingContext = viewModel;
-		// BindingContext is set before InitializeComponent, so XAML bindings resolve against the
-		// view model as soon as they are created.
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Builds one bench-player row: a 41-unit content row over a 1-unit separator row, with five
 	/// columns (badge, photo, name/position, next game, move button). Every binding is relative to
@@ -213,19 +204,5 @@ public partial class EditLineupMoveStartingSlotPage : ContentPage
 		rowGrid.Children.Add(separator);
 
 		return rowGrid;
-	}
-
-	/// <summary>
-	/// Page resources are checked before application resources, so a page-level key of the same
-	/// name wins. Returns null when neither dictionary has the key or when the value found is not a
-	/// Style; a null Style leaves the control with its default look.
-	/// </summary>
-	private Style? FindStyle(string key)
-	{
-		if (Resources.TryGetValue(key, out var value))
-			return value as Style;
-		if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-			return value as Style;
-		return null;
 	}
 }

@@ -1,5 +1,3 @@
-using CALMEDOR.Constants;
-using CALMEDOR.Enums;
 using CALMEDOR.ViewModels;
 
 namespace CALMEDOR.Pages;
@@ -12,7 +10,13 @@ public partial class EditLineupMoveStartingSlotPage : ContentPage
     /// </summary>
     public EditLineupMoveStartingSlotPage(EditLineupMoveStartingSlotPageViewModel editLineupMoveStartingSlotPageViewModel)
     {
+        vm = editLineupMoveStartingSlotPageViewModel;
         InitializeComponent();
+        // The action rows, with their MOVE button, come from the code template of
+        // EditLineupMoveStartingSlotPage.3.
+        BindableLayout.SetItemTemplate(StartersActionsLayout, CreateLineupActionTemplate());
+        BindableLayout.SetItemTemplate(BenchActionsLayout, CreateLineupActionTemplate());
+        BindableLayout.SetItemTemplate(IRActionsLayout, CreateLineupActionTemplate());
         // Set after InitializeComponent so bindings declared in XAML resolve against this view
         // model.
         BindingContext = editLineupMoveStartingSlotPageViewModel;

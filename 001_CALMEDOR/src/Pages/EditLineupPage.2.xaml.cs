@@ -1,6 +1,6 @@
-using CALMEDOR.Constants;
 using CALMEDOR.Services;
 using CALMEDOR.ViewModels;
+using Microsoft.Extensions.DependencyInjection;
 using Syncfusion.Maui.ListView;
 using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
@@ -12,6 +12,20 @@ namespace CALMEDOR.Pages
     public partial class EditLineupPage : ContentPage
     {
         public SfListView ASpecifiedRosteredPlayerListViewControl;
+
+        public EditLineupPage()
+        {
+            try
+            {
+                // A failure here is only logged, so the page can still appear without its content.
+                InitializeComponent();
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine($"[EditLineupPage ctor] InitializeComponent error: {ex}");
+            }
+            BindingContext = App.ServiceProvider.GetRequiredService<EditLineupPageViewModel>();
+        }
 
         /// <summary>
         /// Builds one lineup row as a 42-unit-tall grid: a 41-unit content row above a 1-unit

@@ -7,15 +7,6 @@ namespace CALMEDOR.Pages;
 
 public partial class PlayerCardPage : ContentPage
 {
-    public PlayerCardPage(PlayerCardPageViewModel playerCardPageViewModel)
-    {
-        this.InitializeComponent();
-
-        this.BindingContext = playerCardPageViewModel;
-
-        this.BuildPlayerCardLayout();
-    }
-
     private void BuildPlayerCardLayout()
     {
         var statusBarBehavior = new StatusBarBehavior();

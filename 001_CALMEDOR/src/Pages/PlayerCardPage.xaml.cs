@@ -9,8 +9,9 @@ public partial class PlayerCardPage : ContentPage
     /// </summary>
     public PlayerCardPage(PlayerCardPageViewModel playerCardPageViewModel)
     {
-        InitializeComponent();
-        // Set after InitializeComponent so the generated bindings resolve against it.
+        // The page has no XAML: BuildPlayerCardLayout builds the layout, and its bindings resolve
+        // against this view model.
         BindingContext = playerCardPageViewModel;
+        BuildPlayerCardLayout();
     }
 }

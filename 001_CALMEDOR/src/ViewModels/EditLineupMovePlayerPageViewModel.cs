@@ -70,7 +70,7 @@ namespace CALMEDOR.ViewModels
 
         async Task Refresh()
         {
-            LineupSwapVM = await calmedorWebService.GetTeamLineupSwapActions(new TeamRosterSwapInputModel(SiteSettings.LeagueID, SiteSettings.TeamID, SiteSettings.NFLWeek, includePreviewMove: false, SiteSettings.MovePlayerID));
+            LineupSwapVM = await calmedorWebService.GetTeamLineupSwapActions(new TeamRosterSwapInputModel(SiteSettings.LeagueID, SiteSettings.TeamID, SiteSettings.NFLWeek, superflexLeague: false, SiteSettings.MovePlayerID));
             this.ActionPlayer = LineupSwapVM.PlayerForAction;
             // An action appears in every section whose flag it has set. A section with no actions
             // is hidden.

@@ -109,8 +109,8 @@ public partial class EditLineupMoveStartingSlotPageViewModel : BaseViewModel
             targetSlotLabel = "FLX";
 
         var lineupActionInputModel = new LineupActionInputModel();
-        lineupActionInputModel.LeagueID = SiteSettings.LeagueID;
-        lineupActionInputModel.TeamID = SiteSettings.TeamID;
+        lineupActionInputModel.SessionID = SiteSettings.SessionID;
+        lineupActionInputModel.LTUID = SiteSettings.LTUID;
         lineupActionInputModel.ActionType = lineupAction.ActionType;
         lineupActionInputModel.PlayerID = lineupAction.TargetPlayer.PlayerID;
         lineupActionInputModel.ActionPlayerIsStarter = lineupAction.CurrentRosterStatus == 1;

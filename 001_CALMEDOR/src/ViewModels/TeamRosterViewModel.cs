@@ -1,4 +1,3 @@
-using CALMEDOR.Utilities;
 using Microsoft.Maui.Controls;
 using Humanizer;
 

@@ -1,9 +1,8 @@
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using System.Threading.Tasks;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExportLineupPopup : PopupPage
@@ -16,13 +15,12 @@ namespace CALMEDOR.Views
         public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
         private ExportLineupPopupViewModel viewModel;
 
-        public ExportLineupPopup()
+        public ExportLineupPopup(ExportLineupPopupViewModel viewModel)
         {
             InitializeComponent();
             CloseWhenBackgroundIsClicked = false;
-            viewModel = new ExportLineupPopupViewModel();
-            // This must follow InitializeComponent so it replaces the view model the XAML creates;
-            // the behaviors and buttons then bind to this instance.
+            this.viewModel = viewModel;
+            // Set after InitializeComponent; the behaviors and buttons then bind to this instance.
             this.BindingContext = viewModel;
         }
 

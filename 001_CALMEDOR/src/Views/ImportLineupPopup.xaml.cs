@@ -1,17 +1,17 @@
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using System;
 using System.Threading.Tasks;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views {
+namespace CALMEDOR.Pages {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ImportLineupPopup : PopupPage {
         private TaskCompletionSource<bool> _taskCompletionSource;
         public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
 
-        public ImportLineupPopup() {
+        public ImportLineupPopup(ImportLineupPopupViewModel viewModel) {
             InitializeComponent();
+            BindingContext = viewModel;
 
             CloseWhenBackgroundIsClicked = false;
         }

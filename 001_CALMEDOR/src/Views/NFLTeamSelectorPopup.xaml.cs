@@ -1,10 +1,9 @@
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
+using Mopups.Pages;
 using System.Threading.Tasks;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NFLTeamSelectorPopup : PopupPage
@@ -15,9 +14,10 @@ namespace CALMEDOR.Views
         /// </summary>
         public Task<string> PopupClosedTask => _taskCompletionSource.Task;
         
-        public NFLTeamSelectorPopup()
+        public NFLTeamSelectorPopup(NFLTeamSelectorPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
 
             CloseWhenBackgroundIsClicked = false;
         }
