@@ -77,6 +77,18 @@ namespace CALMEDOR
             services.AddTransient<ScoreboardPlayerOnePage>();
             services.AddTransient<ScoreboardPlayerOnePageViewModel>();
             Routing.RegisterRoute(RouteNames.ScoreboardPlayerOnePage, typeof(ScoreboardPlayerOnePage));
+            services.AddTransient<Playoffs4T2WPage>();
+            services.AddTransient<Playoffs4T2WPageViewModel>();
+            Routing.RegisterRoute(RouteNames.Playoffs4T2WPage, typeof(Playoffs4T2WPage));
+            services.AddTransient<Playoffs6T3WPage>();
+            services.AddTransient<Playoffs6T3WPageViewModel>();
+            Routing.RegisterRoute(RouteNames.Playoffs6T3WPage, typeof(Playoffs6T3WPage));
+            services.AddTransient<PlayoffsDYNCONPage>();
+            services.AddTransient<PlayoffsDYNCONPageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayoffsDYNCONPage, typeof(PlayoffsDYNCONPage));
+            services.AddTransient<PlayoffsVP6T3WPage>();
+            services.AddTransient<PlayoffsVP6T3WPageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayoffsVP6T3WPage, typeof(PlayoffsVP6T3WPage));
 
             // League bid groups
 

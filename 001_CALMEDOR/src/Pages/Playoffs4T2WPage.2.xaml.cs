@@ -63,7 +63,7 @@ namespace CALMEDOR.Pages
         /// Both paths are relative to the page view model. matchPath must lead to a PlayoffMatch,
         /// because the team bindings below append its member names.
         /// </summary>
-        private static View CreateMatchView(string labelPath, string matchPath)
+        internal static View CreateMatchView(string labelPath, string matchPath)
         {
             var matchLabel = new Label();
             matchLabel.SetBinding(Label.TextProperty, labelPath);

@@ -1,7 +1,4 @@
 using Microsoft.Maui.Controls;
-using CALMEDOR.Services.Tournament;
-using CALMEDOR.ViewModel;
-using CALMEDOR.Builders;
 namespace CALMEDOR.Pages;
 
 /// <summary>

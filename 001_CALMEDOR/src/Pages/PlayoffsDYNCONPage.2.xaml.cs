@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Views;
-using CALMEDOR.Helpers;
-using CALMEDOR.Models;
 using Microsoft.Maui.Controls;
+using CALMEDOR.ViewModels;
 
 namespace CALMEDOR.Pages
 {
@@ -10,10 +9,11 @@ namespace CALMEDOR.Pages
         /// <summary>
         /// Playoff screen for one contest format; layout comes from its markup file.
         /// </summary>
-        public PlayoffsDYNCONPage()
+        public PlayoffsDYNCONPage(PlayoffsDYNCONPageViewModel playoffsDYNCONPageViewModel)
         {
             // Builds the markup-defined controls; named elements are null before this.
             InitializeComponent();
+            BindingContext = playoffsDYNCONPageViewModel;
         }
     }
 }

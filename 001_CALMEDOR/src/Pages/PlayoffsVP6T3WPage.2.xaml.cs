@@ -12,6 +12,8 @@ public partial class PlayoffsVP6T3WPage : ContentPage
     /// </summary>
     private static object StaticResource(string key) => Application.Current!.Resources[key];
 
+    private PlayoffsVP6T3WPage CALMEDORPlayoffsVP6T3WPage;
+
     /// <summary>
     /// Appearing is routed to the view model's AppearingCommand through a behavior.
     /// </summary>

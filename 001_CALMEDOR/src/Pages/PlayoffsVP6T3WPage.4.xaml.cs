@@ -10,11 +10,12 @@ public partial class PlayoffsVP6T3WPage : ContentPage
     /// FFPCVPLeaderboardItemForMobile, while page-level state comes from the nearest ancestor whose
     /// context is PlayoffsVP6T3WPageViewModel.
     /// </summary>
-    public PlayoffsVP6T3WPage()
-	{
-		InitializeComponent();
+    private sealed class ChampionshipLeaderboardItemTemplate
+    {
+        internal object[] parentValues;
+        internal PlayoffsVP6T3WPage root;
 
-        DataTemplate headerTemplate = new DataTemplate(() =>
+        internal object LoadDataTemplate()
         {
             Grid cellGrid = new Grid()
             {
@@ -71,9 +72,8 @@ public partial class PlayoffsVP6T3WPage : ContentPage
             // The row's own context is the item, so the command must be found through the ancestor
             // view model; without the relative source the binding would look for the command on
             // the item and find nothing.
-            teamNameTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, static (PlayoffsVP6T3WPageViewModel viewModel)
-                => viewModel.ShowTeamScoreboardCommand,
-                source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(PlayoffsVP6T3WPageViewModel)));
+            teamNameTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(PlayoffsVP6T3WPageViewModel.ShowTeamScoreboardCommand),
+                source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(PlayoffsVP6T3WPageViewModel))));
             // Passes the whole row item as the parameter, so the command receives the tapped team
             // rather than just its name.
             teamNameTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
@@ -150,6 +150,19 @@ public partial class PlayoffsVP6T3WPage : ContentPage
             cellGrid.Children.Add(dividerBoxView);
 
             return cellGrid;
-        });
+        }
+    }
+
+    private sealed class AutoQualifyingTeamItemTemplate
+    {
+        internal object[] parentValues;
+        internal PlayoffsVP6T3WPage root;
+
+        internal object LoadDataTemplate()
+        {
+            var teamNameLabel = new Label();
+            teamNameLabel.SetBinding(Label.TextProperty, nameof(FFPCVPLeaderboardItemForMobile.TeamName));
+            return teamNameLabel;
+        }
     }
 }

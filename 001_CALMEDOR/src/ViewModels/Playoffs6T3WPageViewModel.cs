@@ -165,8 +165,8 @@ public partial class Playoffs6T3WPageViewModel : BaseViewModel
         if (match == null) { return; }
 
 		// The scoreboard opens on the first team of the match for the week being viewed.
-		string navArgs = "//MyTeamsPage/scoreboardpage?ViewingWeek=" + ViewingWeek.ToString()
-			+ "&ViewingTeamID=" + match.Team1TeamID.ToString();
+		string navArgs = "//MyTeamsPage/scoreboardpage?ScoreboardWeekOnOpen=" + ViewingWeek.ToString()
+			+ "&ScoreboardTeamIDOnOpen=" + match.Team1TeamID.ToString();
 
         await Shell.Current.GoToAsync(navArgs);
     }

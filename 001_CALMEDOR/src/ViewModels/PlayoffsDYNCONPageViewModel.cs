@@ -316,7 +316,7 @@ public partial class PlayoffsDYNCONPageViewModel : BaseViewModel
 
 		// The absolute route opens the scoreboard for the first team of the match in the week
 		// being viewed.
-		string uri = "//MyTeamsPage/scoreboardpage?ViewingWeek=" + ViewingWeek.ToString() + "&ViewingTeamID=" + match.Team1TeamID.ToString();
+		string uri = "//MyTeamsPage/scoreboardpage?ScoreboardWeekOnOpen=" + ViewingWeek.ToString() + "&ScoreboardTeamIDOnOpen=" + match.Team1TeamID.ToString();
         await Shell.Current.GoToAsync(uri);
     }
 
@@ -334,7 +334,7 @@ public partial class PlayoffsDYNCONPageViewModel : BaseViewModel
 			return;
 		}
 
-        string uri = "//MyTeamsPage/ScoreboardPage?ViewingWeek=" + ViewingWeek.ToString() + "&ViewingTeamID=" + leaderboardItem.TeamID.ToString();
+        string uri = "//MyTeamsPage/scoreboardpage?ScoreboardWeekOnOpen=" + ViewingWeek.ToString() + "&ScoreboardTeamIDOnOpen=" + leaderboardItem.TeamID.ToString();
         await Shell.Current.GoToAsync(uri);
     }
 

@@ -187,7 +187,7 @@ namespace CALMEDOR.ViewModels
             }
             // The absolute route passes the viewed week and team as query parameters to the
             // scoreboard page.
-            string urlToGoTo = "//MyTeamsPage/scoreboardpage?ViewingWeek=" + ViewingWeek.ToString() + "&ViewingTeamID=" + leaderboardItem.TeamID.ToString();
+            string urlToGoTo = "//MyTeamsPage/scoreboardpage?ScoreboardWeekOnOpen=" + ViewingWeek.ToString() + "&ScoreboardTeamIDOnOpen=" + leaderboardItem.TeamID.ToString();
             await Shell.Current.GoToAsync(urlToGoTo);
         }
     }
