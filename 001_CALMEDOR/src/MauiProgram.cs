@@ -65,6 +65,9 @@ namespace CALMEDOR
             services.AddTransient<DraftRoomPlayerOnePage>();
             services.AddTransient<DraftRoomPlayerOnePageViewModel>();
             Routing.RegisterRoute(RouteNames.DraftRoomPlayerOnePage, typeof(DraftRoomPlayerOnePage));
+            services.AddTransient<DraftRoomAdminModePage>();
+            services.AddTransient<DraftRoomAdminModePageViewModel>();
+            Routing.RegisterRoute(RouteNames.DraftRoomAdminModePage, typeof(DraftRoomAdminModePage));
 
             // Set lineup, edit lineup, moves, player card, lineup import and export
 

@@ -1,4 +1,3 @@
-using CALMEDOR.Classes;
 
 namespace CALMEDOR.Pages;
 

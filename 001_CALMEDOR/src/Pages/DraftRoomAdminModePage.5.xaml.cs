@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Extensions;
 using CALMEDOR.Services;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;

@@ -54,8 +54,8 @@ public partial class DraftRoomAdminModePage : ContentPage
             // source it would resolve against the player and find nothing.
             tap.SetBinding(
                 TapGestureRecognizer.CommandProperty,
-                static (DraftRoomAdminModePageViewModel vm) => vm.ShowPlayerCardForDraftedPlayerCommand,
-                source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(DraftRoomAdminModePageViewModel)));
+                new Binding(nameof(DraftRoomAdminModePageViewModel.ShowPlayerCardForDraftedPlayerCommand),
+                    source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(DraftRoomAdminModePageViewModel))));
             // Passes the row's own player as the parameter, so the command knows which card to
             // open.
             tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, static (DraftRoomMobileVM_DraftedPlayer p) => p);

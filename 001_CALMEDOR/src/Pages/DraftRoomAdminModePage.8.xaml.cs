@@ -3,7 +3,6 @@ using Humanizer;
 using Microsoft.Maui.Controls;
 using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Static;
 using CALMEDOR.Views;
 
 namespace CALMEDOR.Pages
@@ -11,11 +10,6 @@ namespace CALMEDOR.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftRoomAdminModePage : ContentPage
     {
-        public DraftRoomAdminModePage()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateDraftPickTemplate()
         {
             // The factory runs once per realized row, so each row gets its own views and gesture

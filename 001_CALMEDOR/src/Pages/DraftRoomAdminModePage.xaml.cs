@@ -1,8 +1,4 @@
-using Android.Media;
 using CommunityToolkit.Mvvm.Messaging;
-using CALMEDOR.ControlTemplates;
-using CALMEDOR.Models;
-using CALMEDOR.Resources.Utilities;
 using CALMEDOR.ViewModels;
 using Syncfusion.Maui.ListView;
 namespace CALMEDOR.Pages;
@@ -15,6 +11,9 @@ public partial class DraftRoomAdminModePage : ContentPage
 		InitializeComponent();
 		BindingContext = draftRoomAdminModePageViewModel;
 		vm = draftRoomAdminModePageViewModel;
+		TeamRosterCollectionView.ItemTemplate = CreateDraftedPlayerTemplate();
+		DraftHistoryCollectionView.ItemTemplate = CreateDraftPickTemplate();
+		ChatMessagesCollectionView.ItemTemplate = CreateChatMessageTemplate();
 
         // Any string sent through the default messenger reaches this page. Codes are matched
         // case-insensitively and unknown codes are ignored. The registration holds the page

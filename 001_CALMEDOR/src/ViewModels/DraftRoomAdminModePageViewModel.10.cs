@@ -109,9 +109,9 @@ namespace CALMEDOR.ViewModels
                 // the first set makes.
                 if (timerFunctionsStopped) //only run if not already running
                 {
-                    SiteSettings._refreshDraftStateTimer = new Timer(refreshDraftState,null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
-                    SiteSettings._refreshChatMessagesTimer = new Timer(refreshChatMessages,null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
-                    SiteSettings._refreshDraftOrderTimer = new Timer(checkIfDraftOrderSet, null, TimeSpan.Zero, TimeSpan.FromSeconds(20));
+                    SiteSettings._refreshDraftStateTimer = new Timer(s => refreshDraftState(),null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
+                    SiteSettings._refreshChatMessagesTimer = new Timer(s => refreshChatMessages(),null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+                    SiteSettings._refreshDraftOrderTimer = new Timer(s => checkIfDraftOrderSet(), null, TimeSpan.Zero, TimeSpan.FromSeconds(20));
                     timerFunctionsStopped = false;
                 }
             }

@@ -20,7 +20,6 @@ namespace CALMEDOR.ViewModels
 {
     [QueryProperty(nameof(LeagueID), nameof(LeagueID))]
 
-    [ObservableObject]
     public partial class DraftRoomAdminModePageViewModel : BaseViewModel
     {
         private void getFilteredPlayerPool()
@@ -470,8 +469,6 @@ namespace CALMEDOR.ViewModels
 
             PlayerViewMode = 2;
         }
-
-        bool showDraftButton;
 
         public bool ShowDraftButton
         {

@@ -1,7 +1,6 @@
 using Mopups.Services;
 using Plugin.Firebase.CloudMessaging;
 using CALMEDOR.Communications;
-using CALMEDOR.Helpers;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
 using CommunityToolkit.Maui.Views;
@@ -23,7 +22,7 @@ using Microsoft.Maui.Controls;
 
 namespace CALMEDOR.ViewModels
 {
-    public partial class DraftRoomAdminModePageViewModel : BaseViewModel, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+    public partial class DraftRoomAdminModePageViewModel : BaseViewModel
     {
 
         #region menu_bar_commands
@@ -340,7 +339,7 @@ namespace CALMEDOR.ViewModels
                 // data loaded on first appearance is kept.
                 if (!firstLoad)
                 {
-                    setupTimerFunctions();      // IF user returns from browsing draft board or player card, timer functions are stopped, restart them
+                    startTimerFunctions();      // IF user returns from browsing draft board or player card, timer functions are stopped, restart them
                     return;
                 }
                 // Cleared before any await. A later Appearing, including one after a load that
@@ -402,9 +401,29 @@ namespace CALMEDOR.ViewModels
                 // Stop busy indicator.
                 IsBusy = false;
                 // Start timer functions
-                setupTimerFunctions();    // Start refreshing clock on a regular basis
+                startTimerFunctions();    // Start refreshing clock on a regular basis
             }
         }
+
+        [RelayCommand]
+        private async Task DisappearingAsync()
+        {
+            // Waits at most 500 × 20 ms = 10 seconds for a timer callback to notice the stop
+            // request. If no callback runs in that time, the method returns anyway. The timers are
+            // not disposed here.
+            int i = 0;
+            keepRunningTimerFunctions = false;
+
+            await Task.Run(() =>
+            {
+                while (!timerFunctionsStopped && i < 500)
+                {
+                    i++;
+                    Thread.Sleep(20);
+                }
+            });
+        }
+
 
         [RelayCommand]
         private async Task Close()

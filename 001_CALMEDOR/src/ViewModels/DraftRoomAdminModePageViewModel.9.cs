@@ -1269,26 +1269,6 @@ namespace CALMEDOR.ViewModels
 
 
         [RelayCommand]
-        private async Task DisappearingAsync()
-        {
-            // Waits at most 500 × 20 ms = 10 seconds for a timer callback to notice the stop
-            // request. If no callback runs in that time, the method returns anyway. The timers are
-            // not disposed here.
-            int i = 0;
-            keepRunningTimerFunctions = false;
-
-            await Task.Run(() =>
-            {
-                while (!timerFunctionsStopped && i < 500)
-                {
-                    i++;
-                    Thread.Sleep(20);
-                }
-            });
-        }
-
-
-        [RelayCommand]
         private async Task Close()
         {
             // The draft room is shut down on the UI thread before the timers are stopped.

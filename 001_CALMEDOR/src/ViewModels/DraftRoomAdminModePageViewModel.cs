@@ -8,7 +8,6 @@ using Microsoft.Maui.Storage;
 using Mopups.Services;
 using Plugin.Maui.Audio;
 using Syncfusion.Maui.ListView;
-using Syncfusion.Maui.ListView.Helpers;
 
 namespace CALMEDOR.ViewModels;
 
@@ -295,4 +294,69 @@ public partial class DraftRoomAdminModePageViewModel : BaseViewModel
     /// stays 0 if that parameter is not supplied.
     /// </summary>
     public int LeagueID { get; set; }
+
+    static class Constants
+    {
+        public const long SECONDS_IN_DAY = 86400;
+        public const long SECONDS_IN_HOUR = 3600;
+        public const long SECONDS_IN_MINUTE = 60;
+    }
+
+    /// <summary>
+    /// The server's DraftCurrentState codes: 0 not started, 1 running, 2 paused, 3 finished,
+    /// 4 paused by the admin or overnight.
+    /// </summary>
+    enum DraftState
+    {
+        NotStarted = 0,
+        Running = 1,
+        Paused = 2,
+        Finished = 3,
+        AdminPaused = 4
+    }
+
+    static class DraftStateInfoMobile
+    {
+        public enum DraftState
+        {
+            NotStarted = 0,
+            InProgress = 1,
+            Paused = 2,
+            PausedOvernight = 4
+        }
+    }
+
+    static class DraftConstants
+    {
+        public enum DraftAutoPickState
+        {
+            Manual = 0,
+            Automatic = 1,
+            AutomaticOnce = 2
+        }
+
+        public enum DraftRoomMobileViewMode
+        {
+            Players = 1
+        }
+    }
+
+    enum PlayerViewModeEnum
+    {
+        RequestQueue = 2,
+        DraftPicks = 3,
+        DraftBoard = 4,
+        DraftChat = 5
+    }
+
+    enum DraftRoomEventTypeEnum
+    {
+        FreeAgentAdded = 1,
+        FreeAgentDropped = 2
+    }
+
+    enum TeamIDEnum
+    {
+        None = 0
+    }
 }
