@@ -92,13 +92,18 @@ public partial class ScoreboardPage : ContentPage
         };
         weekSelector.SetBinding(IsVisibleProperty, nameof(ScoreboardPageViewModel.ShowWeekSelector));
 
-        weekSelector.Add(CreateCommandButton("<", nameof(ScoreboardPageViewModel.ShowPreviousWeekCommand)), 0, 0);
+        var previousWeekButton = CreateCommandButton("<", nameof(ScoreboardPageViewModel.ShowPreviousWeekCommand));
+        // The week arrows read like the league arrows above them, so they carry their own ids.
+        previousWeekButton.AutomationId = "PreviousWeek";
+        weekSelector.Add(previousWeekButton, 0, 0);
 
         var weekLabel = new Label { HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
         weekLabel.SetBinding(Label.TextProperty, nameof(ScoreboardPageViewModel.ViewingWeek));
         weekSelector.Add(weekLabel, 1, 0);
 
-        weekSelector.Add(CreateCommandButton(">", nameof(ScoreboardPageViewModel.ShowNextWeekCommand)), 2, 0);
+        var nextWeekButton = CreateCommandButton(">", nameof(ScoreboardPageViewModel.ShowNextWeekCommand));
+        nextWeekButton.AutomationId = "NextWeek";
+        weekSelector.Add(nextWeekButton, 2, 0);
 
         var weekSelectorSeparator = new BoxView { HeightRequest = 1 };
         // The separator uses the same flag as the selector, so the line disappears together with
