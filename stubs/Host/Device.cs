@@ -204,18 +204,7 @@ sealed class MemoryPreferences : IPreferences
 
 /// <summary>The handset: always online, an Android phone, files in a temp folder, vibration does nothing.</summary>
 sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibration
-#pragma warning disable CS0612, CS0618 // named font sizes are obsolete in MAUI, yet pages still use them
-    , Microsoft.Maui.Controls.Internals.IFontNamedSizeService
-#pragma warning restore CS0612, CS0618
 {
-#pragma warning disable CS0612, CS0618
-    // IFontNamedSizeService: the sizes Android gives the named font sizes
-    public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
-    {
-        NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Large => 22, NamedSize.Body => 16, NamedSize.Caption => 12,
-        NamedSize.Header => 96, NamedSize.Title => 24, NamedSize.Subtitle => 16, _ => 18,
-    };
-#pragma warning restore CS0612, CS0618
     public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "calmedor-host", Environment.ProcessId.ToString());
     // IConnectivity
     public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
@@ -262,9 +251,6 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
         Call(typeof(FileSystem), "SetCurrent", this);
         Call(typeof(AppInfo), "SetCurrent", this);
         Call(typeof(Vibration), "SetDefault", this);
-#pragma warning disable CS0612, CS0618
-        DependencyService.RegisterSingleton<Microsoft.Maui.Controls.Internals.IFontNamedSizeService>(this);
-#pragma warning restore CS0612, CS0618
         Call(typeof(Preferences), "SetDefault", preferences);
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => ui.OnUiThread), (Action<Action>)(a => ui.Enqueue(a)));
     }
