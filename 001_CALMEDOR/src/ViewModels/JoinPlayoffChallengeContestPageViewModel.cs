@@ -396,7 +396,7 @@ public partial class JoinPlayoffChallengeContestPageViewModel : BaseViewModel
 
                 // The lobby is opened first without animation, so the teams page is entered from
                 // the lobby rather than from this page.
-                string route = "//lobbypage";
+                string route = "//LobbyPage";
                 await Shell.Current.GoToAsync(route, false);
 
                 await Shell.Current.GoToAsync("//MyTeamsPage");
