@@ -117,6 +117,8 @@ public partial class PlayerOneCreateLeaguePageViewModel : BaseViewModel
         await MopupService.Instance.PushAsync(popup);
 
         PlayerOneLeagueCreationReturnValue result = await popup.PopupClosedTask;
+        // The closed task completes while the popup is still leaving; navigate once it has gone.
+        await Task.Yield();
         if (result.PopupAction == "opendraftroom")
         {
             SiteSettings.LTUID = result.LTUID;
