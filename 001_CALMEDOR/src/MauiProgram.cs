@@ -59,6 +59,21 @@ namespace CALMEDOR
             services.AddTransient<UserMoreMenuPage>();
             services.AddTransient<UserMoreMenuPageViewModel>();
             services.AddTransient<BrowserWrapperPopupViewModel>();
+            services.AddTransient<AddFundsPage>();
+            services.AddTransient<AddFundsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.AddFundsPage, typeof(AddFundsPage));
+            services.AddTransient<WithdrawFundsPage>();
+            services.AddTransient<WithdrawFundsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.WithdrawFundsPage, typeof(WithdrawFundsPage));
+            services.AddTransient<IncompletePurchasesPage>();
+            services.AddTransient<IncompletePurchasesPageViewModel>();
+            Routing.RegisterRoute(RouteNames.IncompletePurchasesPage, typeof(IncompletePurchasesPage));
+            services.AddTransient<AdminMenuPage>();
+            services.AddTransient<AdminMenuPageViewModel>();
+            Routing.RegisterRoute(RouteNames.AdminMenuPage, typeof(AdminMenuPage));
+            services.AddTransient<LeagueAdminPage>();
+            services.AddTransient<LeagueAdminPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeagueAdminPage, typeof(LeagueAdminPage));
 
             // My Teams
             services.AddTransient<MyTeamsPage>();

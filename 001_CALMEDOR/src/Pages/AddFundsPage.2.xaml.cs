@@ -5,12 +5,6 @@ namespace CALMEDOR.Pages;
 
 public partial class AddFundsPage : ContentPage
 {
-	public AddFundsPage(AddFundsPageViewModel addFundsPageViewModel)
-	{
-		InitializeComponent();
-		BindingContext = addFundsPageViewModel;
-	}
-
 	/// <summary>
 	/// Builds the billing address fields and the deposit button in code; each control binds by path
 	/// to the page's binding context, so the view model must be set before these bindings resolve.
@@ -20,7 +14,7 @@ public partial class AddFundsPage : ContentPage
 		var cityEntry = new Entry { Placeholder = "City" };
 		cityEntry.SetBinding(Entry.TextProperty, nameof(AddFundsPageViewModel.City), BindingMode.TwoWay);
 
-		var statePicker = new Picker { Title = "State" };
+		var statePicker = CreditCardStatePicker = new Picker { Title = "State" };
 		statePicker.SetBinding(Picker.ItemsSourceProperty, nameof(AddFundsPageViewModel.States), BindingMode.TwoWay);
 		// Pickers show each item's Name, so States must hold Lookup items; the same applies to
 		// Countries below.
@@ -32,7 +26,7 @@ public partial class AddFundsPage : ContentPage
 		var zipEntry = new Entry { Placeholder = "Zip" };
 		zipEntry.SetBinding(Entry.TextProperty, nameof(AddFundsPageViewModel.Zip), BindingMode.TwoWay);
 
-		var countryPicker = new Picker { Title = "Country" };
+		var countryPicker = CreditCardCountryPicker = new Picker { Title = "Country" };
 		countryPicker.SetBinding(Picker.ItemsSourceProperty, nameof(AddFundsPageViewModel.Countries), BindingMode.TwoWay);
 		countryPicker.ItemDisplayBinding = new Binding(nameof(Lookup.Name));
 		countryPicker.SetBinding(Picker.SelectedItemProperty, nameof(AddFundsPageViewModel.Country), BindingMode.TwoWay);

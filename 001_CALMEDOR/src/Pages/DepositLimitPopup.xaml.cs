@@ -1,5 +1,4 @@
 using System;
-using CALMEDOR.Dialogs;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Mopups.Pages;

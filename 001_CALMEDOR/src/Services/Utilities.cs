@@ -18,5 +18,8 @@ namespace CALMEDOR.Services
         /// The int a ResponseModel carries in Data, which System.Text.Json leaves as a JsonElement.
         /// </summary>
         public static int GetIntValueFromJsonKindObjectValue(object jsonKindObjectValue) => ((JsonElement)jsonKindObjectValue).GetInt32();
+
+        /// <summary>True when every character is 0-9 (the withdrawal account and routing numbers).</summary>
+        public static bool IsDigitsOnly(this string str) => str.All(c => c >= '0' && c <= '9');
     }
 }

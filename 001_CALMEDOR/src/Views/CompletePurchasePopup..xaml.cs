@@ -1,10 +1,9 @@
 using MvvmHelpers.Commands;
-using Rg.Plugins.Popup.Pages;
+using CALMEDOR.ViewModels;
+using Mopups.Pages;
 using System.Threading.Tasks;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CompletePurchasePopup : PopupPage
@@ -12,9 +11,10 @@ namespace CALMEDOR.Views
         private TaskCompletionSource<bool> _taskCompletionSource;
         public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
 
-        public CompletePurchasePopup()
+        public CompletePurchasePopup(CompletePurchasePopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
             // Disabled so the popup closes only through the close or purchase commands.
             CloseWhenBackgroundIsClicked = false;
         }

@@ -1,10 +1,8 @@
 using System.Threading.Tasks;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using Mopups.Pages;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LookupListPopup : PopupPage
@@ -12,9 +10,10 @@ namespace CALMEDOR.Views
         public Task<string> PopupClosedTask => _taskCompletionSource.Task;
         TaskCompletionSource<string> _taskCompletionSource;
 
-        public LookupListPopup()
+        public LookupListPopup(LookupListPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
             // Background taps must not dismiss the pop-up.
             CloseWhenBackgroundIsClicked = false;
         }

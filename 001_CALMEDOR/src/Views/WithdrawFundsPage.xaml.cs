@@ -1,19 +1,15 @@
 using System;
-using CALMEDOR.Views;
 using CALMEDOR.ViewModels;
-using Plugin.GoogleAnalytics;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WithdrawFundsPage : ContentPage
     {
-        public WithdrawFundsPage()
+        public WithdrawFundsPage(WithdrawFundsPageViewModel withdrawFundsPageViewModel)
         {
-            // The XAML creates the view model as the BindingContext, so no setup is needed here.
             InitializeComponent();
+            BindingContext = withdrawFundsPageViewModel;
         }
 
         #region IME change
