@@ -6,8 +6,8 @@ using Mopups.Services;
 namespace CALMEDOR.ViewModels;
 
 /// <summary>
-/// The pick-one list behind LookupListPopup: the caller sets ListTitle and ListItems; a tapped
-/// item's ShortName becomes SelectedItem, which the popup returns when it closes.
+/// The pick list that LookupListPopup shows: the caller sets ListTitle and ListItems, and the
+/// popup hands back the ShortName of the tapped item through SelectedItem.
 /// </summary>
 [INotifyPropertyChanged]
 public partial class LookupListPopupViewModel : BaseViewModel
@@ -15,16 +15,13 @@ public partial class LookupListPopupViewModel : BaseViewModel
     private readonly IFFPCWebService calmedorWebService;
 
     [ObservableProperty]
-    bool isBusy;
+    string listTitle = string.Empty;
 
     [ObservableProperty]
-    string listTitle;
+    List<Lookup> listItems = new();
 
     [ObservableProperty]
-    List<Lookup> listItems = new List<Lookup>();
-
-    [ObservableProperty]
-    string selectedItem;
+    string selectedItem = string.Empty;
 
     public LookupListPopupViewModel(IFFPCWebService calmedorWebService)
     {
@@ -34,13 +31,13 @@ public partial class LookupListPopupViewModel : BaseViewModel
     [RelayCommand]
     async Task ItemTapped(Lookup item)
     {
-        SelectedItem = item?.ShortName;
-        await MopupService.Instance.PopAsync();
+        SelectedItem = item.ShortName;
+        await MopupService.Instance.PopAsync(true);
     }
 
     [RelayCommand]
     async Task Close()
     {
-        await MopupService.Instance.PopAsync();
+        await MopupService.Instance.PopAsync(true);
     }
 }
