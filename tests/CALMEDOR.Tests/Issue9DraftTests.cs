@@ -21,7 +21,7 @@ namespace CALMEDOR.Tests
             ("DraftRoom/GetDraftRoomDoorDetails", Ok("{\"LeagueID\":501,\"LeagueName\":\"Gorilla League\",\"DraftCurrState\":0,\"DraftStateInfo1\":\"Draft starts Sep 1 8:00 PM ET\",\"TeamsAndOwners\":["
                 + "{\"TeamID\":77,\"TeamName\":\"Mighty Ducks\",\"TeamIsOwned\":true,\"OwnerDisplayName\":\"duckfan\",\"TeamLogo\":\"d.png\"},"
                 + "{\"TeamID\":79,\"TeamName\":\"Open Team\",\"TeamIsOwned\":false,\"TeamLogo\":\"o.png\"}]}")),
-            ("DraftRoom/GetDraftRoomDetails", Ok("{\"LeagueID\":501,\"UsersTeamID\":77,\"LeagueName\":\"Gorilla League\",\"DraftOrderNotificationSent\":true,\"DraftStateInfo\":" + DraftState + ",\"DraftRankedPlayers\":["
+            ("DraftRoom/GetDraftRoomDetails", Ok("{\"LeagueID\":501,\"UsersTeamID\":77,\"LeagueName\":\"Gorilla League\",\"DraftOrderNotificationSent\":true,\"DraftStateInfo\":" + draftState + ",\"DraftRankedPlayers\":["
                 + "{\"Rank\":1,\"PlayerID\":\"P1\",\"FirstName\":\"Joe\",\"LastName\":\"Runner\",\"Position\":\"RB\",\"NFLTeam\":\"KC\",\"ByeWeek\":\"6\",\"ADP\":1.5,\"FreeAgent\":true},"
                 + "{\"Rank\":2,\"PlayerID\":\"P2\",\"FirstName\":\"Sam\",\"LastName\":\"Catcher\",\"Position\":\"WR\",\"NFLTeam\":\"DAL\",\"ByeWeek\":\"7\",\"ADP\":2.5,\"FreeAgent\":true}],\"RosteredPlayers\":[]}")),
             ("DraftRoom/GetLeagueTeams", Ok("[{\"TeamID\":77,\"TeamName\":\"Mighty Ducks\"},{\"TeamID\":78,\"TeamName\":\"Blue Bears\"}]")),
