@@ -513,7 +513,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
                 switch (launchBehavior.AppLaunchActionType.ToLower())
                 {
                     case "navigatetolobby":
-                        await Shell.Current.GoToAsync("//lobbypage");
+                        await Shell.Current.GoToAsync("//LobbyPage");
                         break;
                     case "navigatetolobbycategory":
                         var val = $"lobbyleaguespage?CALMEDORLeagueTypeCategoryID={launchBehavior.AppLobbyCategoryID}";
