@@ -48,7 +48,7 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
     bool DraftStateUpdating;
     bool UpdatingRecentEvents;
     bool InLoadupPhase;
-    bool TimerIsPaused;
+    public bool TimerIsPaused { get; set; }
     int autoDraftProcessingCounter;
     private bool queueRedrawInProgress;
     private bool queueDraggingInProgress;
