@@ -68,6 +68,27 @@ namespace CALMEDOR
             Routing.RegisterRoute(RouteNames.UserAwardPrizeSelectionPage, typeof(UserAwardPrizeSelectionPage));
 
             // League menu, standings, transactions, leaderboard, FAAB balances, team settings, future picks
+            services.AddTransient<LeagueMenuPage>();
+            services.AddTransient<LeagueMenuPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeagueMenuPage, typeof(LeagueMenuPage));
+            services.AddTransient<StandingsPage>();
+            services.AddTransient<StandingsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.StandingsPage, typeof(StandingsPage));
+            services.AddTransient<TransactionsPage>();
+            services.AddTransient<TransactionsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TransactionsPage, typeof(TransactionsPage));
+            services.AddTransient<LeaderboardPage>();
+            services.AddTransient<LeaderboardPageViewModel>();
+            Routing.RegisterRoute(RouteNames.LeaderboardPage, typeof(LeaderboardPage));
+            services.AddTransient<FAABBalancesPage>();
+            services.AddTransient<FAABBalancesViewModel>();
+            Routing.RegisterRoute(RouteNames.FAABBalancesPage, typeof(FAABBalancesPage));
+            services.AddTransient<TeamSettingsPage>();
+            services.AddTransient<TeamSettingsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TeamSettingsPage, typeof(TeamSettingsPage));
+            services.AddTransient<FutureDraftPicksPage>();
+            services.AddTransient<FutureDraftPicksPageViewModel>();
+            Routing.RegisterRoute(RouteNames.FutureDraftPicksPage, typeof(FutureDraftPicksPage));
 
             // Lobby, league categories, joining leagues and contests, PlayerOne league creation
             services.AddTransient<LobbyPage>();

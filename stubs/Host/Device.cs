@@ -203,8 +203,8 @@ sealed class MemoryPreferences : IPreferences
         : v is T t ? t : (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
 }
 
-/// <summary>The handset: always online, an Android phone, files in a temp folder, vibration does nothing, always at one place.</summary>
-sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibration, IGeolocation
+/// <summary>The handset: always online, an Android phone, files in a temp folder, vibration does nothing, always at one place, one photo in its gallery.</summary>
+sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibration, IGeolocation, IMediaPicker
 {
     public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "calmedor-host", Environment.ProcessId.ToString());
     // IConnectivity
@@ -252,6 +252,52 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
     public event EventHandler<GeolocationListeningFailedEventArgs> ListeningFailed { add { } remove { } }
     public Task<bool> StartListeningForegroundAsync(GeolocationListeningRequest request) => Task.FromResult(false);
     public void StopListeningForeground() { }
+    // IMediaPicker (the gallery holds one photo, photo.png; the camera and videos are not there)
+    public bool IsCaptureSupported => false;
+    public Task<FileResult> PickPhotoAsync(MediaPickerOptions options = null)
+    {
+        var file = Path.Combine(CacheDirectory, "photo.png");
+        File.WriteAllBytes(file, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg=="));
+        return Task.FromResult(ReadableFile(file));
+    }
+    /// <summary>
+    /// A FileResult that opens: MAUI's portable FileResult.OpenReadAsync throws (its internal
+    /// PlatformOpenReadAsync is the platforms' work), so a subclass made here overrides it with
+    /// File.OpenRead, the way DispatchProxy reaches internals (IgnoresAccessChecksTo).
+    /// </summary>
+    static FileResult ReadableFile(string path) => (FileResult)Activator.CreateInstance(readableFileType.Value, path);
+    static readonly Lazy<Type> readableFileType = new(() =>
+    {
+        var ab = System.Reflection.Emit.AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("HostFiles"), System.Reflection.Emit.AssemblyBuilderAccess.Run);
+        var mb = ab.DefineDynamicModule("HostFiles");
+        var attr = mb.DefineType("System.Runtime.CompilerServices.IgnoresAccessChecksToAttribute", TypeAttributes.Public | TypeAttributes.Class, typeof(Attribute));
+        var il = attr.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new[] { typeof(string) }).GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+        il.Emit(System.Reflection.Emit.OpCodes.Call, typeof(Attribute).GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes));
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        var attrType = attr.CreateType();
+        ab.SetCustomAttribute(new System.Reflection.Emit.CustomAttributeBuilder(attrType.GetConstructor(new[] { typeof(string) }), new object[] { typeof(FileBase).Assembly.GetName().Name }));
+        var tb = mb.DefineType("HostFileResult", TypeAttributes.Public | TypeAttributes.Class, typeof(FileResult));
+        il = tb.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new[] { typeof(string) }).GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+        il.Emit(System.Reflection.Emit.OpCodes.Ldarg_1);
+        il.Emit(System.Reflection.Emit.OpCodes.Call, typeof(FileResult).GetConstructor(new[] { typeof(string) }));
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        var open = tb.DefineMethod("PlatformOpenReadAsync", MethodAttributes.Assembly | MethodAttributes.Virtual | MethodAttributes.HideBySig, typeof(Task<Stream>), Type.EmptyTypes);
+        il = open.GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+        il.Emit(System.Reflection.Emit.OpCodes.Call, typeof(FileBase).GetProperty(nameof(FileBase.FullPath)).GetGetMethod());
+        il.Emit(System.Reflection.Emit.OpCodes.Call, typeof(File).GetMethod(nameof(File.OpenRead), new[] { typeof(string) }));
+        il.Emit(System.Reflection.Emit.OpCodes.Call, typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(typeof(Stream)));
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        tb.DefineMethodOverride(open, typeof(FileBase).GetMethod("PlatformOpenReadAsync", BindingFlags.NonPublic | BindingFlags.Instance));
+        return tb.CreateType();
+    });
+    public async Task<List<FileResult>> PickPhotosAsync(MediaPickerOptions options = null) => new() { await PickPhotoAsync(options) };
+    public Task<FileResult> PickVideoAsync(MediaPickerOptions options = null) => Task.FromResult<FileResult>(null);
+    public Task<List<FileResult>> PickVideosAsync(MediaPickerOptions options = null) => Task.FromResult(new List<FileResult>());
+    public Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null) => Task.FromResult<FileResult>(null);
+    public Task<FileResult> CaptureVideoAsync(MediaPickerOptions options = null) => Task.FromResult<FileResult>(null);
 
     /// <summary>Puts the handset behind MAUI's static entry points (Connectivity.Current, Preferences.Default, ...).</summary>
     public void Install(IPreferences preferences, UiLoop ui)
@@ -263,6 +309,7 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
         Call(typeof(AppInfo), "SetCurrent", this);
         Call(typeof(Vibration), "SetDefault", this);
         Call(typeof(Geolocation), "SetDefault", this);
+        Call(typeof(MediaPicker), "SetDefault", this);
         Call(typeof(Preferences), "SetDefault", preferences);
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => ui.OnUiThread), (Action<Action>)(a => ui.Enqueue(a)));
     }

@@ -1736,7 +1736,7 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
 			var content = new MultipartFormDataContent();
 			content.Add(new StreamContent(await file.OpenReadAsync()), "file", file.FileName);
 
-			var response = await httpClient.PostAsync("Account/UploadTeamLogo", content);
+			var response = await httpClient.PostAsync(ServerUrl + "Account/UploadTeamLogo", content);
 
             var responseBody = await response.Content.ReadAsStringAsync();
             responseModel = JsonSerializer.Deserialize<ResponseModel>(responseBody);

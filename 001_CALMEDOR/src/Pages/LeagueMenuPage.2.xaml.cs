@@ -1,7 +1,4 @@
 using CommunityToolkit.Maui.Behaviors;
-using CALMEDOR.Constants;
-using CALMEDOR.Interfaces;
-using CALMEDOR.Services.AppObjects;
 using CALMEDOR.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -9,20 +6,6 @@ namespace CALMEDOR.Pages;
 
 public partial class LeagueMenuPage : ContentPage
 {
-    //----------------------------------------------------------------
-    public LeagueMenuPage()
-    {
-        this.InitializeComponent();
-
-        // The view model is attached about half a second after construction, so until then every
-        // binding on the page has no source and shows defaults.
-        _ = Task.Run(async () =>
-        {
-            await Task.Delay(500);
-            this.BindingContext = GlobalData.CurrentLeagueMenuPageViewModel;
-        });
-    }
-
     //----------------------------------------------------------------
     private void InitializeComponent()
     {

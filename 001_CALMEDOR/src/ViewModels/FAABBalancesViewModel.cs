@@ -1,20 +1,19 @@
-using CALMEDOR.Services;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using MvvmHelpers;
 using MvvmHelpers.Commands;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
-using Xamarin.Forms;
 
 namespace CALMEDOR.ViewModels
 {
     /// <summary>
     /// Lists each league team's FAAB balance for the current session and league team.
     /// </summary>
-    public class FAABBalancesViewModel : ViewModelBase
+    public class FAABBalancesViewModel : MvvmHelpers.BaseViewModel
     {
+        private readonly IFFPCWebService calmedorWebService;
+
         #region Properties
         private bool networkConnectionFound = true;
         public bool NetworkConnectionFound
@@ -35,12 +34,13 @@ namespace CALMEDOR.ViewModels
         #endregion
 
         #region Constructor
-        public FAABBalancesViewModel()
+        public FAABBalancesViewModel(IFFPCWebService calmedorWebService)
         {
+            this.calmedorWebService = calmedorWebService;
             Title = "FAAB Balances";
             TeamFAABBalances = new ObservableRangeCollection<TeamFAABInfo>();
-            PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
-            CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
+            PageAppearingCommand = new AsyncCommand(Appearing);
+            CloseCommand = new AsyncCommand(Close);
         }
         #endregion
 
@@ -76,7 +76,7 @@ namespace CALMEDOR.ViewModels
                 return;
             }
             /// Get the list of FAAB Balances
-            var teamFAABBalances = await CALMEDORWebAPIService.GetFAABBalancesForLeagueTeams(new FAABStateInputModel(App.sessionID, App.ltuid));
+            var teamFAABBalances = await calmedorWebService.GetFAABBalancesForLeagueTeams(new FAABStateInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
             // Appends without clearing first, so each appearance adds the fetched teams again
             // after any already shown.
             TeamFAABBalances.AddRange(teamFAABBalances, System.Collections.Specialized.NotifyCollectionChangedAction.Add);

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Maui.Controls;
 using System.Runtime;
-using CALMEDOR.Utilities;
 using System.Xml.Serialization;
+using CALMEDOR.Communications;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.ApplicationModel;
 

@@ -1,9 +1,6 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CALMEDOR.ViewModels;
-using Xamarin.CommunityToolkit.Behaviors;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FAABBalancesPage : ContentPage
@@ -12,10 +9,10 @@ namespace CALMEDOR.Views
         /// Loading happens on Appearing through the XAML behavior, so the constructor only builds
         /// the view.
         /// </summary>
-        public FAABBalancesPage()
+        public FAABBalancesPage(FAABBalancesViewModel faabBalancesViewModel)
         {
-            // The view model is created in XAML, so the binding context exists after this call.
             InitializeComponent();
+            BindingContext = faabBalancesViewModel;
         }
     }
 }

@@ -1,11 +1,7 @@
-using FFImageLoading.Forms;
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeaderboardPage : ContentPage
     {
         private sealed partial class LeaderboardItemTemplate

@@ -1,25 +1,20 @@
-using CALMEDOR.Controls;
 using CALMEDOR.ViewModels;
-using FFPCDB.DTO.Entities.General;
-using Plugin.GoogleAnalytics;
-using Syncfusion.DataSource.Extensions;
-using Syncfusion.SfAutoComplete.XForms;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeaderboardPage : ContentPage
     {
+        private ContentPage CALMEDORLeaderboardPage;
+
         /// <summary>
-        /// Xamarin.Forms page for the leaderboard; its layout comes from the matching XAML,
-        /// compiled ahead of time.
+        /// The leaderboard page; its layout is built in code by InitializeComponent.
         /// </summary>
-        public LeaderboardPage()
+        public LeaderboardPage(LeaderboardPageViewModel leaderboardPageViewModel)
         {
-            // Must run first, since the named XAML elements are null until it does.
+            // Must run first, since the named elements are null until it does.
             InitializeComponent();
+            BindingContext = leaderboardPageViewModel;
         }
     }
 }

@@ -1,8 +1,7 @@
-namespace CALMEDOR.Views {
+namespace CALMEDOR.Pages {
     using System;
-    using Xamarin.CommunityToolkit.Behaviors;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
+    using CommunityToolkit.Maui.Behaviors;
+    using Microsoft.Maui.Controls.Internals;
     using CALMEDOR.ViewModels;
 
     public partial class LeaderboardPage : ContentPage {
@@ -22,17 +21,16 @@ namespace CALMEDOR.Views {
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = Resource<Color>("Blue3");
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new LeaerboardViewModel();
-            Padding = Device.RuntimePlatform == Device.iOS
+            Padding = DeviceInfo.Platform == DevicePlatform.iOS
                 ? new Thickness(0, 40, 0, 0)
                 : new Thickness(0, 0, 0, 0);
 
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
 
             // Root layout
-            var relativeLayout = new RelativeLayout {
+            var relativeLayout = new Grid {
                 Style = Resource<Style>("DraftRoomOffClock")
             };
 
@@ -47,7 +45,6 @@ namespace CALMEDOR.Views {
                     new RowDefinition { Height = GridLength.Star }
                 }
             };
-            RelativeLayout.SetWidthConstraint(mainGrid, Constraint.RelativeToParent(parent => parent.Width * 1 + 0));
 
             // Header background
             var headerFrame = new Frame {
@@ -80,7 +77,7 @@ namespace CALMEDOR.Views {
 
             var closeButton = new ImageButton {
                 Source = "arrow_left_white.png",
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Center
             };
@@ -89,7 +86,7 @@ namespace CALMEDOR.Views {
             headerGrid.Children.Add(closeButton);
 
             var titleLabel = new Label {
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 17,
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalOptions = LayoutOptions.Center
@@ -130,7 +127,7 @@ namespace CALMEDOR.Views {
             };
 
             var filterLabel = new Label {
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 16,
                 Padding = new Thickness(0, 0, 0, 2),
                 HorizontalOptions = LayoutOptions.Start,
@@ -146,10 +143,10 @@ namespace CALMEDOR.Views {
 
             var dropdownButton = new ImageButton {
                 Source = "dropdown_arrow_blue.png",
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                Margin = Device.RuntimePlatform == Device.iOS
+                Margin = DeviceInfo.Platform == DevicePlatform.iOS
                     ? new Thickness(0, 8, 7, 8)
                     : new Thickness(0, 14, 7, 14)
             };
@@ -331,13 +328,8 @@ namespace CALMEDOR.Views {
 
             // Row template
             var itemTemplate = new DataTemplate();
-            var templateLoader = new LeaderboardRecordTemplate {
-                parentValues = new object[] {
-                    itemTemplate, leaderboardList, listStack, listFrame, scrollView, mainGrid, relativeLayout, this
-                },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = new Func<object>(templateLoader.LoadDataTemplate);
+            var templateLoader = new LeaderboardItemTemplate();
+            itemTemplate.LoadTemplate = new Func<object>(templateLoader.LoadDataTemplate);
             leaderboardList.ItemTemplate = itemTemplate;
 
             listStack.Children.Add(leaderboardList);

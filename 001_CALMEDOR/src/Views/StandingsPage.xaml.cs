@@ -1,25 +1,19 @@
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Services;
-using CALMEDOR.Shared;
-using Syncfusion.SfAutoComplete.XForms;
-using Syncfusion.SfListView.XForms;
-using CALMEDOR.Views;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StandingsPage : ContentPage
     {
         /// <summary>
-        /// The view model is created by the XAML, and the Appearing behavior reloads data on each
+        /// The view model comes from the services, and the Appearing behavior reloads data on each
         /// visit.
         /// </summary>
-        public StandingsPage()
+        public StandingsPage(StandingsPageViewModel standingsPageViewModel)
         {
-            // This must run first, because it builds the view model and the bindings.
+            // This must run first, because it builds the bindings.
             InitializeComponent ();
+            BindingContext = standingsPageViewModel;
         }
     }
 }

@@ -1,6 +1,5 @@
-namespace CALMEDOR.Views {
-    using FFImageLoading.Forms;
-    using Xamarin.Forms;
+namespace CALMEDOR.Pages {
+    using FFImageLoading.Maui;
     
     
     public partial class TransactionsPage : ContentPage {

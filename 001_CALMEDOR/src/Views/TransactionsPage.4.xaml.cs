@@ -1,25 +1,9 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransactionsPage : ContentPage
     {
-        #region Constructor
-        public TransactionsPage()
-        {
-            // Selection is off because rows are read-only; the template is a factory, so each
-            // visible row gets its own fresh view tree.
-            Content = new CollectionView
-            {
-                SelectionMode = SelectionMode.None,
-                ItemTemplate = new DataTemplate(CreateTransactionView)
-            };
-        }
-        #endregion
-
         #region Item Layout
         /// <summary>
         /// Builds one row for a transaction. All three kind sections are always created and added;

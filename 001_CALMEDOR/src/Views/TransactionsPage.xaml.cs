@@ -1,14 +1,14 @@
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     using CALMEDOR.ViewModels;
-    using Xamarin.CommunityToolkit.Behaviors;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
+    using CommunityToolkit.Maui.Behaviors;
+    using Microsoft.Maui.Controls.Internals;
 
     public partial class TransactionsPage : ContentPage
     {
         /// <summary>
-        /// Builds the page in code; BindingContext is set before bindings so commands resolve.
+        /// Builds the page in code; the constructor sets BindingContext afterwards, and the
+        /// bindings resolve against it then.
         /// </summary>
         private void InitializeComponent()
         {
@@ -31,17 +31,16 @@ namespace CALMEDOR.Views
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = (Color)Resource("Blue3");
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new TransactionsViewModel();
-            Padding = Device.RuntimePlatform == Device.iOS
+            Padding = DeviceInfo.Platform == DevicePlatform.iOS
                 ? new Thickness(0, 40, 0, 0)
                 : new Thickness(0, 0, 0, 0);
 
             var appearingBehavior = new EventToCommandBehavior();
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding(nameof(TransactionsViewModel.PageAppearingCommand)));
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding(nameof(TransactionsPageViewModel.AppearingCommand)));
             appearingBehavior.EventName = "Appearing";
             Behaviors.Add(appearingBehavior);
 
-            var rootLayout = new RelativeLayout
+            var rootLayout = new Grid
             {
                 Style = (Style)Resource("DraftRoomOffClock")
             };
@@ -52,7 +51,6 @@ namespace CALMEDOR.Views
                 ColumnSpacing = 0,
                 Padding = new Thickness(5, 0, 5, 0)
             };
-            RelativeLayout.SetWidthConstraint(mainGrid, Constraint.RelativeToParent(parent => parent.Width));
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(46) });
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(52) });
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
@@ -87,18 +85,18 @@ namespace CALMEDOR.Views
             var closeButton = new ImageButton
             {
                 Source = "arrow_left_white.png",
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Center
             };
-            closeButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsViewModel.CloseCommand)));
+            closeButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsPageViewModel.CloseCommand)));
             Grid.SetColumn(closeButton, 0);
             headerGrid.Children.Add(closeButton);
 
             var titleLabel = new Label
             {
                 Text = "Transactions",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 17,
                 FontAttributes = FontAttributes.Bold,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -132,12 +130,12 @@ namespace CALMEDOR.Views
             };
             teamFilterGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(36) });
             var teamGridTap = new TapGestureRecognizer();
-            teamGridTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsViewModel.TeamFilterChangedCommand)));
+            teamGridTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TeamFilterChangedCommand)));
             teamFilterGrid.GestureRecognizers.Add(teamGridTap);
 
             var teamFilterLabel = new Label
             {
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 16,
                 Padding = new Thickness(0, 0, 0, 2),
                 HorizontalOptions = LayoutOptions.Start,
@@ -147,22 +145,22 @@ namespace CALMEDOR.Views
             Grid.SetRow(teamFilterLabel, 0);
             teamFilterLabel.SetBinding(Label.TextProperty, new Binding("TeamFilter.Name"));
             var teamLabelTap = new TapGestureRecognizer();
-            teamLabelTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsViewModel.TeamFilterChangedCommand)));
+            teamLabelTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TeamFilterChangedCommand)));
             teamFilterLabel.GestureRecognizers.Add(teamLabelTap);
             teamFilterGrid.Children.Add(teamFilterLabel);
 
             var teamFilterButton = new ImageButton
             {
                 Source = "dropdown_arrow_blue.png",
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                Margin = Device.RuntimePlatform == Device.iOS
+                Margin = DeviceInfo.Platform == DevicePlatform.iOS
                     ? new Thickness(0, 7, 7, 7)
                     : new Thickness(0, 14, 7, 14)
             };
             Grid.SetRow(teamFilterButton, 0);
-            teamFilterButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsViewModel.TeamFilterChangedCommand)));
+            teamFilterButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TeamFilterChangedCommand)));
             teamFilterGrid.Children.Add(teamFilterButton);
 
             var teamFilterInner = new Frame
@@ -175,7 +173,7 @@ namespace CALMEDOR.Views
                 Content = teamFilterGrid
             };
             var teamFrameTap = new TapGestureRecognizer();
-            teamFrameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsViewModel.TeamFilterChangedCommand)));
+            teamFrameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TeamFilterChangedCommand)));
             teamFilterInner.GestureRecognizers.Add(teamFrameTap);
 
             var teamFilterBorder = new Frame
@@ -191,7 +189,7 @@ namespace CALMEDOR.Views
 
             var teamFilterOuter = new Frame
             {
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(-10, 8, -10, 8),
                 Padding = new Thickness(8, 0, 8, 0),
@@ -211,7 +209,7 @@ namespace CALMEDOR.Views
 
             var typeFilterLabel = new Label
             {
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 16,
                 Padding = new Thickness(0, 0, 0, 2),
                 HorizontalOptions = LayoutOptions.Start,
@@ -219,24 +217,24 @@ namespace CALMEDOR.Views
                 Margin = new Thickness(0, 0, 20, 0)
             };
             Grid.SetRow(typeFilterLabel, 0);
-            typeFilterLabel.SetBinding(Label.TextProperty, new Binding(nameof(TransactionsViewModel.TransactionTypesFilter)));
+            typeFilterLabel.SetBinding(Label.TextProperty, new Binding(nameof(TransactionsPageViewModel.TransactionTypesFilter)));
             var typeLabelTap = new TapGestureRecognizer();
-            typeLabelTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsViewModel.TransactionTypeFilterChangedCommand)));
+            typeLabelTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TransactionTypeFilterChangedCommand)));
             typeFilterLabel.GestureRecognizers.Add(typeLabelTap);
             typeFilterGrid.Children.Add(typeFilterLabel);
 
             var typeFilterButton = new ImageButton
             {
                 Source = "dropdown_arrow_blue.png",
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                Margin = Device.RuntimePlatform == Device.iOS
+                Margin = DeviceInfo.Platform == DevicePlatform.iOS
                     ? new Thickness(0, 8, 7, 8)
                     : new Thickness(0, 14, 7, 14)
             };
             Grid.SetRow(typeFilterButton, 0);
-            typeFilterButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsViewModel.TransactionTypeFilterChangedCommand)));
+            typeFilterButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsPageViewModel.TransactionTypeFilterChangedCommand)));
             typeFilterGrid.Children.Add(typeFilterButton);
 
             var typeFilterInner = new Frame
@@ -262,7 +260,7 @@ namespace CALMEDOR.Views
 
             var typeFilterOuter = new Frame
             {
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(-10, 0, -10, 0),
                 Padding = new Thickness(8, 0, 8, 0),
@@ -291,10 +289,10 @@ namespace CALMEDOR.Views
             {
                 Source = "arrow_left_white.png",
                 HorizontalOptions = LayoutOptions.Start,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 VerticalOptions = LayoutOptions.Center
             };
-            previousWeekButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsViewModel.ShowPreviousWeekCommand)));
+            previousWeekButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsPageViewModel.ShowPreviousWeekCommand)));
             Grid.SetColumn(previousWeekButton, 0);
             weekGrid.Children.Add(previousWeekButton);
 
@@ -302,14 +300,14 @@ namespace CALMEDOR.Views
             {
                 VerticalOptions = LayoutOptions.Center,
                 FontSize = 16,
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 HorizontalOptions = LayoutOptions.Center
             };
             Grid.SetColumn(weekLabel, 1);
             var weekText = new FormattedString();
             weekText.Spans.Add(new Span { Text = "Week " });
             var weekNumberSpan = new Span();
-            weekNumberSpan.SetBinding(Span.TextProperty, new Binding(nameof(TransactionsViewModel.ViewingWeek)));
+            weekNumberSpan.SetBinding(Span.TextProperty, new Binding(nameof(TransactionsPageViewModel.ViewingWeek)));
             weekText.Spans.Add(weekNumberSpan);
             weekLabel.FormattedText = weekText;
             weekGrid.Children.Add(weekLabel);
@@ -318,10 +316,10 @@ namespace CALMEDOR.Views
             {
                 Source = "arrow_right_white.png",
                 HorizontalOptions = LayoutOptions.End,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 VerticalOptions = LayoutOptions.Center
             };
-            nextWeekButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsViewModel.ShowNextWeekCommand)));
+            nextWeekButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(TransactionsPageViewModel.ShowNextWeekCommand)));
             Grid.SetColumn(nextWeekButton, 2);
             weekGrid.Children.Add(nextWeekButton);
 
@@ -359,9 +357,9 @@ namespace CALMEDOR.Views
 
             var recordsContainer = new StackLayout();
 
-            activityIndicator.Color = Color.Green;
-            activityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding(nameof(TransactionsViewModel.IsBusy), BindingMode.OneWay));
-            activityIndicator.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(TransactionsViewModel.IsBusy), BindingMode.OneWay));
+            activityIndicator.Color = Colors.Green;
+            activityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding(nameof(TransactionsPageViewModel.IsBusy), BindingMode.OneWay));
+            activityIndicator.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(TransactionsPageViewModel.IsBusy), BindingMode.OneWay));
             recordsContainer.Children.Add(activityIndicator);
 
             var recordsLayout = new StackLayout
@@ -370,11 +368,11 @@ namespace CALMEDOR.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start
             };
-            recordsLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(TransactionsViewModel.TransactionRecords)));
+            recordsLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(TransactionsPageViewModel.TransactionRecords)));
             recordsLayout.SetAppThemeColor(VisualElement.BackgroundColorProperty,
                 (Color)Resource("BackgroundColorLight"),
                 (Color)Resource("BackgroundColorDark"));
-            BindableLayout.SetItemTemplate(recordsLayout, new DataTemplate(LoadTransactionTemplate));
+            BindableLayout.SetItemTemplate(recordsLayout, new DataTemplate(new TransactionItemTemplate().LoadDataTemplate));
             recordsContainer.Children.Add(recordsLayout);
 
             recordsFrame.Content = recordsContainer;
