@@ -146,6 +146,21 @@ namespace CALMEDOR
             Routing.RegisterRoute(RouteNames.PlayerCardPage, typeof(PlayerCardPage));
 
             // Weekly and playoff challenge lineups, adding players, the PlayerOne lineup
+            services.AddTransient<WeeklyChallengeSetLineupPage>();
+            services.AddTransient<WeeklyChallengeSetLineupPageViewModel>();
+            Routing.RegisterRoute(RouteNames.WeeklyChallengeSetLineupPage, typeof(WeeklyChallengeSetLineupPage));
+            services.AddTransient<WeeklyGameAddPlayerPage>();
+            services.AddTransient<WeeklyChallengeAddPlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.WeeklyChallengeAddPlayerPage, typeof(WeeklyGameAddPlayerPage));
+            services.AddTransient<PlayoffChallengeSetLineupPage>();
+            services.AddTransient<PlayoffChallengeSetLineupPageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayoffChallengeSetLineupPage, typeof(PlayoffChallengeSetLineupPage));
+            services.AddTransient<PlayoffChallengeAddPlayerPage>();
+            services.AddTransient<PlayoffChallengeAddPlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.PlayoffChallengeAddPlayerPage, typeof(PlayoffChallengeAddPlayerPage));
+            services.AddTransient<SetLineupPlayerOnePage>();
+            services.AddTransient<SetLineupPlayerOnePageViewModel>();
+            Routing.RegisterRoute(RouteNames.SetLineupPlayerOnePage, typeof(SetLineupPlayerOnePage));
 
             // Scoreboards and playoff brackets
             services.AddTransient<ScoreboardPage>();

@@ -1,6 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using CALMEDOR.Constants;
-using CALMEDOR.Interfaces;
 using CALMEDOR.ViewModels;
 
 

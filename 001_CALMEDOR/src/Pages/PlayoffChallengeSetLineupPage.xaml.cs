@@ -9,6 +9,8 @@ public partial class PlayoffChallengeSetLineupPage
     public PlayoffChallengeSetLineupPage(PlayoffChallengeSetLineupPageViewModel viewModel)
     {
         InitializeComponent();
+        // The rows are built in code (CreateLineupSlotTemplate): one per starting slot.
+        LineupCollectionView.ItemTemplate = CreateLineupSlotTemplate();
         // Set the context after InitializeComponent so the XAML bindings and the Appearing command
         // resolve against this view model.
         BindingContext = viewModel;

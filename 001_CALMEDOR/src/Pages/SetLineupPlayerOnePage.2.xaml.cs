@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
 using CALMEDOR.Communications;
-using CALMEDOR.Messages;
 using CALMEDOR.ViewModels;
 using CommunityToolkit.Mvvm.Input;
 
@@ -13,12 +12,5 @@ namespace CALMEDOR.Pages
         /// null instead of throwing.
         /// </summary>
         private SetLineupPlayerOnePageViewModel ViewModel => BindingContext as SetLineupPlayerOnePageViewModel;
-        public SetLineupPlayerOnePage(SetLineupPlayerOnePageViewModel viewModel)
-        {
-            InitializeComponent();
-            // Set after InitializeComponent so the XAML bindings resolve against the injected view
-            // model.
-            BindingContext = viewModel;
-        }
     }
 }

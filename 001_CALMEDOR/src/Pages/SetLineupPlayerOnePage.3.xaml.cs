@@ -2,21 +2,13 @@ using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Controls.PlatformConfiguration;
-using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
 using CALMEDOR.Communications;
-using CommunityToolkit.Maui.Extensions;
 
 namespace CALMEDOR.Pages;
 
 public partial class SetLineupPlayerOnePage : ContentPage
 {
     private readonly SetLineupPlayerOnePageViewModel _viewModel;
-
-    public SetLineupPlayerOnePage(SetLineupPlayerOnePageViewModel viewModel)
-    {
-        InitializeComponent();
-        BindingContext = viewModel;
-    }
 
     private static DataTemplate CreateRosteredPlayerTemplate(SetLineupPlayerOnePageViewModel viewModel)
     {

@@ -5,7 +5,6 @@ using Microsoft.Maui.Graphics;
 
 namespace CALMEDOR.Pages
 {
-	[global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Pages\\SetLineupPlayerOnePage.xaml")]
 	public partial class SetLineupPlayerOnePage : global::Microsoft.Maui.Controls.ContentPage
 	{
 		/// <summary>

@@ -1,12 +1,8 @@
 using CALMEDOR.ViewModels;
-using CALMEDOR.CustomControlViews;
 using CALMEDOR.Communications;
 using Syncfusion.Maui.Inputs;
 using Mopups.Pages;
 using Mopups.Services;
-using CALMEDOR.Utility;
-using CALMEDOR.CustomControls;
-using CALMEDOR.Models;
 using CALMEDOR.Services;
 
 namespace CALMEDOR.Pages;

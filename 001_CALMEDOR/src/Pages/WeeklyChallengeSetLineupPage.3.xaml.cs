@@ -10,11 +10,6 @@ namespace CALMEDOR.Pages;
 
 public partial class WeeklyChallengeSetLineupPage : ContentPage
 {
-    public WeeklyChallengeSetLineupPage()
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// Looks in the page's own resources first, then in the application resources, so a page-level
     /// style with the same key wins. Returns null when neither has the key or the value is not a

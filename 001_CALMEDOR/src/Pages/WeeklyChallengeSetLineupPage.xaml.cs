@@ -9,6 +9,9 @@ namespace CALMEDOR.Pages
 {
     public partial class WeeklyChallengeSetLineupPage : ContentPage
     {
+        WeeklyChallengeSetLineupPage CALMEDORWeeklyChallengeSetLineupPage;
+        ActivityIndicator ActivityIndicator;
+
         public WeeklyChallengeSetLineupPage()
         {
             InitializeComponent();
@@ -459,7 +462,7 @@ namespace CALMEDOR.Pages
             lineupHeader.Children.Add(new Border { Style = (Style)FindStaticResource("TableRowSeparatorDark") });
             lineupCollectionView.Header = lineupHeader;
 
-            lineupCollectionView.ItemTemplate = new DataTemplate(CreateLineupSlotView);
+            lineupCollectionView.ItemTemplate = CreateLineupSlotTemplate();
 
             lineupStack.Children.Add(lineupCollectionView);
             lineupFrame.Content = lineupStack;

@@ -1,28 +1,18 @@
 using System.Linq;
-using Xamarin.Essentials;
-
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Behaviors;
+using RelativeLayout = Microsoft.Maui.Controls.Compatibility.RelativeLayout;
+using Constraint = Microsoft.Maui.Controls.Compatibility.Constraint;
+using CommunityToolkit.Maui.Behaviors;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Shared.Models;
-using CALMEDOR.Shared.Utilities;
-using CALMEDOR.Shared.Helpers;
+using CALMEDOR.Communications;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayoffChallengeAddPlayerPage : ContentPage
     {
-        public PlayoffChallengeAddPlayerPage()
-        {
-            InitializeComponent();
-        }
-
         void InitializeComponent()
         {
-            var nameScope = Xamarin.Forms.Internals.NameScope.GetNameScope(this) ?? new Xamarin.Forms.Internals.NameScope();
-            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            var nameScope = Microsoft.Maui.Controls.Internals.NameScope.GetNameScope(this) ?? new Microsoft.Maui.Controls.Internals.NameScope();
+            Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName("CALMEDORPlayoffChallengeAddPlayerPage", this);
             if (StyleId == null)
                 StyleId = "CALMEDORPlayoffChallengeAddPlayerPage";
@@ -31,15 +21,14 @@ namespace CALMEDOR.Views
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = GetResource<Color>("Blue3");
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new PlayoffChallengeAddPlayerViewModel();
 
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
 
             Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0);
 
-            var rootLayout = new RelativeLayout { BackgroundColor = Color.FromHex("#011936") };
+            var rootLayout = new Grid { BackgroundColor = Color.FromHex("#011936") };
 
             var mainGrid = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
             FillParent(mainGrid);
@@ -67,7 +56,7 @@ namespace CALMEDOR.Views
                 Source = "arrow_left_white.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 Padding = new Thickness(0, 0, 30, 0)
             };
             Grid.SetColumn(backButton, 0);
@@ -77,7 +66,7 @@ namespace CALMEDOR.Views
             var titleLabel = new Label
             {
                 Text = "Add Player",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 16,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
@@ -125,7 +114,7 @@ namespace CALMEDOR.Views
             var instructionsLabel = new Label
             {
                 Text = "Select a player to fill the lineup spot. You cannot add more than one player from an NFL team to your lineup.",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 13,
                 VerticalOptions = LayoutOptions.Center
             };
@@ -252,7 +241,7 @@ namespace CALMEDOR.Views
             listHeader.Children.Add(new Frame { Style = GetResource<Style>("TableRowSeparatorDark") });
             playerList.Header = listHeader;
 
-            playerList.ItemTemplate = new DataTemplate(LoadPlayerItemTemplate);
+            playerList.ItemTemplate = new DataTemplate(new PlayerPoolCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             cardContent.Children.Add(playerList);
 
             cardFrame.Content = cardContent;

@@ -1,16 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using FFImageLoading.Forms;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using FFImageLoading.Maui;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class PlayoffChallengeAddPlayerPage : ContentPage
     {
         private sealed partial class PlayerPoolCellTemplate
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // The page is looked up so the name tap and ADD button can bind to commands on the
@@ -36,7 +36,7 @@ namespace CALMEDOR.Views
                 var headshotImage = new CachedImage
                 {
                     Style = (Style)FindResource("PlayerImage"),
-                    BackgroundColor = Color.Transparent,
+                    BackgroundColor = Colors.Transparent,
                     ErrorPlaceholder = ImageSource.FromFile("anonymous_player.png")
                 };
                 Grid.SetColumn(headshotImage, 0);
@@ -80,7 +80,7 @@ namespace CALMEDOR.Views
                 var playerCardTap = new TapGestureRecognizer();
                 // The source is the page, so this path reads the page's BindingContext. Binding
                 // only "PlayerCardCommand" would look for it on the row's player item.
-                playerCardTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: page));
+                playerCardTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowPlayerCardCommand", source: page));
                 // Passing "." sends the whole row item, the bound player, as the command
                 // parameter.
                 playerCardTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
@@ -89,7 +89,7 @@ namespace CALMEDOR.Views
 
                 var injuryLabel = new Label
                 {
-                    TextColor = Color.Red,
+                    TextColor = Colors.Red,
                     FontSize = 12d,
                     Margin = new Thickness(2d, 3d, 0d, 0d),
                     HorizontalOptions = LayoutOptions.Start

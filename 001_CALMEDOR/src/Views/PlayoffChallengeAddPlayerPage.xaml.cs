@@ -1,10 +1,7 @@
 using CALMEDOR.ViewModels;
 using MvvmHelpers;
-using Plugin.GoogleAnalytics;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayoffChallengeAddPlayerPage : ContentPage
@@ -12,10 +9,13 @@ namespace CALMEDOR.Views
         /// <summary>
         /// Builds the page from its compiled XAML layout; the constructor does nothing else.
         /// </summary>
-        public PlayoffChallengeAddPlayerPage()
+        public PlayoffChallengeAddPlayerPage(PlayoffChallengeAddPlayerPageViewModel viewModel)
         {
             // Must run first, before any element from the XAML layout is used.
             InitializeComponent();
+
+            //set binding context
+            BindingContext = viewModel;
         }
     }
 }

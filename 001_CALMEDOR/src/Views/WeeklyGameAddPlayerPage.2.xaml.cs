@@ -1,21 +1,13 @@
 using CALMEDOR.ViewModels;
-using Xamarin.CommunityToolkit.Behaviors;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using CommunityToolkit.Maui.Behaviors;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeeklyGameAddPlayerPage : ContentPage
     {
-        public WeeklyGameAddPlayerPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
-        /// Builds the page in code; every binding path names a WeeklyGameAddPlayerViewModel member
-        /// set as BindingContext here.
+        /// Builds the page in code; every binding path names a WeeklyChallengeAddPlayerPageViewModel
+        /// member, set as BindingContext by the constructor.
         /// </summary>
         private void InitializeComponent()
         {
@@ -24,10 +16,9 @@ namespace CALMEDOR.Views
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = (Color)Application.Current.Resources["Blue3"];
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new WeeklyGameAddPlayerViewModel();
 
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
 
             Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0, 0, 0, 0);
@@ -71,7 +62,7 @@ namespace CALMEDOR.Views
                 Source = "arrow_left_white.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 Padding = new Thickness(0, 0, 30, 0)
             };
             Grid.SetColumn(backButton, 0);
@@ -81,7 +72,7 @@ namespace CALMEDOR.Views
             var titleLabel = new Label
             {
                 Text = "Add Player",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 16,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
@@ -125,7 +116,7 @@ namespace CALMEDOR.Views
             var instructionsLabel = new Label
             {
                 Text = "Select a player to fill the lineup spot. You cannot add more than one player from an NFL team to your lineup.",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 13,
                 VerticalOptions = LayoutOptions.Center
             };

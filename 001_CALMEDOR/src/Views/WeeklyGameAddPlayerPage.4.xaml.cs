@@ -1,15 +1,9 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.Forms.Internals;
-
-using CALMEDOR.Models;
 using CALMEDOR.Services;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeeklyGameAddPlayerPage : ContentPage
     {
     }
