@@ -16,6 +16,13 @@ namespace CALMEDOR
         /// </summary>
         public static IServiceProvider ServiceProvider { get; private set; }
 
+        /// <summary>
+        /// Whether the on-screen keyboard is shown, and the app's full height, for pages that
+        /// compare their own height with it.
+        /// </summary>
+        public static bool KeyboardVisible { get; set; }
+        public static double Height { get; set; }
+
         public App(AppShell appShell,IFFPCWebService calmedorWebService, IServiceProvider serviceProvider)
         {
             this.appShell = appShell;

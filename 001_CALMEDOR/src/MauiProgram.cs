@@ -192,6 +192,15 @@ namespace CALMEDOR
             // Trades
 
             // Dynasty renewals, future season deposits and teams for sale
+            services.AddTransient<DynastyTeamsRenewalPage>();
+            services.AddTransient<DynastyTeamsRenewalPageViewModel>();
+            Routing.RegisterRoute(RouteNames.DynastyTeamsRenewalPage, typeof(DynastyTeamsRenewalPage));
+            services.AddTransient<DynastyForSalePage>();
+            services.AddTransient<DynastyForSalePageViewModel>();
+            Routing.RegisterRoute(RouteNames.DynastyForSalePage, typeof(DynastyForSalePage));
+            services.AddTransient<DynastyForSalePurchasePage>();
+            services.AddTransient<DynastyForSalePurchasePageViewModel>();
+            Routing.RegisterRoute(RouteNames.DynastyForSalePurchasePage, typeof(DynastyForSalePurchasePage));
 
             return builder;
         }

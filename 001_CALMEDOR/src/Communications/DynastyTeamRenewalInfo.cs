@@ -10,7 +10,6 @@ namespace CALMEDOR.Communications
         /// </summary>
         [ObservableProperty] private int _teamNo;
         [ObservableProperty] private string _ownerName;
-        [ObservableProperty] private string _teamName;
         [ObservableProperty] private string _linkID;
         [ObservableProperty] private string _renewalPageUrl;
         [ObservableProperty] private bool _hasRenewed;

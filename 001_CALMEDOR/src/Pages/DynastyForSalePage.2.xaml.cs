@@ -10,12 +10,12 @@ namespace CALMEDOR.Pages
         /// <summary>
         /// Builds a filter button bound by property name to the page's BindingContext; the paths
         /// are resolved at runtime, so a wrong name fails silently rather than at compile time.
+        /// The parameter tells the command which filter was chosen.
         /// </summary>
-        private static Button CreateFilterButton(string commandPath, string stylePath)
+        private static Button CreateFilterButton(string commandPath, string stylePath, string text, string parameter)
         {
-            var button = new Button();
-            // A null command path leaves the button with no command, used for the league type
-            // button that only shows a style.
+            var button = new Button { Text = text, CommandParameter = parameter };
+            // A null command path leaves the button with no command.
             if (commandPath != null)
             {
                 button.SetBinding(Button.CommandProperty, commandPath);
@@ -26,29 +26,28 @@ namespace CALMEDOR.Pages
 
         private View CreateForSaleLayout()
         {
-            var leagueTypeEmpireButton = CreateFilterButton(null, nameof(DynastyForSalePageViewModel.LeagueTypeFilterEmpireStyle));
+            var leagueTypeEmpireButton = CreateFilterButton(nameof(DynastyForSalePageViewModel.SetLeagueTypeFilterCommand), nameof(DynastyForSalePageViewModel.LeagueTypeFilterEmpireStyle), "Empire", "Empire");
 
-            // All price buttons bind the same command; only the style binding tells them apart, so
-            // the view model must work out which band was chosen some other way.
+            // All price buttons bind the same command; each passes its own band as the parameter.
             var teamPriceFilters = new HorizontalStackLayout
             {
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilterAllStyle)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter77Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter100Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter250Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter500Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter750Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter1250Style)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter2500Style))
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilterAllStyle), "All", "All"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter77Style), "$77", "77"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter100Style), "$100", "100"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter250Style), "$250", "250"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter500Style), "$500", "500"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter750Style), "$750", "750"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter1250Style), "$1250", "1250"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetTeamPriceFilterCommand), nameof(DynastyForSalePageViewModel.TeamPriceFilter2500Style), "$2500", "2500")
             };
 
             var otherFilters = new HorizontalStackLayout
             {
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterAllStyle)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterFirstPickStyle)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterThreePlusR1Picks)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterDisc50PlusStyle)),
-                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterTop3FinisherStyle))
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterAllStyle), "All", "All"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterFirstPickStyle), "Has 1st Pick", "HasFirstPick"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterThreePlusR1Picks), "3+ 1st Round Picks", "ThreeOrMoreFirstRoundPicks"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterDisc50PlusStyle), "50%+ Off", "DiscountedOver50Percent"),
+                CreateFilterButton(nameof(DynastyForSalePageViewModel.SetOtherFilterCommand), nameof(DynastyForSalePageViewModel.OtherFilterTop3FinisherStyle), "Top 3 Finisher", "Top3Finisher")
             };
 
             var busyIndicator = new ActivityIndicator();
@@ -61,7 +60,7 @@ namespace CALMEDOR.Pages
             // shown or hidden independently of the spinner.
             busyGrid.SetBinding(VisualElement.IsVisibleProperty, nameof(DynastyForSalePageViewModel.BusyGridIsVisible));
 
-            var teamsList = new CollectionView();
+            var teamsList = new CollectionView { ItemTemplate = CreateTeamForSaleTemplate() };
             teamsList.SetBinding(VisualElement.IsVisibleProperty, nameof(DynastyForSalePageViewModel.ShowTeamsForSale));
             teamsList.SetBinding(ItemsView.ItemsSourceProperty, nameof(DynastyForSalePageViewModel.DynastyTeams));
 

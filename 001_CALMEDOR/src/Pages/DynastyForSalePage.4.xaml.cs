@@ -1,5 +1,4 @@
 using CALMEDOR.Communications;
-using CALMEDOR.Helpers;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 
@@ -7,21 +6,6 @@ namespace CALMEDOR.Pages;
 
 public partial class DynastyForSalePage : ContentPage
 {
-    public DynastyForSalePage()
-    {
-        InitializeComponent();
-        ApplyCustomStyles();
-        // This runs only when the view model is already set after InitializeComponent; a
-        // BindingContext assigned later does not get this refresh.
-        if (BindingContext is DynastyForSalePageViewModel dynastyForSalePageViewModel)
-        {
-            // The null-conditional calls let construction continue if a command has not been
-            // created yet.
-            dynastyForSalePageViewModel.PurchaseCommand?.NotifyCanExecuteChanged();
-            dynastyForSalePageViewModel.WatchlistCommand?.NotifyCanExecuteChanged();
-        }
-    }
-
     private static Binding PageViewModelBinding(string path)
     {
         // The binding walks up the visual tree to the first ancestor whose BindingContext is a
@@ -70,6 +54,11 @@ public partial class DynastyForSalePage : ContentPage
             var defensesLayout = new VerticalStackLayout();
             defensesLayout.SetBinding(BindableLayout.ItemsSourceProperty, nameof(DynastyTeamForSaleMobile.RosteredDSTs));
 
+            foreach (var rosterLayout in new[] { quarterbacksLayout, runningBacksLayout, kickersLayout, wideReceiversLayout, tightEndsLayout, defensesLayout })
+            {
+                BindableLayout.SetItemTemplate(rosterLayout, CreateRosteredPlayerTemplate());
+            }
+
             var draftPicksLabel = new Label();
             draftPicksLabel.SetBinding(Label.TextProperty, nameof(DynastyTeamForSaleMobile.DraftPicksSummary));
 
@@ -79,7 +68,7 @@ public partial class DynastyForSalePage : ContentPage
             var listingDateLabel = new Label();
             listingDateLabel.SetBinding(Label.TextProperty, nameof(DynastyTeamForSaleMobile.ListingDate));
 
-            var purchaseButton = new Button();
+            var purchaseButton = new Button { Text = "Purchase" };
             purchaseButton.SetBinding(Button.CommandProperty, PageViewModelBinding(nameof(DynastyForSalePageViewModel.PurchaseCommand)));
             // "." binds the parameter to the whole item, so the command receives the
             // DynastyTeamForSaleMobile of the tapped row.
@@ -101,7 +90,7 @@ public partial class DynastyForSalePage : ContentPage
             watchlistTextTap.SetBinding(TapGestureRecognizer.CommandProperty, PageViewModelBinding(nameof(DynastyForSalePageViewModel.WatchlistCommand)));
             watchlistTextTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
 
-            var watchlistLabel = new Label();
+            var watchlistLabel = new Label { Text = "Watchlist" };
             // Style is swapped per item from WatchlistTextStyle, so the text look follows the
             // item's watchlist state instead of being fixed here.
             watchlistLabel.SetBinding(VisualElement.StyleProperty, nameof(DynastyTeamForSaleMobile.WatchlistTextStyle));
@@ -134,6 +123,17 @@ public partial class DynastyForSalePage : ContentPage
                     watchlistBorder
                 }
             };
+        });
+    }
+
+    // Row template of the player lists: the player's name, position and team in a small label.
+    private static DataTemplate CreateRosteredPlayerTemplate()
+    {
+        return new DataTemplate(() =>
+        {
+            var playerLabel = new Label { FontSize = 13 };
+            playerLabel.SetBinding(Label.TextProperty, nameof(DynastyForSaleMobile_RosteredPlayer.FirstInitialLastNamePositionAndTeam));
+            return playerLabel;
         });
     }
 }

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.Maui.Controls;
 using CALMEDOR.Communications;
 using Plugin.Maui.Audio;
-using CALMEDOR.Utility;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;

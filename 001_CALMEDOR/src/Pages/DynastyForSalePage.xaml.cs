@@ -2,7 +2,6 @@ using CommunityToolkit.Maui.Views;
 using CALMEDOR.ViewModels;
 using CALMEDOR.Communications;
 using CommunityToolkit.Mvvm.Input;
-using CALMEDOR.Utilities;
 
 namespace CALMEDOR.Pages;
 
@@ -18,5 +17,21 @@ public partial class DynastyForSalePage : ContentPage
         // Set after InitializeComponent so XAML bindings resolve against the view model once
         // elements exist.
         BindingContext = dynastyForSalePageViewModel;
-    }    
+        // Refreshes the row commands once the view model is in place.
+        if (BindingContext is DynastyForSalePageViewModel viewModel)
+        {
+            // The null-conditional calls let construction continue if a command has not been
+            // created yet.
+            viewModel.PurchaseCommand?.NotifyCanExecuteChanged();
+            viewModel.WatchlistCommand?.NotifyCanExecuteChanged();
+        }
+    }
+
+    /// <summary>
+    /// The page has no XAML: the filters and the list of teams come from CreateForSaleLayout.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        Content = CreateForSaleLayout();
+    }
 }

@@ -1,4 +1,3 @@
-using CALMEDOR.Exceptions;
 using CALMEDOR.ViewModels;
 using Mopups.Pages;
 using Mopups.Services;

@@ -4,12 +4,6 @@ namespace CALMEDOR.Pages;
 // All the code in this file is included in all platforms.
 public partial class DynastyTeamsRenewalPage : ContentPage
 {
-    public DynastyTeamsRenewalPage(DynastyTeamsRenewalPageViewModel renewalPageViewModel)
-    {
-        InitializeComponent();
-        // The view model comes in through the constructor and becomes the page's binding context.
-        this.BindingContext = renewalPageViewModel;
-    }
     protected override void OnAppearing()
 	{
 		base.OnAppearing();

@@ -91,7 +91,7 @@ public partial class DynastyTeamsRenewalPage : ContentPage
         completePurchaseButton.SetBinding(Button.CommandProperty, nameof(DynastyTeamsRenewalPageViewModel.CompletePurchaseCommand));
         rootGrid.Add(completePurchaseButton, 0, 5);
 
-        var teamsToRenewList = new CollectionView();
+        var teamsToRenewList = new CollectionView { ItemTemplate = (DataTemplate)Resources["DynastyTeamRenewalTemplate"] };
         teamsToRenewList.SetBinding(ItemsView.ItemsSourceProperty, $"{nameof(DynastyTeamsRenewalPageViewModel.RenewalsVM)}.TeamsToRenew");
         rootGrid.Add(teamsToRenewList, 0, 6);
 
@@ -110,7 +110,7 @@ public partial class DynastyTeamsRenewalPage : ContentPage
         renewedTeamsSection.Add(renewedTeamsDivider);
         rootGrid.Add(renewedTeamsSection, 0, 7);
 
-        var teamsAlreadyRenewedList = new CollectionView();
+        var teamsAlreadyRenewedList = new CollectionView { ItemTemplate = CreateRenewedTeamTemplate() };
         teamsAlreadyRenewedList.SetBinding(IsVisibleProperty, nameof(DynastyTeamsRenewalPageViewModel.ShowRenewedTeamsList));
         teamsAlreadyRenewedList.SetBinding(ItemsView.ItemsSourceProperty, nameof(DynastyTeamsRenewalPageViewModel.TeamsAlreadyRenewed));
 

@@ -71,7 +71,7 @@ namespace CALMEDOR.ViewModels
             // This can't throw here because ValidateSalePrice already parsed this text.
             model.SalePrice = Convert.ToInt32(UpdatedSalePrice);
 
-            ResultInfo localResult = await calmedorWebService.UpdateDynastyTeamForSalePrice(model);
+            ResponseModel localResult = await calmedorWebService.UpdateDynastyTeamForSalePrice(model);
 
             if (localResult.ResultCode == 1)
             { 

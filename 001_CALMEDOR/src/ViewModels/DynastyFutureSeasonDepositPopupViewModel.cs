@@ -13,7 +13,7 @@ using System.ComponentModel;
 namespace CALMEDOR.ViewModels
 {
     [INotifyPropertyChanged]
-    public partial class DynastyFutureSeasonDepositPopupViewModel : BaseViewModel, INotifyPropertyChanged
+    public partial class DynastyFutureSeasonDepositPopupViewModel : BaseViewModel
     {
         [ObservableProperty]
         private DynastyDepositStatus futureSeasonDepositInfo;

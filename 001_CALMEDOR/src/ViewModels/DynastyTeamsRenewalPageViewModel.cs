@@ -2,7 +2,6 @@ using CALMEDOR.Communications;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
 using Mopups.Pages;
-using Mopups.Registrar;
 using Mopups.Services;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -227,7 +226,7 @@ namespace CALMEDOR.ViewModels
 			foreach (DynastyTeamRenewalInfo dynastyTeamAction in dynastyTeamsToRenew)
 			{
 				DynastyRenewalsInputModel dynastyRenewalsInputModel = new DynastyRenewalsInputModel(SiteSettings.SessionID, dynastyTeamAction.LeagueID, dynastyTeamAction.TeamID, dynastyTeamAction.TeamName, dynastyTeamAction.CreditTranIDUsedToPay, (decimal)dynastyTeamAction.NetEntryFee);
-				CALMEDORResult result = await calmedorWebService.RenewDynastyTeam(dynastyRenewalsInputModel);
+				ResponseModel result = await calmedorWebService.RenewDynastyTeam(dynastyRenewalsInputModel);
 				// Only ResultCode 1 counts as a successful renewal.
 				if (result.ResultCode == 1)
 				{

@@ -1,14 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.CommunityToolkit.Behaviors;
-using Xamarin.Forms;
-using Xamarin.Forms.Internals;
-using Xamarin.Forms.Xaml;
+using Mopups.Pages;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DynastyFSBOTeamActionsPopup : PopupPage
@@ -17,9 +12,10 @@ namespace CALMEDOR.Views
 
         public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
 
-        public DynastyFSBOTeamActionsPopup()
+        public DynastyFSBOTeamActionsPopup(DynastyFSBOTeamActionsPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
             CloseWhenBackgroundIsClicked = false;
         }
 

@@ -1,10 +1,9 @@
-using Rg.Plugins.Popup.Pages;
+using CALMEDOR.ViewModels;
+using Mopups.Pages;
 using System;
 using System.Threading.Tasks;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DynastyTeamRenewalActionsPopup : PopupPage
@@ -15,9 +14,10 @@ namespace CALMEDOR.Views
 			get { return _taskCompletionSource.Task; }
 		}
 
-		public DynastyTeamRenewalActionsPopup()
+		public DynastyTeamRenewalActionsPopup(DynastyTeamRenewalActionsPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
 
             CloseWhenBackgroundIsClicked = false;
         }
