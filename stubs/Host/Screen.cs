@@ -251,6 +251,7 @@ public sealed partial class Phone
             if (fields.FirstOrDefault(f => Matches(f, name)) is InputView field)
             {
                 field.Text = string.Join(' ', words[n..]);
+                if (field is SearchBar bar) ((ISearchBarController)bar).OnSearchButtonPressed();   // and the keyboard's search key
                 return;
             }
         }

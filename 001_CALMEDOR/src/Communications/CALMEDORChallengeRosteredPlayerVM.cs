@@ -3,8 +3,7 @@ using Microsoft.Maui.Controls;
 namespace CALMEDOR.Communications
 {
 	/// <summary>
-	/// Rostered player as used in lineup slots; Position must be set before any calculated property
-	/// is read.
+	/// Rostered player as used in lineup slots; an open slot holds an empty one (no Position).
 	/// </summary>
 	public class CALMEDORChallengeRosteredPlayerVM
 	{
@@ -53,7 +52,7 @@ namespace CALMEDOR.Communications
 			get
 			{
 				// Defenses show FirstName whole, which holds the team name.
-				if (this.Position.PositionCode.Trim() == "DF")
+				if (this.Position?.PositionCode.Trim() == "DF")
 				{
 					return this.FirstName;
 				}
@@ -73,7 +72,7 @@ namespace CALMEDOR.Communications
 			get
 			{
 				// Position codes use "DF" for defenses, mapped to the DST colour style.
-				switch (this.Position.PositionCode.Trim())
+				switch (this.Position?.PositionCode.Trim())
 				{
 					case "QB":
 						return (Style)Application.Current.Resources["PosColorQB"];

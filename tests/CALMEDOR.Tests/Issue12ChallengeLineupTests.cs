@@ -1,0 +1,140 @@
+using Xunit;
+using static CALMEDOR.Tests.AppRun;
+
+namespace CALMEDOR.Tests
+{
+    /// <summary>Weekly and playoff challenge lineups with their add-player pages, and the PlayerOne lineup, opened from My Teams.</summary>
+    public class Issue12ChallengeLineupTests
+    {
+        const string Search = "Seach by player first and/or last name";
+
+        static string Player(string id, string first, string last, string pos, string team, string slot = null) =>
+            $$"""{"PlayerID":"{{id}}","FirstName":"{{first}}","LastName":"{{last}}","Position":{"PositionCode":"{{pos}}","PositionLabel":"{{pos}}"},"PositionLabel":"{{pos}}","NFLTeamLabel":"{{team}}","RosterStatus":1,"StartingSlot":"{{slot ?? pos}}","ProjectedFantasyPoints":12.5,"NextOpponent":"@CIN","NextMatch":"Sun 1:00"}""";
+
+        static readonly string Allen = Player("P1", "Josh", "Allen", "QB", "BUF");
+        static readonly string Henry = Player("P2", "Derrick", "Henry", "RB", "BAL");
+        static readonly string Pool = Ok("{\"Players\":[" + Henry + "," + Player("P3", "Saquon", "Barkley", "RB", "PHI") + "]}");
+        const string Slots = """[{"SlotLabel":"QB","PositionCategoryCode":"QB","PositionsAllowedAtSlot":["QB"]},{"SlotLabel":"RB","PositionCategoryCode":"RB","PositionsAllowedAtSlot":["RB"]}]""";
+
+        /// <summary>Starts on My Teams with one team of the given kind and opens it.</summary>
+        static AppRun OpenTeam(string kind, string leagueFlags, params (string, string)[] answers)
+        {
+            var app = new AppRun(
+                ("Account/GetUserAccountBalance", Ok("100")),
+                ("Team/GetMyTeams", Ok("{\"Teams\":[{\"LTUID\":\"LT9\",\"LeagueID\":901,\"UsersTeamID\":91,\"LeagueName\":\"League 901\",\"UsersTeamName\":\"Nine Lives\",\"DraftCurrState\":3," + kind + "}],\"Filters\":[]}")),
+                ("Team/GetSiteMessagesForMobileVM", Ok("[]")),
+                ("Account/GetMobileBannerAdsForCarousel", Ok("[]")),
+                ("Team/GetUsersTeamsForNav", Ok("[{\"LTUID\":\"LT9\",\"LeagueID\":901,\"UsersTeamID\":91,\"NavLeagueTeamDescription\":\"League 901 - Nine Lives\"}]")),
+                ("Team/GetLeagueDetailsVMForMobile", Ok("{\"LeagueID\":901," + leagueFlags + ",\"Teams\":[{\"TeamID\":91,\"TeamName\":\"Nine Lives\",\"OwnerDisplayName\":\"cat9\"}]}")));
+            app.Answer(answers);
+            app.Start(loggedIn: true);
+            ShowUntil(app, "Nine Lives");
+            app.Run("tap Nine Lives");
+            return app;
+        }
+
+        static string ShowUntil(AppRun app, string text)
+        {
+            var screen = "";
+            for (var i = 0; i < 40 && !screen.Contains(text); i++) screen = app.Run("wait 250") + app.Run("show");
+            return screen;
+        }
+
+        static AppRun Weekly(string pool = null) => OpenTeam("\"WeeklyChallengeLeague\":true", "\"WeeklyChallengeLeague\":true",
+            ("WeeklyContest/GetWeeklyContestConfiguration", Ok("{\"StartingLineupSlots\":" + Slots + ",\"TeamRoster\":[" + Allen + "]}")),
+            ("WeeklyContest/GetTeamRoster", Ok("[" + Allen + "]")),
+            ("WeeklyContest/GetWeeklyContestFilteredPlayerPool", pool ?? Pool));
+
+        static AppRun Playoff(int teamsInPool = 12) => OpenTeam("\"PlayoffChallengeLeague\":true", "\"PlayoffChallengeLeague\":true",
+            ("PlayoffChallenge/GetPlayoffChallengeConfiguration", Ok("{\"NumTeamsInPlayerPool\":" + teamsInPool + ",\"StartingLineupSlots\":" + Slots + ",\"TeamRoster\":[" + Allen + "]}")),
+            ("PlayoffChallenge/AllowUsersToExitLeague", Ok("{\"DisplayExitButton\":false}")),
+            ("WeeklyContest/GetTeamRoster", Ok("[" + Allen + "]")),
+            ("PlayoffChallenge/GetPlayoffChallengeFilteredPlayerPool", Pool));
+
+        [Fact]
+        public void Weekly_lineup_adds_a_searched_player_and_removes_one()
+        {
+            using var app = Weekly();
+            Assert.Contains("- [QB] | J. Allen | QB | BUF | 12.5 | [icon_delete.png]\n    - [RB] | Empty | [icon_add.png]", ShowUntil(app, "J. Allen").Replace("\r", ""));
+
+            app.Run("tap icon_add.png");
+            ShowUntil(app, "S. Barkley");
+            app.Run($"type {Search} henry");
+            Assert.DoesNotContain("S. Barkley", app.Run("show"));
+            Assert.Contains("\"positionCodeFilter\": \"RB\"", app.LastRequest("WeeklyContest/GetWeeklyContestFilteredPlayerPool"));
+
+            app.Answer(("WeeklyContest/AddPlayerToRoster", Ok("null", resultCode: 1)), ("WeeklyContest/GetTeamRoster", Ok("[" + Allen + "," + Henry + "]")));
+            app.Run("tap ADD");
+            Assert.Equal("{\"dbID\": \"FF_D1\",\"sessionID\": \"S1\",\"ltuid\": \"LT9\",\"playerID\": \"P2\",\"startingPositionCategory\": \"RB\"}", app.LastRequest("WeeklyContest/AddPlayerToRoster"));
+            Assert.Contains("- [RB] | D. Henry | RB | BAL", ShowUntil(app, "D. Henry"));
+
+            app.Answer(("WeeklyContest/RemovePlayerFromRoster", Ok("null", resultCode: 1)), ("WeeklyContest/GetTeamRoster", Ok("[" + Henry + "]")));
+            app.Run("tap icon_delete.png");
+            Assert.Contains("\"playerID\": \"P1\"", app.LastRequest("WeeklyContest/RemovePlayerFromRoster"));
+            Assert.Contains("- [QB] | Empty", ShowUntil(app, "[QB] | Empty"));
+        }
+
+        [Fact]
+        public void Playoff_lineup_adds_a_searched_player_from_its_pool_and_removes_one()
+        {
+            using var app = Playoff();
+            Assert.Contains("- [QB] | J. Allen | QB | BUF | 12.5 | [icon_delete.png]", ShowUntil(app, "J. Allen"));
+
+            app.Run("tap icon_add.png");
+            ShowUntil(app, "S. Barkley");
+            app.Run($"type {Search} henry");
+            Assert.DoesNotContain("S. Barkley", app.Run("show"));
+
+            app.Answer(("PlayoffChallenge/AddPlayerToRoster", Ok("null", resultCode: 1)),
+                ("PlayoffChallenge/GetTeamRoster", Ok("{\"RostersLocked\":false,\"TeamRoster\":[" + Allen + "," + Henry + "]}")));
+            app.Run("tap ADD");
+            Assert.Equal("{\"dbID\": \"FF_D1\",\"sessionID\": \"S1\",\"ltuid\": \"LT9\",\"playerID\": \"P2\",\"startingPositionCategory\": \"RB\"}", app.LastRequest("PlayoffChallenge/AddPlayerToRoster"));
+            Assert.Contains("- [RB] | D. Henry | RB | BAL", ShowUntil(app, "D. Henry"));
+
+            app.Answer(("PlayoffChallenge/RemovePlayerFromRoster", Ok("null", resultCode: 1)),
+                ("PlayoffChallenge/GetTeamRoster", Ok("{\"RostersLocked\":false,\"TeamRoster\":[" + Henry + "]}")));
+            app.Run("tap icon_delete.png");
+            Assert.Contains("\"playerID\": \"P1\"", app.LastRequest("PlayoffChallenge/RemovePlayerFromRoster"));
+            Assert.Contains("- [QB] | Empty", ShowUntil(app, "[QB] | Empty"));
+        }
+
+        [Fact]
+        public void PlayerOne_lineup_shows_the_team_and_opens_a_player()
+        {
+            using var app = OpenTeam("\"PlayerOneLeague\":true", "\"PlayerOneLeague\":true",
+                ("PlayerOne/GetThemeForLeague", Ok("{\"CssName\":\"classic\",\"Color1\":\"#102040\",\"Color2\":\"#203060\",\"Color3\":\"#304080\",\"Color4\":\"#4050A0\"}")),
+                ("Team/GetTeamLineup", Ok("{\"Starters\":[{\"SlotLabel\":\"QB\",\"Player\":{\"PlayerID\":\"P8\",\"FirstInitialAndLastName\":\"L. Jackson\",\"Position\":\"QB\",\"NFLTeam\":\"BAL\",\"ProjectedFantasyPoints\":25.3}}],"
+                    + "\"BenchPlayers\":[{\"PlayerID\":\"P10\",\"FirstInitialAndLastName\":\"B. Robinson\",\"Position\":\"RB\",\"NFLTeam\":\"ATL\"}]}")));
+            var screen = ShowUntil(app, "B. Robinson");
+            Assert.Contains("| QB | L. Jackson | QB | BAL |", screen);
+            Assert.Equal("{\"leagueID\": \"901\",\"teamID\": \"91\",\"nflWeek\": \"3\",\"superflexLeague\": \"False\"}", app.LastRequest("Team/GetTeamLineup"));
+
+            app.Run("tap L. Jackson");
+            Assert.Equal("{\"leagueID\": \"901\",\"playerID\": \"P8\"}", app.LastRequest("Team/GetPlayerCard"));
+        }
+
+        [Fact]
+        public void A_refused_add_shows_the_servers_message_and_stays_on_the_pool()
+        {
+            using var app = Weekly();
+            ShowUntil(app, "J. Allen");
+            app.Run("tap icon_add.png");
+            ShowUntil(app, "D. Henry");
+            app.Answer(("WeeklyContest/AddPlayerToRoster", Ok("null", resultCode: 0, message: "Only one player per NFL team.")));
+            var output = app.Run("tap ADD") + app.Run("wait 500") + app.Run("show");
+            Assert.Contains("Only one player per NFL team.", output);
+            Assert.Contains("WeeklyGameAddPlayerPage", output);
+        }
+
+        [Fact]
+        public void Playoff_add_before_the_pool_is_set_says_so_and_stays()
+        {
+            using var app = Playoff(teamsInPool: 0);
+            ShowUntil(app, "J. Allen");
+            var output = app.Run("tap icon_add.png") + app.Run("wait 300") + app.Run("show");
+            Assert.Contains("The player pool will be populated once playoff teams are finalized at the end of week 18.", output);
+            Assert.Contains("page: PlayoffChallengeSetLineupPage", output);
+            Assert.Null(app.LastRequest("PlayoffChallenge/GetPlayoffChallengeFilteredPlayerPool"));
+        }
+    }
+}
