@@ -7,11 +7,11 @@ namespace CALMEDOR.Pages
     public partial class PlayoffChallengeAddPlayerPage : ContentPage
     {
         /// <summary>
-        /// Builds the page from its compiled XAML layout; the constructor does nothing else.
+        /// Builds the page in code (InitializeComponent, in .2) and binds it to its view model.
         /// </summary>
         public PlayoffChallengeAddPlayerPage(PlayoffChallengeAddPlayerPageViewModel viewModel)
         {
-            // Must run first, before any element from the XAML layout is used.
+            // Must run first, before any element of the layout is used.
             InitializeComponent();
 
             //set binding context

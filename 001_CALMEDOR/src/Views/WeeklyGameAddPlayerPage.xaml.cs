@@ -9,11 +9,11 @@ namespace CALMEDOR.Pages
         WeeklyGameAddPlayerPage CALMEDORWeeklyGameAddPlayerPage;
 
         /// <summary>
-        /// XAML is compiled at build time, so markup errors fail the build.
+        /// Builds the page in code (InitializeComponent, in .2) and binds it to its view model.
         /// </summary>
         public WeeklyGameAddPlayerPage(WeeklyChallengeAddPlayerPageViewModel viewModel)
         {
-            // Builds the controls declared in the XAML; named elements are null before this.
+            // Builds the controls; named elements are null before this.
             InitializeComponent();
             BindingContext = viewModel;
         }
