@@ -51,7 +51,8 @@ public sealed partial class Phone : IDisposable
         try { phone.ui.Invoke(() => { phone.Boot(extra); return 0; }); }
         catch { phone.ui.Stop(); Console.SetOut(phone.oldOut); throw; }
         phone.Settle();
-        phone.ui.Invoke(() => { phone.MakeCurrentPage(); phone.ReportNavigation(); return 0; });
+        while (phone.ui.Invoke(phone.MakeCurrentPage)) phone.Settle();   // a page made now starts its work (Appearing): wait for it too
+        phone.ui.Invoke(() => { phone.ReportNavigation(); return 0; });
         phone.Startup = phone.tee.Take();
         return phone;
     }
@@ -83,7 +84,7 @@ public sealed partial class Phone : IDisposable
         Window = (Window)((IApplication)App).CreateWindow(null);
         Window.Handler = new StubHandler(context);   // first the window, so that its page's handler subscribes the alerts
         App.DescendantAdded += (_, e) => { if (e.Element is Page p) GiveHandler(p); };
-        if (Window.Page is Shell shell) shell.Navigated += (_, _) => ui.Enqueue(MakeCurrentPage);
+        if (Window.Page is Shell shell) shell.Navigated += (_, _) => ui.Enqueue(() => MakeCurrentPage());
         ((IWindow)Window).Created();
         ((IWindow)Window).Activated();
         ((IWindow)Window).Resumed();
@@ -109,7 +110,7 @@ public sealed partial class Phone : IDisposable
         }
         catch (Exception ex) { Error(ex); }
         Settle();
-        try { ui.Invoke(() => { MakeCurrentPage(); ReportNavigation(); return 0; }, SettleMs); }
+        try { while (ui.Invoke(MakeCurrentPage, SettleMs)) Settle(); ui.Invoke(() => { ReportNavigation(); return 0; }, SettleMs); }
         catch (Exception ex) { Error(ex); }
         return tee.Take();
     }
@@ -197,17 +198,22 @@ public sealed partial class Phone : IDisposable
         _ => p,
     };
 
-    /// <summary>After a tab or "//" switch Shell makes no page until asked: ask, and give pages their do-nothing handler.</summary>
-    void MakeCurrentPage()
+    /// <summary>After a tab or "//" switch Shell makes no page until asked: ask, and give pages their do-nothing handler. True if it made one.</summary>
+    bool MakeCurrentPage()
     {
+        var made = false;
         if (Window?.Page is Shell shell && shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content && content.Page == null)
+        {
             content.GetOrCreateContent();
+            made = true;
+        }
         if (Window?.Page is Page root)
         {
             GiveHandler(root);
             foreach (var p in root.Navigation.ModalStack.Concat(root.Navigation.NavigationStack)) GiveHandler(p);
         }
         GiveHandler(Top());
+        return made;
     }
 
     void GiveHandler(Page p)

@@ -293,11 +293,12 @@ public sealed partial class Phone
                 if (mode != null && mode != "None" && list.GetType().GetProperty("SelectedItem")?.CanWrite == true) list.GetType().GetProperty("SelectedItem").SetValue(list, item);
                 break;
         }
-        // lists that are not MAUI's own (the SfListView stand-in): their tap hook, else their TapCommand
+        // lists that are not MAUI's own: their tap hook, else their TapCommand (a selectable list, as the SfListView
+        // stand-in is, has run its TapCommand with its own arguments on the selection above)
         var hook = list.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(m => m.Name is "SendItemTapped" or "RaiseItemTapped" or "NotifyItemTapped" && m.GetParameters().Length == 1);
         if (hook != null) hook.Invoke(list, new[] { item });
-        else if (Get(list, "TapCommand") is ICommand tap && tap.CanExecute(item)) tap.Execute(item);
+        else if (list is not SelectableItemsView && Get(list, "TapCommand") is ICommand tap && tap.CanExecute(item)) tap.Execute(item);
         // a tap gesture on the row (or the first tappable part of it) is what a finger on the row fires
         if (Walk(row.View).OfType<View>().FirstOrDefault(HasTap) is View area) SendTaps(area);
     }
