@@ -190,6 +190,21 @@ namespace CALMEDOR
             // Global bid groups
 
             // Trades
+            services.AddTransient<TradesLandingPage>();
+            services.AddTransient<TradesLandingPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TradesLandingPage, typeof(TradesLandingPage));
+            services.AddTransient<TradeCreationOtherTeamAssetsPage>();
+            services.AddTransient<TradeCreationOtherTeamAssetsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TradeCreationOtherTeamAssetsPage, typeof(TradeCreationOtherTeamAssetsPage));
+            services.AddTransient<TradeCreationMyAssetsPage>();
+            services.AddTransient<TradeCreationMyAssetsPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TradeCreationMyAssetsPage, typeof(TradeCreationMyAssetsPage));
+            services.AddTransient<TradeCreationConfirmPage>();
+            services.AddTransient<TradeCreationConfirmPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TradeCreationConfirmPage, typeof(TradeCreationConfirmPage));
+            services.AddTransient<TradeDropPlayerPage>();
+            services.AddTransient<TradeDropPlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.TradeDropPlayerPage, typeof(TradeDropPlayerPage));
 
             // Dynasty renewals, future season deposits and teams for sale
 

@@ -9,6 +9,8 @@ namespace CALMEDOR.Pages
 	{
 		private sealed partial class bgv
 		{
+			internal object[] parentValues;
+
 			internal object LoadDataTemplate()
 			{
 				Grid grid = new Grid

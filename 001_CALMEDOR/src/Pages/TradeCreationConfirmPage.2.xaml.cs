@@ -7,10 +7,7 @@ namespace CALMEDOR.Pages;
 
 public partial class TradeCreationConfirmPage : ContentPage
 {
-	public TradeCreationConfirmPage()
-	{
-		InitializeComponent();
-	}
+	TradeCreationConfirmPage CALMEDORTradeCreationConfirmPage;
 
 	/// <summary>
 	/// Builds the whole page in code. The Appearing behavior binds its BindingContext to the
@@ -184,7 +181,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 
 		var offeredPlayers = new StackLayout();
 		offeredPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.PlayersOfferedByUsersTeam");
-		BindableLayout.SetItemTemplate(offeredPlayers, new DataTemplate(LoadPlayersOfferedTemplate));
+		BindableLayout.SetItemTemplate(offeredPlayers, new DataTemplate(LoadDataTemplate));
 		offeredStack.Children.Add(offeredPlayers);
 
 		offeredStack.Children.Add(new BoxView
@@ -209,7 +206,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 		};
 		var offeredPicks = new StackLayout();
 		offeredPicks.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.DraftPicksOfferedByUsersTeam");
-		BindableLayout.SetItemTemplate(offeredPicks, new DataTemplate(LoadDraftPicksOfferedTemplate));
+		BindableLayout.SetItemTemplate(offeredPicks, new DataTemplate(new bgv().LoadDataTemplate));
 		offeredPicksContainer.Children.Add(offeredPicks);
 		offeredStack.Children.Add(offeredPicksContainer);
 
@@ -235,7 +232,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 
 		var receivedPlayers = new StackLayout();
 		receivedPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.PlayersReceivedByUsersTeam");
-		BindableLayout.SetItemTemplate(receivedPlayers, new DataTemplate(LoadPlayersReceivedTemplate));
+		BindableLayout.SetItemTemplate(receivedPlayers, new DataTemplate(LoadDataTemplate));
 		receivedStack.Children.Add(receivedPlayers);
 
 		receivedStack.Children.Add(new BoxView
@@ -260,7 +257,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 		};
 		var receivedPicks = new StackLayout();
 		receivedPicks.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.DraftPicksReceivedByUsersTeam");
-		BindableLayout.SetItemTemplate(receivedPicks, new DataTemplate(LoadDraftPicksReceivedTemplate));
+		BindableLayout.SetItemTemplate(receivedPicks, new DataTemplate(new bgv().LoadDataTemplate));
 		receivedPicksContainer.Children.Add(receivedPicks);
 		receivedStack.Children.Add(receivedPicksContainer);
 

@@ -7,6 +7,8 @@ public partial class TradeCreationConfirmPage : ContentPage
 {
 	private sealed partial class bgs
 	{
+		internal TradeCreationConfirmPage root;
+
 		/// <summary>
 		/// Builds one row's view; every binding resolves against the row item except the tap
 		/// command.
@@ -38,7 +40,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 			{
 				Style = FindStyle("PlayerImage"),
 				BackgroundColor = Colors.Transparent,
-				ErrorPlaceholder = new ImageSourceConverter().ConvertFromInvariantString("anonymous_player.png") as ImageSource
+				ErrorPlaceholder = new Microsoft.Maui.Controls.ImageSourceConverter().ConvertFromInvariantString("anonymous_player.png") as ImageSource
 			};
 			cachedImage.SetBinding(CachedImage.SourceProperty, new Binding("HeadshotImageUrl"));
 			Grid.SetRow(cachedImage, 0);

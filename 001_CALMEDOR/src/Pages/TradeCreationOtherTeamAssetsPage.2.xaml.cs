@@ -5,11 +5,6 @@ namespace CALMEDOR.Pages;
 
 public partial class TradeCreationOtherTeamAssetsPage : ContentPage
 {
-	public TradeCreationOtherTeamAssetsPage(VM vM)
-	{
-		InitializeComponent();
-    }
-
 	private sealed partial class PlayerRowTemplate
 	{
 		internal object LoadDataTemplate()

@@ -1,11 +1,6 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using CALMEDOR;
-using CALMEDOR.Models;
-using CALMEDOR.Models.LocalModels;
 using CALMEDOR.Communications;
-using CALMEDOR.Communications.Communicators;
-using CALMEDOR.Models.Services;
-using CALMEDOR.Models.Communicators;
 using CALMEDOR.ViewModels;
 using Microsoft.Extensions.Logging;
 
@@ -13,11 +8,6 @@ namespace CALMEDOR.Pages;
 
 public partial class TradeCreationOtherTeamAssetsPage : ContentPage
 {
-    public TradeCreationOtherTeamAssetsPage()
-	{
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Builds one draft-pick row: description in the star column, add button in the fixed 56-wide
 	/// column, and a 1-high separator spanning both columns in the second row.

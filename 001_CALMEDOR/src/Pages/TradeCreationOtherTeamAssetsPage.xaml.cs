@@ -10,6 +10,8 @@ public partial class TradeCreationOtherTeamAssetsPage : ContentPage
     public TradeCreationOtherTeamAssetsPage(TradeCreationOtherTeamAssetsPageViewModel tradeCreationOtherTeamAssetsPageViewModel)
     {
         InitializeComponent();
+        OtherTeamRosterListView.ItemTemplate = new DataTemplate(new PlayerRowTemplate().LoadDataTemplate);
+        OtherTeamDraftPicksListView.ItemTemplate = CreateDraftPickTemplate();
         // Set after InitializeComponent so the XAML Appearing behavior and bindings resolve
         // against this view model.
         BindingContext = tradeCreationOtherTeamAssetsPageViewModel;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using CALMEDOR.RestClient;
 using CALMEDOR.ViewModels;
 
 namespace CALMEDOR.Pages;
@@ -7,14 +6,7 @@ namespace CALMEDOR.Pages;
 public partial class TradesLandingPage : ContentPage
 {
     /// <summary>
-    /// Held for the page's lifetime; the constructor never assigns BindingContext, so bindings
-    /// resolve only through whatever context is set elsewhere.
+    /// Held for the page's lifetime; set by the constructor, which also makes it the BindingContext.
     /// </summary>
     private readonly TradesLandingPageViewModel _tradesLandingPageViewModel;
-
-    public TradesLandingPage(
-        TradesLandingPageViewModel tradesLandingPageViewModel)
-    {
-        _tradesLandingPageViewModel = tradesLandingPageViewModel;
-    }
 }

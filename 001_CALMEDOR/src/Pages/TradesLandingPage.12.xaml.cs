@@ -8,11 +8,6 @@ namespace CALMEDOR.Pages;
 
 public partial class TradesLandingPage : ContentPage
 {
-    public TradesLandingPage()
-    {
-        InitializeComponent();
-    }
-
     private DataTemplate CreateRosteredPlayerForTradeTemplate()
     {
         // The factory runs once for each row the list creates, so every row gets its own views and

@@ -5,7 +5,6 @@ using CALMEDOR.ViewModels;
 using CommunityToolkit.Maui.Views;
 using Syncfusion.Maui.ListView;
 using CALMEDOR.Communications;
-using CALMEDOR.CollectionUtils;
 using FFImageLoading.Maui;
 
 namespace CALMEDOR.Pages;

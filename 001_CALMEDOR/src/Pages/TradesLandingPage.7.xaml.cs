@@ -6,16 +6,6 @@ namespace CALMEDOR.Pages
 {
     public partial class TradesLandingPage : ContentPage
     {
-        public TradesLandingPage()
-        {
-            InitializeComponent();
-            // The view model is created by the field initializer before the constructor runs, so
-            // it already exists when assigned here.
-            BindingContext = _viewModel;
-        }
-
-        private readonly TradesLandingPageViewModel _viewModel = new();
-
         private DataTemplate CreatePlayerItemTemplate()
         {
             // Each list item builds its own element tree; the bindings resolve against the

@@ -8,12 +8,6 @@ namespace CALMEDOR.Pages;
 
 public partial class TradesLandingPage : ContentPage
 {
-    public TradesLandingPage()
-    {
-        InitializeComponent();
-        BindingContext = new TradesLandingPageViewModel();
-    }
-
     private static DataTemplate CreateTradeOfferTemplate()
     {
         return new DataTemplate(() =>

@@ -7,9 +7,14 @@ public partial class TradesLandingPage : ContentPage
 {
 	public TradesLandingPage(TradesLandingPageViewModel viewModel)
 	{
+		_tradesLandingPageViewModel = viewModel;
 		BindingContext = viewModel;
 
 		InitializeComponent();
+
+		// Each offer shows its card, then its accept and reject actions and reply.
+		var offerCard = BindableLayout.GetItemTemplate(TradeOffersList);
+		BindableLayout.SetItemTemplate(TradeOffersList, new DataTemplate(() => new VerticalStackLayout { (View)offerCard.CreateContent(), (View)CreateTradeOfferTemplate().CreateContent() }));
 
 		CheckForUpdates();
 	}
@@ -23,7 +28,7 @@ public partial class TradesLandingPage : ContentPage
 	private async void OnRefresh()
 	{
 		// Cast requires BindingContext to remain the view model.
-		await ((TradesLandingPageViewModel)BindingContext).GetTradeData();
+		await ((TradesLandingPageViewModel)BindingContext).AppearingCommand.ExecuteAsync(null);
 	}
 
     /// <summary>
@@ -40,7 +45,7 @@ public partial class TradesLandingPage : ContentPage
 		while (true)
 		{
 			// Step 3 - refresh trade data
-			await ((TradesLandingPageViewModel)BindingContext).GetTradeData(true);
+			await ((TradesLandingPageViewModel)BindingContext).AppearingCommand.ExecuteAsync(null);
 
 			// Step 4 - wait some time before next refresh
 			if (Preferences.Default.Get("RefreshLine", true))

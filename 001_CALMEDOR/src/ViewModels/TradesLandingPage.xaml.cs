@@ -1,4 +1,3 @@
-using CALMEDOR.Common;
 using CALMEDOR.Communications;
 using Microsoft.Maui.Controls;
 using System;

@@ -1,31 +1,17 @@
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeCreationMyAssetsPage : ContentPage
     {
         /// <summary>
-        /// Each page instance builds its own view model, so navigating here again starts a fresh
-        /// trade selection rather than reusing an earlier one.
+        /// The view model comes from the services; the offer it works on comes with the route.
         /// </summary>
-        public TradeCreationMyAssetsPage()
+        public TradeCreationMyAssetsPage(TradeCreationMyAssetsPageViewModel viewModel)
         {
             InitializeComponent();
-            // Assigned after InitializeComponent so XAML bindings resolve against this view model;
-            // CurrentPage hands it this page for navigation and loading display.
-            BindingContext = new TradeCreationMyAssetsViewModel
-            {
-                Id = Shared.Constants.mTradeCreationMyAssetsPageId,
-                IsSelfLoading = true,
-                CurrentPage = this,
-                ActivityLoadMessage = Shared.Constants.mFindingLeagues,
-                loadSpinnerIcon = Shared.Constants.mHourglassIcon,
-                scrollAreaMinHeight = Shared.Constants.mTradesScrollMinHeight(),
-                scrollAreaMaxHeight = Shared.Constants.mTradesScrollMaxHeight()
-            };
+            // Assigned after InitializeComponent so the bindings resolve against this view model.
+            BindingContext = viewModel;
         }
 	}
 }

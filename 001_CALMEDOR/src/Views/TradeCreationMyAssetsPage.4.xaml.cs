@@ -1,9 +1,7 @@
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class TradeCreationMyAssetsPage : ContentPage
     {

@@ -1,14 +1,14 @@
-namespace CALMEDOR.Views {
+namespace CALMEDOR.Pages {
     using CALMEDOR.ViewModels;
-    using Xamarin.CommunityToolkit.Behaviors;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
-    using Xamarin.Forms.Xaml;
+    using CommunityToolkit.Maui.Behaviors;
+    using Microsoft.Maui.Controls.Internals;
     
     
     [XamlFilePathAttribute("Views\\TradeCreationMyAssetsPage.xaml")]
     [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
-    public partial class TradeCreationMyAssetsPage : global::Xamarin.Forms.ContentPage {
+    public partial class TradeCreationMyAssetsPage : ContentPage {
+
+        TradeCreationMyAssetsPage CALMEDORTradeCreationMyAssetsPage;
         
         /// <summary>
         /// Registers the page name before building children, so the name scope exists when the item
@@ -30,11 +30,10 @@ namespace CALMEDOR.Views {
             Shell.SetTabBarIsVisible(this, true);
             BackgroundColor = (Color)FindResource("Blue3");
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
-            BindingContext = new TradeCreationMyAssetsViewModel();
             Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0, 0, 0, 0);
 
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
             var disappearingBehavior = new EventToCommandBehavior { EventName = "Disappearing" };
             disappearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageDisappearingCommand");
@@ -71,7 +70,7 @@ namespace CALMEDOR.Views {
                 Source = ImageSource.FromFile("arrow_left_white.png"),
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 Padding = new Thickness(0, 0, 30, 0),
             };
             Grid.SetColumn(backButton, 0);
@@ -80,7 +79,7 @@ namespace CALMEDOR.Views {
 
             var titleLabel = new Label {
                 Text = "Trade Offer",
-                TextColor = Color.White,
+                TextColor = Colors.White,
                 FontSize = 17,
                 FontAttributes = FontAttributes.Bold,
                 HorizontalOptions = LayoutOptions.Center,
@@ -114,8 +113,8 @@ namespace CALMEDOR.Views {
                 Background = new LinearGradientBrush {
                     EndPoint = new Point(0, 1),
                     GradientStops = {
-                        new GradientStop { Color = Color.FromHex("#032A7C"), Offset = 0.1f },
-                        new GradientStop { Color = Color.FromHex("#011936"), Offset = 1f },
+                        new GradientStop { Color = Color.FromArgb("#032A7C"), Offset = 0.1f },
+                        new GradientStop { Color = Color.FromArgb("#011936"), Offset = 1f },
                     },
                 },
             };
@@ -132,8 +131,8 @@ namespace CALMEDOR.Views {
             stepGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
             var stepCircle = new Frame {
-                BorderColor = Color.FromHex("#0078FA"),
-                BackgroundColor = Color.Transparent,
+                BorderColor = Color.FromArgb("#0078FA"),
+                BackgroundColor = Colors.Transparent,
                 CornerRadius = 15f,
                 Margin = new Thickness(5),
             };
@@ -144,7 +143,7 @@ namespace CALMEDOR.Views {
             var stepNumberLabel = new Label {
                 Text = "2",
                 FontSize = 16,
-                TextColor = Color.FromHex("#0078FA"),
+                TextColor = Color.FromArgb("#0078FA"),
                 FontAttributes = FontAttributes.Bold,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
@@ -156,7 +155,7 @@ namespace CALMEDOR.Views {
 
             var stepTextLabel = new Label {
                 Text = "Next, select your players and/or draft picks to include in the trade.",
-                TextColor = Color.FromHex("#90FFFFFF"),
+                TextColor = Color.FromArgb("#90FFFFFF"),
                 FontSize = 13,
                 VerticalOptions = LayoutOptions.Center,
             };
@@ -261,7 +260,7 @@ namespace CALMEDOR.Views {
 
             var draftPicksTitleLabel = new Label {
                 Text = "MY DRAFT PICKS",
-                TextColor = Color.FromHex("#082D79"),
+                TextColor = Color.FromArgb("#082D79"),
                 FontAttributes = FontAttributes.Bold,
                 Margin = new Thickness(2, 20, 0, 5),
             };
@@ -276,21 +275,7 @@ namespace CALMEDOR.Views {
 
             var draftPicksList = new StackLayout();
             draftPicksList.SetBinding(BindableLayout.ItemsSourceProperty, "MyTradeInfoVM.InitiatingTeamDraftPicks");
-            var draftPicksTemplateLoader = new TradeCreationMyAssetsPage.ex();
-            var draftPicksTemplate = new DataTemplate(draftPicksTemplateLoader.LoadDataTemplate);
-            draftPicksTemplateLoader.parentValues = new object[] {
-                draftPicksTemplate,
-                draftPicksList,
-                draftPicksCardStack,
-                draftPicksCard,
-                assetsStack,
-                contentGrid,
-                contentStack,
-                scrollView,
-                rootGrid,
-                this,
-            };
-            draftPicksTemplateLoader.root = this;
+            var draftPicksTemplate = LoadDataTemplate();
             BindableLayout.SetItemTemplate(draftPicksList, draftPicksTemplate);
             draftPicksCardStack.Children.Add(draftPicksList);
             draftPicksCard.Content = draftPicksCardStack;

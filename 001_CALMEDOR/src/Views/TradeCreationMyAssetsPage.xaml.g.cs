@@ -1,12 +1,14 @@
-namespace CALMEDOR.Views {
+namespace CALMEDOR.Pages {
     using System.Collections.Generic;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
+    using Microsoft.Maui.Controls.Internals;
     
     
-    public partial class TradeCreationMyAssetsPage : Xamarin.Forms.ContentPage {
+    public partial class TradeCreationMyAssetsPage : ContentPage {
         
         private sealed partial class ew {
+            internal object[] parentValues;
+            internal TradeCreationMyAssetsPage root;
+
             internal object LoadDataTemplate()
             {
                 var root = new Grid();
@@ -22,13 +24,13 @@ namespace CALMEDOR.Views {
                 root.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(40) });
                 root.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(56) });
 
-                var headshotImage = new FFImageLoading.Forms.CachedImage();
+                var headshotImage = new FFImageLoading.Maui.CachedImage();
                 Grid.SetRow(headshotImage, 0);
                 Grid.SetColumn(headshotImage, 0);
-                headshotImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, "HeadshotImageUrl");
+                headshotImage.SetBinding(FFImageLoading.Maui.CachedImage.SourceProperty, "HeadshotImageUrl");
                 headshotImage.Style = LookupStyle("PlayerImage");
-                headshotImage.BackgroundColor = Color.Transparent;
-                headshotImage.SetValue(FFImageLoading.Forms.CachedImage.ErrorPlaceholderProperty, new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("anonymous.png"));
+                headshotImage.BackgroundColor = Colors.Transparent;
+                headshotImage.SetValue(FFImageLoading.Maui.CachedImage.ErrorPlaceholderProperty, new FFImageLoading.Maui.ImageSourceConverter().ConvertFromInvariantString("anonymous.png"));
                 root.Children.Add(headshotImage);
 
                 var playerInfoGrid = new Grid();
@@ -49,7 +51,7 @@ namespace CALMEDOR.Views {
                 nameLabel.SetBinding(Label.TextProperty, "FirstInitialAndLastName");
                 nameLabel.Style = LookupStyle("PlayerCardLink");
                 var playerCardTap = new TapGestureRecognizer();
-                playerCardTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: LookupByName("CALMEDORTradeCreationMyAssetsPage")));
+                playerCardTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowPlayerCardCommand", source: LookupByName("CALMEDORTradeCreationMyAssetsPage")));
                 playerCardTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 nameLabel.GestureRecognizers.Add(playerCardTap);
                 playerInfoGrid.Children.Add(nameLabel);

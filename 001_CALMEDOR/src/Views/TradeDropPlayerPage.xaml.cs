@@ -1,15 +1,15 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeDropPlayerPage : ContentPage
     {
-        public TradeDropPlayerPage()
+        public TradeDropPlayerPage(TradeDropPlayerPageViewModel viewModel)
         {
-            // Builds the XAML, which creates its own view model and hooks Appearing.
+            // Builds the XAML, which hooks Appearing to the view model's command.
             InitializeComponent();
+            BindingContext = viewModel;
         }
     }
 }
