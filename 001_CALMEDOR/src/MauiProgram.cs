@@ -188,6 +188,15 @@ namespace CALMEDOR
             // League bid groups
 
             // Global bid groups
+            services.AddTransient<GlobalBidGroupAddRequestedPlayersPage>();
+            services.AddTransient<GlobalBidGroupAddRequestedPlayersPageViewModel>();
+            Routing.RegisterRoute(RouteNames.GlobalBidGroupAddRequestedPlayersPage, typeof(GlobalBidGroupAddRequestedPlayersPage));
+            services.AddTransient<GlobalBidGroupAddDropPlayersPage>();
+            services.AddTransient<GlobalBidGroupAddDropPlayersPageViewModel>();
+            Routing.RegisterRoute(RouteNames.GlobalBidGroupAddDropPlayersPage, typeof(GlobalBidGroupAddDropPlayersPage));
+            services.AddTransient<GlobalBidGroupReviewPage>();
+            services.AddTransient<GlobalBidGroupReviewPageViewModel>();
+            Routing.RegisterRoute(RouteNames.GlobalBidGroupReviewPage, typeof(GlobalBidGroupReviewPage));
 
             // Trades
 

@@ -4,8 +4,6 @@ using Microsoft.Maui.Graphics.Text;
 using Plugin.Maui.Audio;
 using FFImageLoading.Work;
 using CALMEDOR.Pages;
-using CALMEDOR.ViewModel;
-using CALMEDOR.Helper;
 using Newtonsoft.Json;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Http;
@@ -13,8 +11,6 @@ using Newtonsoft.Json.Linq;
 using Microsoft.Maui.Platform;
 using Microsoft.Maui;
 using Microsoft.Extensions.Logging;
-using CALMEDOR.Mods.Draft.ViewModel;
-using CALMEDOR.DraftLogic;
 using Mopups.Pages;
 using Microsoft.Maui.Dispatching;
 

@@ -8,11 +8,6 @@ namespace CALMEDOR.Pages;
 
 public partial class GlobalBidGroupAddDropPlayersPage : ContentPage
 {
-	public GlobalBidGroupAddDropPlayersPage()
-	{
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Looks in the page resources first, then application resources; returns null when neither has
 	/// the key, so each "as Style" cast leaves the default style in place.

@@ -5,15 +5,12 @@ namespace CALMEDOR.Pages;
 
 public partial class GlobalBidGroupAddDropPlayersPage : ContentPage
 {
-    public GlobalBidGroupAddDropPlayersPage()
+    public GlobalBidGroupAddDropPlayersPage(GlobalBidGroupAddDropPlayersPageViewModel viewModel)
     {
         InitializeComponent();
 
-        // One view model instance is shared by the page, content view and busy grid, so their
-        // bindings see the same state.
-        this.ContentViewGlobalBidGroupAddDropPlayers.BindingContext =
-            this.BindingContext =
-            this.GridBusy.BindingContext =
-            new GlobalBidGroupAddDropPlayersPageViewModel(page: this);
+        this.BindingContext = viewModel;
+        // The rostered players' rows are built by CreateRosteredPlayerTemplate.
+        this.RosteredPlayersList.ItemTemplate = CreateRosteredPlayerTemplate();
     }
 }

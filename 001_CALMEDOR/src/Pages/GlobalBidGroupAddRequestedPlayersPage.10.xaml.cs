@@ -3,11 +3,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using CommunityToolkit.Mvvm.Messaging;
 using CALMEDOR.Communications;
-using CALMEDOR.DataStorage;
-using CALMEDOR.Utilities;
-using CALMEDOR.Utilities.CustomEventArgs;
-using CALMEDOR.Utilities.ExtensionMethods;
-using CALMEDOR.Utilities.Messages;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;
 

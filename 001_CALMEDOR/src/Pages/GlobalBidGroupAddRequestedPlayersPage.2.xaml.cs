@@ -1,9 +1,7 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.Input;
-using CALMEDOR.Constants;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Popups;
 using PageViewModel = CALMEDOR.ViewModels.GlobalBidGroupAddRequestedPlayersPageViewModel;
 
 namespace CALMEDOR.Pages;
@@ -37,11 +35,11 @@ public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
         };
         navigation.SetBinding(IsVisibleProperty, nameof(PageViewModel.ShowStepNavigationButtons));
 
-        var previousButton = new Button();
+        var previousButton = new Button { Text = "Previous" };
         previousButton.SetBinding(Button.CommandProperty, nameof(PageViewModel.GoToPreviousStepCommand));
         previousButton.SetBinding(IsVisibleProperty, nameof(PageViewModel.ShowPreviousButton));
 
-        var nextButton = new Button();
+        var nextButton = new Button { Text = "Next" };
         nextButton.SetBinding(Button.CommandProperty, nameof(PageViewModel.GoToNextStepCommand));
         nextButton.SetBinding(IsVisibleProperty, nameof(PageViewModel.ShowNextButton));
 

@@ -80,14 +80,25 @@ public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
             sortHeader.Add(columnHeader);
         }
 
-        var playersList = new SfListView();
+        var playersList = new SfListView { ItemTemplate = CreateFreeAgentTemplate() };
         playersList.SetBinding(SfListView.ItemsSourceProperty, nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.FilteredFreeAgentPool));
         // The list's height comes from the view model, because an SfListView inside a vertical
         // stack would otherwise not get a bounded height.
         playersList.SetBinding(HeightRequestProperty, nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.PlayersListViewHeight));
 
         var stepLabel = new Label();
-        var leaguesSection = new VerticalStackLayout { stepLabel };
+        // One block per league type group: its name over its teams.
+        var leaguesList = new VerticalStackLayout();
+        leaguesList.SetBinding(BindableLayout.ItemsSourceProperty, nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.UsersTeamsAndAvailabilityMap));
+        BindableLayout.SetItemTemplate(leaguesList, new DataTemplate(() =>
+        {
+            var groupName = new Label();
+            groupName.SetBinding(Label.TextProperty, nameof(CreateGlobalBidGroupVM_LeagueTypeGroup.CALMEDORLeagueTypeGroupName));
+            var teams = new CollectionView { ItemTemplate = CreateUsersTeamTemplate() };
+            teams.SetBinding(ItemsView.ItemsSourceProperty, nameof(CreateGlobalBidGroupVM_LeagueTypeGroup.UsersTeams));
+            return new VerticalStackLayout { groupName, teams };
+        }));
+        var leaguesSection = new VerticalStackLayout { stepLabel, leaguesList };
         leaguesSection.SetBinding(IsVisibleProperty, nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.ShowYourLeagues));
         // The step label sits inside the leagues section, so hiding that section through
         // ShowYourLeagues also hides the step number.

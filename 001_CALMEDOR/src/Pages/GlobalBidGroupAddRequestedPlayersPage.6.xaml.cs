@@ -5,15 +5,8 @@ using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
 
 
-[XamlFilePath("Pages\\GlobalBidGroupAddRequestedPlayersPage.xaml")]
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
 {
-    public GlobalBidGroupAddRequestedPlayersPage()
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// The template calls CreateFreeAgentRow once per realized row, so every row gets its own
     /// element tree and bindings.

@@ -83,8 +83,11 @@ public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
         searchPanel.SetBinding(VisualElement.HeightRequestProperty, "SearchPanelHeight");
         rootGrid.Add(searchPanel, 0, 2);
 
+        // Free agents (position filters, search, players list) and the leagues panel
+        rootGrid.Add(new VerticalStackLayout { CreatePositionFilterBar(), CreateRequestedPlayersSection() }, 0, 2);
+
         // Primary player
-        var bidAmountEntry = new Entry { Keyboard = Keyboard.Numeric };
+        var bidAmountEntry = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "Bid Amount" };
         bidAmountEntry.SetBinding(Entry.TextProperty, "PrimaryPlayer.BidAmount");
 
         var playerNameLabel = new Label();
@@ -134,9 +137,12 @@ public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
         contingencySeparator.SetBinding(VisualElement.IsVisibleProperty, "ContingencyPlayersSet");
         rootGrid.Add(contingencySeparator, 0, 5);
 
-        var contingencyPlayersView = new CollectionView();
+        var contingencyPlayersView = new CollectionView { ItemTemplate = CreateRequestedPlayerTemplate() };
         contingencyPlayersView.SetBinding(ItemsView.ItemsSourceProperty, "ContingencyPlayers");
         rootGrid.Add(contingencyPlayersView, 0, 6);
+
+        // Previous / next step
+        rootGrid.Add(CreateStepNavigationBar(), 0, 7);
 
         // Busy overlay
         var busyIndicator = new ActivityIndicator { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };

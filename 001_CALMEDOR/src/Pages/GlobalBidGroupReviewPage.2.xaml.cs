@@ -1,10 +1,7 @@
 using Humanizer;
-using Plugin.Firebase.Auth;
 using CommunityToolkit.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.Entities;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Pages.Popups;
 using System.IO.Pipes;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.Maui.Controls.Platform;
@@ -28,9 +25,12 @@ namespace CALMEDOR.Pages;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class GlobalBidGroupReviewPage : ContentPage
 {
-    public GlobalBidGroupReviewPage()
+    public GlobalBidGroupReviewPage(GlobalBidGroupReviewPageViewModel viewModel)
     {
         InitializeComponent();
+        BindingContext = viewModel;
+        // The drop players' rows are built by CreateDropPlayerItemTemplate.
+        DropPlayersList.ItemTemplate = CreateDropPlayerItemTemplate();
     }
 
     private static DataTemplate CreateDropPlayerItemTemplate()

@@ -1,10 +1,6 @@
-using CALMEDOR.Data;
-using CALMEDOR.Models;
 using CALMEDOR.Services;
-using CALMEDOR.Views;
 using Microsoft.Maui.Controls;
 using CommunityToolkit.Mvvm.Messaging;
-using CALMEDOR.Messages;
 
 namespace CALMEDOR.Pages;
 

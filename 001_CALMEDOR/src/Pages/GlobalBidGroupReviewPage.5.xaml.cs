@@ -1,19 +1,10 @@
 using CommunityToolkit.Maui.Core;
 using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
-using CALMEDOR.ViewModels.Base;
 
 namespace CALMEDOR.Pages;
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class GlobalBidGroupReviewPage : ContentPage
 {
-	#region CONSTRUCTORS
-	public GlobalBidGroupReviewPage()
-	{
-		InitializeComponent();
-	}
-	#endregion //CONSTRUCTORS
-
 	#region TEMPLATES
 	/// <summary>
 	/// Builds one row per requested player: availability icon, name, and a tappable bid amount.

@@ -14,9 +14,7 @@ using Newtonsoft.Json;
 using CALMEDOR.Services;
 using Microsoft.Extensions.DependencyInjection;
 
-using CALMEDOR.ViewModel;
 using CALMEDOR;
-using CALMEDOR.Popups;
 using System.Net.Http;
 using FFImageLoading.Maui;
 using Syncfusion.Maui.ListView;
@@ -29,7 +27,6 @@ using CommunityToolkit.Mvvm;
 using CommunityToolkit.Maui.Views;
 using CALMEDOR.ViewModels;
 using System.Diagnostics.Tracing;
-using CALMEDOR.Controls;
 using Humanizer;
 using System.Timers;
 

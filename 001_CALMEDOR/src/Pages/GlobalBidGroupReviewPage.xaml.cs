@@ -9,7 +9,6 @@ using CommunityToolkit.Mvvm.Input;
 #if ANDROID
 using CALMEDOR.Platforms;
 #endif
-using static CALMEDOR.Utilities.Log;
 
 namespace CALMEDOR.Pages;
 

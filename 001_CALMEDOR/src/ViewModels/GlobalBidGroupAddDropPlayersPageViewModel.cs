@@ -206,9 +206,9 @@ namespace CALMEDOR.ViewModels
                     // For an ADD group this page is step 2, after the requested players step. For
                     // other groups it is step 1 with no Previous button, which matches
                     // GoToPreviousStep acting only for ADD.
-                    StepNumber = CurrentGlobalBidGroup.PrimaryPurposeCode == (int)GLOBALBIDGROUPPRIMARYPURPOSE.ADD ? "2" : "1";
+                    StepNumber = CurrentGlobalBidGroup.PrimaryPurposeCode == GlobalBidGroupPrimaryPurposeCode.AddPlayer ? "2" : "1";
 
-                    ShowPreviousButton = CurrentGlobalBidGroup.PrimaryPurposeCode == (int)GLOBALBIDGROUPPRIMARYPURPOSE.ADD ? true : false;
+                    ShowPreviousButton = CurrentGlobalBidGroup.PrimaryPurposeCode == GlobalBidGroupPrimaryPurposeCode.AddPlayer ? true : false;
 
                     ShowNextButton = true;
 
@@ -992,7 +992,7 @@ namespace CALMEDOR.ViewModels
 
             await calmedorWebService.SaveGlobalBidGroupPlayers(inputModel);
 
-            if (CurrentGlobalBidGroup.PrimaryPurposeCode == (int)GLOBALBIDGROUPPRIMARYPURPOSE.ADD)
+            if (CurrentGlobalBidGroup.PrimaryPurposeCode == GlobalBidGroupPrimaryPurposeCode.AddPlayer)
             {
                 SiteSettings.CurrentGlobalBidGroup = CurrentGlobalBidGroup;  // set session
                 await Shell.Current.GoToAsync("globalbidgroupreviewpage");
@@ -1011,7 +1011,7 @@ namespace CALMEDOR.ViewModels
         [RelayCommand]
         async Task GoToPreviousStep()
         {
-            if (CurrentGlobalBidGroup.PrimaryPurposeCode == (int)GLOBALBIDGROUPPRIMARYPURPOSE.ADD)
+            if (CurrentGlobalBidGroup.PrimaryPurposeCode == GlobalBidGroupPrimaryPurposeCode.AddPlayer)
             {
                 GlobalBidGroupInputModel inputModel = new GlobalBidGroupInputModel(SiteSettings.SessionID, CurrentGlobalBidGroup);
 

@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
-using CALMEDOR.Util;
 using Microsoft.Maui.Controls;
 using Mopups.Services;
 using System;
@@ -655,7 +654,7 @@ namespace CALMEDOR.ViewModels
 
 			// Groups whose primary purpose is dropping players return to the drop-player step. All
 			// others return to the requested-player step.
-			if (CurrentGlobalBidGroup.PrimaryPurposeCode == (int)GlobalBidGroupPurpose.DropPlayer)
+			if (CurrentGlobalBidGroup.PrimaryPurposeCode == GlobalBidGroupPrimaryPurposeCode.DropPlayer)
 			{
 				// The move and remove commands replace CurrentGlobalBidGroup with copies. Copying
 				// it back into SiteSettings hands the edited group to the previous page.

@@ -1,12 +1,8 @@
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
-using CALMEDOR.Views;
+using Mopups.Pages;
 using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GlobalBidGroupConfirmCreateUpdatePopup : PopupPage
@@ -18,9 +14,10 @@ namespace CALMEDOR.Views
         TaskCompletionSource<string> _taskCompletionSource;
         public Task<string> PopupClosedTask => _taskCompletionSource.Task;
 
-        public GlobalBidGroupConfirmCreateUpdatePopup()
+        public GlobalBidGroupConfirmCreateUpdatePopup(GlobalBidGroupConfirmCreateUpdatePopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
 
             // Tapping outside must not dismiss the popup.
             CloseWhenBackgroundIsClicked = false;

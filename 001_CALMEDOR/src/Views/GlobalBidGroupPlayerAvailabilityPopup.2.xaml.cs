@@ -1,17 +1,14 @@
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using CALMEDOR.Shared.Models;
+using Mopups.Pages;
+using CALMEDOR.Communications;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GlobalBidGroupPlayerAvailabilityPopup : PopupPage
     {
-        public GlobalBidGroupPlayerAvailabilityPopup()
-        {
-            InitializeComponent();
-        }
+        /// <summary>
+        /// The row template of each league type group's list of teams, named in the XAML.
+        /// </summary>
+        public static DataTemplate PlayerAvailabilityItemTemplate { get; } = CreatePlayerAvailabilityItemTemplate();
 
         /// <summary>
         /// Builds one row per team: a 40-unit content row over a 1-unit separator row, in four
@@ -51,16 +48,16 @@ namespace CALMEDOR.Views
                     Margin = new Thickness(0, 0, 0, -20)
                 };
                 frame.SetBinding(VisualElement.StyleProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.LeaguePlayerAvailabilityFrameStyle));
-                grid.Children.Add(frame, 0, 0);
+                grid.Add(frame, 0, 0);
 
                 Image image = new Image
                 {
                     VerticalOptions = LayoutOptions.Center,
-                    BackgroundColor = Color.Transparent
+                    BackgroundColor = Colors.Transparent
                 };
 
                 image.SetBinding(Image.SourceProperty, new Binding(nameof(CreateGlobalBidGroupVM_UsersTeam.LeaguePlayerAvailabilityImageSourceFilename)));
-                grid.Children.Add(image, 1, 0);
+                grid.Add(image, 1, 0);
 
                 Label leaguePlayerAvailabilityTeamName = new Label
                 {
@@ -68,7 +65,7 @@ namespace CALMEDOR.Views
                 };
                 leaguePlayerAvailabilityTeamName.SetBinding(Label.TextProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.LeagueAndTeamName));
                 leaguePlayerAvailabilityTeamName.SetBinding(VisualElement.StyleProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.LeaguePlayerAvailabilityLabelStyle));
-                grid.Children.Add(leaguePlayerAvailabilityTeamName, 2, 0);
+                grid.Add(leaguePlayerAvailabilityTeamName, 2, 0);
 
                 Label fAABBalanceLabel = new Label
                 {
@@ -80,7 +77,7 @@ namespace CALMEDOR.Views
                 // culture, e.g. 87 becomes "$87" under en-US.
                 fAABBalanceLabel.SetBinding(Label.TextProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.FAABBalance), stringFormat: "{0:C0}");
                 fAABBalanceLabel.SetBinding(VisualElement.StyleProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.LeaguePlayerAvailabilityLabelStyle));
-                grid.Children.Add(fAABBalanceLabel, 3, 0);
+                grid.Add(fAABBalanceLabel, 3, 0);
 
                 // Add separator below
                 Frame separator = new Frame
@@ -94,7 +91,7 @@ namespace CALMEDOR.Views
                 Grid.SetColumnSpan(separator, 4);
                 // The separator's -10 right margin cancels the grid's 10-unit right padding, so
                 // the line reaches the row's full width.
-                grid.Children.Add(separator, 0, 1);
+                grid.Add(separator, 0, 1);
 
                 // The cell's binding context is expected to be a CreateGlobalBidGroupVM_UsersTeam,
                 // since every binding path names one of its members.

@@ -1,28 +1,35 @@
-using DLToolkit.Forms.Controls;
-using CALMEDOR.Converters;
-using CALMEDOR.Shared.Models;
+using System.Threading.Tasks;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Views;
-using MvvmHelpers.Commands;
-using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Services;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class GlobalBidGroupPlayerAvailabilityPopup : Rg.Plugins.Popup.Pages.PopupPage
+    public partial class GlobalBidGroupPlayerAvailabilityPopup : Mopups.Pages.PopupPage
     {
+        TaskCompletionSource<bool> _taskCompletionSource;
+
         /// <summary>
-        /// The XAML binds this page's BindingContext to its own
-        /// GlobalBidGroupPlayerAvailabilityPopupViewModel property, so that property supplies every
-        /// binding.
+        /// Created in OnAppearing, so read it only after the popup is shown.
         /// </summary>
-        public GlobalBidGroupPlayerAvailabilityPopup()
+        public Task<bool> PopupClosedTask => _taskCompletionSource.Task;
+
+        public GlobalBidGroupPlayerAvailabilityPopup(GlobalBidGroupPlayerAvailabilityPopupViewModel viewModel)
         {
-            // Loads the compiled XAML, which also sets that BindingContext.
+            // Loads the compiled XAML; every binding resolves against the view model.
             InitializeComponent();
+            BindingContext = viewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            _taskCompletionSource = new TaskCompletionSource<bool>();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            _taskCompletionSource.SetResult(true);
         }
     }
 }

@@ -1,27 +1,14 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Behaviors;
+using CommunityToolkit.Maui.Behaviors;
 using CALMEDOR.ViewModels;
 using CALMEDOR.Services;
-using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Services;
-using Rg.Plugins.Popup.Extensions;
+using Mopups.Animations;
+using Mopups.Enums;
+using Mopups.Services;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class GlobalBidGroupPlayerRosteredPopup : Rg.Plugins.Popup.Pages.PopupPage
+    public partial class GlobalBidGroupPlayerRosteredPopup : Mopups.Pages.PopupPage
     {
-        public GlobalBidGroupPlayerRosteredPopup()
-        {
-            InitializeComponent();
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-        }
 
         private static T GetResource<T>(string key)
         {
@@ -32,12 +19,10 @@ namespace CALMEDOR.Views
 
         /// <summary>
         /// Builds the whole popup in code; the binding paths resolve against the view model set as
-        /// BindingContext, and the Appearing and Disappearing events are forwarded to its commands.
+        /// BindingContext, and the Appearing event is forwarded to its command.
         /// </summary>
         private void InitializeComponent()
         {
-            CALMEDORGlobalBidGroupPlayerRosteredPopup = this;
-
             Animation = new ScaleAnimation
             {
                 PositionIn = MoveAnimationOptions.Bottom,
@@ -48,15 +33,10 @@ namespace CALMEDOR.Views
                 EasingOut = Easing.SinIn,
                 HasBackgroundAnimation = true
             };
-            BindingContext = new GlobalBidGroupPlayerRosteredPopupViewModel();
 
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
-            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
+            appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "AppearingCommand");
             Behaviors.Add(appearingBehavior);
-
-            var disappearingBehavior = new EventToCommandBehavior { EventName = "Disappearing" };
-            disappearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageDisappearingCommand");
-            Behaviors.Add(disappearingBehavior);
 
             // Page grid
             var mainGrid = new Grid
@@ -74,7 +54,7 @@ namespace CALMEDOR.Views
             // Header
             var headerGrid = new Grid
             {
-                BackgroundColor = Color.White,
+                BackgroundColor = Colors.White,
                 RowSpacing = 0,
                 Padding = new Thickness(10, 0, 10, 0)
             };
@@ -90,7 +70,7 @@ namespace CALMEDOR.Views
                 TextColor = GetResource<Color>("Blue7"),
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Start,
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 Padding = new Thickness(0, 0, 30, 0)
             };
             Grid.SetColumn(closeButton, 0);
@@ -236,7 +216,7 @@ namespace CALMEDOR.Views
             var headshotImage = new Image
             {
                 Style = GetResource<Style>("PlayerImage"),
-                BackgroundColor = Color.Transparent,
+                BackgroundColor = Colors.Transparent,
                 Aspect = Aspect.AspectFit,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.EndAndExpand,
@@ -340,12 +320,7 @@ namespace CALMEDOR.Views
                 Spacing = 0
             };
             leaguesStack.SetBinding(BindableLayout.ItemsSourceProperty, "UsersTeamsAndAvailabilityMap");
-            var leagueTemplate = new DataTemplate();
-            var leagueTemplateLoader = new bw();
-            leagueTemplateLoader.parentValues = new object[] { leagueTemplate, leaguesStack, contentStack, scrollView, mainGrid, this };
-            leagueTemplateLoader.root = this;
-            ((Xamarin.Forms.Internals.IDataTemplate)leagueTemplate).LoadTemplate = leagueTemplateLoader.LoadDataTemplate;
-            BindableLayout.SetItemTemplate(leaguesStack, leagueTemplate);
+            BindableLayout.SetItemTemplate(leaguesStack, CreateLeagueTypeGroupTemplate());
             contentStack.Children.Add(leaguesStack);
 
             scrollView.Content = contentStack;

@@ -1,23 +1,11 @@
 using CALMEDOR.Services;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using Mopups.Pages;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-
     public partial class GlobalBidGroupPlayerRosteredPopup : PopupPage
     {
-
-        public GlobalBidGroupPlayerRosteredPopup()
-        {
-            // The binding context is set before InitializeComponent, so XAML bindings resolve
-            // against this view model when they are first applied.
-            this.BindingContext = new GlobalBidGroupPlayerRosteredPopupViewModel();
-            InitializeComponent();
-        }
 
         private DataTemplate CreateLeagueTypeGroupTemplate()
         {

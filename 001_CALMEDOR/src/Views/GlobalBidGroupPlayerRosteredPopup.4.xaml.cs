@@ -1,23 +1,16 @@
-using CALMEDOR.Effects;
-using CALMEDOR.Shared.Models;
+using CALMEDOR.Communications;
 using CALMEDOR.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Services;
-using Syncfusion.SfAutoComplete.XForms;
+using Mopups.Animations;
+using Mopups.Enums;
+using Mopups.Pages;
+using Mopups.Services;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Xamarin.CommunityToolkit.Extensions;
-using Xamarin.Essentials;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GlobalBidGroupPlayerRosteredPopup : PopupPage
 	{
 		private DataTemplate CreateUsersTeamTemplate()
@@ -53,7 +46,7 @@ namespace CALMEDOR.Views
 
 				var availabilityImage = new Image
 				{
-					BackgroundColor = Color.Transparent,
+					BackgroundColor = Colors.Transparent,
 					VerticalOptions = LayoutOptions.Center
 				};
 				availabilityImage.SetBinding(Image.SourceProperty, nameof(CreateGlobalBidGroupVM_UsersTeam.LeaguePlayerAvailabilityImageSourceFilename));

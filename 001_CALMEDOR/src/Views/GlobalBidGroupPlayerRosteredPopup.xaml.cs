@@ -1,15 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using CALMEDOR.Utilities;
-using CALMEDOR.Services.DB;
-using CALMEDOR.Models.DB;
-using Syncfusion.SfAutoComplete.XForms;
-using ItemTappedEventArgs = Syncfusion.SfAutoComplete.XForms.ItemTappedEventArgs;
+using Mopups.Pages;
+using CALMEDOR.ViewModels;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GlobalBidGroupPlayerRosteredPopup : PopupPage
@@ -21,11 +15,12 @@ namespace CALMEDOR.Views
         /// earlier throws.
         /// </summary>
         public Task<bool> PopupClosedTask { get { return _taskCompletionSource.Task; } }
-        public GlobalBidGroupPlayerRosteredPopup()
+        public GlobalBidGroupPlayerRosteredPopup(GlobalBidGroupPlayerRosteredPopupViewModel viewModel)
         {
             try
             {
                 InitializeComponent();
+                BindingContext = viewModel;
                 this.CloseWhenBackgroundIsClicked = false;
 
             }

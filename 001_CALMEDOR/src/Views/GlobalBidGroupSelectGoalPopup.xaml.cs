@@ -1,11 +1,8 @@
 using System.Threading.Tasks;
 using CALMEDOR.ViewModels;
-using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Services;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using Mopups.Pages;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GlobalBidGroupSelectGoalPopup : PopupPage
@@ -22,9 +19,10 @@ namespace CALMEDOR.Views
                 return _taskCompletionSource.Task;
             }
         }
-        public GlobalBidGroupSelectGoalPopup()
+        public GlobalBidGroupSelectGoalPopup(GlobalBidGroupSelectGoalPopupViewModel viewModel)
         {
             InitializeComponent();
+            BindingContext = viewModel;
             CloseWhenBackgroundIsClicked = false;
         }
         protected override void OnAppearing()

@@ -1,7 +1,8 @@
-// Stand-in for FFImageLoading.Maui (CachedImage and its ImageSourceConverter), which NuGet does
-// not serve here. CachedImage is a MAUI Image; its placeholders are kept as image sources and
+// Stand-in for FFImageLoading.Maui (CachedImage, its ImageSourceConverter and RoundedTransformation),
+// which NuGet does not serve here. CachedImage is a MAUI Image; its placeholders are kept as image sources and
 // nothing is cached or downsampled.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using Microsoft.Maui.Controls;
@@ -38,6 +39,9 @@ namespace FFImageLoading.Maui
             get => (bool)GetValue(DownsampleToViewSizeProperty);
             set => SetValue(DownsampleToViewSizeProperty, value);
         }
+
+        /// <summary>Transformations for the loaded image; they are kept, none is applied.</summary>
+        public List<FFImageLoading.Work.ITransformation> Transformations { get; set; } = new();
     }
 
     /// <summary>Turns a file name or an http(s) address into an ImageSource.</summary>
@@ -56,5 +60,23 @@ namespace FFImageLoading.Maui
                 ? ImageSource.FromUri(uri)
                 : ImageSource.FromFile(text);
         }
+    }
+}
+
+namespace FFImageLoading.Work
+{
+    public interface ITransformation
+    {
+    }
+}
+
+namespace FFImageLoading.Transformations
+{
+    /// <summary>Rounds the image's corners; only its settings are kept.</summary>
+    public class RoundedTransformation : FFImageLoading.Work.ITransformation
+    {
+        public double Radius { get; set; }
+        public double CropWidthRatio { get; set; } = 1;
+        public double CropHeightRatio { get; set; } = 1;
     }
 }
