@@ -132,7 +132,8 @@ public sealed partial class Phone : IDisposable
             case "go": Watch(Shell.Current.GoToAsync(rest)); break;
             case "back":
                 var modals = Window.Page.Navigation.ModalStack;
-                Watch(modals.Count > 0 ? Window.Page.Navigation.PopModalAsync() : Shell.Current.GoToAsync(".."));
+                Watch(Popups.Count > 0 ? Mopups.Services.MopupService.Instance.PopAsync()
+                    : modals.Count > 0 ? Window.Page.Navigation.PopModalAsync() : Shell.Current.GoToAsync(".."));
                 break;
             case "tap": Tap(rest); break;
             case "type": Type(rest); break;
@@ -176,14 +177,18 @@ public sealed partial class Phone : IDisposable
 
     static string Buttons(params string[] b) => string.Concat(b.Where(x => x != null).Select(x => $" [{x}]"));
 
-    /// <summary>The page a person is looking at: the topmost modal/popup, else the shell's (or navigation page's) current page.</summary>
+    /// <summary>The page a person is looking at: the topmost popup (Mopups shows them over everything), else the
+    /// topmost modal, else the shell's (or navigation page's) current page.</summary>
     Page Top()
     {
         var page = Window?.Page;
         if (page == null) return null;
         var modal = page.Navigation.ModalStack.LastOrDefault();
-        return Inner(modal ?? page);
+        return Popups.LastOrDefault() ?? Inner(modal ?? page);
     }
+
+    /// <summary>The open Mopups popups, bottom first.</summary>
+    static IReadOnlyList<Page> Popups => Mopups.Services.MopupService.Instance.PopupStack;
 
     /// <summary>The page shown under any modals (Shell.CurrentPage would give the modal).</summary>
     static Page Inner(Page p) => p switch
@@ -205,7 +210,7 @@ public sealed partial class Phone : IDisposable
         if (Window?.Page is Page root)
         {
             GiveHandler(root);
-            foreach (var p in root.Navigation.ModalStack.Concat(root.Navigation.NavigationStack)) GiveHandler(p);
+            foreach (var p in root.Navigation.ModalStack.Concat(root.Navigation.NavigationStack).Concat(Popups)) GiveHandler(p);
         }
         GiveHandler(Top());
     }

@@ -142,9 +142,8 @@ public sealed partial class Phone
         if (root is Shell shell && main != null && Shell.GetTabBarIsVisible(main) && shell.CurrentItem?.Items.Count > 1)
             Say("  tabs: " + string.Join(" | ", shell.CurrentItem.Items.Select(t => (t == shell.CurrentItem.CurrentItem ? "*" : "") + t.Title)));
         ShowPage(main);
-        foreach (var modal in root.Navigation.ModalStack)
+        foreach (var page in root.Navigation.ModalStack.Select(Inner).Concat(Popups))
         {
-            var page = Inner(modal);
             Say($"popup: {page.GetType().Name} \"{page.Title}\"");
             ShowPage(page);
         }

@@ -1,6 +1,8 @@
 // Stand-in for Mopups (Mopups.Services.MopupService and Mopups.Interfaces.IPopupNavigation),
-// which NuGet does not serve here. A popup is shown as a modal page of the current window's page
-// and kept, in order, in PopupStack; PopAsync closes the top one.
+// which NuGet does not serve here. A popup is an overlay: it is added to the current window (a
+// logical child, so it finds the app's resources, dispatcher and window) and kept, in order, in
+// PopupStack. The page underneath gets no lifecycle event; the popup gets Appearing when pushed
+// and Disappearing when PopAsync closes it (the top one).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,73 +39,52 @@ namespace Mopups.Services
             {
                 lock (gate)
                 {
-                    // A popup closed some other way (the back button pops the modal page) has left.
-                    var modals = ModalStackOrNull();
-                    if (modals != null)
-                        popupStack.RemoveAll(p => !modals.Contains(p));
+                    // Popups of a window the app no longer has (an app that was restarted) have left.
+                    var window = CurrentWindowOrNull();
+                    popupStack.RemoveAll(p => p.Parent != window);
                     return popupStack.ToList();
                 }
             }
         }
 
-        static IReadOnlyList<Page> ModalStackOrNull() =>
-            Application.Current?.Windows.FirstOrDefault()?.Page?.Navigation.ModalStack;
+        static Window CurrentWindowOrNull() => Application.Current?.Windows.FirstOrDefault();
 
-        static INavigation Navigation
-        {
-            get
-            {
-                var page = Application.Current?.Windows.FirstOrDefault()?.Page;
-                if (page == null)
-                    throw new InvalidOperationException("There is no window page to show the popup on.");
-                return page.Navigation;
-            }
-        }
-
-        static Task OnUiThread(Func<Task> action)
+        static Task OnUiThread(Action action)
         {
             var dispatcher = Application.Current?.Dispatcher;
             if (dispatcher != null && dispatcher.IsDispatchRequired)
                 return dispatcher.DispatchAsync(action);
-            return action();
+            action();
+            return Task.CompletedTask;
         }
 
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             if (page == null)
                 throw new ArgumentNullException(nameof(page));
-            return OnUiThread(async () =>
+            return OnUiThread(() =>
             {
                 if (PopupStack.Contains(page))
                     throw new InvalidOperationException("This popup is already shown.");
+                var window = CurrentWindowOrNull()
+                    ?? throw new InvalidOperationException("There is no window to show the popup on.");
+                window.AddLogicalChild(page);
                 lock (gate)
                     popupStack.Add(page);
-                try
-                {
-                    await Navigation.PushModalAsync(page, animate);
-                }
-                catch
-                {
-                    lock (gate)
-                        popupStack.Remove(page);
-                    throw;
-                }
+                ((IPageController)page).SendAppearing();
             });
         }
 
         public Task PopAsync(bool animate = true)
         {
-            return OnUiThread(async () =>
+            return OnUiThread(() =>
             {
-                var page = PopupStack.LastOrDefault();
-                if (page == null)
-                    throw new InvalidOperationException("No popup is shown.");
-                var navigation = Navigation;
-                if (navigation.ModalStack.LastOrDefault() != page)
-                    throw new InvalidOperationException("The top popup is covered by another modal page.");
+                var page = PopupStack.LastOrDefault()
+                    ?? throw new InvalidOperationException("No popup is shown.");
                 lock (gate)
                     popupStack.Remove(page);
-                await navigation.PopModalAsync(animate);
+                ((IPageController)page).SendDisappearing();
+                (page.Parent as Window)?.RemoveLogicalChild(page);
             });
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Mopups (Mopups.Pages.PopupPage), which NuGet does not serve here.
-// A popup page is a ContentPage that MopupService shows as a modal page.
+// A popup page is a ContentPage that MopupService shows over the current page.
 using Microsoft.Maui.Controls;
 using Mopups.Interfaces;
 
