@@ -319,25 +319,3 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
     static void Call(Type t, string method, params object[] args) =>
         t.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(null, args);
 }
-
-/// <summary>The handset's named font sizes (FontSize="Small" and the like), which XAML asks a platform service for.</summary>
-#pragma warning disable CS0612, CS0618 // NamedSize and its service are obsolete in MAUI, yet the built XAML still names sizes
-sealed class HandsetFontSizes : Microsoft.Maui.Controls.Internals.IFontNamedSizeService
-{
-    public double GetNamedSize(Microsoft.Maui.Controls.NamedSize size, Type targetElementType, bool useOldSizes) => size switch
-    {
-        Microsoft.Maui.Controls.NamedSize.Micro => 10,
-        Microsoft.Maui.Controls.NamedSize.Small => 14,
-        Microsoft.Maui.Controls.NamedSize.Medium => 17,
-        Microsoft.Maui.Controls.NamedSize.Large => 22,
-        Microsoft.Maui.Controls.NamedSize.Title => 24,
-        Microsoft.Maui.Controls.NamedSize.Subtitle => 16,
-        Microsoft.Maui.Controls.NamedSize.Caption => 12,
-        Microsoft.Maui.Controls.NamedSize.Header => 96,
-        _ => 14,
-    };
-
-    [System.Runtime.CompilerServices.ModuleInitializer]
-    internal static void Register() => Microsoft.Maui.Controls.DependencyService.Register<Microsoft.Maui.Controls.Internals.IFontNamedSizeService, HandsetFontSizes>();
-}
-#pragma warning restore CS0612, CS0618
