@@ -1,9 +1,11 @@
 // Stand-in for Mopups (Mopups.Services.MopupService and Mopups.Interfaces.IPopupNavigation),
 // which NuGet does not serve here. A popup is shown as a modal page of the current window's page
-// and kept, in order, in PopupStack; PopAsync closes the top one.
+// and kept, in order, in PopupStack; PopAsync closes the top one. Mopups lays a popup over the
+// page, so the page under it neither disappears nor appears again, as a modal page would make it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
@@ -46,6 +48,21 @@ namespace Mopups.Services
             }
         }
 
+        static readonly FieldInfo hasAppeared = typeof(Page).GetField("_hasAppeared", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>The shown page under a new popup: the top modal page or the window's page, and a shell's current page.</summary>
+        static List<Page> PagesUnderPopup()
+        {
+            var root = Application.Current?.Windows.FirstOrDefault()?.Page;
+            var top = root?.Navigation.ModalStack.LastOrDefault() ?? root;
+            var pages = new List<Page>();
+            if (top != null && hasAppeared != null && (bool)hasAppeared.GetValue(top))
+                pages.Add(top);
+            if (top is Shell shell && shell.CurrentPage != null && hasAppeared != null && (bool)hasAppeared.GetValue(shell.CurrentPage))
+                pages.Add(shell.CurrentPage);
+            return pages;
+        }
+
         static IReadOnlyList<Page> ModalStackOrNull() =>
             Application.Current?.Windows.FirstOrDefault()?.Page?.Navigation.ModalStack;
 
@@ -80,7 +97,20 @@ namespace Mopups.Services
                     popupStack.Add(page);
                 try
                 {
-                    await Navigation.PushModalAsync(page, animate);
+                    // The pages under the popup count as not shown while it is pushed (so they are
+                    // sent no Disappearing), then as shown again (so its closing sends no Appearing).
+                    var under = PagesUnderPopup();
+                    foreach (var p in under)
+                        hasAppeared?.SetValue(p, false);
+                    try
+                    {
+                        await Navigation.PushModalAsync(page, animate);
+                    }
+                    finally
+                    {
+                        foreach (var p in under)
+                            hasAppeared?.SetValue(p, true);
+                    }
                 }
                 catch
                 {
