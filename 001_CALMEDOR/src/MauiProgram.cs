@@ -186,6 +186,18 @@ namespace CALMEDOR
             Routing.RegisterRoute(RouteNames.PlayoffsVP6T3WPage, typeof(PlayoffsVP6T3WPage));
 
             // League bid groups
+            services.AddTransient<BidGroupsLandingPage>();
+            services.AddTransient<BidGroupsLandingPageViewModel>();
+            Routing.RegisterRoute(RouteNames.BidGroupsLandingPage, typeof(BidGroupsLandingPage));
+            services.AddTransient<BidGroupsAddPlayerPage>();
+            services.AddTransient<BidGroupsAddPlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.BidGroupsAddPlayerPage, typeof(BidGroupsAddPlayerPage));
+            services.AddTransient<BidGroupsDropPlayerPage>();
+            services.AddTransient<BidGroupsDropPlayerPageViewModel>();
+            Routing.RegisterRoute(RouteNames.BidGroupsDropPlayerPage, typeof(BidGroupsDropPlayerPage));
+            services.AddTransient<BidGroupsReportPage>();
+            services.AddTransient<BidGroupsReportPageViewModel>();
+            Routing.RegisterRoute(RouteNames.BidGroupsReportPage, typeof(BidGroupsReportPage));
 
             // Global bid groups
 

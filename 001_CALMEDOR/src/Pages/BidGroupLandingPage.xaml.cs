@@ -1,6 +1,4 @@
-using CALMEDOR.Service;
-using CALMEDOR.Utility;
-using CALMEDOR.ViewModel;
+using CALMEDOR.ViewModels;
 using CALMEDOR.Communications;
 using static System.Net.Mime.MediaTypeNames;
 
@@ -10,9 +8,10 @@ namespace CALMEDOR.Pages;
 [XamlFilePath("Pages\\BidGroupsLandingPage.xaml")]
 public partial class BidGroupsLandingPage : ContentPage
 {
-    public BidGroupsLandingPage()
+    public BidGroupsLandingPage(BidGroupsLandingPageViewModel bidGroupsLandingPageViewModel)
 	{
 		InitializeComponent();
+		BindingContext = bidGroupsLandingPageViewModel;
 	}
 
 	/// <summary>

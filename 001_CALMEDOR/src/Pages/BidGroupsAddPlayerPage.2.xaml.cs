@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.ApplicationModel;
 using CALMEDOR.ViewModels;
-using CALMEDOR.Utlities;
-using CALMEDOR.Controls;
 
 namespace CALMEDOR.Pages;
 

@@ -8,24 +8,6 @@ using Syncfusion.Maui.ListView;
 public partial class BidGroupsAddPlayerPage : ContentPage
 {
 
-    #region CONSTRUCTOR
-
-    /// <summary>
-    /// Wires every binding in code rather than XAML; the BindingContext is expected to be a
-    /// BidGroupsAddPlayerPageViewModel, since all paths below name its members.
-    /// </summary>
-    public BidGroupsAddPlayerPage()
-    {
-        // Must run first: the named elements used by the Apply methods are only created here.
-        InitializeComponent();
-        ApplyFilterBindings();
-        ApplySearchBindings();
-        ApplyNFLTeamBindings();
-        ApplyPlayerListBindings();
-    }
-
-    #endregion CONSTRUCTOR
-
     #region BINDINGS
 
     private void ApplyFilterBindings()

@@ -15,7 +15,7 @@ public partial class BidGroupsAddPlayerPage : ContentPage
         // may be shared between rows.
         return new DataTemplate(() =>
         {
-            var bidEntry = new Entry { Keyboard = Keyboard.Numeric };
+            var bidEntry = new Entry { Keyboard = Keyboard.Numeric, AutomationId = "BidAmount" };
             // TwoWay writes edits straight back to the player's BidAmount; the numeric keyboard
             // only shapes input and does not reject non-numeric text.
             bidEntry.SetBinding(Entry.TextProperty, nameof(BidGroupRequestedPlayer.BidAmount), BindingMode.TwoWay);

@@ -42,7 +42,7 @@ public partial class BidGroupsAddPlayerPage : ContentPage
             Aspect = Aspect.AspectFit,
             HorizontalOptions = LayoutOptions.Fill,
             VerticalOptions = LayoutOptions.End,
-            ErrorPlaceholder = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("anonymous_player.png"),
+            ErrorPlaceholder = (ImageSource)new FFImageLoading.Maui.ImageSourceConverter().ConvertFromInvariantString("anonymous_player.png"),
         };
         headshot.SetBinding(CachedImage.SourceProperty, new Binding(nameof(FAABFreeAgent.HeadshotImageUrl)));
         Grid.SetColumn(headshot, 0);

@@ -3,22 +3,13 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.ViewModels;
 using CALMEDOR.Communications;
-using CALMEDOR.Models.DataTransferObjects;
 using CALMEDOR.Pages;
-using CALMEDOR.Constants;
-using static CALMEDOR.Common.SecurityHelper;
-using CALMEDOR.Methods;
 using Microsoft.Maui.Controls;
 
 namespace CALMEDOR.Pages;
 
 public partial class BidGroupsAddPlayerPage : ContentPage
 {
-	public BidGroupsAddPlayerPage()
-	{
-		InitializeComponent();
-	}
-
 	private static DataTemplate CreateFreeAgentItemTemplate()
 	{
 		// The factory runs once per realized row, so every row gets its own controls and gesture

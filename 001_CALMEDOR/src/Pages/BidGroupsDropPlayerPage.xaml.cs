@@ -1,4 +1,6 @@
+using CommunityToolkit.Maui.Behaviors;
 using CALMEDOR.ViewModels;
+using Syncfusion.Maui.ListView;
 
 namespace CALMEDOR.Pages;
 
@@ -6,9 +8,53 @@ namespace CALMEDOR.Pages;
 // that pairs with it.
 public partial class BidGroupsDropPlayerPage : ContentPage
 {
-	public BidGroupsDropPlayerPage()
+	public BidGroupsDropPlayerPage(BidGroupsDropPlayerPageViewModel bidGroupsDropPlayerPageViewModel)
 	{
 		InitializeComponent();
+		BindingContext = bidGroupsDropPlayerPageViewModel;
+	}
+
+	/// <summary>
+	/// The page has no XAML: its layout is built here, bound by path to BidGroupsDropPlayerPageViewModel.
+	/// </summary>
+	private void InitializeComponent()
+	{
+		Shell.SetNavBarIsVisible(this, false);
+
+		var appearing = new EventToCommandBehavior { EventName = nameof(Appearing) };
+		appearing.SetBinding(EventToCommandBehavior.CommandProperty, nameof(BidGroupsDropPlayerPageViewModel.AppearingCommand));
+		appearing.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+		Behaviors.Add(appearing);
+
+		var backButton = new ImageButton { Source = ImageSource.FromFile("arrow_left_white.png"), BackgroundColor = Colors.Transparent };
+		backButton.SetBinding(ImageButton.CommandProperty, nameof(BidGroupsDropPlayerPageViewModel.BackCommand));
+
+		var dropPlayers = new VerticalStackLayout();
+		dropPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentBidGroup.BidGroupDropPlayers");
+		BindableLayout.SetItemTemplate(dropPlayers, CreateDropPlayerTemplate());
+		dropPlayers.SetBinding(IsVisibleProperty, nameof(BidGroupsDropPlayerPageViewModel.DropPlayerSet));
+
+		var saveButton = new Button { Text = "Save Bid Group" };
+		saveButton.SetBinding(Button.CommandProperty, nameof(BidGroupsDropPlayerPageViewModel.SaveBidGroupCommand));
+
+		var validationMessage = new Label { TextColor = Colors.Red };
+		validationMessage.SetBinding(Label.TextProperty, nameof(BidGroupsDropPlayerPageViewModel.ValidationMessage));
+
+		var roster = new SfListView { ItemTemplate = new DataTemplate(new DropPlayerRowTemplate().LoadDataTemplate) };
+		roster.SetBinding(SfListView.ItemsSourceProperty, nameof(BidGroupsDropPlayerPageViewModel.Roster));
+
+		var top = new VerticalStackLayout
+		{
+			new HorizontalStackLayout { backButton, new Label { Text = "Bid Groups", FontSize = 17, FontAttributes = FontAttributes.Bold } },
+			new Label { Text = "Select player(s) from your roster to drop. Only one player will be dropped, drag and drop the players in order of priority to drop." },
+			dropPlayers,
+			saveButton,
+			validationMessage,
+		};
+		var root = new Grid { RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star) } };
+		root.Add(top, 0, 0);
+		root.Add(roster, 0, 1);
+		Content = root;
 	}
 
 	private DataTemplate CreateDropPlayerTemplate()

@@ -1,15 +1,8 @@
-using CALMEDOR.Extensions;
-using CALMEDOR.Helpers;
-using CALMEDOR.Models;
-using CALMEDOR.Modules;
-using CALMEDOR.Modules.Http;
-using CALMEDOR.Mopups;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 
 namespace CALMEDOR.Pages;
 
-[XamlFilePath("Pages\\BidGroupsLandingPage.xaml")]
 public partial class BidGroupsLandingPage : ContentPage
 {
     private sealed partial class PageState

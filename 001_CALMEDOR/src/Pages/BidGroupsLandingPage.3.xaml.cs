@@ -1,4 +1,3 @@
-using CALMEDOR.Pages.Results;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui.Controls;
 using Syncfusion.Maui.ListView;

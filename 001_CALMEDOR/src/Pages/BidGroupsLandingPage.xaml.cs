@@ -1,10 +1,9 @@
 namespace CALMEDOR.Pages;
 
+using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
 using CALMEDOR.Converters;
-using CALMEDOR.Helpers;
-using CALMEDOR.Themes;
 using CALMEDOR.ViewModels;
 using Mopups.Services;
 using Syncfusion.Maui.Inputs;
@@ -16,6 +15,65 @@ using TextAlignment = Microsoft.Maui.TextAlignment;
 
 public partial class BidGroupsLandingPage : ContentPage
 {
+	/// <summary>
+	/// The page has no XAML: its layout is built here, bound by path to BidGroupsLandingPageViewModel.
+	/// </summary>
+	private void InitializeComponent()
+	{
+		Shell.SetNavBarIsVisible(this, false);
+
+		var appearing = new EventToCommandBehavior { EventName = nameof(Appearing) };
+		appearing.SetBinding(EventToCommandBehavior.CommandProperty, nameof(BidGroupsLandingPageViewModel.AppearingCommand));
+		appearing.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+		Behaviors.Add(appearing);
+
+		var closeButton = new ImageButton { Source = ImageSource.FromFile("arrow_left_white.png"), BackgroundColor = Colors.Transparent };
+		closeButton.SetBinding(ImageButton.CommandProperty, nameof(BidGroupsLandingPageViewModel.CloseCommand));
+
+		var faabBalance = new Label { FontSize = 18, FontAttributes = FontAttributes.Bold };
+		faabBalance.SetBinding(Label.TextProperty, new Binding("FAABStateVM.FAABBalance", stringFormat: "${0:N0}"));
+
+		var biddingStatusMessage = new Label { FontSize = 14 };
+		biddingStatusMessage.SetBinding(Label.TextProperty, nameof(BidGroupsLandingPageViewModel.BiddingStatusMessage));
+		biddingStatusMessage.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.ShowBiddingStatusMessage));
+
+		var noBidGroups = new Label { Text = "You have not created any bid groups for the current processing period.", FontSize = 14 };
+		noBidGroups.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.ShowNoBidGroupsCreatedSection));
+
+		var bidGroups = new VerticalStackLayout { Spacing = 10 };
+		bidGroups.SetBinding(BindableLayout.ItemsSourceProperty, "FAABStateVM.PendingBidGroups");
+		BindableLayout.SetItemTemplate(bidGroups, new DataTemplate(LoadBidGroupTemplate));
+		bidGroups.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.ShowCreatedBidGroupsSection));
+
+		var createBidGroup = new Button { Text = "Create Bid Group" };
+		createBidGroup.SetBinding(Button.CommandProperty, nameof(BidGroupsLandingPageViewModel.CreateBidGroupCommand));
+		createBidGroup.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.AllowCreateNewBidGroup));
+
+		var createGlobalBidGroup = new Button { Text = "Create Global Bid Group" };
+		createGlobalBidGroup.SetBinding(Button.CommandProperty, nameof(BidGroupsLandingPageViewModel.CreateGlobalBidGroupCommand));
+		createGlobalBidGroup.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.AllowCreateNewBidGroup));
+
+		var faabBalances = new Button { Text = "View FAAB Balances" };
+		faabBalances.SetBinding(Button.CommandProperty, nameof(BidGroupsLandingPageViewModel.ShowFAABBalancesCommand));
+
+		var pendingBidGroups = new VerticalStackLayout
+		{
+			Spacing = 5,
+			Children = { biddingStatusMessage, noBidGroups, bidGroups, createBidGroup, createGlobalBidGroup, faabBalances },
+		};
+		pendingBidGroups.SetBinding(IsVisibleProperty, nameof(BidGroupsLandingPageViewModel.ShowPendingBidGroups));
+
+		Content = new ScrollView
+		{
+			Content = new VerticalStackLayout
+			{
+				new HorizontalStackLayout { closeButton, new Label { Text = "Bid Groups", FontSize = 17, FontAttributes = FontAttributes.Bold } },
+				new HorizontalStackLayout { new Label { Text = "REMAINING FAAB DOLLARS", FontSize = 13 }, faabBalance },
+				pendingBidGroups,
+			},
+		};
+	}
+
 	/// <summary>
 	/// Builds one bid-group card for the list's DataTemplate. The card's BindingContext is a single
 	/// bid group, so every path below is relative to that item. Grid rows: header, contingency,
@@ -119,7 +177,7 @@ public partial class BidGroupsLandingPage : ContentPage
 		contingencyPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "ContingencyPlayers");
 		// Each contingency entry gets its own template. With an empty collection the StackLayout
 		// has no children and the Auto row keeps only its padding.
-		BindableLayout.SetItemTemplate(contingencyPlayers, new DataTemplate(LoadContingencyPlayerTemplate));
+		BindableLayout.SetItemTemplate(contingencyPlayers, CreateRequestedPlayerTemplate());
 		cardGrid.Add(contingencyPlayers, 1, 1);
 
 		var contingencySeparator = new Border();
@@ -147,7 +205,7 @@ public partial class BidGroupsLandingPage : ContentPage
 			VerticalOptions = LayoutOptions.Start,
 		};
 		dropPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "BidGroupDropPlayers");
-		BindableLayout.SetItemTemplate(dropPlayers, new DataTemplate(LoadDropPlayerTemplate));
+		BindableLayout.SetItemTemplate(dropPlayers, CreateDropPlayerTemplate());
 		cardGrid.Add(dropPlayers, 1, 3);
 
 		var dropSeparator = new Border();

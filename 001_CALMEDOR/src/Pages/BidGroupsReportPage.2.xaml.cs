@@ -5,12 +5,6 @@ using Humanizer;
 
 public partial class BidGroupsReportPage : ContentPage
 {
-	public BidGroupsReportPage()
-	{
-		InitializeComponent();
-		BindingContext = BindingContext;
-	}
-
 	private static object FindResource(string key)
 	{
 		// Returns null when no application or key exists; callers cast with "as".
@@ -202,8 +196,7 @@ public partial class BidGroupsReportPage : ContentPage
 			BackgroundColor = Colors.White
 		};
 		datesLayout.SetBinding(BindableLayout.ItemsSourceProperty, "FAABResultsPageVM.FAABProcesingDates");
-		var dateTemplate = new ProcessingDateTemplate { root = this };
-		BindableLayout.SetItemTemplate(datesLayout, new DataTemplate(dateTemplate.LoadDataTemplate));
+		BindableLayout.SetItemTemplate(datesLayout, CreateResultsDateTemplate());
 
 		datesBorder.Content = datesLayout;
 		datesScrollView.Content = datesBorder;

@@ -2,7 +2,6 @@ namespace CALMEDOR.Pages;
 
 using FFImageLoading.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.Models;
 
 public partial class BidGroupsReportPage : ContentPage
 {

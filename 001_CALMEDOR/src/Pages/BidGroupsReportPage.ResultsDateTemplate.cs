@@ -53,7 +53,7 @@ namespace CALMEDOR.Pages
                 // date's ReportItems.
                 reportItems.SetBinding(BindableLayout.ItemsSourceProperty, nameof(FAABResultsDate.ReportItems));
                 // Each report item under a date is built by CreateReportItemTemplate.
-                BindableLayout.SetItemTemplate(reportItems, CreateReportItemTemplate());
+                BindableLayout.SetItemTemplate(reportItems, LoadDataTemplate());
                 container.Children.Add(reportItems);
 
                 var separator = new BoxView

@@ -13,7 +13,7 @@ namespace CALMEDOR.ViewModels;
 
 [QueryProperty("BidGroupSerialized", "BidGroupSerialized")]
 [INotifyPropertyChanged]
-public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel, INotifyPropertyChanged
+public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
 {
     #region Instance fields
     [ObservableProperty]
