@@ -118,6 +118,7 @@ public partial class BidGroupsReportPage : ContentPage
 
 		var previousWeekButton = new ImageButton
 		{
+			AutomationId = "Previous Week",
 			Source = ImageSource.FromFile("arrow_left_white.png"),
 			HorizontalOptions = LayoutOptions.Start,
 			BackgroundColor = Colors.Transparent,
@@ -146,6 +147,7 @@ public partial class BidGroupsReportPage : ContentPage
 
 		var nextWeekButton = new ImageButton
 		{
+			AutomationId = "Next Week",
 			Source = ImageSource.FromFile("arrow_right_white.png"),
 			HorizontalOptions = LayoutOptions.End,
 			BackgroundColor = Colors.Transparent,

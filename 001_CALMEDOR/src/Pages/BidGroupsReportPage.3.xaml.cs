@@ -33,7 +33,7 @@ public partial class BidGroupsReportPage : ContentPage
                 RowSpacing = 0,
                 ColumnSpacing = 0,
                 Padding = new Thickness(5, 0, 5, 0),
-                Style = (Style)this.Resources["LightDarkGrid"],
+                Style = LookupStaticResource("LightDarkGrid") as Style,
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Fill
             };
@@ -230,7 +230,7 @@ public partial class BidGroupsReportPage : ContentPage
 
             var border = new Border
             {
-                Style = (Style)this.Resources["TableRowSeparatorDark"],
+                Style = LookupStaticResource("TableRowSeparatorDark") as Style,
                 VerticalOptions = LayoutOptions.Fill,
                 HorizontalOptions = LayoutOptions.Fill
             };
