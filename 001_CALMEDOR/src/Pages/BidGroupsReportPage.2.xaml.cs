@@ -5,12 +5,6 @@ using Humanizer;
 
 public partial class BidGroupsReportPage : ContentPage
 {
-	public BidGroupsReportPage()
-	{
-		InitializeComponent();
-		BindingContext = BindingContext;
-	}
-
 	private static object FindResource(string key)
 	{
 		// Returns null when no application or key exists; callers cast with "as".
@@ -124,6 +118,7 @@ public partial class BidGroupsReportPage : ContentPage
 
 		var previousWeekButton = new ImageButton
 		{
+			AutomationId = "Previous Week",
 			Source = ImageSource.FromFile("arrow_left_white.png"),
 			HorizontalOptions = LayoutOptions.Start,
 			BackgroundColor = Colors.Transparent,
@@ -152,6 +147,7 @@ public partial class BidGroupsReportPage : ContentPage
 
 		var nextWeekButton = new ImageButton
 		{
+			AutomationId = "Next Week",
 			Source = ImageSource.FromFile("arrow_right_white.png"),
 			HorizontalOptions = LayoutOptions.End,
 			BackgroundColor = Colors.Transparent,
@@ -202,8 +198,7 @@ public partial class BidGroupsReportPage : ContentPage
 			BackgroundColor = Colors.White
 		};
 		datesLayout.SetBinding(BindableLayout.ItemsSourceProperty, "FAABResultsPageVM.FAABProcesingDates");
-		var dateTemplate = new ProcessingDateTemplate { root = this };
-		BindableLayout.SetItemTemplate(datesLayout, new DataTemplate(dateTemplate.LoadDataTemplate));
+		BindableLayout.SetItemTemplate(datesLayout, CreateResultsDateTemplate());
 
 		datesBorder.Content = datesLayout;
 		datesScrollView.Content = datesBorder;

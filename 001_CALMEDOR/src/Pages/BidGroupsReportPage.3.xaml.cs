@@ -2,7 +2,6 @@ namespace CALMEDOR.Pages;
 
 using FFImageLoading.Maui;
 using CALMEDOR.Communications;
-using CALMEDOR.Models;
 
 public partial class BidGroupsReportPage : ContentPage
 {
@@ -34,7 +33,7 @@ public partial class BidGroupsReportPage : ContentPage
                 RowSpacing = 0,
                 ColumnSpacing = 0,
                 Padding = new Thickness(5, 0, 5, 0),
-                Style = (Style)this.Resources["LightDarkGrid"],
+                Style = LookupStaticResource("LightDarkGrid") as Style,
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Fill
             };
@@ -231,7 +230,7 @@ public partial class BidGroupsReportPage : ContentPage
 
             var border = new Border
             {
-                Style = (Style)this.Resources["TableRowSeparatorDark"],
+                Style = LookupStaticResource("TableRowSeparatorDark") as Style,
                 VerticalOptions = LayoutOptions.Fill,
                 HorizontalOptions = LayoutOptions.Fill
             };
