@@ -625,9 +625,10 @@ namespace CALMEDOR.ViewModels
 			}
 
 			// Replacing an item in an inner collection does not reassign ProposedLeagueBidGroups.
-			// Rebuilding the outer collection forces the view to rebind. This also happens when no
-			// league matched.
+			// Emptying, then rebuilding the outer collection forces the view to rebind (a layout
+			// keeps the views of items it already shows). This also happens when no league matched.
 			var leagueTypeGroupCopy = ProposedLeagueBidGroups.ToList();
+			ProposedLeagueBidGroups = new ObservableRangeCollection<CreateGlobalBidGroupVM_LeagueTypeGroup>();
 			ProposedLeagueBidGroups = new ObservableRangeCollection<CreateGlobalBidGroupVM_LeagueTypeGroup>(leagueTypeGroupCopy);
 		}
 
