@@ -37,7 +37,8 @@ namespace CALMEDOR.Tests
         static AppRun Start(params (string, string)[] answers)
         {
             var app = new AppRun(("Team/GetMyTeams", AppRun.Ok("""{"Filters":[],"Teams":[]}""")), ("Team/GetSiteMessagesForMobileVM", AppRun.Ok("[]")),
-                ("Account/GetUserAccountBalance", AppRun.Ok("120")), ("Team/GetDynastyTeamRenewalVM", Renewals()), ("Team/GetDynastyForSaleVM", ForSale),
+                ("Account/GetUserAccountBalance", AppRun.Ok("120")),
+                ("Team/GetDynastyTeamRenewalStatusVM", """{"Status":true,"ResultCode":2026}"""), ("Team/GetDynastyTeamRenewalVM", Renewals()), ("Team/GetDynastyForSaleVM", ForSale),
                 ("DraftLobby/GetLeagueCategories", AppRun.Ok("""{"LeagueTypeCategories":[{"CALMEDORLeagueTypeCategoryID":100,"Title":"Dynasty","Description":"Dynasty teams for sale"}]}""")),
                 ("Team/GetDynastyTeamForSaleInfoVM", TeamInfo(true)), ("Team/CreateDynastyTeamForSalePurchaseRequest", AppRun.Ok("null", 901)),
                 ("Account/GeolocationCheck", AppRun.Ok("null")), ("Team/ValidateDynastyTeamForSalePurchaseRequest", AppRun.Ok("null")),
@@ -68,7 +69,8 @@ namespace CALMEDOR.Tests
         {
             using var app = Start(("DynastyForSale/RequestRenewalExtensionForDynastyTeam", AppRun.Ok("""{"NewRenewalDeadlineDate":"2026-03-15T00:00:00"}""", 1)),
                 ("Team/RenewDynastyTeam", AppRun.Ok("null", 1)));
-            app.Run("go dynastyteamsrenewalpage");
+            Assert.Contains("label: You can now secure your Dynasty league teams for 2026.", app.Run("show"));
+            app.Run("tap Dynasty Renewals");
             var screen = app.Run("show");
             Assert.Contains("checkbox: checked | Dynasty Alpha | Gridiron Kings", screen);
             Assert.Equal("{\"sessionID\": \"S1\"}", app.LastRequest("Team/GetDynastyTeamRenewalVM"));
@@ -90,7 +92,7 @@ namespace CALMEDOR.Tests
         public void A_listed_team_gets_a_new_price_through_its_actions()
         {
             using var app = Start(("DynastyForSale/UpdateDynastyTeamForSalePrice", AppRun.Ok("null", 1)));
-            app.Run("go dynastyteamsrenewalpage");
+            app.Run("tap Dynasty Renewals");
             app.Run("tap (show)");
             Assert.Contains("Dynasty Beta | Beta Bombers | Listed for Sale ($150)", app.Run("show"));
 
@@ -220,7 +222,7 @@ namespace CALMEDOR.Tests
         public void Renewals_and_new_prices_beyond_the_rules_are_refused()
         {
             using var app = Start(("Team/GetDynastyTeamRenewalVM", Renewals(balance: 100)));
-            app.Run("go dynastyteamsrenewalpage");
+            app.Run("tap Dynasty Renewals");
             Assert.Contains("You have insufficient funds in your account.", app.Run("tap Complete Purchase"));
             app.Run("answer OK");
             Assert.Null(app.LastRequest("Team/RenewDynastyTeam"));

@@ -135,7 +135,7 @@ namespace CALMEDOR.Tests
                 ("Account/GetUserAccountBalance", Ok("\"25.00\"")), ("Account/UpdateUserProfile", Ok("null", message: "Profile updated.")),
                 ("Account/CreateChangeEmailAddressRequest", Ok("null", message: "Confirmation sent.")));
             run.Start(loggedIn: true);
-            run.Run("go profilepage");
+            run.Run("tap Profile");
             var screen = run.Run("wait 500") + run.Run("show");
             Assert.Contains("entry [Display Name]: patlee", screen);
             Assert.Contains("picker [State]: Ohio", screen);

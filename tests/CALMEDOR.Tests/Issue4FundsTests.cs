@@ -27,6 +27,10 @@ namespace CALMEDOR.Tests
             {"Status":true,"Data":[{"PurchaseID":9,"LeaguesDescriptionForIncompletePurchases":"Main Event 202 entry","RemainingBalance":25,"LineItems":[]}]}
             """;
 
+        const string MyTeamsWithPurchases = """
+            {"Status":true,"Data":{"Filters":[],"Teams":[],"IncompletePurchases":[{"PurchaseID":9,"RemainingBalance":25},{"PurchaseID":10,"RemainingBalance":15}]}}
+            """;
+
         static AppRun Start(params (string, string)[] answers)
         {
             var app = new AppRun(("Team/GetMyTeams", AppRun.Ok("""{"Filters":[],"Teams":[]}""")), ("Team/GetSiteMessagesForMobileVM", AppRun.Ok("[]")),
@@ -126,10 +130,11 @@ namespace CALMEDOR.Tests
         [Fact]
         public void An_incomplete_purchase_is_paid_through_its_popup()
         {
-            using var app = Start(("Team/GetIncompletePurchasesForUser", Purchases),
+            using var app = Start(("Team/GetMyTeams", MyTeamsWithPurchases), ("Team/GetIncompletePurchasesForUser", Purchases),
                 ("Account/GetIncompletePurchaseVM", AppRun.Ok("""{"PurchaseID":9,"RemainingBalance":25,"LineItems":[{"ItemCodeDescription":"Entry fee","ItemDescription":"Main Event 202","Price":50}]}""", 1)),
                 ("Account/PayRemainingBalanceForIncompletePurchase", """{"Status":true,"ResultCode":1,"Message":"Your purchase is complete."}"""));
-            app.Run("go incompletepurchasespage");
+            Assert.Contains("label: You have <b>2</b> purchases with a remaining balance to be paid.", app.Run("show"));
+            app.Run("tap Incomplete Purchases");
             Assert.Contains("Main Event 202 entry<br/><b>Balance Due: ", app.Run("show"));
 
             app.Run("tap Pay Balance");
@@ -147,8 +152,8 @@ namespace CALMEDOR.Tests
         [Fact]
         public void A_balance_below_what_is_due_refuses_the_payment()
         {
-            using var app = Start(("Team/GetIncompletePurchasesForUser", Purchases), ("Account/GetUserAccountBalance", AppRun.Ok("10")));
-            app.Run("go incompletepurchasespage");
+            using var app = Start(("Team/GetMyTeams", MyTeamsWithPurchases), ("Team/GetIncompletePurchasesForUser", Purchases), ("Account/GetUserAccountBalance", AppRun.Ok("10")));
+            app.Run("tap Incomplete Purchases");
             Assert.Contains("alert: Insufficient Funds — You have insufficient funds in your account to pay the remaining balance", app.Run("tap Pay Balance"));
             Assert.Null(app.LastRequest("Account/GetIncompletePurchaseVM"));
         }
@@ -156,12 +161,10 @@ namespace CALMEDOR.Tests
         [Fact]
         public void The_available_credits_popup_lists_the_credits()
         {
-            // No built layout has a button for this My Teams command, so it is run as its button would.
-            using var app = Start(("Account/GetAvailabeCreditsSummaryVM", AppRun.Ok("""
+            using var app = Start(("Team/GetMyTeams", AppRun.Ok("""{"Filters":[],"Teams":[],"UserHasAvailableCredits":true}""")), ("Account/GetAvailabeCreditsSummaryVM", AppRun.Ok("""
                 {"AvailableCreditTypes":[{"LeagueAllocationMethodID":2,"CALMEDORLeagueTypeID":1,"EntryFee":35,"Description":"Main Event credit","NumberOfCredits":2,"AllocationMethod_LeagueTypeID":"2_1"}]}
                 """)));
-            var viewModel = (MyTeamsPageViewModel)Shell.Current.CurrentPage.BindingContext;
-            MainThread.BeginInvokeOnMainThread(() => viewModel.ShowUsersAvailableCreditsCommand.Execute(null));
+            app.Run("tap Available Credits");
             var screen = app.Run("wait 500") + app.Run("show");
             Assert.Contains("popup: UsersAvailableCreditsPopup", screen);
             Assert.Contains("label: Main Event credit", screen);

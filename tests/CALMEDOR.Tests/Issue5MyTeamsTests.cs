@@ -102,6 +102,22 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Pending_withdrawals_show_and_resend_email_asks_for_the_confirmation_again()
+        {
+            using var app = StartOnMyTeams(("Team/GetMyTeams", AppRun.Ok("""
+                {"Filters":[],"Teams":[],"UsersWithdrawals":[{"AccountTranID":71,"StatusID":1,"Amount":40},{"AccountTranID":72,"StatusID":1,"Amount":60,"WithdrawalRequestConfirmedSw":true}]}
+                """)), ("Account/ResendWithdrawalRequestConfirmationEmail", """{"Status":true,"Message":"The email was sent again."}"""));
+            var screen = app.Run("show");
+            Assert.Contains("40 Withdrawal Pending", screen);
+            Assert.Contains("60 Withdrawal Pending", screen);
+            // Only the request not yet confirmed offers the email again.
+            Assert.Single(screen.Split('\n'), line => line.Contains("button: Resend Email"));
+
+            Assert.Contains("alert: Withdrawal Request Sent — The email was sent again.", app.Run("tap Resend Email"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"withdrawalRequestAccountTranID\": \"71\"}", app.LastRequest("Account/ResendWithdrawalRequestConfirmationEmail"));
+        }
+
+        [Fact]
         public void An_award_opens_prize_selection_which_asks_for_a_prize_then_redeems_the_chosen_one()
         {
             using var app = StartOnMyTeams(("Account/CheckIfUserHasUnclaimedPrizes", """{"Status":true}"""),

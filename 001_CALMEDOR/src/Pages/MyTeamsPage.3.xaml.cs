@@ -27,6 +27,34 @@ public partial class MyTeamsPage : ContentPage
 		unclaimedPrizesButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUsersUnclaimedPrizesCommand));
 		unclaimedPrizesButton.SetBinding(IsVisibleProperty, nameof(MyTeamsPageViewModel.ShowUserHasUnclaimedPrizesPanel));
 
+		var profileButton = new Button { Text = "Profile" };
+		profileButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUserProfileCommand));
+
+		var availableCreditsButton = new Button { Text = "Available Credits" };
+		availableCreditsButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUsersAvailableCreditsCommand));
+		availableCreditsButton.SetBinding(IsVisibleProperty, "MyTeamsVMObject.UserHasAvailableCredits");
+
+		// One row per request of the server's answer, each with its status info and Resend Email.
+		var pendingWithdrawalsPanel = new VerticalStackLayout();
+		BindableLayout.SetItemTemplate(pendingWithdrawalsPanel, CreateWithdrawalRequestTemplate());
+		pendingWithdrawalsPanel.SetBinding(BindableLayout.ItemsSourceProperty, "MyTeamsVMObject.UsersWithdrawals");
+		pendingWithdrawalsPanel.SetBinding(IsVisibleProperty, nameof(MyTeamsPageViewModel.ShowPendingWithdrawalRequestsPanel));
+
+		var dynastyRenewalLabel = new Label();
+		dynastyRenewalLabel.SetBinding(Label.TextProperty, nameof(MyTeamsPageViewModel.DynastyRenewalMessage));
+		var dynastyRenewalButton = new Button { Text = "Dynasty Renewals" };
+		dynastyRenewalButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUsersDynastyTeamsForRenewalCommand));
+		var dynastyRenewalPanel = new VerticalStackLayout { Children = { dynastyRenewalLabel, dynastyRenewalButton } };
+		dynastyRenewalPanel.SetBinding(IsVisibleProperty, nameof(MyTeamsPageViewModel.ShowUserHasDynastyTeamsForRenewalPanel));
+
+		// The message carries <b> markup.
+		var incompletePurchasesLabel = new Label { TextType = TextType.Html };
+		incompletePurchasesLabel.SetBinding(Label.TextProperty, nameof(MyTeamsPageViewModel.IncompletePurchasesMessage));
+		var incompletePurchasesButton = new Button { Text = "Incomplete Purchases" };
+		incompletePurchasesButton.SetBinding(Button.CommandProperty, nameof(MyTeamsPageViewModel.ShowUsersIncompletePurchasesCommand));
+		var incompletePurchasesPanel = new VerticalStackLayout { Children = { incompletePurchasesLabel, incompletePurchasesButton } };
+		incompletePurchasesPanel.SetBinding(IsVisibleProperty, nameof(MyTeamsPageViewModel.ShowIncompletePurchasesPanel));
+
 		MainCarouselView = new CarouselView { ItemTemplate = CreateCarouselBannerTemplate((MyTeamsPageViewModel)BindingContext) };
 		MainCarouselView.SetBinding(ItemsView.ItemsSourceProperty, nameof(MyTeamsPageViewModel.BannerAds));
 		MainCarouselView.SetBinding(CarouselView.LoopProperty, nameof(MyTeamsPageViewModel.LoopBannerCarousel));
@@ -51,7 +79,8 @@ public partial class MyTeamsPage : ContentPage
 				new RowDefinition(GridLength.Star)
 			}
 		};
-		layout.Add(new VerticalStackLayout { Children = { MainCarouselView, showNonIRPlayersButton, filtersButton, unclaimedPrizesButton } }, 0, 0);
+		layout.Add(new VerticalStackLayout { Children = { MainCarouselView, profileButton, availableCreditsButton, pendingWithdrawalsPanel,
+			showNonIRPlayersButton, filtersButton, unclaimedPrizesButton, dynastyRenewalPanel, incompletePurchasesPanel } }, 0, 0);
 		layout.Add(refreshView, 0, 1);
 		// Shares row 1 with the refresh view and is added after it, so the panel draws over the
 		// team list while visible.

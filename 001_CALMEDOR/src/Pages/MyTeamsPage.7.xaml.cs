@@ -1,6 +1,5 @@
 using CALMEDOR.BaseClasses;
 using CALMEDOR.Communications;
-using CALMEDOR.Utilities;
 using CALMEDOR.ViewModels;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
