@@ -133,7 +133,7 @@ namespace CALMEDOR.Tests
         {
             using var run = new AppRun(("Account/GetRegistrationViewModel", Ok(Lookups)), ("Account/GetUserProfile", Ok(Profile)),
                 ("Account/GetUserAccountBalance", Ok("\"25.00\"")), ("Account/UpdateUserProfile", Ok("null", message: "Profile updated.")),
-                ("Account/CreateChangeEmailAddressRequest", Ok("null", message: "Confirmation sent.")));
+                ("Account/CreateChangeEmailAddressRequest", Ok("null", message: "Confirmation sent.")), ("Account/DeactivateYourAccount", Ok("null", message: "Account deactivated.")));
             run.Start(loggedIn: true);
             run.Run("go profilepage");
             var screen = run.Run("wait 500") + run.Run("show");
@@ -146,6 +146,13 @@ namespace CALMEDOR.Tests
             run.Run("type City Dublin");
             Assert.Contains("alert: Account updated — Profile updated.", run.Run("tap Update") + run.Run("wait 300"));
             Assert.Contains("\"city\": \"Dublin\",\"state\": \"OH\"", run.LastRequest("Account/UpdateUserProfile"));
+            run.Run("answer OK");
+            Assert.Contains("label: Please select a self-exclusion duration period.", run.Run("tap Deactivate Your Account") + run.Run("show"));
+            run.Run("pick 6 Months");
+            Assert.Contains("alert: Self Exclusion — Are you sure you want to deactivate your CALMEDOR account?", run.Run("tap Deactivate Your Account"));
+            Assert.Null(run.LastRequest("Account/DeactivateYourAccount"));
+            Assert.Contains("alert: Operation Complete — Account deactivated.", run.Run("answer OK") + run.Run("wait 300"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"durationInMonths\": \"6\"}", run.LastRequest("Account/DeactivateYourAccount"));
             run.Run("answer OK");
             run.Run("tap Change");
             Assert.Contains("popup: ConfirmChangeEmailAddressPopup", run.Run("show"));

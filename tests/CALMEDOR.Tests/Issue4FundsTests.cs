@@ -23,6 +23,15 @@ namespace CALMEDOR.Tests
              "States":[{"Name":"Ohio","ShortName":"OH"}],"Countries":[{"Name":"United States","ShortName":"US"}]}}
             """;
 
+        const string Lookups = """{"Status":true,"Data":{"States":[{"Name":"Ohio","ShortName":"OH"}],"Countries":[{"Name":"United States","ShortName":"US"}]}}""";
+
+        const string Profile = """
+            {"Status":true,"Data":{"FirstName":"Pat","LastName":"Lee","DisplayName":"patlee","State":"OH","Country":"US","Transactions":[
+             {"TransactionDate":"09/01/2025","Description":"Deposit","Amount":"$100.00","AccountBalance":"$100.00","Status":"Complete"},
+             {"TransactionDate":"09/02/2025","Description":"Entry fee: Main Event","Amount":"-$25.00","AccountBalance":"$75.00","Status":"Complete"},
+             {"TransactionDate":"09/03/2025","Description":"Promo credit","Amount":"$50.50","AccountBalance":"$125.50","Status":"Credit Added"}]}}
+            """;
+
         const string Purchases = """
             {"Status":true,"Data":[{"PurchaseID":9,"LeaguesDescriptionForIncompletePurchases":"Main Event 202 entry","RemainingBalance":25,"LineItems":[]}]}
             """;
@@ -95,10 +104,17 @@ namespace CALMEDOR.Tests
         [Fact]
         public void Withdraw_funds_sends_the_amount_by_check_to_the_users_address()
         {
-            using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM),
+            using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM), ("Account/GetRegistrationViewModel", Lookups), ("Account/GetUserProfile", Profile),
                 ("Account/SubmitWithdrawalRequest", """{"Status":true,"ResultCode":1,"Message":"Your request of $40 has been received."}"""));
-            app.Run("go withdrawfundspage");
-            var screen = app.Run("show");
+            app.Run("go profilepage");
+            app.Run("wait 500");
+            var screen = app.Run("tap Account Transactions") + app.Run("show");
+            Assert.Contains("label: " + 125.5m.ToString("C2"), screen);
+            Assert.Contains("list (3 items):", screen);
+            Assert.Contains("- 09/02/2025 | Entry fee: Main Event | Amount: -$25.00 | Balance: $75.00", screen);
+            Assert.Contains("- 09/03/2025 | Promo credit | Amount: Credit Added | Balance: $125.50", screen);
+            screen = app.Run("tap Withdrawal") + app.Run("show");
+            Assert.Contains("page: WithdrawFundsPage", screen);
             Assert.Contains("label: Withdrawals are mailed within 5 business days.", screen);
             Assert.Contains("entry [Street Address]: 1 Main St", screen);
             Assert.Contains("picker [State]: Ohio", screen);
@@ -113,8 +129,10 @@ namespace CALMEDOR.Tests
         [Fact]
         public void A_withdrawal_without_an_amount_or_the_acknowledgement_is_not_sent()
         {
-            using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM));
-            app.Run("go withdrawfundspage");
+            using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM), ("Account/GetRegistrationViewModel", Lookups), ("Account/GetUserProfile", Profile));
+            app.Run("go profilepage");
+            app.Run("tap Account Transactions");
+            app.Run("tap Withdrawal");
             app.Run("tap Submit");
             Assert.Contains("label: Withdrawal amount not a valid number.", app.Run("show"));
             app.Run("type Total Amount 40");

@@ -1,15 +1,6 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-
 using CALMEDOR.ViewModels;
-using CALMEDOR.Shared.Services;
-using static CALMEDOR.Startup;
-using CALMEDOR.Shared.Models;
-using static CALMEDOR.Shared.Services.InternetDependentService;
-using static CALMEDOR.Shared.Services.GoogleAnalyticService;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ProfilePage : ContentPage
@@ -20,28 +11,27 @@ namespace CALMEDOR.Views
 		/// </summary>
 		private View CreateAccountSection()
 		{
-			var durationPicker = new Picker();
+			var durationPicker = new Picker { ItemDisplayBinding = new Binding("Name") };
 			// SelectedItem only shows a value when DurationInMonths equals an item in
 			// DurationOptions.
-			durationPicker.SetBinding(Picker.ItemsSourceProperty, nameof(ProfileViewModel.DurationOptions));
-			durationPicker.SetBinding(Picker.SelectedItemProperty, nameof(ProfileViewModel.DurationInMonths));
+			durationPicker.SetBinding(Picker.ItemsSourceProperty, nameof(ProfilePageViewModel.DurationOptions));
+			durationPicker.SetBinding(Picker.SelectedItemProperty, nameof(ProfilePageViewModel.DurationInMonths));
 
-			var deactivateButton = new Button();
-			deactivateButton.SetBinding(Button.CommandProperty, nameof(ProfileViewModel.DeactivateYourAccountCommand));
+			var deactivateButton = new Button { Text = "Deactivate Your Account" };
+			deactivateButton.SetBinding(Button.CommandProperty, nameof(ProfilePageViewModel.DeactivateYourAccountCommand));
 
 			var validationLabel = new Label();
-			validationLabel.SetBinding(Label.TextProperty, nameof(ProfileViewModel.SelfExclusionValidationMessage));
+			validationLabel.SetBinding(Label.TextProperty, nameof(ProfilePageViewModel.SelfExclusionValidationMessage));
 
 			var accountBalanceLabel = new Label();
-			accountBalanceLabel.SetBinding(Label.TextProperty, nameof(ProfileViewModel.AccountBalance));
+			accountBalanceLabel.SetBinding(Label.TextProperty, nameof(ProfilePageViewModel.AccountBalance));
 
-			var withdrawalButton = new Button();
-			withdrawalButton.SetBinding(Button.CommandProperty, nameof(ProfileViewModel.WithdrawalFundsCommand));
+			var withdrawalButton = new Button { Text = "Withdrawal" };
+			withdrawalButton.SetBinding(Button.CommandProperty, nameof(ProfilePageViewModel.WithdrawalFundsCommand));
 
 			var transactionsList = new ListView();
-			// This string path goes through UserProfileVM on the binding context rather than a
-			// ProfileViewModel member, so a rename there is not caught at compile time.
-			transactionsList.SetBinding(ListView.ItemsSourceProperty, "UserProfileVM.Transactions");
+			transactionsList.SetBinding(ListView.ItemsSourceProperty, nameof(ProfilePageViewModel.AccountTransactions));
+			transactionsList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)new ds().LoadDataTemplate() });
 
 			var accountTransactionsSection = new StackLayout
 			{
@@ -54,7 +44,7 @@ namespace CALMEDOR.Views
 			};
 			// Hiding this one layout hides the balance, the withdrawal button and the transaction
 			// list together.
-			accountTransactionsSection.SetBinding(VisualElement.IsVisibleProperty, nameof(ProfileViewModel.ShowAccountTransactionsSection));
+			accountTransactionsSection.SetBinding(VisualElement.IsVisibleProperty, nameof(ProfilePageViewModel.ShowAccountTransactionsSection));
 
 			return new StackLayout
 			{

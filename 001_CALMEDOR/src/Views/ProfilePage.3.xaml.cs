@@ -1,7 +1,6 @@
-using CALMEDOR.Shared.Models;
-using Xamarin.Forms;
+using CALMEDOR.Communications;
 
-namespace CALMEDOR.Views
+namespace CALMEDOR.Pages
 {
     public partial class ProfilePage : ContentPage
     {

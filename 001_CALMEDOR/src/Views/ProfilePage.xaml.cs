@@ -126,7 +126,8 @@ namespace CALMEDOR.Pages
                     {
                         backButton,
                         tabsGrid,
-                        profileSection
+                        profileSection,
+                        CreateAccountSection()
                     }
                 }
             };
