@@ -48,7 +48,7 @@ namespace CALMEDOR.Tests
              "ConsolationBracketLeaderboard":[]}}
             """;
 
-        /// <summary>From My Teams, opens the team, then follows its lineup page's live scoring route.</summary>
+        /// <summary>From My Teams, opens the team, then taps its lineup page's Live Scoring (other scoreboards by their route).</summary>
         static AppRun OpenFromMyTeams(string route, string playoffsCode = "4T2W", int nflWeek = 3)
         {
             var app = new AppRun(("Team/GetMyTeams", MyTeams), ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""),
@@ -64,7 +64,7 @@ namespace CALMEDOR.Tests
             SiteSettings.NFLWeek = nflWeek;
             app.Run("show");
             app.Run("tap Gridiron Kings");
-            app.Run("go " + route);
+            app.Run(route == "scoreboardpage" ? "tap Live Scoring" : "go " + route);
             return app;
         }
 

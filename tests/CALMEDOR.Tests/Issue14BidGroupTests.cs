@@ -25,7 +25,7 @@ namespace CALMEDOR.Tests
              {"PlayerID":"P21","FirstName":"Rashee","LastName":"Rice","Position":"WR","NFLTeam":"KC","AvgFantasyPoints":11.0}]}}
             """;
 
-        /// <summary>My Teams -> the team's set lineup -> its bid groups (the route SetLineupPageViewModel.ManageBidGroups takes).</summary>
+        /// <summary>My Teams -> the team's set lineup -> its bid groups (the dynasty action row's Bid Groups).</summary>
         static AppRun StartOnBidGroups(params (string, string)[] answers)
         {
             var app = new AppRun(
@@ -33,7 +33,7 @@ namespace CALMEDOR.Tests
                 ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""),
                 ("Account/GetUserAccountBalance", AppRun.Ok("125.5")),
                 ("Team/GetUsersTeamsForNav", AppRun.Ok("""[{"LTUID":"L101T11","LeagueID":101,"UsersTeamID":11,"NavLeagueTeamDescription":"Main Event 101 - Gridiron Kings"}]""")),
-                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"Teams":[]}""")),
+                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"DynastyLeague":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings","OwnerDisplayName":"kim"}]}""")),
                 ("Team/GetTeamLineup", AppRun.Ok("""{"Starters":[],"BenchPlayers":[],"InjuredReserves":[],"DynastyDraftPicksSummary":[]}""")),
                 ("Team/GetCommishMsgVM", AppRun.Ok("\"\"")),
                 ("Chat/CheckForUnreadLeagueChatMessage", AppRun.Ok("false")),
@@ -46,7 +46,7 @@ namespace CALMEDOR.Tests
             app.Run("show");
             app.Run("tap Gridiron Kings");
             app.Run("wait 500");
-            app.Run("go bidgroupslandingpage");
+            app.Run("tap Bid Groups");
             app.Run("wait 800");
             return app;
         }
@@ -132,7 +132,10 @@ namespace CALMEDOR.Tests
                 {"FAABProcesingDates":[{"FAABProcessingDate":"2026-09-16T00:00:00","ReportItems":[
                  {"FantasyTeamName":"Gridiron Kings","FantasyTeamLogo":"gk.png","RequestedPlayerFirstName":"Puka","RequestedPlayerLastName":"Nacua","RequestedPlayerPositionLabel":"WR","RequestedPlayerNFLTeamLabel":"LAR","BidAmount":42,"DropPlayer":"Zach Ertz TE (WAS)","NextHighestBid":30}]}]}
                 """)));
-            app.Run("go bidgroupsreportpage");
+            // The report is the league menu's FAAB Report, from the team summary on set lineup.
+            app.Run("back");
+            app.Run("tap kim");
+            Assert.Contains("-> BidGroupsReportPage", app.Run("tap FAAB Report"));
             app.Run("wait 800");
             var screen = app.Run("show").Replace("\r", "");
             Assert.Contains("label: Week 3", screen);

@@ -24,7 +24,7 @@ namespace CALMEDOR.Tests
                 ("Team/GetSiteMessagesForMobileVM", Ok("[]")),
                 ("Account/GetUserAccountBalance", Ok("125.5")),
                 ("Team/GetUsersTeamsForNav", Ok("""[{"LTUID":"L101T11","LeagueID":101,"UsersTeamID":11,"NavLeagueTeamDescription":"Main Event 101 - Gridiron Kings"}]""")),
-                ("Team/GetLeagueDetailsVMForMobile", Ok("""{"LeagueID":101,"AllowTrading":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"},{"TeamID":22,"TeamName":"Blitz Brigade"},{"TeamID":33,"TeamName":"Red Zone"}]}""")),
+                ("Team/GetLeagueDetailsVMForMobile", Ok("""{"LeagueID":101,"AllowTrading":true,"DynastyLeague":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"},{"TeamID":22,"TeamName":"Blitz Brigade"},{"TeamID":33,"TeamName":"Red Zone"}]}""")),
                 ("Team/GetTeamLineup", Ok("""{"Starters":[],"BenchPlayers":[],"InjuredReserves":[],"DynastyDraftPicksSummary":[]}""")),
                 ("Team/GetCommishMsgVM", Ok("\"\"")),
                 ("Chat/CheckForUnreadLeagueChatMessage", Ok("false")),
@@ -65,6 +65,10 @@ namespace CALMEDOR.Tests
             Assert.Contains("toast: The trade offer has been withdrawn.", app.Run("answer Yes"));
             Assert.Equal("{\"leagueID\": \"101\",\"teamID\": \"11\",\"tradeOfferID\": \"502\"}", app.LastRequest("Trade/WithdrawTradeOffer"));
             Assert.DoesNotContain("Red Zone", app.Run("wait 500") + app.Run("show"));
+
+            // The set lineup page under it leads back to the trades by its dynasty action row.
+            Assert.Contains("-> SetLineupPage", app.Run("back"));
+            Assert.Contains("-> TradesLandingPage", app.Run("wait 500") + app.Run("tap Trades"));
         }
 
         [Fact]

@@ -10,8 +10,8 @@ namespace CALMEDOR.Tests
              "Teams":[{"LeagueID":101,"UsersTeamID":11,"LTUID":"L101T11","LeagueName":"Main Event 101","UsersTeamName":"Gridiron Kings","CALMEDORLeagueTypeID":1,"DraftCurrState":3}]}
             """);
 
-        static string League(bool rostersLocked = true) => AppRun.Ok($$"""
-            {"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"AllowAccessToDraftRoom":true,"ContestRostersLocked":{{(rostersLocked ? "true" : "false")}},
+        static string League(bool rostersLocked = true, bool dynasty = false) => AppRun.Ok($$"""
+            {"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"AllowAccessToDraftRoom":true,"ContestRostersLocked":{{(rostersLocked ? "true" : "false")}},"DynastyLeague":{{(dynasty ? "true" : "false")}},
              "Teams":[{"TeamID":11,"TeamName":"Gridiron Kings","OwnerDisplayName":"kim"},{"TeamID":12,"TeamName":"Blitz Brigade","OwnerDisplayName":"lee"}]}
             """);
 
@@ -44,38 +44,48 @@ namespace CALMEDOR.Tests
         {
             var app = new AppRun(("Team/GetMyTeams", MyTeams), ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""),
                 ("Account/GetMobileBannerAdsForCarousel", """{"Status":true,"Data":[]}"""), ("Account/GetUserAccountBalance", AppRun.Ok("0")),
+                ("Team/GetUsersTeamsForNav", AppRun.Ok("""
+                    [{"LTUID":"L101T11","LeagueID":101,"UsersTeamID":11,"NavLeagueTeamDescription":"Main Event 101 - Gridiron Kings"},
+                     {"LTUID":"L202T12","LeagueID":202,"UsersTeamID":12,"NavLeagueTeamDescription":"Keeper 202 - Blitz Brigade"}]
+                    """)),
                 ("Team/GetLeagueDetailsVMForMobile", League()), ("Chat/CheckForUnreadLeagueChatMessage", """{"Status":true,"Data":false}"""));
             app.Answer(answers);
             app.Start(loggedIn: true);
             app.Run("show");
             app.Run("wait 500");
             Assert.Contains("-> SetLineupPage", app.Run("tap Gridiron Kings"));
+            app.Run("wait 500");
             return app;
         }
+
+        /// <summary>The team summary on the set lineup page (team name, owner, record) opens the league menu.</summary>
+        static void OpenLeagueMenu(AppRun app) => Assert.Contains("-> LeagueMenuPage", app.Run("tap kim"));
 
         [Fact]
         public void The_league_menu_lists_its_items_and_each_opens_its_screen()
         {
             using var app = StartOnTeam();
-            app.Run("go leaguemenupage");
+            OpenLeagueMenu(app);
             var screen = app.Run("show");
             foreach (var item in new[] { "Set Lineup", "Live Scoring", "Chat", "Draft Room", "Standings", "Leaderboard", "Transactions", "FAAB Report" })
                 Assert.Contains(item, screen);
             Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\"}", app.LastRequest("Team/GetLeagueDetailsVMForMobile"));
 
-            foreach (var (item, page) in new[] { ("Standings", "StandingsPage"), ("Leaderboard", "LeaderboardPage"), ("Transactions", "TransactionsPage"), ("FAAB Report", "FAABBalancesPage"),
+            foreach (var (item, page) in new[] { ("Standings", "StandingsPage"), ("Leaderboard", "LeaderboardPage"), ("Transactions", "TransactionsPage"), ("FAAB Report", "BidGroupsReportPage"),
                 ("Draft Room", "DraftRoomPage"), ("Live Scoring", "ScoreboardPage"), ("Chat", "LeagueChatPage"), ("Set Lineup", "SetLineupPage") })
             {
                 Assert.Contains("-> " + page, app.Run("tap " + item));
                 Assert.Contains("-> LeagueMenuPage", app.Run("back"));
             }
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\",\"nflWeek\": \"3\"}", app.LastRequest("FAAB/GetFAABResultsVM"));
+            Assert.Equal("{\"ltuid\": \"L101T11\"}", app.LastRequest("DraftRoom/GetDraftRoomDetails"));
         }
 
         [Fact]
         public void Standings_show_each_division_in_the_order_the_server_gives()
         {
             using var app = StartOnTeam(("Team/GetLeagueStandings", Standings));
-            app.Run("go leaguemenupage");
+            OpenLeagueMenu(app);
             app.Run("tap Standings");
             var screen = app.Run("show").Replace("\r", "");
             Assert.Contains("label: North\n  label: Record\n  label: VP\n  label: Pts\n  label: Blitz Brigade\n  label: 3-0-0\n  label: 0\n  label: 345.5\n  label: Pocket Aces", screen);
@@ -87,7 +97,7 @@ namespace CALMEDOR.Tests
         public void Transactions_show_the_week_for_the_users_team_and_a_picked_team_is_asked_for()
         {
             using var app = StartOnTeam(("Team/GetLeagueTransactionsVM", Transactions));
-            app.Run("go leaguemenupage");
+            OpenLeagueMenu(app);
             app.Run("tap Transactions");
             var screen = app.Run("show");
             Assert.Contains("label: Week 3", screen);
@@ -106,7 +116,7 @@ namespace CALMEDOR.Tests
             using var app = StartOnTeam(("Team/GetContestLeaderboard", Leaderboard), ("Team/GetTeamRosterForCALMEDORLeaderboard", AppRun.Ok("""
                 {"LeagueName":"Main Event 205","TeamName":"Top Dogs","Players":[{"StartingSlot":"QB","FirstName":"Josh","LastName":"Allen","Position":"QB","NFLTeam":"BUF","FantasyPoints":28.4}]}
                 """)));
-            app.Run("go leaguemenupage");
+            OpenLeagueMenu(app);
             app.Run("tap Leaderboard");
             var screen = app.Run("show");
             Assert.Contains("label: Main Event Contest", screen);
@@ -133,7 +143,7 @@ namespace CALMEDOR.Tests
         public void A_roster_is_hidden_until_lineups_lock()
         {
             using var app = StartOnTeam(("Team/GetContestLeaderboard", Leaderboard), ("Team/GetLeagueDetailsVMForMobile", League(rostersLocked: false)));
-            app.Run("go leaguemenupage");
+            OpenLeagueMenu(app);
             app.Run("tap Leaderboard");
             app.Run("tap All Teams");
             Assert.Contains("alert: Rosters Hidden — Rosters are visible once lineups are locked.", app.Run("tap Top Dogs"));
@@ -143,11 +153,11 @@ namespace CALMEDOR.Tests
         [Fact]
         public void FAAB_balances_show_each_teams_remaining_dollars()
         {
-            using var app = StartOnTeam(("FAAB/GetFAABBalancesForLeagueTeams", """
+            using var app = StartOnTeam(("Team/GetLeagueDetailsVMForMobile", League(dynasty: true)), ("FAAB/GetFAABBalancesForLeagueTeams", """
                 {"Status":true,"Data":[{"LeagueID":101,"TeamName":"Blitz Brigade","FAABBalance":1000},{"LeagueID":101,"TeamName":"Gridiron Kings","FAABBalance":735}]}
                 """));
-            app.Run("go leaguemenupage");
-            Assert.Contains("-> FAABBalancesPage", app.Run("tap FAAB Report"));
+            Assert.Contains("-> BidGroupsLandingPage", app.Run("tap Bid Groups"));
+            Assert.Contains("-> FAABBalancesPage", app.Run("tap View FAAB Balances"));
             var screen = app.Run("show").Replace("\r", "");
             Assert.Contains("label: Blitz Brigade\n  label: $\n  label: 1,000\n  label: Gridiron Kings\n  label: $\n  label: 735", screen);
             Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\"}", app.LastRequest("FAAB/GetFAABBalancesForLeagueTeams"));
@@ -218,15 +228,24 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
-        public void The_team_selector_popup_switches_to_the_picked_team()
+        public void The_team_selector_popup_switches_to_the_picked_team_and_next_and_previous_league_switch_the_lineup()
         {
-            using var app = StartOnTeam(("Team/GetUsersTeamsForNav", AppRun.Ok("""[{"LTUID":"L101T11","LeagueID":101,"UsersTeamID":11,"LeagueName":"Main Event 101","UsersTeamName":"Gridiron Kings"}]""")));
+            using var app = StartOnTeam();
             Assert.Contains("-> LeagueTeamSelectorPopup", app.Run("tap Gridiron Kings"));
             var screen = app.Run("show");
             Assert.Contains("- Gridiron Kings | kim", screen);
             Assert.Contains("- Blitz Brigade | lee", screen);
             app.Run("pick Blitz Brigade");
             Assert.Contains("POST /api/Team/GetTeamLineup {\"leagueID\": \"101\",\"teamID\": \"12\",\"nflWeek\": \"3\",\"superflexLeague\": \"False\"}", app.Requests());
+
+            app.Run("tap Next League");
+            Assert.Contains("label: Keeper 202 - Blitz Brigade", app.Run("wait 500") + app.Run("show"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L202T12\"}", app.LastRequest("Team/GetLeagueDetailsVMForMobile"));
+            Assert.Equal("{\"leagueID\": \"202\",\"teamID\": \"12\",\"nflWeek\": \"3\",\"superflexLeague\": \"False\"}", app.LastRequest("Team/GetTeamLineup"));
+            app.Run("tap Previous League");
+            Assert.Contains("label: Main Event 101 - Gridiron Kings", app.Run("wait 500") + app.Run("show"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\"}", app.LastRequest("Team/GetLeagueDetailsVMForMobile"));
+            Assert.Contains("-> LeagueChatPage", app.Run("tap Chat"));
         }
     }
 }

@@ -27,8 +27,9 @@ public partial class SetLineupPage : ContentPage
 
     /// <summary>
     /// The page has no XAML: the layout is built here, in the plainest form, from the view
-    /// model's sections (league and team, roster warning, starters, bench, IR and the lineup
-    /// actions). Appearing and Disappearing run the view model's page commands.
+    /// model's sections (league navigation, team summary and dynasty actions as the older copy
+    /// Views/SetLineupPage.xaml.cs lays them out, roster warning, starters, bench, IR and the
+    /// lineup actions). Appearing and Disappearing run the view model's page commands.
     /// </summary>
     private void InitializeComponent()
     {
@@ -56,6 +57,35 @@ public partial class SetLineupPage : ContentPage
             var button = new Button { Text = text };
             button.SetBinding(Button.CommandProperty, commandPath);
             return button;
+        }
+
+        static TapGestureRecognizer CommandTap(string commandPath)
+        {
+            var tap = new TapGestureRecognizer();
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);
+            return tap;
+        }
+
+        // The whole row and its button bind to the same command, so tapping the count label or
+        // the button runs the same action.
+        static View CountedAction(string text, string commandPath, string countPath)
+        {
+            var actionLayout = new HorizontalStackLayout { BoundLabel(countPath), CommandButton(text, commandPath) };
+            actionLayout.GestureRecognizers.Add(CommandTap(commandPath));
+            return actionLayout;
+        }
+
+        // The dynasty action rows of the user's own team: the non-best-ball and the best-ball row
+        // bind to separate flags.
+        static View DynastyActions(string visiblePath)
+        {
+            var actionsLayout = new HorizontalStackLayout
+            {
+                CountedAction("Trades", nameof(SetLineupPageViewModel.ManageTradesCommand), "ViewingLeagueDetails.UsersTeamTradeOffersSentAndReceived"),
+                CountedAction("Bid Groups", nameof(SetLineupPageViewModel.ManageBidGroupsCommand), "ViewingLeagueDetails.UsersTeamBidGroupsCreated"),
+            };
+            actionsLayout.SetBinding(IsVisibleProperty, visiblePath);
+            return actionsLayout;
         }
 
         // Bench and IR rows: the position button moves the player, the name opens the card.
@@ -115,12 +145,49 @@ public partial class SetLineupPage : ContentPage
         };
         lineup.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowLineup));
 
+        // League navigation: previous and next league on either side of the selector, then live
+        // scoring and chat, whose unread alert draws on top of the chat button.
+        var unreadChatAlert = new Frame();
+        unreadChatAlert.SetBinding(IsVisibleProperty, nameof(SetLineupPageViewModel.ShowUnreadChatMessagesAlert));
+        var chatLayout = new Grid { CommandButton("Chat", nameof(SetLineupPageViewModel.ShowLeagueChatCommand)), unreadChatAlert };
+        chatLayout.GestureRecognizers.Add(CommandTap(nameof(SetLineupPageViewModel.ShowLeagueChatCommand)));
+
+        var leagueNavigation = new HorizontalStackLayout
+        {
+            CommandButton("Previous League", nameof(SetLineupPageViewModel.ShowPreviousLeagueCommand)),
+            BoundLabel("ViewingLeague.NavLeagueTeamDescription", nameof(SetLineupPageViewModel.ShowLeaguesModalCommand)),
+            CommandButton("Next League", nameof(SetLineupPageViewModel.ShowNextLeagueCommand)),
+            CommandButton("Live Scoring", nameof(SetLineupPageViewModel.ShowLiveScoringCommand)),
+            chatLayout,
+        };
+
+        // Team summary: a tap anywhere in it that no child handles opens the league menu.
+        var teamLogoImage = new Image();
+        teamLogoImage.SetBinding(Image.SourceProperty, "ViewingLeagueTeamDetails.TeamLogoImageUrl");
+        var reigningChampBadge = new Image();
+        reigningChampBadge.SetBinding(IsVisibleProperty, "ViewingLeagueTeamDetails.EmpireReigningChamp");
+        var earlyRampageBadge = new Image();
+        earlyRampageBadge.SetBinding(IsVisibleProperty, "ViewingLeagueDetails.BigGorillaEarlyRampageLeague");
+
+        var teamSummary = new VerticalStackLayout
+        {
+            teamLogoImage,
+            reigningChampBadge,
+            earlyRampageBadge,
+            BoundLabel("ViewingLeagueTeamDetails.TeamName", nameof(SetLineupPageViewModel.ShowLeagueTeamsModalCommand)),
+            BoundLabel("ViewingLeagueTeamDetails.OwnerDisplayName"),
+            BoundLabel("ViewingLeagueTeamDetails.SeasonRecord"),
+        };
+        teamSummary.GestureRecognizers.Add(CommandTap(nameof(SetLineupPageViewModel.ShowLeagueCommand)));
+
         Content = new ScrollView
         {
             Content = new VerticalStackLayout
             {
-                BoundLabel("ViewingLeague.NavLeagueTeamDescription", nameof(SetLineupPageViewModel.ShowLeaguesModalCommand)),
-                BoundLabel("ViewingLeagueTeamDetails.TeamName", nameof(SetLineupPageViewModel.ShowLeagueTeamsModalCommand)),
+                leagueNavigation,
+                teamSummary,
+                DynastyActions(nameof(SetLineupPageViewModel.ShowDynastyNonBestBallActions)),
+                DynastyActions(nameof(SetLineupPageViewModel.ShowDynastyBestBallActions)),
                 lineup,
             },
         };

@@ -64,24 +64,18 @@ public partial class LeagueMenuPageViewModel : BaseViewModel
                 UpdateGradientColors(ThemeColor4, (Color)Application.Current.Resources["Blue4"]);
             }
 
-            // Chat, standings and transactions belong to season leagues, not to weekly or playoff
-            // challenge contests.
-            bool seasonLeague = !leagueDetails.WeeklyChallengeLeague && !leagueDetails.PlayoffChallengeLeague;
-            ShowChatMenu = seasonLeague;
-            ChatColumnWidth = seasonLeague ? GridLength.Star : new GridLength(0);
+            ShowChatMenu = true;
+            ChatColumnWidth = GridLength.Star;
             ShowDraftRoomMenu = leagueDetails.AllowAccessToDraftRoom;
-            ShowStandingsMenu = seasonLeague;
+            ShowStandingsMenu = true;
             ShowLeaderboardMenu = true;
-            ShowTransactionsMenu = seasonLeague;
+            ShowTransactionsMenu = true;
             ShowFAABReportMenu = leagueDetails.AllowFAAB;
 
-            if (seasonLeague)
+            ResponseModel unreadMessageStatus = await calmedorWebService.CheckForUnreadLeagueChatMessage(new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
+            if (unreadMessageStatus.Status)
             {
-                ResponseModel unreadMessageStatus = await calmedorWebService.CheckForUnreadLeagueChatMessage(new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
-                if (unreadMessageStatus.Status)
-                {
-                    ShowUnreadChatMessagesAlert = Convert.ToBoolean(unreadMessageStatus.Data);
-                }
+                ShowUnreadChatMessagesAlert = Convert.ToBoolean(unreadMessageStatus.Data);
             }
         }
         catch (Exception)
@@ -102,7 +96,7 @@ public partial class LeagueMenuPageViewModel : BaseViewModel
     async Task ShowLeagueChat() => await Shell.Current.GoToAsync(RouteNames.LeagueChatPage);
 
     [RelayCommand]
-    async Task ShowDraftRoom() => await Shell.Current.GoToAsync(RouteNames.DraftRoomPage);
+    async Task ShowDraftRoom() => await Shell.Current.GoToAsync($"{RouteNames.DraftRoomPage}?LTUID={SiteSettings.LTUID}");
 
     [RelayCommand]
     async Task ShowStandings() => await Shell.Current.GoToAsync(RouteNames.StandingsPage);
@@ -114,7 +108,7 @@ public partial class LeagueMenuPageViewModel : BaseViewModel
     async Task ShowTransactions() => await Shell.Current.GoToAsync(RouteNames.TransactionsPage);
 
     [RelayCommand]
-    async Task ShowFAABReport() => await Shell.Current.GoToAsync(RouteNames.FAABBalancesPage);
+    async Task ShowFAABReport() => await Shell.Current.GoToAsync(RouteNames.BidGroupsReportPage);
 
     void UpdateGradientColors(Color startColor, Color endColor)
     {
