@@ -6,15 +6,6 @@ namespace CALMEDOR.Pages
 {
     public partial class ScoreboardPlayerOnePage : ContentPage
     {
-        public ScoreboardPlayerOnePage()
-        {
-            InitializeComponent();
-
-            // A direct cast: a null value passes through, but any other type throws
-            // InvalidCastException.
-            BindingContext = (ViewModels.ScoreboardPlayerOnePageViewModel?)this.MainPageViewModel;
-        }
-
         private DataTemplate CreateHomeTeamTemplate()
         {
             // The factory runs once for each rendered item, so every item gets its own views and
@@ -24,7 +15,7 @@ namespace CALMEDOR.Pages
                 // Inside the template each item's BindingContext is its matchup summary.
                 // Page-level members are reached through the nearest ancestor whose BindingContext
                 // is a ScoreboardPlayerOnePageViewModel.
-                var pageViewModelSource = new RelativeSource(RelativeSourceMode.FindAncestorBindingContext, typeof(ScoreboardPlayerOnePageViewModel));
+                var pageViewModelSource = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScoreboardPlayerOnePageViewModel));
 
                 var logoImage = new Image();
                 logoImage.SetBinding(Image.SourceProperty, nameof(MatchupScoreSummaryForMobile.HomeTeamLogoImageUrl));
