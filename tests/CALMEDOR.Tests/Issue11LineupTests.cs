@@ -79,16 +79,31 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
-        public void Edit_lineup_in_drop_mode_lists_the_starters_and_drops_the_chosen_one()
+        public void Edit_lineup_drops_a_bench_player_and_moves_one_to_IR()
         {
             using var app = StartOnSetLineup(("Team/DropPlayer", AppRun.Ok("true")));
             app.Run("tap Drop");
-            Assert.Contains("label: J. Allen [tap]", app.Run("show"));
-            Assert.Contains("alert: Drop Player — Are you sure you want to drop Josh Allen.", app.Run("tap QB"));
+            var screen = app.Run("show");
+            Assert.Contains("page: EditLineupPage", screen);
+            Assert.Contains("label: J. Allen [tap]", screen);
+            Assert.Contains("label: Bench\n  list (1 items):\n    - [BN] | B. Robinson | RB | ATL", screen.Replace("\r", ""));
+            Assert.Contains("alert: Drop Player — Are you sure you want to drop Bijan Robinson.", app.Run("tap BN"));
             var output = app.Run("answer Yes");
-            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\",\"playerID\": \"P1\"}", app.LastRequest("Team/DropPlayer"));
-            Assert.Contains("toast: Josh Allen has been dropped", output);
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\",\"playerID\": \"P2\"}", app.LastRequest("Team/DropPlayer"));
+            Assert.Contains("toast: Bijan Robinson has been dropped", output);
             Assert.Contains("-> SetLineupPage", output);
+
+            // Manage IR: the bench player goes to the open IR slot.
+            app.Answer(("Team/GetTeamLineupSwapActions", AppRun.Ok($$$"""
+                {"Starter":false,"PlayerForAction":{{{Robinson}}},"LineupActions":[{"ActionType":5,"CurrentRosterStatus":2,"TargetPlayer":{"PlayerID":""}}]}
+                """)), ("Team/ExecuteLineupAction2026", AppRun.Ok("true")));
+            app.Run("tap Manage IR");
+            app.Run("show");
+            Assert.Contains("-> EditLineupMovePlayerPage", app.Run("tap BN"));
+            Assert.Contains("label: Move to Open IR slot", app.Run("show"));
+            app.Run("tap HERE");
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\",\"playerID\": \"P2\",\"actionType\": \"5\",\"actionPlayerIsStarter\": \"False\",\"targetSlotLabel\": \"\",\"playerIDSwappingWith\": \"\"}",
+                app.LastRequest("Team/ExecuteLineupAction2026"));
         }
 
         [Fact]

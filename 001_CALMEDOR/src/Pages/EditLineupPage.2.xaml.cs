@@ -19,12 +19,25 @@ namespace CALMEDOR.Pages
             {
                 // A failure here is only logged, so the page can still appear without its content.
                 InitializeComponent();
+                BenchSection.Add(CreateRosteredPlayerList(nameof(EditLineupPageViewModel.Bench)));
+                InjuredReservesSection.Add(CreateRosteredPlayerList(nameof(EditLineupPageViewModel.InjuredReserves)));
             }
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine($"[EditLineupPage ctor] InitializeComponent error: {ex}");
             }
             BindingContext = App.ServiceProvider.GetRequiredService<EditLineupPageViewModel>();
+        }
+
+        /// <summary>
+        /// The list of the rostered players at the view model's itemsSourcePath (Bench or
+        /// InjuredReserves), each row made by CreateRosteredPlayerItemTemplate.
+        /// </summary>
+        private SfListView CreateRosteredPlayerList(string itemsSourcePath)
+        {
+            ASpecifiedRosteredPlayerListViewControl = new SfListView { ItemTemplate = CreateRosteredPlayerItemTemplate() };
+            ASpecifiedRosteredPlayerListViewControl.SetBinding(SfListView.ItemsSourceProperty, itemsSourcePath);
+            return ASpecifiedRosteredPlayerListViewControl;
         }
 
         /// <summary>
