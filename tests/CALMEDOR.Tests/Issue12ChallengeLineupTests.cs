@@ -99,7 +99,7 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
-        public void PlayerOne_lineup_shows_the_team_and_opens_a_player()
+        public void PlayerOne_lineup_shows_the_team_moves_a_player_and_opens_one()
         {
             using var app = OpenTeam("\"PlayerOneLeague\":true", "\"PlayerOneLeague\":true",
                 ("PlayerOne/GetThemeForLeague", Ok("{\"CssName\":\"classic\",\"Color1\":\"#102040\",\"Color2\":\"#203060\",\"Color3\":\"#304080\",\"Color4\":\"#4050A0\"}")),
@@ -108,6 +108,17 @@ namespace CALMEDOR.Tests
             var screen = ShowUntil(app, "B. Robinson");
             Assert.Contains("| QB | L. Jackson | QB | BAL |", screen);
             Assert.Equal("{\"leagueID\": \"901\",\"teamID\": \"91\",\"nflWeek\": \"3\",\"superflexLeague\": \"False\"}", app.LastRequest("Team/GetTeamLineup"));
+
+            // The bench player moves into the open RB slot, and the lineup is shown again.
+            app.Answer(("Team/GetTeamLineupSwapActions", Ok("{\"Starter\":false,\"PlayerForAction\":{\"PlayerID\":\"P10\"},\"LineupActions\":[{\"ActionType\":2,\"TargetPlayer\":{\"PlayerID\":\"\"},\"TargetStartingSlot\":{\"SlotLabel\":\"RB\"}}]}")),
+                ("Team/ExecuteLineupAction2026", Ok("true")));
+            Assert.Contains("-> EditLineupMovePlayerPage", app.Run("tap RB"));
+            Assert.Contains("\"playerID\": \"P10\"", app.LastRequest("Team/GetTeamLineupSwapActions"));
+            Assert.Contains("label: Move to Open RB slot", app.Run("show"));
+            Assert.Contains("-> SetLineupPlayerOnePage", app.Run("tap HERE"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"LT9\",\"playerID\": \"P10\",\"actionType\": \"2\",\"actionPlayerIsStarter\": \"False\",\"targetSlotLabel\": \"RB\",\"playerIDSwappingWith\": \"\"}",
+                app.LastRequest("Team/ExecuteLineupAction2026"));
+            ShowUntil(app, "L. Jackson");
 
             app.Run("tap L. Jackson");
             Assert.Equal("{\"leagueID\": \"901\",\"playerID\": \"P8\"}", app.LastRequest("Team/GetPlayerCard"));

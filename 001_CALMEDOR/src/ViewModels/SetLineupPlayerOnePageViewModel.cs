@@ -256,6 +256,18 @@ namespace CALMEDOR.ViewModels {
         }
 
         [RelayCommand]
+        private async Task MovePlayer(RosteredPlayerViewModel player) {
+            // Locked players and empty rows with no PlayerID are ignored.
+            if (player == null || player.Locked || string.IsNullOrEmpty(player.PlayerID)) {
+                return;
+            }
+
+            // The player to move is passed through SiteSettings.MovePlayerID, not the route.
+            SiteSettings.MovePlayerID = player.PlayerID;
+            await Shell.Current.GoToAsync("editlineupmoveplayerpage");
+        }
+
+        [RelayCommand]
         private async Task ShowLiveScoring() {
             string nextPage = "scoreboardplayeronepage";
             await Shell.Current.GoToAsync(nextPage);
