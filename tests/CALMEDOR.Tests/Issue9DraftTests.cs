@@ -128,12 +128,16 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
-        public void The_chat_shows_and_sends_a_message()
+        public void The_chat_shows_sends_and_receives_messages()
         {
             using var app = Draft();
             EnterRoom(app);
             app.Run("tap Chat");
             Assert.Contains("- Blue Bears: | Good luck all", ShowUntil(app, "Good luck all"));
+
+            // Another team's message shows on its own.
+            app.Answer(("DraftRoom/GetDraftRoomChatMessages", Ok("[{\"TeamName\":\"Blue Bears\",\"MessageText\":\"Good luck all\",\"MessageTypeID\":0},{\"TeamName\":\"Red Foxes\",\"MessageText\":\"On the clock soon\",\"MessageTypeID\":0}]")));
+            Assert.Contains("- Red Foxes: | On the clock soon", ShowUntil(app, "On the clock soon"));
             app.Run("type Message Hello everyone");
             app.Run("tap Send");
             Assert.Equal("{\"leagueID\": \"501\",\"siteUserID\": \"7\",\"teamID\": \"77\",\"message\": \"Hello everyone\"}", app.LastRequest("DraftRoom/InsertDraftRoomChatMessage"));

@@ -352,6 +352,7 @@ namespace CALMEDOR.ViewModels
                 // Polling is started even when loading threw an exception, so the screen can still
                 // catch up through later polls.
                 setupTimerFunctions();
+                StartTimersAsync();
             }
         }
 
@@ -399,6 +400,7 @@ namespace CALMEDOR.ViewModels
             // Before the first Appearing, AppearingAsync starts the timers itself after loading,
             // so they are not started here.
             if (firstLoad) { return; }
+            RestartTimersAsync();
             setupTimerFunctions();
         }
 
