@@ -124,6 +124,11 @@ namespace CALMEDOR.Tests
             Assert.Contains("popup: GlobalBidGroupPlayerAvailabilityPopup", screen);
             Assert.Contains("- Keeper 202 (Blitz Brigade)", screen);
             Assert.Equal("{\"sessionID\": \"S1\",\"playerID\": \"P10\"}", app.LastRequest("FAAB/GetLeaguesPlayerFreeAgentInForGlobalBidGroupCreation"));
+            // Refresh asks the server again: a balance that changed meanwhile shows.
+            app.Answer(("FAAB/GetCreateGlobalBidGroupVM", AppRun.Ok($$"""{"CurrentNFLWeek":3,"SystemBiddingState":{"BiddingOpen":true},"UsersTeams":{{Teams.Replace("\"FAABBalance\":12", "\"FAABBalance\":40")}}}""")));
+            app.Run("tap Refresh");
+            app.Run("wait 1000");
+            Assert.Contains("- Keeper 202 (Blitz Brigade) | ¤40", app.Run("show"));
             app.Run("tap Close");
             app.Run("wait 1000");
             app.Run("tap Rostered");

@@ -96,6 +96,20 @@ public partial class GlobalBidGroupPlayerAvailabilityPopupViewModel : Observable
 	}
 
 	/// <summary>
+	/// Asks the server again for the user's teams and where the player is a free agent, as the
+	/// popup does when it appears.
+	/// </summary>
+	[RelayCommand]
+	async Task Refresh()
+	{
+		await Appearing();
+		IsRefreshing = false;
+	}
+
+	[ObservableProperty]
+	bool isRefreshing;
+
+	/// <summary>
 	/// Rebuilds the list of league type groups from scratch. Teams are in the user's sort order
 	/// when OrderTeamsByUsersSortOrder is set.
 	/// </summary>
