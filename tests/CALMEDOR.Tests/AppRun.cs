@@ -31,7 +31,9 @@ namespace CALMEDOR.Tests
         public AppRun(params (string endPoint, string json)[] answers)
         {
             _ = Server;
-            if (Directory.Exists(DataFolder)) Directory.Delete(DataFolder, true);
+            for (var tries = 0; Directory.Exists(DataFolder); tries++)   // the previous phone's last requests may still be writing the log
+                try { Directory.Delete(DataFolder, true); }
+                catch (IOException) when (tries < 20) { Thread.Sleep(100); }
             Directory.CreateDirectory(DataFolder);
             Answer(("Account/GetSystemOutageStatus", "{\"Status\":false}"));
             Answer(answers);

@@ -84,7 +84,8 @@ namespace CALMEDOR.Tests
         public void A_deposit_over_the_states_limit_opens_the_limit_popup_and_charges_nothing()
         {
             using var app = Start(("Account/ValidateDeposit", Validation(false)));
-            app.Run("go addfundspage");
+            app.Run("tap Lobby");
+            app.Run("tap ADD FUNDS");
             app.Run("tap 100");
             FillNewCard(app);
             app.Run("tap Deposit");
@@ -99,7 +100,8 @@ namespace CALMEDOR.Tests
         public void A_new_card_without_a_first_name_is_not_sent()
         {
             using var app = Start();
-            app.Run("go addfundspage");
+            app.Run("tap Lobby");
+            app.Run("tap ADD FUNDS");
             app.Run("tap 10");
             Assert.Contains("toast: First Name is required.", app.Run("tap Deposit"));
             Assert.Null(app.LastRequest("Account/ValidateDeposit"));
@@ -110,7 +112,7 @@ namespace CALMEDOR.Tests
         {
             using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM), ("Account/GetRegistrationViewModel", Lookups), ("Account/GetUserProfile", Profile),
                 ("Account/SubmitWithdrawalRequest", """{"Status":true,"ResultCode":1,"Message":"Your request of $40 has been received."}"""));
-            app.Run("go profilepage");
+            app.Run("tap Profile");
             app.Run("wait 500");
             var screen = app.Run("tap Account Transactions") + app.Run("show");
             Assert.Contains("label: " + 125.5m.ToString("C2"), screen);
@@ -134,7 +136,7 @@ namespace CALMEDOR.Tests
         public void A_withdrawal_without_an_amount_or_the_acknowledgement_is_not_sent()
         {
             using var app = Start(("Account/GetWithdrawalRequestVM", WithdrawalVM), ("Account/GetRegistrationViewModel", Lookups), ("Account/GetUserProfile", Profile));
-            app.Run("go profilepage");
+            app.Run("tap Profile");
             app.Run("tap Account Transactions");
             app.Run("tap Withdrawal");
             app.Run("tap Submit");
