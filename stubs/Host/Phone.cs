@@ -1,5 +1,5 @@
 // Stand-in for the phone (device) and MAUI's renderer: starts the app headless and carries out the
-// commands a person would give (show, go, back, tap, type, pick, answer, wait).
+// commands a person would give (show, go, back, tap, type, pick, answer, wait, sleep, resume).
 //
 // Threading: the app lives on a dedicated UI thread (UiLoop) that keeps running between commands, so
 // timers and background work go on. Run() may be called from any thread (a test thread, Main): it
@@ -140,7 +140,9 @@ public sealed partial class Phone : IDisposable
             case "type": Type(rest); break;
             case "pick": Pick(rest); break;
             case "answer": Answer(rest); break;
-            default: Say($"unknown command '{verb}' (show, go ROUTE, back, tap TEXT, type FIELD TEXT, pick TEXT, answer TEXT, wait MS)"); break;
+            case "sleep": ((IWindow)Window).Deactivated(); ((IWindow)Window).Stopped(); break;   // as Android's OnPause, OnStop
+            case "resume": ((IWindow)Window).Resumed(); ((IWindow)Window).Activated(); break;    // as Android's OnRestart, OnResume
+            default: Say($"unknown command '{verb}' (show, go ROUTE, back, tap TEXT, type FIELD TEXT, pick TEXT, answer TEXT, wait MS, sleep, resume)"); break;
         }
     }
 

@@ -12,7 +12,7 @@ public static class Program
         Phone phone;
         try { phone = Phone.Start(echo: true); }
         catch (Exception ex) { Console.Error.WriteLine("the app did not start: " + ex); return 1; }
-        Console.WriteLine("phone ready: show, go ROUTE, back, tap TEXT, type FIELD TEXT, pick TEXT, answer TEXT, wait MS, quit");
+        Console.WriteLine("phone ready: show, go ROUTE, back, tap TEXT, type FIELD TEXT, pick TEXT, answer TEXT, wait MS, sleep, resume, quit");
         phone.Run("show");
         string line;
         while ((line = input.ReadLine()) != null)

@@ -19,6 +19,7 @@ public sealed partial class Phone
 
     readonly ConditionalWeakTable<Element, Dictionary<object, Element>> rowCache = new();
     static readonly MethodInfo sendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+    static readonly MethodInfo getContext = typeof(BindableObject).GetMethod("GetContext", BindingFlags.Instance | BindingFlags.NonPublic);
 
     // ---- reading the tree ----
 
@@ -93,8 +94,19 @@ public sealed partial class Phone
     static string Tag(string name) => string.IsNullOrEmpty(name) ? "" : $" [{name}]";
 
     static string File(ImageSource s) => (s as FileImageSource)?.File ?? (s as UriImageSource)?.Uri?.ToString() ?? s?.ToString();
-    static string Name(Button b) => !string.IsNullOrWhiteSpace(b.Text) ? Norm(b.Text) : b.AutomationId ?? b.StyleId ?? File(b.ImageSource);
+    static string Name(Button b) => !string.IsNullOrWhiteSpace(b.Text) ? Norm(b.Text) : b.AutomationId ?? b.StyleId ?? File(b.ImageSource) ?? (CommandName(b) is string c ? $"[{c}]" : null);
     static string Name(ImageButton b) => b.AutomationId ?? b.StyleId ?? File(b.Source);
+
+    /// <summary>The command a button with neither text nor image is bound to: the end of its Command binding's path,
+    /// else the property of its BindingContext that holds the command.</summary>
+    static string CommandName(Button b)
+    {
+        var context = getContext.Invoke(b, new object[] { Button.CommandProperty });
+        var bindings = context?.GetType().GetField("Bindings").GetValue(context);
+        if (bindings?.GetType().GetMethod("GetValue", System.Type.EmptyTypes).Invoke(bindings, null) is Binding { Path: string path }) return path.Split('.').Last();
+        return b.Command == null ? null : b.BindingContext?.GetType().GetProperties()
+            .FirstOrDefault(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && ReferenceEquals(p.GetValue(b.BindingContext), b.Command))?.Name;
+    }
 
     static string LabelText(Label l) => l.FormattedText != null ? l.FormattedText.ToString() : l.Text;
 
@@ -114,6 +126,7 @@ public sealed partial class Phone
         CheckBox cb => "checkbox" + Tag(cb.AutomationId ?? cb.StyleId) + ": " + (cb.IsChecked ? "checked" : "unchecked"),
         RadioButton rb => $"radio: {rb.Content}" + (rb.IsChecked ? " (selected)" : ""),
         ActivityIndicator ai => ai.IsRunning ? "busy..." : null,
+        WebView w => "web: " + (w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource ? "(html)" : ""),
         TextCell tc => "label: " + tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " / " + tc.Detail),
         _ => null,
     };
@@ -183,7 +196,7 @@ public sealed partial class Phone
         Same(e.AutomationId, text) || Same(e.StyleId, text) || e switch
         {
             Label l => Same(LabelText(l), text),
-            Button b => Same(b.Text, text) || Same(File(b.ImageSource), text),
+            Button b => Same(b.Text, text) || Same(File(b.ImageSource), text) || Same(Name(b), text) || Same(Name(b), $"[{Norm(text)}]"),
             ImageButton ib => Same(File(ib.Source), text),
             RadioButton rb => Same(rb.Content?.ToString(), text),
             _ => false,
@@ -191,10 +204,17 @@ public sealed partial class Phone
 
     bool TapMatch(Element e, string text) => e switch
     {
+        CheckBox when InList(e) => OwnMatch(e, text) || Walk(e.Parent).OfType<Label>().Any(l => OwnMatch(l, text)),   // a list row's checkbox, by the text beside it
         Button or ImageButton or RadioButton or CheckBox or Switch => OwnMatch(e, text),
         _ when HasTap(e) => OwnMatch(e, text) || Walk(e).Any(c => OwnMatch(c, text)),
         _ => false,
     };
+
+    static bool InList(Element e)
+    {
+        for (var p = e?.Parent; p != null; p = p.Parent) if (IsList(p)) return true;
+        return false;
+    }
 
     static bool IsUnder(Element e, Element ancestor)
     {
@@ -205,12 +225,8 @@ public sealed partial class Phone
     void Tap(string text)
     {
         var top = Top();
-        Element hit = null;
-        foreach (var e in Walk(top))
-        {
-            if (hit != null && !IsUnder(e, hit)) break;
-            if (TapMatch(e, text)) hit = e;   // a deeper match inside the first one wins
-        }
+        var numbered = System.Text.RegularExpressions.Regex.Match(text, @"^(.+)#(\d+)$");   // "Change#2": the second match
+        var hit = numbered.Success ? Find(top, numbered.Groups[1].Value, int.Parse(numbered.Groups[2].Value)) ?? Find(top, text, 1) : Find(top, text, 1);
         switch (hit)
         {
             case VisualElement v when !v.IsEnabled: Say($"'{text}' is disabled"); return;
@@ -227,6 +243,18 @@ public sealed partial class Phone
             return;
         }
         Say($"nothing to tap: '{text}'");
+    }
+
+    /// <summary>The nth thing in reading order that a tap on text touches (a deeper match inside one wins), or null.</summary>
+    Element Find(Element top, string text, int nth)
+    {
+        Element hit = null;
+        foreach (var e in Walk(top))
+        {
+            if (hit != null && !IsUnder(e, hit)) { if (--nth == 0) return hit; hit = null; }
+            if (TapMatch(e, text)) hit = e;
+        }
+        return nth == 1 ? hit : null;
     }
 
     static void SendTaps(View view)
