@@ -99,6 +99,25 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Playoff_lineup_exports_to_the_ticked_team()
+        {
+            using var app = OpenTeam("\"PlayoffChallengeLeague\":true", "\"PlayoffChallengeLeague\":true",
+                ("PlayoffChallenge/GetPlayoffChallengeConfiguration", Ok("{\"NumTeamsInPlayerPool\":12,\"OtherTeamsForRosterImportExport\":true,\"StartingLineupSlots\":" + Slots + ",\"TeamRoster\":[" + Allen + "]}")),
+                ("PlayoffChallenge/GetTeamsForUser", Ok("[{\"LTUID\":\"LT9\",\"TeamName\":\"Nine Lives\"},{\"LTUID\":\"LT8\",\"TeamName\":\"Eight Ball\",\"ContestShortName\":\"PC\",\"EntryFee\":10}]")));
+            ShowUntil(app, "J. Allen");
+            app.Run("tap EXPORT LINEUP");
+            Assert.Contains("- Eight Ball (PC $10) | checkbox: unchecked", ShowUntil(app, "Eight Ball"));
+            Assert.Contains("alert: Roster Export Failed — Select at least one team to export the lineup to", app.Run("tap Export Lineup"));
+            app.Run("answer OK");
+            Assert.Null(app.LastRequest("PlayoffChallenge/ExportRoster"));
+
+            app.Run("tap Eight Ball (PC $10)");
+            Assert.Contains("the 1 selected teams?", app.Run("tap Export Lineup"));
+            Assert.Contains("alert: Success — Export Roster Completed.", app.Run("answer Yes"));
+            Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"LT9\",\"sourceLTUIDForExport\": \"LT9\",\"destinationLTUIDListForExport\": \"LT8\"}", app.LastRequest("PlayoffChallenge/ExportRoster"));
+        }
+
+        [Fact]
         public void PlayerOne_lineup_shows_the_team_and_opens_a_player()
         {
             using var app = OpenTeam("\"PlayerOneLeague\":true", "\"PlayerOneLeague\":true",

@@ -1,5 +1,4 @@
 using CALMEDOR.Communications;
-using Microsoft.Maui;
 using Xunit;
 
 namespace CALMEDOR.Tests
@@ -100,12 +99,16 @@ namespace CALMEDOR.Tests
             app.Run("wait 31000");
             Assert.Contains("label: 110.7", app.Run("show"));
 
-            app.Phone.App.Dispatcher.DispatchAsync(() => ((IWindow)app.Phone.Window).Stopped()).Wait();
+            app.Run("sleep");
             var refreshes = app.Requests().Count(r => r.Contains("/Team/GetMatchupScoreboard "));
             app.Answer(("Team/GetMatchupScoreboard", Matchup("Gridiron Kings", 120.1m, "Blitz Brigade", 98m, "J. Allen", "J. Hurts")));
             app.Run("wait 31000");
             Assert.Equal(refreshes, app.Requests().Count(r => r.Contains("/Team/GetMatchupScoreboard ")));
             Assert.DoesNotContain("120.1", app.Run("show"));
+
+            app.Run("resume");
+            app.Run("wait 31000");
+            Assert.Contains("label: 120.1", app.Run("show"));
         }
 
         [Fact]
@@ -133,6 +136,13 @@ namespace CALMEDOR.Tests
             Assert.Contains("label: 102.5", screen);
             Assert.Contains("QB | J. Allen BUF | 2 TD | F | 24.30", screen);
             Assert.Equal("{\"sessionID\": \"S1\",\"leagueID\": \"101\"}", app.LastRequest("PlayerOne/GetThemeForLeague"));
+
+            app.Run("tap ShowTeamScoresModeCommand");
+            Assert.Contains("- Red Zone Raiders | (0-0) | 0 | 0 | 88.2", app.Run("show"));
+            app.Answer(("Team/GetMatchupScoreboard", Matchup("Red Zone Raiders", 88.2m, "Hail Mary Heroes", 91.7m, "T. Brady", "D. Prescott")));
+            app.Run("tap Red Zone Raiders");
+            Assert.Equal("{\"leagueID\": \"101\",\"weekNum\": \"3\",\"teamID\": \"13\"}", app.LastRequest("Team/GetMatchupScoreboard"));
+            Assert.Contains("QB | T. Brady BUF | 2 TD | F | 24.30", app.Run("show"));
         }
 
         [Fact]

@@ -152,6 +152,10 @@ namespace CALMEDOR.Tests
             Assert.Null(run.LastRequest("Account/CreateChangeEmailAddressRequest"));
             Assert.Contains("alert: Operation Completed — Confirmation sent.", run.Run("tap Send confirmation email") + run.Run("wait 300"));
             Assert.Equal("{\"sessionID\": \"S1\"}", run.LastRequest("Account/CreateChangeEmailAddressRequest"));
+            run.Run("answer OK");
+            Assert.Contains("popup: ConfirmChangePhoneNumberPopup", run.Run("tap Change#2") + run.Run("show"));
+            run.Run("tap Send confirmation email");
+            Assert.Equal("{\"SessionID\": \"S1\"}", run.LastRequest("Account/CreateChangePhoneNumberRequest"));
         }
     }
 }

@@ -78,8 +78,9 @@ namespace CALMEDOR.Tests
         {
             using var app = StartOnLobby(("DraftLobby/GetPrizeIconInfoForLeague", AppRun.Ok("\"1st place: $1,000\"")));
             app.Run("tap INFO");
-            Assert.Contains("LeagueCategoryInfoPage", app.Run("show"));
-            Assert.Equal("https://rules.example/classic?device=mobile", ((LeagueCategoryInfoViewModel)PageModel()).SourcePageUrl);
+            var info = app.Run("show");
+            Assert.Contains("LeagueCategoryInfoPage", info);
+            Assert.Contains("web: https://rules.example/classic?device=mobile", info);
 
             app.Run("back");
             app.Run("tap Classic 12-team leagues");

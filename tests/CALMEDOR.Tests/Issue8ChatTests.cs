@@ -1,7 +1,4 @@
 using System.Text;
-using CALMEDOR.ViewModels;
-using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.Controls;
 using Xunit;
 using static CALMEDOR.Tests.AppRun;
 
@@ -87,9 +84,7 @@ namespace CALMEDOR.Tests
             app.Run("answer OK");
             Assert.Null(app.LastRequest("Chat/CreateLeagueDirectMessageChatChannel"));
 
-            // The host cannot tick a checkbox inside a list row (it has no text of its own): tick it as its binding does.
-            var vm = (CreateDirectMessageChatChannelPageViewModel)Shell.Current.CurrentPage.BindingContext;
-            MainThread.BeginInvokeOnMainThread(() => vm.LeagueMembers.First(m => m.DisplayName == "Bob Smith").AddToChannel = true);
+            app.Run("tap Bob Smith");
             Assert.Contains("checkbox: checked | Bob Smith | Bears", app.Run("show"));
 
             screen = app.Run("tap Next") + app.Run("show");

@@ -1,4 +1,3 @@
-using Microsoft.Maui;
 using Xunit;
 using static CALMEDOR.Tests.AppRun;
 
@@ -92,6 +91,9 @@ namespace CALMEDOR.Tests
             app.Run("tap Picks");
             app.Run("tap Draft History");
             Assert.Contains("- 1.1 | Blue Bears | Tom Thrower", ShowUntil(app, "Tom Thrower"));
+
+            app.Run("tap Board");
+            Assert.Matches(@"web: \S*DraftBoardMobile\.aspx\?ltuid=LT1", ShowUntil(app, "web: "));
         }
 
         [Fact]
@@ -159,13 +161,13 @@ namespace CALMEDOR.Tests
             app.Run("wait 1500");
             Assert.True(DraftStatePolls(app) > 0);
 
-            app.Phone.Window.Dispatcher.Dispatch(() => ((IWindow)app.Phone.Window).Stopped());
+            app.Run("sleep");
             app.Run("wait 1500");
             var asleep = DraftStatePolls(app);
             app.Run("wait 2500");
             Assert.Equal(asleep, DraftStatePolls(app));
 
-            app.Phone.Window.Dispatcher.Dispatch(() => ((IWindow)app.Phone.Window).Resumed());
+            app.Run("resume");
             app.Run("wait 2500");
             Assert.True(DraftStatePolls(app) > asleep);
         }
