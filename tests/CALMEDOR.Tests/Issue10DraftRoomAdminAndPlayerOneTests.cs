@@ -3,7 +3,7 @@ using static CALMEDOR.Tests.AppRun;
 
 namespace CALMEDOR.Tests
 {
-    /// <summary>The PlayerOne draft room (from My Teams) and the admin mode draft room (its route).</summary>
+    /// <summary>The PlayerOne draft room (from My Teams) and the admin mode draft room (More, Admin, League Admin's search).</summary>
     public class Issue10DraftRoomAdminAndPlayerOneTests
     {
         static string State(int draftState, int onClockTeamID, string onClockTeam, int lastEvent = 0) =>
@@ -64,8 +64,17 @@ namespace CALMEDOR.Tests
 
         static string EnterAdminRoom(AppRun app)
         {
+            app.Answer(("Account/GetMembershipRolesForUser", Ok("[{\"RoleID\":\"r1\",\"RoleName\":\"ManualDraftAdmin\"}]")),
+                ("Account/AdminLeagueSearch", Ok("[{\"LeagueID\":901,\"LeagueName\":\"PlayerOne Cup\"}]", resultCode: 1)));
             app.Start(loggedIn: true);
-            app.Run("go draftroomadminmodepage?LeagueID=901");
+            app.Run("tap More");
+            ShowUntil(app, "Admin");
+            app.Run("tap Admin");
+            app.Run("tap League Admin");
+            app.Run("type League ID 901");
+            app.Run("tap Search");
+            ShowUntil(app, "[DRAFT]");
+            app.Run("tap DRAFT");
             return ShowUntil(app, "[icon_draft.png]");
         }
 

@@ -47,13 +47,19 @@ namespace CALMEDOR.Tests
              "ConsolationBracketLeaderboard":[]}}
             """;
 
-        /// <summary>From My Teams, opens the team, then taps its lineup page's Live Scoring (other scoreboards by their route).</summary>
+        /// <summary>
+        /// From My Teams, opens the team, then taps its lineup page's Live Scoring (and Playoffs); the
+        /// chop and PlayerOne scoreboards open from the league chat's Scores, by the league's flag.
+        /// </summary>
         static AppRun OpenFromMyTeams(string route, string playoffsCode = "4T2W", int nflWeek = 3)
         {
+            var leagueFlag = route == "scoreboardchoppage" ? "\"ChopLeague\":true," : route == "scoreboardplayeronepage" ? "\"PlayerOneLeague\":true," : "";
             var app = new AppRun(("Team/GetMyTeams", MyTeams), ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""),
                 ("Account/GetMobileBannerAdsForCarousel", """{"Status":true,"Data":[]}"""), ("Account/GetUserAccountBalance", AppRun.Ok("125.5")),
                 ("Team/GetUsersTeamsForNav", Nav(playoffsCode)),
-                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"CALMEDORLeagueTypeID":1,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"},{"TeamID":12,"TeamName":"Blitz Brigade"}]}""")),
+                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok($$"""{"LeagueID":101,"CALMEDORLeagueTypeID":1,{{leagueFlag}}"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"},{"TeamID":12,"TeamName":"Blitz Brigade"}]}""")),
+                ("Chat/GetLeagueChatVM", AppRun.Ok("""{"LeagueChatChannel":{"ChatChannelID":500,"LeagueChannel":true,"ParticipantsList":"Main Event 101 League Chat"},"DirectMessageChannels":[]}""")),
+                ("Chat/GetLastPostedMessageForUsersChatChannels", AppRun.Ok("[]")),
                 ("Chat/CheckForUnreadLeagueChatMessage", """{"Status":true,"Data":false}"""),
                 ("Team/GetTeamScoreboardStatusForWeek", Status(nflWeek)),
                 ("Team/GetMatchupScoreboard", Matchup("Gridiron Kings", 102.5m, "Blitz Brigade", 98m, "J. Allen", "J. Hurts")),
@@ -63,7 +69,14 @@ namespace CALMEDOR.Tests
             SiteSettings.NFLWeek = nflWeek;
             app.Run("show");
             app.Run("tap Gridiron Kings");
-            app.Run(route == "scoreboardpage" ? "tap Live Scoring" : "go " + route);
+            if (leagueFlag != "")
+            {
+                app.Run("tap Chat");
+                app.Run("tap Scores");
+                return app;
+            }
+            app.Run("tap Live Scoring");
+            if (route == "playoffs4t2wpage") app.Run("tap Playoffs");
             return app;
         }
 

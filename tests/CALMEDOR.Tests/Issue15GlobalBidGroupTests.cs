@@ -34,7 +34,7 @@ namespace CALMEDOR.Tests
              "Warnings":[{"LeagueID":202,"LeagueName":"Keeper 202","TeamName":"Blitz Brigade","WarningMessage":"Nacua, Puka is not a free agent in this league"}]}}
             """;
 
-        /// <summary>From My Teams: the team, then its bid groups page (the lineup page's route to it).</summary>
+        /// <summary>From My Teams: the (dynasty) team, then its lineup page's Bid Groups.</summary>
         static AppRun StartOnBidGroups(string pendingBidGroups, params (string, string)[] answers)
         {
             var app = new AppRun(
@@ -43,7 +43,10 @@ namespace CALMEDOR.Tests
                     """)),
                 ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""),
                 ("Account/GetUserAccountBalance", AppRun.Ok("125.5")),
-                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"}]}""")),
+                ("Team/GetUsersTeamsForNav", AppRun.Ok("""[{"LTUID":"L101T11","LeagueID":101,"UsersTeamID":11,"NavLeagueTeamDescription":"Main Event 101 - Gridiron Kings"}]""")),
+                ("Team/GetCommishMsgVM", AppRun.Ok("\"\"")),
+                ("Chat/CheckForUnreadLeagueChatMessage", AppRun.Ok("false")),
+                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"LeagueName":"Main Event 101","CALMEDORLeagueTypeID":1,"AllowFAAB":true,"DynastyLeague":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"}]}""")),
                 ("Team/GetTeamLineup", AppRun.Ok("""{"Starters":[],"BenchPlayers":[],"InjuredReserves":[],"DynastyDraftPicksSummary":[]}""")),
                 ("FAAB/GetFAABStateForLeagueTeam", FAABState(pendingBidGroups)),
                 ("Account/GetNFLTeams", AppRun.Ok("""[{"NFLTeamCode":"LAR","TeamName":"Los Angeles Rams"}]""")),
@@ -59,7 +62,7 @@ namespace CALMEDOR.Tests
             app.Run("show");
             app.Run("tap Gridiron Kings");
             app.Run("wait 500");
-            app.Run("go bidgroupslandingpage");
+            app.Run("tap Bid Groups");
             app.Run("wait 1000");
             return app;
         }

@@ -115,6 +115,7 @@ namespace CALMEDOR.Tests
             using var run = new AppRun(("Account/GetRegistrationViewModel", Ok(Lookups)), ("Account/GetUserVerificationPendingVM", Ok(Pending)),
                 ("Account/VerifyUserIdentity", Ok("null", resultCode: 2, message: "We still cannot verify you.")));
             run.Start(loggedIn: false);
+            // No built code leads here: sign-in (ResultCode 6) and registration (501) open registrationpage's second step; only the unbuilt Xamarin view models route here.
             run.Run("go userverificationpendingpage?UserVerificationPendingEmail=pat@example.com");
             Assert.Contains("entry [First Name]: Pat", run.Run("wait 500") + run.Run("show"));
             run.Run("type City");
