@@ -122,7 +122,9 @@ namespace CALMEDOR.Tests
         {
             using var app = StartOnSetLineup(
                 ("Team/GetPlayerCard", AppRun.Ok("""
-                    {"PlayerID":"P2","FirstName":"Bijan","LastName":"Robinson","Position":"RB","NFLTeam":"ATL","OwnedByFantasyTeamName":"Gridiron Kings","ByeWeek":12,"YtdAvgFP":18.4,"OwnedPercentage":99.5,"News":[],"CurrentSeasonWeeklyStats":[],"PreviousSeasonWeeklyStats":[]}
+                    {"PlayerID":"P2","FirstName":"Bijan","LastName":"Robinson","Position":"RB","NFLTeam":"ATL","OwnedByFantasyTeamName":"Gridiron Kings","ByeWeek":12,"YtdAvgFP":18.4,"OwnedPercentage":99.5,"News":[],
+                     "CurrentSeasonWeeklyStats":[{"Week":1,"GameOpponent":"CAR","RushYds":112,"RushTD":1,"RecpNo":4,"RecpYds":31,"RecpTD":0,"PassYds":0,"FantasyPoints":21.3}],
+                     "PreviousSeasonWeeklyStats":[{"Week":17,"GameOpponent":"NO","RushYds":88,"RushTD":2,"RecpNo":3,"RecpYds":20,"RecpTD":1,"FantasyPoints":30.8}]}
                     """)),
                 ("Team/CheckWatchListVM", AppRun.Ok("\"\"")));
             app.Run("show");
@@ -132,6 +134,13 @@ namespace CALMEDOR.Tests
             Assert.Contains("label: 18.4", screen);
             Assert.Contains("button: Add to Watchlist", screen);
             Assert.Equal("{\"leagueID\": \"101\",\"playerID\": \"P2\"}", app.LastRequest("Team/GetPlayerCard"));
+            // A running back's week: rushing before receiving, then the fantasy points.
+            Assert.Contains("label: 1\n  label: CAR\n  label: 112\n  label: 1\n  label: 4\n  label: 31\n  label: 0\n  label: 21.3", screen);
+            Assert.DoesNotContain("PlayerStatsForMobile", screen);
+            app.Run("tap Previous Season");
+            screen = app.Run("show");
+            Assert.Contains("label: 17\n  label: NO\n  label: 88\n  label: 2\n  label: 3\n  label: 20\n  label: 1\n  label: 30.8", screen);
+            Assert.DoesNotContain("label: CAR", screen);
         }
 
         [Fact]

@@ -7,6 +7,8 @@ namespace CALMEDOR.Pages;
 
 public partial class PlayerCardPage : ContentPage
 {
+    private readonly VerticalStackLayout StackLayout_QB_Rows = new(), StackLayout_RB_Rows = new(), StackLayout_WR_TE_Rows = new(), StackLayout_K_Rows = new(), StackLayout_DST_Rows = new();
+
     private void BuildPlayerCardLayout()
     {
         var statusBarBehavior = new StatusBarBehavior();
@@ -111,21 +113,13 @@ public partial class PlayerCardPage : ContentPage
             nameof(PlayerCardPageViewModel.PreviousSeasonStatsUnderlineVisible));
         statsSection.Add(seasonTabs);
 
-        var statsRows = new VerticalStackLayout();
-        // Rows come from PlayerStats through BindableLayout; with no item template set here, the
-        // layout shows each item as text.
-        statsRows.SetBinding(BindableLayout.ItemsSourceProperty, nameof(PlayerCardPageViewModel.PlayerStats));
-        statsSection.Add(statsRows);
-
-        var qbStatRows = new VerticalStackLayout();
-        // The position-specific row groups are empty here and only their visibility is bound, so
-        // the view model decides which group applies.
-        qbStatRows.SetBinding(VisualElement.IsVisibleProperty, nameof(PlayerCardPageViewModel.ShowQBRows));
-        statsSection.Add(qbStatRows);
-
-        var rbStatRows = new VerticalStackLayout();
-        rbStatRows.SetBinding(VisualElement.IsVisibleProperty, nameof(PlayerCardPageViewModel.ShowRBRows));
-        statsSection.Add(rbStatRows);
+        // Each position's rows come from PlayerStats into its own named stack, which
+        // ApplyStatsRowBindings templates and shows only for that position.
+        foreach (var statRows in new[] { StackLayout_QB_Rows, StackLayout_RB_Rows, StackLayout_WR_TE_Rows, StackLayout_K_Rows, StackLayout_DST_Rows })
+        {
+            statRows.SetBinding(BindableLayout.ItemsSourceProperty, nameof(PlayerCardPageViewModel.PlayerStats));
+            statsSection.Add(statRows);
+        }
 
         // The whole card sits in one ScrollView so long stat lists scroll together with the
         // header.

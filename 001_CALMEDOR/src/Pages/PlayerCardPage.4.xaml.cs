@@ -6,15 +6,6 @@ using CALMEDOR.ViewModels;
 
 public partial class PlayerCardPage : ContentPage
 {
-    public PlayerCardPage()
-	{
-		this.InitializeComponent();
-
-		// Runs after InitializeComponent because the named StackLayouts only exist once the XAML
-		// has been loaded.
-		this.ApplyStatsRowBindings();
-    }
-
 	protected override void OnAppearing()
 	{
 		base.OnAppearing();

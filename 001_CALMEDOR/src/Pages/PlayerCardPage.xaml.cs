@@ -13,5 +13,8 @@ public partial class PlayerCardPage : ContentPage
         // against this view model.
         BindingContext = playerCardPageViewModel;
         BuildPlayerCardLayout();
+
+        // Templates the named StackLayouts that BuildPlayerCardLayout placed in the stats section.
+        this.ApplyStatsRowBindings();
     }
 }
