@@ -43,10 +43,15 @@ namespace CALMEDOR
         }
 
         /// <summary>
-        /// The same injected shell instance is reused for every window that gets created.
+        /// The same injected shell instance is reused for every window that gets created,
+        /// after it is taken off any window that still holds it.
         /// </summary>
         protected override Microsoft.Maui.Controls.Window CreateWindow(Microsoft.Maui.IActivationState? activationState)
         {
+            if (appShell.Window is Microsoft.Maui.Controls.Window oldWindow)
+            {
+                oldWindow.Page = null;
+            }
             return new Microsoft.Maui.Controls.Window(appShell);
         }
 
