@@ -37,7 +37,7 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
         }
         catch(Exception ex)
         {
-            return null;
+            return new ResponseModel { APICallCompletedSuccessfully = false, EndPoint = endPoint, Payload = payload, ExceptionMessage = ex.Message };
         }
     }
 
@@ -56,6 +56,7 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
 		}
 		catch (Exception ex)
 		{
+            responseModel ??= new ResponseModel();
             responseModel.APICallCompletedSuccessfully = false;
             responseModel.EndPoint = endPoint;
             responseModel.Payload = payload;
