@@ -7,7 +7,7 @@ namespace CALMEDOR.Communications
     /// Holds one user's renewal screen state: the teams still to renew, those already renewed, and
     /// the dates and flags for which renewal windows are open.
     /// </summary>
-    public class DynastyRenewalViewModel
+    public partial class DynastyRenewalViewModel
     {
         public decimal AccountBalance { get; set; }
         public List<DynastyTeamRenewalInfo> TeamsToRenew { get; set; }
