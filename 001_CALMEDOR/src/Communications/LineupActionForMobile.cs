@@ -705,12 +705,17 @@ namespace CALMEDOR.Communications
             }
         }
         /// <summary>
-        /// MemberwiseClone is shallow: the copy shares the same lists, so editing a list in one
-        /// edits the other.
+        /// The copy gets its own lists, so adding or removing items in one leaves the other as it
+        /// was; the items themselves are shared.
         /// </summary>
         public TradeOfferViewModelForMobile DeepCopy()
         {
             TradeOfferViewModelForMobile objResult = (TradeOfferViewModelForMobile) this.MemberwiseClone();
+            objResult.PlayersOffered = new List<RosteredPlayerForTradeViewModel>(this.PlayersOffered);
+            objResult.DraftPicksOffered = new List<DraftPickForTradeViewModel>(this.DraftPicksOffered);
+            objResult.PlayersRequested = new List<RosteredPlayerForTradeViewModel>(this.PlayersRequested);
+            objResult.DraftPicksRequested = new List<DraftPickForTradeViewModel>(this.DraftPicksRequested);
+            objResult.DropPlayers = new List<TradeDropPlayer>(this.DropPlayers);
             return objResult;
         }
         public TradeOfferViewModelForMobile()
