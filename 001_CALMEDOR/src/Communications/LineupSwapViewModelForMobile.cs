@@ -58,8 +58,8 @@ namespace CALMEDOR.Communications
             {
                 if (Starter)
                 {
-                    // These cases match display labels, so API codes such as "DF" or "RBWRTE" fall
-                    // to the FLEX style.
+                    // These cases match display labels and the "DF" API code; other API codes such as
+                    // "RBWRTE" fall to the FLEX style.
                     switch (StartingSlotLabel.Trim())
                     {
                         case "QB":
@@ -72,6 +72,7 @@ namespace CALMEDOR.Communications
                             return Application.Current.Resources["LineupMoveTEButton"] as Style;
                         case "PK":
                             return Application.Current.Resources["LineupMovePKButton"] as Style;
+                        case "DF":
                         case "DST":
                             return Application.Current.Resources["LineupMoveDSTButton"] as Style;
                         case "FLEX":
