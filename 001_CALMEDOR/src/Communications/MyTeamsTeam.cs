@@ -37,6 +37,8 @@ namespace CALMEDOR.Communications
         /// </summary>
         [ObservableProperty]
         [NotifyPropertyChangedFor(nameof(MyTeamsState))]
+        [NotifyPropertyChangedFor(nameof(DraftStatus))]
+        [NotifyPropertyChangedFor(nameof(DraftComplete))]
         private int draftCurrState = -1;
 
         public DateTime DraftStartDateTime { get; set; }
