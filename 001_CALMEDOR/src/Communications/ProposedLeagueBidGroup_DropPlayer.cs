@@ -14,9 +14,9 @@ namespace CALMEDOR.Communications
         public string Position { get;  set; }
 
         public Microsoft.Maui.Controls.Style PositionColorStyle { get {
-                // Position is trimmed before matching, so a null Position throws; FLEX, SUPERFLEX
+                // Position is trimmed before matching, and a null Position counts as empty; FLEX, SUPERFLEX
                 // and any unknown code all use the FLEX colour.
-                switch (this.Position.Trim())
+                switch ((this.Position ?? string.Empty).Trim())
                 {
                     case "QB":
                         {
