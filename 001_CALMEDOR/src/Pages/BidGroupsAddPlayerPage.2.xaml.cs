@@ -24,7 +24,7 @@ public partial class BidGroupsAddPlayerPage : ContentPage
   protected override bool OnBackButtonPressed()
   {
     // Handle Back Button Pressed
-    if (BindingContext is BidGroupsAddPlayerPageViewModel viewModel) _ = Task.Factory.StartNew(async () => await viewModel.BackCommand.ExecuteAsync(null));
+    if (BindingContext is BidGroupsAddPlayerPageViewModel viewModel) MainThread.BeginInvokeOnMainThread(async () => await viewModel.BackCommand.ExecuteAsync(null));
 
     return true;
   }
