@@ -64,13 +64,16 @@ public partial class DraftRoomPage : ContentPage
         // false.
         if (LeagueManager != null && LeagueManager.LeagueSeasonId > 0)
         {
-            // Blocks the constructor on the async league lookup via .Result, so the page cannot
-            // finish constructing until the lookup completes; the value only runs when a
-            // LeagueManager is present with a positive LeagueSeasonId.
-            var league = IPlatformApplication.Current!.Services.GetService<ILeagueService>()!
-                .GetLeagueSeasonByIdAsync(LeagueManager.LeagueSeasonId).Result;
+            // Runs the async league lookup off the UI thread without blocking the constructor; the
+            // lookup only runs when a LeagueManager is present with a positive LeagueSeasonId.
+            var leagueSeasonId = LeagueManager.LeagueSeasonId;
+            _ = Task.Run(async () =>
+            {
+                var league = await IPlatformApplication.Current!.Services.GetService<ILeagueService>()!
+                    .GetLeagueSeasonByIdAsync(leagueSeasonId);
 
-            isAuctionDraft = league?.LeagueDraftMode == LeagueDraftMode.Auction;
+                isAuctionDraft = league?.LeagueDraftMode == LeagueDraftMode.Auction;
+            });
         }
     }
 
