@@ -31,9 +31,11 @@ public partial class DynastyForSalePage : ContentPage
 
         if (rosteredPlayer != null)
         {
-            // This rewrites the bound display text on each selection, so selecting the same player
-            // again appends the seasons count a second time.
-            rosteredPlayer.FirstInitialLastNamePositionAndTeam = $"{rosteredPlayer.FirstInitialLastNamePositionAndTeam} ({rosteredPlayer.SeasonsPlayed})";
+            // This rewrites the bound display text on selection, appending the seasons count only
+            // if it is not already shown.
+            string seasonsSuffix = $" ({rosteredPlayer.SeasonsPlayed})";
+            if (rosteredPlayer.FirstInitialLastNamePositionAndTeam?.EndsWith(seasonsSuffix) != true)
+                rosteredPlayer.FirstInitialLastNamePositionAndTeam = $"{rosteredPlayer.FirstInitialLastNamePositionAndTeam}{seasonsSuffix}";
         }
 
         if (rosteredPlayer == null || !((BindingContext as DynastyForSaleViewModel) is DynastyForSaleViewModel dynastyForSaleViewModel))
