@@ -107,7 +107,7 @@ public partial class DynastyForSalePage : ContentPage
                         count += (await APIHelper.GetFullTeamPlayerPoolAsync(page, teamId: DynastyForSaleViewModel.Instance.OwnerTeamFilter?.Id ?? 0)).Data?.Players?.Count() ?? 0;
                         break;
                     case (OwnerTeamFilter: not true, IncludeNonDynastyForSale: true, not 0):
-                        count += (await APIHelper.GetFullTeamPlayerPoolFilteredByDraftPickPageNumberAsync(DynastyForSaleViewModel.Instance.OverallPickDraftYearFilter.Value, page)).Data?.Players?.Count() ?? 0;
+                        count += (await APIHelper.GetFullTeamPlayerPoolFilteredByDraftPickPageNumberAsync(DynastyForSaleViewModel.Instance.OverallPickDraftYearFilter.Value, page, teamId: DynastyForSaleViewModel.Instance.OwnerTeamFilter?.Id ?? 0)).Data?.Players?.Count() ?? 0;
                         break;
                     case (OwnerTeamFilter: not true, IncludeNonDynastyForSale: not true, 0):
                         count += (await APIHelper.GetFullTeamPlayerPoolListedForSaleAsync(page, teamId: DynastyForSaleViewModel.Instance.OwnerTeamFilter?.Id ?? 0)).Data?.Players?.Count() ?? 0;
