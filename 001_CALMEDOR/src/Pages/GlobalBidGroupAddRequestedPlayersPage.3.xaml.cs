@@ -71,12 +71,15 @@ public partial class GlobalBidGroupAddRequestedPlayersPage : ContentPage
         searchPanel.SetBinding(IsVisibleProperty, nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.ShowSearchPanel));
 
         var sortHeader = new HorizontalStackLayout();
-        // All four headers bind SortByColumnCommand with no CommandParameter, so the command
-        // cannot tell from the tap which column was chosen.
+        // All four headers bind SortByColumnCommand and pass their column's sort code as the
+        // CommandParameter, so the command can tell from the tap which column was chosen.
+        var sortColumns = new[] { "ytdfp", "avgfp", "percentageowned", "availableinleagues" };
         for (int i = 0; i < 4; i++)
         {
             var columnHeader = new Label();
-            columnHeader.GestureRecognizers.Add(CreateTap(nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.SortByColumnCommand)));
+            var columnTap = CreateTap(nameof(GlobalBidGroupAddRequestedPlayersPageViewModel.SortByColumnCommand));
+            columnTap.CommandParameter = sortColumns[i];
+            columnHeader.GestureRecognizers.Add(columnTap);
             sortHeader.Add(columnHeader);
         }
 
