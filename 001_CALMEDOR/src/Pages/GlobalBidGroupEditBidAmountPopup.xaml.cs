@@ -39,8 +39,10 @@ public partial class GlobalBidGroupEditBidAmountPopup : Mopups.Pages.PopupPage
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
-        // Currency style accepts symbols and group separators, so "$1,200" gives 1200.
-        int ret = int.Parse( entryUpdateBidAmount.Text, System.Globalization.NumberStyles.Currency );
+        // Currency style accepts symbols and group separators, so "$1,200" gives 1200; text that is
+        // not a number keeps the current bid.
+        if (!int.TryParse( entryUpdateBidAmount.Text, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.CurrentCulture, out int ret ))
+            ret = ((GlobalBidGroupEditBidAmountPopupViewModel)BindingContext).PlayerEditing.BidAmount;
         _taskCompletionSource.SetResult( ret );
     }
     #endregion
