@@ -58,6 +58,8 @@ public partial class GlobalBidGroupReviewPage : ContentPage
 
             //Set LeagueTypeGroup Title Text
             CALMEDORGroupCreatorDisplayName = ProposedCALMEDORLeagueTypeGroupsList.FirstOrDefault()?.CALMEDORGroupCreatorUserDisplayName;
+            OnPropertyChanged(nameof(ProposedCALMEDORLeagueTypeGroupsList));
+            OnPropertyChanged(nameof(CALMEDORGroupCreatorDisplayName));
         }
         catch (Exception e)
         {
@@ -228,7 +230,8 @@ public partial class GlobalBidGroupReviewPage : ContentPage
                 if (currentPlayerList.Any(d => proposedPlayerList.Contains(d)))
                 {
                     var count = 0;
-                    foreach (var currentPlayer in currentPlayerList)
+                    currentPlayerList = currentPlayerList.ToList();
+                    foreach (var currentPlayer in currentPlayerList.ToList())
                     {
                         //Check if each element at 0 indexes exists within proposed List
                         var temp = await proposedPlayerList.ToObservableCollection()
