@@ -13,7 +13,10 @@ public partial class LobbyLeaguesPage : ContentPage
 		InitializeComponent();
 		BindingContext = mainVM;
 		this.Loaded += OnLoaded;
+		this.Unloaded += (s, e) => _refreshCts?.Cancel();
 	}
+
+	private CancellationTokenSource? _refreshCts;
 
 	private void OnLoaded(object? sender, EventArgs e)
 	{
@@ -21,17 +24,19 @@ public partial class LobbyLeaguesPage : ContentPage
 		// hardware back button can act on it.
 		BackHandlerService.RegisterPopup(filterPopup);
 
-		// This loop never ends, and nothing here stops it when the page unloads. Each Loaded event
-		// starts one more loop, so a page that loads several times runs several refresh loops at
-		// once.
+		// This loop runs until the page unloads or loads again. Each Loaded event cancels the
+		// previous loop before starting a new one, so only one refresh loop runs at once.
+		_refreshCts?.Cancel();
+		_refreshCts = new CancellationTokenSource();
+		var token = _refreshCts.Token;
 		Task.Run(() =>
 		{
-			while (true)
+			while (!token.IsCancellationRequested)
 			{
 				// The blocking waits run on a pool thread, never on the UI thread. The cycle takes
 				// about 21 seconds: a 20 s wait, the list is cleared, a 1 s wait, then the list is
 				// bound again.
-				Task.Delay(20000).Wait();
+				if (token.WaitHandle.WaitOne(20000)) break;
 				// Setting ItemsSource to null and then back to the same collection forces the list
 				// to rebuild its items. Assigning the same instance without clearing it first
 				// might not redraw the rows.
