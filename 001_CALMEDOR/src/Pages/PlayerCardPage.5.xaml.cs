@@ -70,11 +70,10 @@ namespace CALMEDOR.Pages
                     {
                         // The loaded state is marked before the later cards become visible.
                         DataLoadStateManager.MarkDataLoaded("PlayerData");
-                        // Each card's visibility copies _isLoading as it stands at this moment, so
-                        // the cards depend on the flag still being set from the earlier load.
-                        HeaderCard.IsVisible = _isLoading;
+                        // Each card is made visible once its data is in place.
+                        HeaderCard.IsVisible = true;
 
-                        CurrentCard.IsVisible = _isLoading;
+                        CurrentCard.IsVisible = true;
 
                     });
 
@@ -82,29 +81,28 @@ namespace CALMEDOR.Pages
 
                     await MainThread.InvokeOnMainThreadAsync(async () =>
                     {
-                        PerformanceCard.IsVisible = _isLoading;
+                        PerformanceCard.IsVisible = true;
                     });
 
                     await Task.Delay(25);
 
                     await MainThread.InvokeOnMainThreadAsync(async () =>
                     {
-                        AdvAnalyticsCard.IsVisible = _isLoading;
+                        AdvAnalyticsCard.IsVisible = true;
 
                         var stopWatch = System.Diagnostics.Stopwatch.GetTimestamp();
                         await Task.Delay(100);
                         await MainThread.InvokeOnMainThreadAsync(async () =>
                         {
-                            HistoryCard.IsVisible = _isLoading;
+                            HistoryCard.IsVisible = true;
                         });
                         await Task.Delay(25);
 
                         await MainThread.InvokeOnMainThreadAsync(async () =>
                         {
-                            // These two lines read _isLoading before line 101 clears it, so moving
-                            // the reset above them would invert both values.
-                            ContentContainer.IsVisible = !_isLoading;
-                            LoadingOverlay.IsVisible = _isLoading;
+                            // The content is shown and the overlay hidden once the data has loaded.
+                            ContentContainer.IsVisible = true;
+                            LoadingOverlay.IsVisible = false;
                             _isLoading = false;
                         });
                     });
