@@ -18,7 +18,17 @@ public partial class ScoreboardPage : ContentPage
 
         // Data loads when the page is loaded rather than in the constructor, because the
         // constructor cannot await.
-        Loaded += async (s, e) => await LoadData();
+        Loaded += async (s, e) =>
+        {
+            try
+            {
+                await LoadData();
+            }
+            catch (Exception)
+            {
+                // LoadData has already logged the error; the page stays bound to the App.
+            }
+        };
     }
     private async Task LoadData()
     {
