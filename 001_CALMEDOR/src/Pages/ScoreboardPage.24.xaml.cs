@@ -20,6 +20,7 @@ public partial class ScoreboardPage : ContentPage
         // horizontal scroll bar is kept hidden.
         Content = new ScrollView
         {
+            Orientation = ScrollOrientation.Both,
             HorizontalScrollBarVisibility = ScrollBarVisibility.Never,
             Content = new VerticalStackLayout
             {
