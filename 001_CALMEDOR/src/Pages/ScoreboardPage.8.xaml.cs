@@ -142,30 +142,30 @@ public partial class ScoreboardPage : ContentPage
 
         var team2Points = new Label();
         team2Points.SetBinding(Label.TextProperty, "Team2Player.FantasyPoints");
-        team2Points.SetBinding(Label.TextColorProperty, "Team1Player.GameStatusTextColor");
+        team2Points.SetBinding(Label.TextColorProperty, "Team2Player.GameStatusTextColor");
 
         var team2Name = new Label();
         team2Name.SetBinding(Label.TextProperty, "Team2Player.FirstInitialAndLastName");
-        team2Name.SetBinding(Label.TextColorProperty, "Team1Player.GameStatusTextColor");
+        team2Name.SetBinding(Label.TextColorProperty, "Team2Player.GameStatusTextColor");
 
         var team2Tap = new TapGestureRecognizer();
         team2Tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScoreboardPageViewModel.ShowPlayerCardCommand), source: _viewModel));
         team2Tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Team2Player");
 
         var team2Stats = new Label();
-        team2Stats.SetBinding(Label.TextColorProperty, "Team1Player.GameStatusTextColor");
+        team2Stats.SetBinding(Label.TextColorProperty, "Team2Player.GameStatusTextColor");
         team2Stats.SetBinding(Label.TextProperty, "Team2Player.StatsText");
 
         var team2Status = new Label();
         team2Status.SetBinding(Label.TextProperty, "Team2Player.GameStatusLabel");
-        team2Status.SetBinding(Label.TextColorProperty, "Team1Player.GameStatusTextColor");
+        team2Status.SetBinding(Label.TextColorProperty, "Team2Player.GameStatusTextColor");
 
         var team2MatchScore = new Label();
         team2MatchScore.SetBinding(Label.TextProperty, "Team2Player.MatchScoreFormattedString");
-        team2MatchScore.SetBinding(Label.TextColorProperty, "Team1Player.GameStatusTextColor");
+        team2MatchScore.SetBinding(Label.TextColorProperty, "Team2Player.GameStatusTextColor");
 
         var team2MatchScoreBorder = new Border { Content = team2MatchScore };
-        team2MatchScoreBorder.SetBinding(Border.StrokeProperty, "Team1Player.GameStatusTextColor");
+        team2MatchScoreBorder.SetBinding(Border.StrokeProperty, "Team2Player.GameStatusTextColor");
 
         var team2Border = new Border
         {
