@@ -1,6 +1,7 @@
 using CALMEDOR.ViewModels;
 using CALMEDOR.Services;
 using CALMEDOR.Communications;
+using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Storage;
@@ -28,7 +29,11 @@ public partial class ScoreboardPlayerOnePage : ContentPage
         teamHeader.SetBinding(VisualElement.IsVisibleProperty, nameof(ScoreboardPlayerOnePageViewModel.ShowTeamHeader));
         teamHeader.SetBinding(VisualElement.BackgroundColorProperty, nameof(ScoreboardPlayerOnePageViewModel.ThemeColor2));
 
-        var statsMenu = new Grid();
+        var statsMenu = new Grid
+        {
+            ColumnDefinitions = { new ColumnDefinition(), new ColumnDefinition(), new ColumnDefinition() },
+            RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto) }
+        };
         // This uses the same flag as statsDetailSection, so the menu and the detail area always
         // show and hide together.
         statsMenu.SetBinding(VisualElement.IsVisibleProperty, nameof(ScoreboardPlayerOnePageViewModel.ShowStatsDetailLevelMenuSection));
