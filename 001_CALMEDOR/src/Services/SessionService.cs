@@ -57,13 +57,15 @@ namespace CALMEDOR.Services
         {
             await Init();
             // When no row exists this gets an unsaved blank record, and UpdateAsync then changes
-            // nothing, so the new value is lost.
+            // nothing, so the record is inserted instead.
             AppSettings asSession = await GetSessionInfo();
 
             if (asSession != null)
             {
                 asSession.SessionID = sessionID;
                 var result = await db.UpdateAsync(asSession);
+                if (result == 0)
+                    await db.InsertAsync(asSession);
             }
         }
 
@@ -76,6 +78,8 @@ namespace CALMEDOR.Services
             {
                 asSession.DarkMode = darkMode;
                 var result = await db.UpdateAsync(asSession);
+                if (result == 0)
+                    await db.InsertAsync(asSession);
             }
         }
 
