@@ -547,9 +547,9 @@ namespace CALMEDOR.ViewModels
                 }
                 string formattedCardNumber = CardNumber.Replace("-", "");
                 string creditCardType = GetCreditCardType(formattedCardNumber);
-                // An unrecognised card number is only reported when Address is also blank, so a
-                // filled address lets an invalid type pass on to the request.
-                if(creditCardType == "invalid" && string.IsNullOrWhiteSpace(Address))
+                // An unrecognised card number is reported whatever the address holds, so an
+                // invalid type never reaches the request.
+                if(creditCardType == "invalid")
                 {
                     return new ValidationResult(false, "Card Number is invalid.");
                 }
