@@ -38,7 +38,7 @@ namespace CALMEDOR.ViewModels
         {
             // Reads the connectivity once on appearing; after that the handler below keeps the
             // field current.
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             // Paired with the unsubscribe in Disappearing so the handler does not stay attached
             // after the page goes.
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -54,11 +54,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 return;
             }
 
-            networkConnectionFound = false;
+            NetworkConnectionFound = false;
         }
         /// <summary>
         /// Only checks connectivity for now; there is nothing to load when online.
