@@ -41,6 +41,8 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
 
     private List<FAABFreeAgent> filteredPlayerPool;
 
+    private readonly SemaphoreSlim reloadLock = new(1, 1);
+
     /// <summary>
     /// Together with sortOrder, the default is avgfp descending. This is the same order
     /// SortByColumn picks when avgfp is first chosen.
@@ -298,8 +300,8 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
     /// <summary>
     /// The order matters. Teams come first so SelectedNFLTeamFilter is set before the reload reads
     /// it. The bid group is assigned before the reload walks its players. FAABStateVM must be
-    /// loaded before Next can validate. Exceptions are swallowed, so a failed call leaves whatever
-    /// earlier steps had already set.
+    /// loaded before Next can validate. A failed call shows a message and returns to the previous
+    /// page.
     /// </summary>
     [RelayCommand]
     async Task AppearingAsync()
@@ -343,7 +345,11 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
 
             await GetFilteredPlayerPool();
         }
-        catch (Exception) { }
+        catch (Exception)
+        {
+            await Toast.Make("Unable to load bid group data. Please try again.", CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show();
+            await Back();
+        }
     }
 
     [RelayCommand]
@@ -359,6 +365,9 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
     /// </summary>
     private async Task GetFilteredPlayerPool()
     {
+        await reloadLock.WaitAsync();
+        try
+        {
         var faaPageInputModel = new FAABFAPageInputModel(
             SiteSettings.SessionID,
             SiteSettings.LTUID,
@@ -428,6 +437,11 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
 
         // A new collection is assigned so the list is replaced with a single property change.
         FilteredPlayerPoolCollection = new ObservableCollection<FAABFreeAgent>(filteredPlayerPool);
+        }
+        finally
+        {
+            reloadLock.Release();
+        }
     }
 
     /// <summary>
@@ -875,8 +889,8 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Duplicates are ignored. The new player gets priority count + 1, so with 2 requested players
-    /// it gets 3. It is marked first only when the group was empty.
+    /// Duplicates are ignored. The new player gets priority one above the highest in use, so with
+    /// priorities 1 and 2 it gets 3. It is marked first only when the group was empty.
     /// </summary>
     [RelayCommand]
     async Task AddPlayer(FAABFreeAgent player)
@@ -895,7 +909,7 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
         if (!CurrentBidGroup.BidGroupRequestedPlayers.Exists(p => p.PlayerID == player.PlayerID))
         {
             var isFirstPlayer = CurrentBidGroup.BidGroupRequestedPlayers.Count == 0;
-            var playerPriority = CurrentBidGroup.BidGroupRequestedPlayers.Count + 1;
+            var playerPriority = CurrentBidGroup.BidGroupRequestedPlayers.Count == 0 ? 1 : CurrentBidGroup.BidGroupRequestedPlayers.Max(p => p.Priority) + 1;
             var bgrp = new BidGroupRequestedPlayer(player, isFirstPlayer, playerPriority);
             // The group is copied and then assigned so the bound derived properties are re-raised.
             var bg = CurrentBidGroup.DeepCopy();
