@@ -445,6 +445,7 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                DependencyService.Get<IMessage>().LongAlert("Unable to load bid group details. Please try again.");
             }
         }
 
@@ -553,7 +554,14 @@ namespace CALMEDOR.ViewModels
 
         private async void SearchPlayers()
         {
-            await GetFilteredPlayerPool();
+            try
+            {
+                await GetFilteredPlayerPool();
+            }
+            catch (Exception)
+            {
+                DependencyService.Get<IMessage>().LongAlert("Unable to load players. Please try again.");
+            }
         }
 
         /// <summary>
@@ -937,10 +945,10 @@ namespace CALMEDOR.ViewModels
             }
             else
             {
-                // The first player added becomes the primary. The new priority is count plus one,
-                // so with 2 players already requested, the new one gets priority 3.
+                // The first player added becomes the primary. The new priority is one more than
+                // the highest held, so with priorities 1 and 3 requested, the new one gets 4.
                 bool primary = CurrentBidGroup.BidGroupRequestedPlayers.Count == 0;
-                int newPriority = CurrentBidGroup.BidGroupRequestedPlayers.Count + 1;
+                int newPriority = (primary ? 0 : CurrentBidGroup.BidGroupRequestedPlayers.Max(p => p.Priority)) + 1;
                 var rp = new BidGroupRequestedPlayer(player, primary, newPriority);
                 // The change goes into a copy that is then assigned, so the CurrentBidGroup setter
                 // fires and the primary and contingency views refresh.
