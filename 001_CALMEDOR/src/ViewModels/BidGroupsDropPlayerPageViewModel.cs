@@ -93,8 +93,9 @@ public partial class BidGroupsDropPlayerPageViewModel :  BaseViewModel
 
             await Refresh();
         } //end try
-        catch (Exception)
+        catch (Exception ex)
         { 
+            ValidationMessage = ex.Message;
         }
     } //end void Appearing()
 
@@ -173,7 +174,9 @@ public partial class BidGroupsDropPlayerPageViewModel :  BaseViewModel
         if (!CurrentBidGroup.BidGroupRequestedPlayers.Exists(p => p.PlayerID == player.PlayerID))
         {
             // New drops go last. With 2 drops already, the new one gets priority 3.
-            int priority = CurrentBidGroup.BidGroupDropPlayers.Count + 1;
+            int priority = CurrentBidGroup.BidGroupDropPlayers.Count == 0
+                ? 1
+                : CurrentBidGroup.BidGroupDropPlayers.Max(p => p.Priority) + 1;
             dp = new BidGroupDropPlayer(player, priority);
 
             // Changes go onto a copy that is then assigned. Assigning a different instance raises
