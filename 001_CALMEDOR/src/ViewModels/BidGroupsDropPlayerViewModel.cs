@@ -93,9 +93,9 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                // Writing the field skips SetProperty, so no change notice is raised for either
-                // connection property here or in the connectivity handler.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                // Setting the property raises change notices for both connection properties, here
+                // and in the connectivity handler.
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 if (doNotRefresh)
@@ -125,9 +125,10 @@ namespace CALMEDOR.ViewModels
                 // first.
                 await Refresh();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ValidationMessage = ex.Message;
+                DependencyService.Get<IMessage>().LongAlert(ValidationMessage);
             }
         }
         private async Task Refresh()
@@ -175,9 +176,9 @@ namespace CALMEDOR.ViewModels
             bool playerNeeded = CurrentBidGroup.BidGroupRequestedPlayers.Exists(p => p.PlayerID == player.PlayerID);
             if (!playerNeeded)
             {
-                // New drops go to the end: with three drops already listed, the new one gets
-                // priority 4. This assumes priorities run 1..Count with no gaps.
-                int bidPriority = CurrentBidGroup.BidGroupDropPlayers.Count + 1;
+                // New drops go to the end: the new one gets one more than the highest priority
+                // already listed.
+                int bidPriority = CurrentBidGroup.BidGroupDropPlayers.Select(p => p.Priority).DefaultIfEmpty(0).Max() + 1;
                 BidGroupDropPlayer addDropPlayer = new BidGroupDropPlayer(player, bidPriority);
                 // The group is copied and reassigned so that the CurrentBidGroup setter raises
                 // change notices for it and for DropPlayerSet.
@@ -266,8 +267,7 @@ namespace CALMEDOR.ViewModels
             {
                 BidGroup newBidGroup = CurrentBidGroup.DeepCopy();
                 // Removing a drop leaves a gap in the priorities, for example 1,3 after removing
-                // 2. A later add uses Count + 1 and moves swap by ±1, so both assume there are no
-                // gaps.
+                // 2. A later add uses the highest priority + 1 and moves swap by ±1.
                 newBidGroup.BidGroupDropPlayers.RemoveAll(p => p.PlayerID == player.PlayerID);
                 newBidGroup.SortPlayersByPriority();
                 CurrentBidGroup = newBidGroup;
@@ -309,11 +309,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
     }
