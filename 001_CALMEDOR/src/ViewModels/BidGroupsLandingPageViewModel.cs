@@ -72,8 +72,8 @@ namespace CALMEDOR.ViewModels
             try
             {
                 // The state must be loaded before the section is shown, because the refresh reads
-                // it. If this call throws, the section is not refreshed and the flags keep their
-                // previous values.
+                // it. If this call throws, both sections are hidden, creating is not allowed and a
+                // status message is shown instead.
                 this.FAABStateVM = await calmedorWebService.GetFAABStateForLeagueTeam(
                     new FAABStateInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
 
@@ -83,6 +83,11 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                BiddingStatusMessage = "Unable to load bidding information. Please try again.";
+                ShowBiddingStatusMessage = true;
+                AllowCreateNewBidGroup = false;
+                ShowNoBidGroupsCreatedSection = false;
+                ShowCreatedBidGroupsSection = false;
             }
         }
 
