@@ -158,9 +158,9 @@ namespace CALMEDOR.ViewModels
         }
 
         /// <summary>
-        /// The empty catch means any failure here, including the web call, leaves the page as it
-        /// was and FAABStateVM may stay null. The later commands dereference FAABStateVM with no
-        /// null check.
+        /// Any failure here, including the web call, is reported with an alert and leaves the page
+        /// as it was, so FAABStateVM may stay null. The later commands return early while
+        /// FAABStateVM is null.
         /// </summary>
         async Task Appearing()
         {
@@ -179,6 +179,7 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                DependencyService.Get<IMessage>().LongAlert("Unable to load bid groups. Please try again.");
             }
         }
 
@@ -190,7 +191,7 @@ namespace CALMEDOR.ViewModels
         async Task RefreshPendingBidGroups()
         {
             // Offline leaves the last layout untouched instead of hiding everything.
-            if (!networkConnectionFound) return;
+            if (!networkConnectionFound || FAABStateVM == null) return;
 
             // The system must be open and the team not disabled. If the system is open but the
             // team is disabled, the next branch shows the team reason.
@@ -301,7 +302,7 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         async Task DeleteBidGroup(BidGroup bidGroup)
         {
-            if (!networkConnectionFound) return;
+            if (!networkConnectionFound || FAABStateVM == null) return;
 
             if (bidGroup == null) return;
 
@@ -350,7 +351,7 @@ namespace CALMEDOR.ViewModels
 
         async Task CreateBidGroup()
         {
-            if (!networkConnectionFound) return;
+            if (!networkConnectionFound || FAABStateVM == null) return;
 
             if (FAABStateVM.BiddingStateForSystem.BiddingOpen)
             {
@@ -369,7 +370,7 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         async Task CreateGlobalBidGroup()
         {
-            if (!networkConnectionFound) return;
+            if (!networkConnectionFound || FAABStateVM == null) return;
 
             if (FAABStateVM.BiddingStateForSystem.BiddingOpen)
             {
@@ -423,7 +424,7 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         async Task EditBidGroup(BidGroup bidGroup)
         {
-            if (!networkConnectionFound) return;
+            if (!networkConnectionFound || FAABStateVM == null) return;
 
             if (bidGroup == null) return;
 
