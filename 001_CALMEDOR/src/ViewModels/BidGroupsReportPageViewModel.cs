@@ -36,8 +36,8 @@ namespace CALMEDOR.ViewModels
             {
 
 
-                // Appearing fires every time the page is shown, so only the first appearance
-                // resets to the current week and loads; later returns keep the week being viewed.
+                // Appearing fires every time the page is shown, so only appearances until the first
+                // successful load reset to the current week and load; later returns keep the week being viewed.
                 if (!firstLoad)
                 {
                     return;
@@ -45,13 +45,13 @@ namespace CALMEDOR.ViewModels
 
                 ViewingWeek = SiteSettings.NFLWeek;
 
-                firstLoad = false;
-
                 await Refresh();
-            }
-            catch (Exception)
-            {
 
+                firstLoad = false;
+            }
+            catch (Exception ex)
+            {
+                await Shell.Current.DisplayAlert("Error", ex.Message, "OK");
             }
         }
 
