@@ -81,7 +81,7 @@ namespace CALMEDOR.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
+            NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             if (!firstLoad) return;
@@ -100,14 +100,14 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 // This Refresh call is not awaited, so a reconnect starts a reload and does not
                 // wait for it, and any exception from it is not observed here.
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
