@@ -121,11 +121,13 @@ namespace CALMEDOR.ViewModels
 
             IsBusy = true;
 
+            try
+            {
             AddFundsInputModel model = new AddFundsInputModel(App.sessionID);
 
             var accountBalanceResult = await CALMEDORWebAPIService.GetUserAccountBalance(model);
 
-            // Any exception from here on skips the last line and leaves IsBusy true.
+            // Any exception from here on still passes through the finally block, which clears IsBusy.
             Decimal balance = Convert.ToDecimal(accountBalanceResult.Data);
             // "N0" rounds to a whole number with group separators, for example 1234.56 becomes
             // "1,235" in an en-US culture.
@@ -133,8 +135,11 @@ namespace CALMEDOR.ViewModels
 
             var leagueCategories = await CALMEDORWebAPIService.GetLeagueCategories();
             LeagueTypeCategories.ReplaceRange(leagueCategories);
-
+            }
+            finally
+            {
             IsBusy = false;
+            }
         }
 
         private async Task AddFunds()
