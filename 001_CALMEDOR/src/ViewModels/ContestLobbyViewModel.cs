@@ -122,25 +122,25 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                // Assigns the field directly, so bound views get no change notification.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
+                // Sets the property so bound views are notified.
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
                 Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 AccountBalance = "$0.00";
-                await Refresh();
 
-                // Skipped if Refresh throws. The flag then keeps whatever value it had before.
+                // Set before Refresh so a failed load does not leave the flag cleared.
                 keepRunningTimerFunctions = true;
+                await Refresh();
             }
             catch (System.Exception)
             {
-
+                IsBusy = false;
+                await Application.Current.MainPage.DisplayAlert("Error", "Unable to load the contest lobby. Please try again.", "Ok");
             }
             finally
             {
                 // Runs in finally, so the ten-second timer starts even after a failed load. Each
-                // appearance starts one more timer. A timer stops only at the first tick after
-                // Disappearing has cleared the flag.
+                // appearance starts a new timer, and any earlier timer stops at its next tick.
                 setupTimerFunctions();
             }
         }
@@ -149,11 +149,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
@@ -178,8 +178,8 @@ namespace CALMEDOR.ViewModels
             var categoryVM = await CALMEDORWebAPIService.GetLeagueTypeCategoryVM(new LeagueTypeCategoryInputModel(App.sessionID, CALMEDORLeagueTypeCategoryID, true));
 
             Category = categoryVM;
-            // Throws if the service returns null, leaving IsBusy true. Appearing swallows that
-            // exception.
+            // Throws if the service returns null, leaving IsBusy true. Appearing reports that
+            // exception and clears IsBusy.
             ShowOpenTeamsCountSection = Category.ShowOpenTeamsCount;
             // Category.Leagues and draftLobbyLeagues are now the same list, so later removals
             // through either name affect both.
@@ -218,12 +218,11 @@ namespace CALMEDOR.ViewModels
                     if (existingLeague == null)
                     {
                         // A league that is present in the summary and the new category data but
-                        // absent from the lobby triggers a reset. The reset republishes
-                        // draftLobbyLeagues, which does not contain the new league, so it appears
-                        // only after the next full Refresh.
+                        // absent from the lobby is added and triggers a reset.
                         if (newLeague != null)
                         {
                             // league was created since the last check... we neeed to reset
+                            draftLobbyLeagues.Add(newLeague);
                             needToReset = true;
                         }
                     }
@@ -324,7 +323,14 @@ namespace CALMEDOR.ViewModels
             // reload of the balance.
             popunpPage.Disappearing += async (sender, e) =>
             {
-                await Refresh();
+                try
+                {
+                    await Refresh();
+                }
+                catch (Exception)
+                {
+                    IsBusy = false;
+                }
             };
             await PopupNavigation.Instance.PushAsync(popunpPage);
         }
@@ -375,11 +381,18 @@ namespace CALMEDOR.ViewModels
             await Shell.Current.GoToAsync("..");
         }
 
+        private int timerGeneration;
+
         private void setupTimerFunctions()
         {
+            int generation = ++timerGeneration;
+
             // The callback runs on the main thread. Returning false stops the timer.
             // RefreshOpenSpotsCounters is not awaited, so a slow call can overlap the next tick.
             Device.StartTimer(TimeSpan.FromSeconds(10), () => {
+
+                if (!keepRunningTimerFunctions || generation != timerGeneration)
+                    return false;
 
                 RefreshOpenSpotsCounters();
 
