@@ -55,6 +55,7 @@ namespace CALMEDOR.ViewModels
             // The current user is left out of the pickable list because their ID is added to every
             // channel request anyway.
             var filteredLeagueMembers = result.LeagueMembers.FindAll(u => u.SiteUserID != SiteSettings.SiteUserID);
+            LeagueMembers.Clear();
             LeagueMembers.AddRange(filteredLeagueMembers);
         }
 
