@@ -46,7 +46,9 @@ namespace CALMEDOR.ViewModels
                 this.keepRunningTimerFunctions = true;
                 // This is awaited before the refreshes start, because refreshDraftState looks up
                 // ViewingTeam in this list.
+                try {
                 this.UsersTeamsForNav = (await calmedorWebService.GetUsersTeamsForNav(new SessVarsInputModel(SiteSettings.SessionID))).ToList();                
+                } catch (Exception) { this.UsersTeamsForNav = []; }
                 this.refreshDraftState();
                 this.refreshExitLeagueState();
                 this.setupTimerFunctions();
@@ -325,6 +327,7 @@ namespace CALMEDOR.ViewModels
                             if(team.OwnerDisplayName != lastTeamInfo.OwnerDisplayName){ refreshListView = true; }
                             if(team.ExperiencedUser != lastTeamInfo.ExperiencedUser){ refreshListView = true; }
                         }
+                        else { refreshListView = true; }
                     }
                 }
 
