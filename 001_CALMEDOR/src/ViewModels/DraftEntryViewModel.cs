@@ -158,6 +158,8 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Debug.WriteLine(ex);
+                if (UsersTeamsForNav == null) UsersTeamsForNav = new List<TeamSummaryItemForMobile>();
             }
 
         }
@@ -256,8 +258,9 @@ namespace CALMEDOR.ViewModels
                 // Run through each team to see if values have changed
                 foreach (var team in ownedTeams)
                 {
-                    // Teams with no earlier match are new and already caught by the count check.
+                    // Teams with no earlier match are new, so the list must be rebuilt.
                     var teamPreUpdate = ownedTeamsPreUpdate.Find(t => t.TeamID == team.TeamID);
+                    if (teamPreUpdate == null) refreshListView = true;
                     if (teamPreUpdate != null)
                     {
                         if (team.TeamName != teamPreUpdate.TeamName) refreshListView = true;
