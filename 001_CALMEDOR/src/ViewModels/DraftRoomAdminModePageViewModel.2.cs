@@ -37,7 +37,7 @@ namespace CALMEDOR.ViewModels
 
             // The sheet's result is lowercased before the switch, so the case labels must stay
             // lowercase. Cancel or a dismissed sheet matches no case and does nothing.
-            string action = (await Application.Current.MainPage.DisplayActionSheet("Draft Room Actions", "Cancel", null, buttonList)).ToLower();
+            string action = (await Application.Current.MainPage.DisplayActionSheet("Draft Room Actions", "Cancel", null, buttonList))?.ToLower();
 
             switch (action)
             {
