@@ -246,9 +246,9 @@ namespace CALMEDOR.ViewModels
 
         /// <summary>
         /// Fetches this team's roster requirements for the league and stores them in
-        /// TeamRosterSettings, which the two helpers below read. The pool is refiltered only when
-        /// some position must be filled right away; otherwise the flag is cleared and the current
-        /// list is left as it is.
+        /// TeamRosterSettings, which the two helpers below read. The pool is refiltered after the
+        /// flag is set or cleared, so the list matches whether some position must be filled right
+        /// away.
         /// </summary>
         private async Task getUpcomingDraftPickRosterRequirementsViewModel()
         {
@@ -265,6 +265,7 @@ namespace CALMEDOR.ViewModels
             else
             {
                 PositionsRequireImmediateFillingToMeetMinimumRequirements = false;
+                getFilteredPlayerPool();
             }
 
         }
