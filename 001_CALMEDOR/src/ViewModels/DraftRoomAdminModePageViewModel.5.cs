@@ -142,29 +142,37 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         private async void updateUIForTeamRoster()
         {
-            if (RosterViewTeam == null)
+            try
             {
-                return;
+                if (RosterViewTeam == null)
+                {
+                    return;
+                }
+
+                // TeamRosterCollection
+                IEnumerable<DraftRoomMobileVM_DraftedPlayer> teamRosterPlayers;
+                teamRosterPlayers = await calmedorWebService.GetTeamRosterForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
+                TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(teamRosterPlayers);
+
+
+                // TeamRosterPositionSummaryCollection
+                IEnumerable<RosterPositionDrafted> teamSummaryData;
+                teamSummaryData = await calmedorWebService.GetTeamRosterSummary(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
+                TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(teamSummaryData);
             }
-
-            // TeamRosterCollection
-            IEnumerable<DraftRoomMobileVM_DraftedPlayer> teamRosterPlayers;
-            teamRosterPlayers = await calmedorWebService.GetTeamRosterForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
-            TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(teamRosterPlayers);
-
-
-            // TeamRosterPositionSummaryCollection
-            IEnumerable<RosterPositionDrafted> teamSummaryData;
-            teamSummaryData = await calmedorWebService.GetTeamRosterSummary(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
-            TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(teamSummaryData);
+            catch (Exception) { return; }
         }
 
         private async void updateUIForDraftHistory()
         {
-            // DraftHistoryCollection
-            IEnumerable<DraftPickForMobile> draftHistoryData;
-            draftHistoryData = await calmedorWebService.GetDraftHistoryForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID));
-            DraftHistoryCollection = new ObservableCollection<DraftPickForMobile>(draftHistoryData);
+            try
+            {
+                // DraftHistoryCollection
+                IEnumerable<DraftPickForMobile> draftHistoryData;
+                draftHistoryData = await calmedorWebService.GetDraftHistoryForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID));
+                DraftHistoryCollection = new ObservableCollection<DraftPickForMobile>(draftHistoryData);
+            }
+            catch (Exception) { return; }
         }
 
         private async Task getLeagueTeams()
@@ -380,9 +388,15 @@ namespace CALMEDOR.ViewModels
                 if (UpdatingDraftOrder == false)
                 {
                     UpdatingDraftOrder = true;
-                    var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(drInputModel);
-                    updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(drInputModel);
+                        updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
                 draftRoomVMPopulated = true;
 
@@ -505,19 +519,29 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         private async void checkIfDraftOrderSet()
         {
-            var draftOrderSetFromDB = await calmedorWebService.GetDraftOrderSetState(new DraftRoomInputModel(DraftRoomVM.LeagueID));
-            if (draftOrderSetFromDB)
+            try
             {
-                if (UpdatingDraftOrder == false)
+                var draftOrderSetFromDB = await calmedorWebService.GetDraftOrderSetState(new DraftRoomInputModel(DraftRoomVM.LeagueID));
+                if (draftOrderSetFromDB)
                 {
-                    UpdatingDraftOrder = true;
-                    var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                    updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
-                    UpdatingDraftOrder = false;
+                    if (UpdatingDraftOrder == false)
+                    {
+                        UpdatingDraftOrder = true;
+                        try
+                        {
+                            var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                            updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
+                        }
+                        finally
+                        {
+                            UpdatingDraftOrder = false;
+                        }
+                    }
+                    DraftOrderHasBeenSet = true;
+                    updatePickInformationForUser();     
                 }
-                DraftOrderHasBeenSet = true;
-                updatePickInformationForUser();     
             }
+            catch (Exception) { return; }
         }
 
         /// <summary>
@@ -620,12 +644,18 @@ namespace CALMEDOR.ViewModels
                     if (UpdatingDraftOrder == false)
                     {
                         UpdatingDraftOrder = true;
-                        var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                        updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
-                        // The counter advances only after this fetch completes. If another fetch
-                        // held the flag, the counter stays behind and the next poll retries.
-                        UILastDraftOrderUpdateCounter = DraftRoomVM.DraftStateInfo.LastDraftOrderUpdateCounter;
-                        UpdatingDraftOrder = false;
+                        try
+                        {
+                            var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                            updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
+                            // The counter advances only after this fetch completes. If another fetch
+                            // held the flag, the counter stays behind and the next poll retries.
+                            UILastDraftOrderUpdateCounter = DraftRoomVM.DraftStateInfo.LastDraftOrderUpdateCounter;
+                        }
+                        finally
+                        {
+                            UpdatingDraftOrder = false;
+                        }
                     }
                 }
 
@@ -635,18 +665,24 @@ namespace CALMEDOR.ViewModels
                     if (UpdatingRecentEvents == false)
                     {
                         UpdatingRecentEvents = true;
-                        IEnumerable<DraftRoomMobileVM_DraftRoomEvent> draftRoomEvents;
-                        draftRoomEvents = await calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
-                        // applyDraftRoomEvents reads the last element with ElementAt(Count - 1),
-                        // which throws on an empty list, so it must only get at least one event.
-                        // With no events the marker stays put and the next poll sends the same
-                        // request.
-                        if (draftRoomEvents.Count() > 0)
+                        try
                         {
-                            applyDraftRoomEvents(draftRoomEvents);
-                            getFilteredPlayerPool();
+                            IEnumerable<DraftRoomMobileVM_DraftRoomEvent> draftRoomEvents;
+                            draftRoomEvents = await calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
+                            // applyDraftRoomEvents reads the last element with ElementAt(Count - 1),
+                            // which throws on an empty list, so it must only get at least one event.
+                            // With no events the marker stays put and the next poll sends the same
+                            // request.
+                            if (draftRoomEvents.Count() > 0)
+                            {
+                                applyDraftRoomEvents(draftRoomEvents);
+                                getFilteredPlayerPool();
+                            }
                         }
-                        UpdatingRecentEvents = false;
+                        finally
+                        {
+                            UpdatingRecentEvents = false;
+                        }
                     }
                 }
 
@@ -663,9 +699,15 @@ namespace CALMEDOR.ViewModels
                     if (UpdatingDraftOrder == false)
                     {
                         UpdatingDraftOrder = true;
-                        var newDraftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                        updateDraftOrderData(newDraftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
-                        UpdatingDraftOrder = false;
+                        try
+                        {
+                            var newDraftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                            updateDraftOrderData(newDraftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
+                        }
+                        finally
+                        {
+                            UpdatingDraftOrder = false;
+                        }
                     }
 
                     // Check if requests queue has changed - changes trigger update to Pool Of Players
@@ -845,9 +887,19 @@ namespace CALMEDOR.ViewModels
                 if (UpdatingDraftOrder == false)
                 {
                     UpdatingDraftOrder = true;
-                    var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                    updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        var draftOrderVM = await calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                        updateDraftOrderData(draftOrderVM);       // Updates DraftRoomVM object with  DraftOrder & DraftOrderSummary IEnumerables
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 // Update Command Toolbar
