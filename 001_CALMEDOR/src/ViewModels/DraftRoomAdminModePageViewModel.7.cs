@@ -88,7 +88,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     /// the page.
     /// </summary>
     [ObservableProperty]
-    private Style qBLabelStyle = new Style( typeof( Frame ) )
+    private Style qBLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -101,7 +101,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style rBLabelStyle = new Style( typeof( Frame ) )
+    private Style rBLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -114,7 +114,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style wRLabelStyle = new Style( typeof( Frame ) )
+    private Style wRLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -127,7 +127,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style tELabelStyle = new Style( typeof( Frame ) )
+    private Style tELabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -140,7 +140,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style flexLabelStyle = new Style( typeof( Frame ) )
+    private Style flexLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -153,7 +153,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style kLabelStyle = new Style( typeof( Frame ) )
+    private Style kLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -166,7 +166,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     };
 
     [ObservableProperty]
-    private Style dSTLabelStyle = new Style( typeof( Frame ) )
+    private Style dSTLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
@@ -183,7 +183,7 @@ public partial class DraftRoomAdminModePageViewModel( ) : BaseViewModel
     /// match.
     /// </summary>
     [ObservableProperty]
-    private Style rookiesOnlyLabelStyle = new Style( typeof( Frame ) )
+    private Style rookiesOnlyLabelStyle = new Style( typeof( Label ) )
     {
         Setters =
         {
