@@ -233,7 +233,7 @@ namespace CALMEDOR.ViewModels
                 return;
             }
 
-            if (DraftRoomVM.DraftStateInfo != null && DraftRoomVM.DraftStateInfo.DraftCurrentState != DraftSettings.DraftState.OnTheClock)
+            if (DraftRoomVM.DraftStateInfo == null || DraftRoomVM.DraftStateInfo.DraftCurrentState != DraftSettings.DraftState.OnTheClock)
             {
                 // don't proceed if user can't currently draft
                 return;
@@ -1172,7 +1172,7 @@ namespace CALMEDOR.ViewModels
                     // notification has been sent and the order is not known to be set. Once any of
                     // these stops holding, this timer never sets timerFunctionsStopped, so the
                     // stop handshake depends on the other two timers.
-                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 0 && DraftRoomVM.DraftOrderNotificationSent == false && DraftOrderHasBeenSet == false)
+                    if (DraftRoomVM?.DraftStateInfo != null && DraftRoomVM.DraftStateInfo.DraftCurrentState == 0 && DraftRoomVM.DraftOrderNotificationSent == false && DraftOrderHasBeenSet == false)
                     {
                         if (keepRunningTimerFunctions)
                         {
