@@ -1416,6 +1416,9 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception er)
             {
+                Console.WriteLine("Appearing ... " + er.Message);
+                ShowAvailablePlayersPanel();
+                DependencyService.Get<IMessage>().LongAlert("The draft room could not be loaded.");
                 return;
             }
             finally
@@ -2662,11 +2665,16 @@ namespace CALMEDOR.ViewModels
                 {
                     UpdatingDraftOrder = true;
 
-                    DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, 0));
+                    try
+                    {
+                        DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, 0));
 
-                    updateDraftOrderData(draftOrderVM);
-
-                    UpdatingDraftOrder = false;
+                        updateDraftOrderData(draftOrderVM);
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 // Handle draft events
@@ -2732,9 +2740,9 @@ namespace CALMEDOR.ViewModels
 
                     showLastPlayerDraftedInfo();
 
-                    // PreviousTeamOnClock starts at 0, so this branch runs on the first pick
-                    // change after loading.
-                    if (PreviousTeamOnClock == 0)
+                    // This branch runs on every pick change, since each pick can change the
+                    // roster requirements and the queue.
+                    if (PreviousTeamOnClock == 0 || UIDraftRound != DraftRoomVM.DraftStateInfo.DraftRound || UIDraftRoundPick != DraftRoomVM.DraftStateInfo.DraftRoundPick)
                     {
                         await getUpcomingDraftPickRosterRequirementsViewModel();
 
@@ -2810,6 +2818,7 @@ namespace CALMEDOR.ViewModels
             else
             {
                 PositionsRequireImmediateFillingToMeetMinimumRequirements = false;
+                getFilteredPlayerPool();
             }
         }
 
@@ -3401,16 +3410,23 @@ namespace CALMEDOR.ViewModels
                 return;
             }
 
-            var messages = await CALMEDORWebAPIService.GetDraftRoomChatMessages(new DraftRoomChatMessagesInputModel(DraftRoomVM.LeagueID));
-
-            if (!ShowEnterExitMessages)
+            try
             {
-                // Team online and offline notices are dropped unless enter and exit messages are
-                // turned on.
-                messages = messages.ToList().FindAll(m => m.MessageTypeID != (int)ChatMessageType.TeamIsOnline && m.MessageTypeID != (int)ChatMessageType.TeamIsOffline).ToList();
-            }
+                var messages = await CALMEDORWebAPIService.GetDraftRoomChatMessages(new DraftRoomChatMessagesInputModel(DraftRoomVM.LeagueID));
 
-            ChatMessages.ReplaceRange(messages);
+                if (!ShowEnterExitMessages)
+                {
+                    // Team online and offline notices are dropped unless enter and exit messages are
+                    // turned on.
+                    messages = messages.ToList().FindAll(m => m.MessageTypeID != (int)ChatMessageType.TeamIsOnline && m.MessageTypeID != (int)ChatMessageType.TeamIsOffline).ToList();
+                }
+
+                ChatMessages.ReplaceRange(messages);
+            }
+            catch (Exception er)
+            {
+                Console.WriteLine("refreshChatMessages ... " + er.Message);
+            }
         }
 
         private void applyDraftRoomEvents(IEnumerable<DraftRoomMobileVM_DraftRoomEvent> draftRoomEvents)
@@ -3580,7 +3596,7 @@ namespace CALMEDOR.ViewModels
 
             // "Cancel" matches no case and does nothing. The "restart draft" case is never offered
             // in the list above.
-            switch (action.ToLower())
+            switch (action?.ToLower())
             {
                 case "start draft":
                     ShowBusyPanel();
