@@ -54,7 +54,7 @@ namespace CALMEDOR.ViewModels
                 // Matching is done on the lowercased text, so every case label must be the
                 // lowercase form of a button string above. If a button text changes, its case must
                 // change with it.
-                switch (result.ToLower())
+                switch (result?.ToLower())
                 {
                     case "autodraft off":
                         // Each auto-draft choice awaits the server round trip before updating the
