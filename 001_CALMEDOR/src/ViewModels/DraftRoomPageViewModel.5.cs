@@ -123,13 +123,17 @@ namespace CALMEDOR.ViewModels
 
         private async void updateUIForTeamRoster()
         {
-            // Called from setters and commands as async void; exceptions here are not caught, and
-            // RosterViewTeam must not be null.
-            IEnumerable<DraftRoomMobileVM_DraftedPlayer> drafted_players = await calmedorWebService.GetTeamRosterForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
-            TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(drafted_players);
+            // Called from setters and commands as async void; exceptions here, including a null
+            // RosterViewTeam, are caught and dropped.
+            try
+            {
+                IEnumerable<DraftRoomMobileVM_DraftedPlayer> drafted_players = await calmedorWebService.GetTeamRosterForDraftRoom(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
+                TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(drafted_players);
 
-            IEnumerable<RosterPositionDrafted> roster_summary = await calmedorWebService.GetTeamRosterSummary(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
-            TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(roster_summary);
+                IEnumerable<RosterPositionDrafted> roster_summary = await calmedorWebService.GetTeamRosterSummary(new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID));
+                TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(roster_summary);
+            }
+            catch (Exception ex) { }
         }
 
         private async void updateUIForDraftHistory()
@@ -330,9 +334,15 @@ namespace CALMEDOR.ViewModels
                 if (!UpdatingDraftOrder)
                 {
                     UpdatingDraftOrder = true;
-                    DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await calmedorWebService.GetDraftOrderVMForDraftRoom(drInputModel);
-                    updateDraftOrderData(draftOrderVMForDraftRoom);
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await calmedorWebService.GetDraftOrderVMForDraftRoom(drInputModel);
+                        updateDraftOrderData(draftOrderVMForDraftRoom);
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 draftRoomVMPopulated = true;
@@ -366,7 +376,7 @@ namespace CALMEDOR.ViewModels
         {
             //Wait for the draft state to start this thread such that we display an "awaiting draft..." message to the draft
             //room user. Checks the draft state every second
-            await Task.Run(async () =>
+            _ = Task.Run(async () =>
             {
                 //To shutdown a task we specify that it stops running this way using a flag.
                 if (!keepRunningTimerFunctions)
@@ -483,10 +493,16 @@ namespace CALMEDOR.ViewModels
                 if (!UpdatingDraftOrder)
                 {
                     UpdatingDraftOrder = true;
-                    DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await calmedorWebService.GetDraftOrderVMForDraftRoom(
-                        new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                    updateDraftOrderData(draftOrderVMForDraftRoom);
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await calmedorWebService.GetDraftOrderVMForDraftRoom(
+                            new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                        updateDraftOrderData(draftOrderVMForDraftRoom);
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
                 DraftOrderHasBeenSet = true;
                 updatePickInformationForUser();
@@ -564,27 +580,39 @@ namespace CALMEDOR.ViewModels
                 if (UILastDraftOrderUpdateCounter != DraftRoomVM.DraftStateInfo.LastDraftOrderUpdateCounter && !UpdatingDraftOrder)
                 {
                     UpdatingDraftOrder = true;
-                    DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await 
-                        calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                    updateDraftOrderData(draftOrderVMForDraftRoom);
-                    UILastDraftOrderUpdateCounter = DraftRoomVM.DraftStateInfo.LastDraftOrderUpdateCounter;
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await 
+                            calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                        updateDraftOrderData(draftOrderVMForDraftRoom);
+                        UILastDraftOrderUpdateCounter = DraftRoomVM.DraftStateInfo.LastDraftOrderUpdateCounter;
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 //Update the draft events that have happened
                 if (UILastDraftRoomEventID != DraftRoomVM.DraftStateInfo.LastDraftRoomEventID && !UpdatingRecentEvents)
                 {
                     UpdatingRecentEvents = true;
-                    IEnumerable<DraftRoomMobileVM_DraftRoomEvent> recentEvents = await 
-                        calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
-                    // applyDraftRoomEvents reads the last element, so it must not be called with
-                    // an empty list.
-                    if (recentEvents.Count() > 0)
+                    try
                     {
-                        applyDraftRoomEvents(recentEvents);
-                        getFilteredPlayerPool();
+                        IEnumerable<DraftRoomMobileVM_DraftRoomEvent> recentEvents = await 
+                            calmedorWebService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
+                        // applyDraftRoomEvents reads the last element, so it must not be called with
+                        // an empty list.
+                        if (recentEvents.Count() > 0)
+                        {
+                            applyDraftRoomEvents(recentEvents);
+                            getFilteredPlayerPool();
+                        }
                     }
-                    UpdatingRecentEvents = false;
+                    finally
+                    {
+                        UpdatingRecentEvents = false;
+                    }
                 }
 
                 // The draft state may report the user's team on the clock during loadup; the
@@ -601,10 +629,16 @@ namespace CALMEDOR.ViewModels
                     if (!UpdatingDraftOrder)
                     {
                         UpdatingDraftOrder = true;
-                        DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await
-                            calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
-                        updateDraftOrderData(draftOrderVMForDraftRoom);
-                        UpdatingDraftOrder = false;
+                        try
+                        {
+                            DraftOrderVMForDraftRoom draftOrderVMForDraftRoom = await
+                                calmedorWebService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(SiteSettings.LeagueID, SiteSettings.TeamID));
+                            updateDraftOrderData(draftOrderVMForDraftRoom);
+                        }
+                        finally
+                        {
+                            UpdatingDraftOrder = false;
+                        }
                     }
 
                     switch (PlayerViewMode)
@@ -750,8 +784,9 @@ namespace CALMEDOR.ViewModels
             {
                 PicksAwayMessage = DraftRoomVM.DraftStateInfo.LastDraftedFantasyTeamName + " pick is in " + DraftRoomVM.DraftStateInfo.LastDraftedPlyerFullDetails;
                 // After 4 seconds the pick message is replaced by the user's pick information. The
-                // timer is never stopped, so it fires again every 4 seconds.
+                // timer fires only once.
                 IDispatcherTimer messageTimer = Application.Current.Dispatcher.CreateTimer();
+                messageTimer.IsRepeating = false;
                 messageTimer.Interval = TimeSpan.FromSeconds(4);
                 messageTimer.Tick += (s, e) => { updatePickInformationForUser(); };
                 messageTimer.Start();
