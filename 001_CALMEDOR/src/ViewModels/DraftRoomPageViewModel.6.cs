@@ -19,8 +19,17 @@ namespace CALMEDOR.ViewModels
                     // Set before the await so a call arriving while the fetch is pending does not
                     // start a second one.
                     UpdatingDraftOrder = true;
-                    updateDraftOrderData(await calmedorWebService.GetDraftOrderVMForDraftRoom(new(SiteSettings.LeagueID, SiteSettings.TeamID)));
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        updateDraftOrderData(await calmedorWebService.GetDraftOrderVMForDraftRoom(new(SiteSettings.LeagueID, SiteSettings.TeamID)));
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 if (ShowDraftButton)
