@@ -10,7 +10,6 @@ using System.Collections.ObjectModel;
 namespace CALMEDOR.ViewModels
 {
     [QueryProperty("LTUID", "LTUID")]
-    [ObservableObject]
     public partial class DraftRoomPageViewModel : BaseViewModel
     {
         [ObservableProperty]
