@@ -437,13 +437,19 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         async void updateUIForTeamRoster()
         {
-            var args = new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID);
-            var roster = await calmedorWebService.GetTeamRosterForDraftRoom(args);
-            TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(roster);
+            try
+            {
+                var args = new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID);
+                var roster = await calmedorWebService.GetTeamRosterForDraftRoom(args);
+                TeamRosterCollection = new ObservableCollection<DraftRoomMobileVM_DraftedPlayer>(roster);
 
-            var args2 = new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID);
-            var summary = await calmedorWebService.GetTeamRosterSummary(args2);
-            TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(summary);
+                var args2 = new DraftRoomInputModel(DraftRoomVM.LeagueID, RosterViewTeam.TeamID);
+                var summary = await calmedorWebService.GetTeamRosterSummary(args2);
+                TeamRosterPositionSummaryCollection = new ObservableCollection<RosterPositionDrafted>(summary);
+            }
+            catch (Exception ex)
+            {
+            }
         }
 
         async void updateUIForDraftHistory()
@@ -553,12 +559,13 @@ namespace CALMEDOR.ViewModels
         #region Appearing, Disappearing, Timer
 
         /// <summary>
-        /// Runs the full load only once. Later appearances just start another timer loop; they do
-        /// not reload theme, teams or queue.
+        /// Runs the full load until it succeeds once. Later appearances just restart the timer
+        /// loop; they do not reload theme, teams or queue.
         /// </summary>
         [RelayCommand]
         async Task AppearingAsync()
         {
+            bool loadFailed = false;
             try
             {
                 EnableSoundEffects = preferences.Get<bool>("EnableDraftRoomSoundEffects", true);
@@ -629,8 +636,14 @@ namespace CALMEDOR.ViewModels
                 if (UpdatingDraftOrder == false)
                 {
                     UpdatingDraftOrder = true;
-                    await updateOnTheClockData();
-                    UpdatingDraftOrder = false;
+                    try
+                    {
+                        await updateOnTheClockData();
+                    }
+                    finally
+                    {
+                        UpdatingDraftOrder = false;
+                    }
                 }
 
                 LoadComplete = true;
@@ -650,38 +663,50 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception ex)
             {
+                if (!draftRoomVMPopulated)
+                {
+                    loadFailed = true;
+                    firstLoad = true;
+                }
             }
             finally
             {
                 IsBusy = false;
-                LoadComplete = true;
-                setupTimerFunctions();
+                if (!loadFailed)
+                {
+                    LoadComplete = true;
+                    setupTimerFunctions();
+                }
             }
         }
 
         [RelayCommand]
         async Task DisappearingAsync()
         {
+            Interlocked.Increment(ref timerGeneration);
         }
 
+        private int timerGeneration;
+
         /// <summary>
-        /// Starts a background loop that never ends on its own; each call adds another loop.
+        /// Starts a background loop that runs until the page disappears or this is called again.
         /// Between ticks it waits a random 600–899 ms, so polls are spread out instead of landing
         /// at fixed times.
         /// </summary>
         void setupTimerFunctions()
         {
             autoDraftProcessingCounter = 3;
+            int generation = Interlocked.Increment(ref timerGeneration);
             Task.Run(async () =>
             {
-                // The loop has no exit condition. Setting keepRunningTimerFunctions or
-                // timerFunctionsStopped does not stop it; only TimerIsPaused holds it back,
+                // The loop ends once timerGeneration moves on. Setting keepRunningTimerFunctions
+                // or timerFunctionsStopped does not stop it; TimerIsPaused holds it back,
                 // checked once a second.
-                while (true)
+                while (generation == timerGeneration)
                 {
                     Random random = new Random();
                     int waitTime = random.Next(600, 900);
-                    while (TimerIsPaused == true)
+                    while (TimerIsPaused == true && generation == timerGeneration)
                     {
                         await Task.Delay(1000);
                     }
@@ -689,7 +714,7 @@ namespace CALMEDOR.ViewModels
 
                     // TimerIsPaused is checked again after the delay, since it may have been set
                     // during the wait; a pause set mid-wait then skips that tick.
-                    if (TimerIsPaused == false)
+                    if (TimerIsPaused == false && generation == timerGeneration)
                     {
                         refreshDraftStateTimerCallback(null);
                     }
@@ -706,19 +731,20 @@ namespace CALMEDOR.ViewModels
         public void restartTimerFunctions()
         {
             autoDraftProcessingCounter = 0;
+            int generation = timerGeneration;
             Task.Run(async () =>
             {
-                while (true)
+                while (generation == timerGeneration)
                 {
                     Random random = new Random();
                     int waitTime = random.Next(250, 450);
-                    while (TimerIsPaused == true)
+                    while (TimerIsPaused == true && generation == timerGeneration)
                     {
                         await Task.Delay(1000);
                     }
                     await Task.Delay(waitTime);
 
-                    if (TimerIsPaused == false)
+                    if (TimerIsPaused == false && generation == timerGeneration)
                     {
                         timerCallback2(null);
                     }
