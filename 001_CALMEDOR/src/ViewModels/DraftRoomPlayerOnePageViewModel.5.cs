@@ -34,6 +34,7 @@ namespace CALMEDOR.ViewModels
             {
                 return;
             }
+            bool recentEventsFlagSet = false;
             try
             {
                 ShowPickClock = true;
@@ -96,6 +97,7 @@ namespace CALMEDOR.ViewModels
                     if (!UpdatingRecentEvents)
                     {
                         UpdatingRecentEvents = true;
+                        recentEventsFlagSet = true;
 
                         // Passing the last seen event ID asks only for events after it.
                         // applyDraftRoomEvents then advances that ID.
@@ -261,6 +263,10 @@ namespace CALMEDOR.ViewModels
             finally
             {
                 //Allow the next timer tick to run
+                if (recentEventsFlagSet)
+                {
+                    UpdatingRecentEvents = false;
+                }
                 updateRunningDraftMethodInProgress = false;
             }
         }
