@@ -199,7 +199,7 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
         string action = await Application.Current.Windows[0].Page.DisplayActionSheet("Draft Room Settings", "Cancel", null, buttons);
         // Autodraft codes are 0 = off (manual), 1 = on, and 2 = one pick. After the server update,
         // the pick message is rebuilt because it depends on the mode.
-        switch (action.ToLower())
+        switch (action?.ToLower())
         {
             case "autodraft on":
                 await updateAutoDraftState(1);
@@ -242,7 +242,7 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
         string action = await Application.Current.Windows[0].Page.DisplayActionSheet("Draft Speed", "Cancel", null, buttons);
         // Draft speed codes are 1 = slow, 2 = normal, and 3 = fast, the same codes
         // DraftSpeedButtonIcon maps to images.
-        switch (action.ToLower())
+        switch (action?.ToLower())
         {
             case "slow":
                 await setDraftSpeed(1);
