@@ -856,7 +856,7 @@ namespace CALMEDOR.ViewModels
             {
                 // The network state is read before the handler is attached, so the guard is
                 // correct before the first change event arrives.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
 
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
@@ -942,6 +942,11 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         private async void setupTimerFunctions()
         {
+            if (this.DraftRoomVM == null)
+            {
+                return;
+            }
+
             if (this.DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftStates.DraftWaitingToStart)
             {
                 //after the first 5 seconds this function is called by a timer that calls this method every 20 seconds.
@@ -1011,22 +1016,34 @@ namespace CALMEDOR.ViewModels
         /// </summary>
         private async void checkIfDraftOrderSet()
         {
-            if(await CALMEDORWebAPIService.GetDraftOrderSetState(new DraftRoomInputModel(this.DraftRoomVM.LeagueID)) == true)
+            try
             {
-                if (this.UpdatingDraftOrder == false)
+                if(await CALMEDORWebAPIService.GetDraftOrderSetState(new DraftRoomInputModel(this.DraftRoomVM.LeagueID)) == true)
                 {
-                    this.UpdatingDraftOrder = true;
+                    if (this.UpdatingDraftOrder == false)
+                    {
+                        this.UpdatingDraftOrder = true;
 
-                    DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
+                        try
+                        {
+                            DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
 
-                    updateDraftOrderData(draftOrderVM);
+                            updateDraftOrderData(draftOrderVM);
+                        }
+                        finally
+                        {
+                            this.UpdatingDraftOrder = false;
+                        }
+                    }
 
-                    this.UpdatingDraftOrder = false;
+                    draftOrderHasBeenSet = true;
+
+                    updatePickInformationForUser();
                 }
-
-                draftOrderHasBeenSet = true;
-
-                updatePickInformationForUser();
+            }
+            catch (Exception e)
+            {
+                await CALMEDORWebAPIService.WriteToAppErrorLog(new AppErrorReport("DraftRoom", "checkIfDraftOrderSet", string.Empty, string.Empty, e.Message));
             }
         }
 
@@ -1335,7 +1352,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorderActive"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorderActive"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1377,7 +1394,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorderActive"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1415,7 +1432,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorderActive"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1453,7 +1470,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorderActive"];
@@ -1491,7 +1508,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1529,7 +1546,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1568,7 +1585,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPosActive"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -1607,7 +1624,7 @@ namespace CALMEDOR.ViewModels
             this.KLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPos"];
             this.DSTLabelStyle = (Style)Application.Current.Resources["DraftRoomPosFilterPosActive"];
 
-            this.AllPositionsFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
+            this.AllPositionsDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.QBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.RBDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
             this.WRDraftPosBorderFrameStyle = (Style)Application.Current.Resources["DraftRoomPosFilterBorder"];
@@ -2309,11 +2326,16 @@ namespace CALMEDOR.ViewModels
                     {
                         this.UpdatingDraftOrder = true;
 
-                        DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
+                        try
+                        {
+                            DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
 
-                        updateDraftOrderData(draftOrderVM);
-
-                        this.UpdatingDraftOrder = false;
+                            updateDraftOrderData(draftOrderVM);
+                        }
+                        finally
+                        {
+                            this.UpdatingDraftOrder = false;
+                        }
                     }
                 }
 
@@ -2324,18 +2346,23 @@ namespace CALMEDOR.ViewModels
                     //update the players pool with Rostered players
                     this.UpdatingRecentEvents = true;
                     
-                    DraftRoomInputModel draftRoomEventInput = new DraftRoomInputModel(this.DraftRoomVM.LeagueID, this.UILastDraftRoomEventID, false);
-                    IEnumerable<DraftRoomMobileVM_DraftRoomEvent> draftRoomEvents = await CALMEDORWebAPIService.GetRecentDraftRoomEvents(draftRoomEventInput);
-
-                    // applyDraftRoomEvents reads the last element, so it must only be called with
-                    // at least one event.
-                    if (draftRoomEvents.Count() > 0)
+                    try
                     {
-                        this.applyDraftRoomEvents(draftRoomEvents);
-                        this.getFilteredPlayerPool();
-                    }
+                        DraftRoomInputModel draftRoomEventInput = new DraftRoomInputModel(this.DraftRoomVM.LeagueID, this.UILastDraftRoomEventID, false);
+                        IEnumerable<DraftRoomMobileVM_DraftRoomEvent> draftRoomEvents = await CALMEDORWebAPIService.GetRecentDraftRoomEvents(draftRoomEventInput);
 
-                    this.UpdatingRecentEvents = false;
+                        // applyDraftRoomEvents reads the last element, so it must only be called with
+                        // at least one event.
+                        if (draftRoomEvents.Count() > 0)
+                        {
+                            this.applyDraftRoomEvents(draftRoomEvents);
+                            this.getFilteredPlayerPool();
+                        }
+                    }
+                    finally
+                    {
+                        this.UpdatingRecentEvents = false;
+                    }
                 }
 
                 bool userOnClock = (this.InLoadupPhase == false && (this.DraftRoomVM.DraftStateInfo.OnClockTeamID == App.teamID));
@@ -2352,11 +2379,16 @@ namespace CALMEDOR.ViewModels
                     {
                         this.UpdatingDraftOrder = true;
 
-                        DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
+                        try
+                        {
+                            DraftOrderVMForDraftRoom draftOrderVM = await CALMEDORWebAPIService.GetDraftOrderVMForDraftRoom(new DraftRoomInputModel(App.leagueID, App.teamID));
 
-                        updateDraftOrderData(draftOrderVM);
-
-                        this.UpdatingDraftOrder = false;
+                            updateDraftOrderData(draftOrderVM);
+                        }
+                        finally
+                        {
+                            this.UpdatingDraftOrder = false;
+                        }
                     }
 
                     switch (PlayerViewMode)
@@ -2499,6 +2531,7 @@ namespace CALMEDOR.ViewModels
             else
             {
                 this.PositionsRequireImmediateFillingToMeetMinimumRequirements = false;
+                this.getFilteredPlayerPool();
             }
         }
 
@@ -3577,11 +3610,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
