@@ -245,7 +245,12 @@ namespace CALMEDOR.ViewModels
                 await Refresh();
             }
             catch (Exception _ex)
-            { }
+            {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                ShowTeamsForSale = true;
+                await Application.Current.Windows[0].Page.DisplayAlert("Dynasty For Sale", "Sorry, the teams could not be loaded. Please try again.", "OK");
+            }
         }
         [RelayCommand]
         async Task DisappearingAsync()
@@ -438,7 +443,12 @@ namespace CALMEDOR.ViewModels
                 ShowTeamsForSale = true;
             }
             catch (Exception _ex)
-            { }
+            {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                ShowTeamsForSale = true;
+                await Application.Current.Windows[0].Page.DisplayAlert("Dynasty For Sale", "Sorry, the teams could not be loaded. Please try again.", "OK");
+            }
         }
         [RelayCommand]
         async Task Purchase(DynastyTeamForSaleMobile team)
