@@ -315,8 +315,8 @@ namespace CALMEDOR.ViewModels
         private async Task Appearing()
         {
             // On each appearance the tabs return to the "All" style and both filter lists are
-            // rebuilt with every option. The watchlist-only field is not reset here, so the query
-            // may still be limited to the watchlist.
+            // rebuilt with every option. The watchlist-only field is reset to match the tabs.
+            showWatchlistedTeamsOnly = false;
             TeamsAllFilterStyle = (Style)App.Current.Resources["LeagueMenuActive"];
             TeamsWatchlistFilterStyle =
                 (Style)App.Current.Resources["DynastyForSaleFilterButton"];
@@ -393,8 +393,8 @@ namespace CALMEDOR.ViewModels
 
         private async Task UpdateFilters()
         {
-            // Any exception here is swallowed. If it happens after the busy flags are set, they
-            // stay set and the team list stays hidden.
+            // Any exception here clears the busy flags, shows the team list again and
+            // displays a notice.
             try
             {
                 BusyGridIsVisible = true;
@@ -418,6 +418,11 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception e)
             {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                ShowTeamsForSale = true;
+                await App.Current.MainPage.DisplayAlert("Dynasty Teams For Sale",
+                    "Sorry, the teams could not be loaded.", "OK");
             }
         }
 
