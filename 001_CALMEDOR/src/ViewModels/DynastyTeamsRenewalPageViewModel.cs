@@ -118,6 +118,8 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                await Application.Current.Windows[0].Page.DisplayAlert("Error", @"Unable to load your dynasty renewal details. Please try again.", "OK");
+                await Shell.Current.GoToAsync("..");
                 
             }
         }
