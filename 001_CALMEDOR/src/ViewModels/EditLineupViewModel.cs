@@ -124,7 +124,7 @@ namespace CALMEDOR.ViewModels
             try
             {
                 /// Verify NetWork Connectivity
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 /// Populate the Page
                 ViewingLeagueDetails =
@@ -274,10 +274,10 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 return;
             }
-            networkConnectionFound = false;
+            NetworkConnectionFound = false;
         }
         private async Task Close()
         {
