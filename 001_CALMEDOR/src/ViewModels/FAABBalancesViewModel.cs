@@ -58,7 +58,7 @@ namespace CALMEDOR.ViewModels
             try
             {
                 /// Verify NetWork Connectivity
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 await Refresh();
             }
@@ -89,10 +89,10 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 return;
             }
-            networkConnectionFound = false;
+            NetworkConnectionFound = false;
         }
         #endregion
     }
