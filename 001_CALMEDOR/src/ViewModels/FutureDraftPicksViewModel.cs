@@ -98,9 +98,9 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            // This writes the field, not the property, so no change notification is raised for the
+            // This writes the property, so change notification is raised for the
             // connectivity bindings.
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             // The picks are fetched only on the first appearance, so returning to the page keeps
@@ -188,19 +188,19 @@ namespace CALMEDOR.ViewModels
             PickCells.AddRange(FutureDraftPicksVM.DraftSeasons[currentlyViewingSeasonIndex].PickCells,NotifyCollectionChangedAction.Add);
         }
         /// <summary>
-        /// Like Appearing, this sets the field directly, so NetworkConnectionFound and
-        /// NetworkConnectionNotFound bindings are not told of the change.
+        /// Like Appearing, this sets the property, so NetworkConnectionFound and
+        /// NetworkConnectionNotFound bindings are told of the change.
         /// </summary>
         private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
                 // Connection to internet is available
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
 
             }
         }
