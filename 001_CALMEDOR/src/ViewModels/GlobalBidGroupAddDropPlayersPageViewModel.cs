@@ -234,6 +234,9 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                await Shell.Current.DisplayAlert("Error", "Unable to load players. Please try again.", "OK");
             }
         }
 
@@ -282,7 +285,17 @@ namespace CALMEDOR.ViewModels
             {
                 SetProperty(ref playerPositionFilter, value);
 
-                Task.Run(async () => await GetFilteredRosteredPlayersPool());
+                MainThread.BeginInvokeOnMainThread(async () =>
+                {
+                    try
+                    {
+                        await GetFilteredRosteredPlayersPool();
+                    }
+                    catch (Exception)
+                    {
+                        await Shell.Current.DisplayAlert("Error", "Unable to load players. Please try again.", "OK");
+                    }
+                });
             }
         }
 
@@ -398,12 +411,23 @@ namespace CALMEDOR.ViewModels
         /// sort. It then filters again by name on the client, marks the players already in the drop
         /// list, and replaces the bound collection.
         /// </summary>
+        private int poolFetchVersion;
+
         private async Task GetFilteredRosteredPlayersPool()
         {
+            int fetchVersion = ++poolFetchVersion;
 
             GlobalBidGroupInputModel inputModel = new GlobalBidGroupInputModel(SiteSettings.SessionID, PlayerPositionFilter, "all", PlayerSearchText, sortColumn, sortOrder, 1);
 
-            RosteredPlayersVM = await calmedorWebService.GetFilteredRosteredPlayersForGlobalBidGroupCreation(inputModel);
+            var fetchedPlayersVM = await calmedorWebService.GetFilteredRosteredPlayersForGlobalBidGroupCreation(inputModel);
+
+            // A newer fetch has started since this one, so its result is stale.
+            if (fetchVersion != poolFetchVersion)
+            {
+                return;
+            }
+
+            RosteredPlayersVM = fetchedPlayersVM;
 
             FilteredRosteredPlayers = new List<CreateGlobalBidGroupVM_RosteredPlayer>();
 
@@ -826,9 +850,9 @@ namespace CALMEDOR.ViewModels
 
             if (!CurrentGlobalBidGroup.GlobalBidGroupDropPlayers.Exists(p => p.PlayerID == player.PlayerID))
             {
-                // Appends at lowest priority. Example: with 3 drop players already listed, the new
-                // one gets priority 4.
-                int theFakePriority = CurrentGlobalBidGroup.GlobalBidGroupDropPlayers.Count + 1;
+                // Appends at lowest priority. Example: with priorities 1, 3 listed, the new one
+                // gets priority 4.
+                int theFakePriority = CurrentGlobalBidGroup.GlobalBidGroupDropPlayers.Count == 0 ? 1 : CurrentGlobalBidGroup.GlobalBidGroupDropPlayers.Max(p => p.Priority) + 1;
 
                 GlobalBidGroupDropPlayer newPlayer = new GlobalBidGroupDropPlayer(player, theFakePriority );
 
