@@ -472,6 +472,9 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                await Shell.Current.DisplayAlert("Error", "The bid group could not be loaded. Please try again.", "OK");
             }
         }
 
