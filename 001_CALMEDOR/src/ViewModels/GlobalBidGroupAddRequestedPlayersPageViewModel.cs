@@ -221,9 +221,19 @@ public partial class GlobalBidGroupAddRequestedPlayersPageViewModel : BaseViewMo
             if (value != showOnlyLeaguesWherePlayerIsAvailable)
             {
                 showOnlyLeaguesWherePlayerIsAvailable = value;
-                // Setting the value starts the rebuild and does not wait for it. The setter
-                // returns before the leagues list changes.
-                Task.Run(async () => await UpdateUsersTeams());
+                // Setting the value runs the rebuild on the main thread and does not wait for it.
+                // The leagues list may change before or after the setter returns.
+                MainThread.BeginInvokeOnMainThread(async () =>
+                {
+                    try
+                    {
+                        await UpdateUsersTeams();
+                    }
+                    catch (Exception ex)
+                    {
+                        await Application.Current.Windows[0].Page.DisplayAlert("Error", ex.Message, "OK");
+                    }
+                });
             }
         }
     }
@@ -447,8 +457,11 @@ public partial class GlobalBidGroupAddRequestedPlayersPageViewModel : BaseViewMo
                 IsBusy = false;
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            BusyGridIsVisible = false;
+            IsBusy = false;
+            await Application.Current.Windows[0].Page.DisplayAlert("Error", ex.Message, "OK");
         }
     }
 
