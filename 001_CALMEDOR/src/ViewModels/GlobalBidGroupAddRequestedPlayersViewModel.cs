@@ -711,6 +711,9 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                BusyGridIsVisible = false;
+                IsBusy = false;
+                await Application.Current.MainPage.DisplayAlert("Error", "Unable to load the page. Please try again.", "OK");
             }
         }
 
@@ -954,7 +957,14 @@ namespace CALMEDOR.ViewModels
 
         private async void SearchPlayers()
         {
-            await GetFilteredPlayerPool();
+            try
+            {
+                await GetFilteredPlayerPool();
+            }
+            catch (Exception)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", "Unable to search players. Please try again.", "OK");
+            }
         }
 
         private async void SearchPlayersTextChanged()
@@ -1298,10 +1308,10 @@ namespace CALMEDOR.ViewModels
             {
                 // playerVMs not found in current group so we need to add them.
                 bool isPrimary = currentGlobalBidGroup.GlobalBidGroupRequestedPlayers.Count == 0;
-                // Priorities are 1-based and follow the current count, so with two players already
-                // requested the new one gets priority 3. The first player added is the only one
+                // Priorities are 1-based and follow the highest priority in use, so with priorities
+                // 1 and 3 requested the new one gets priority 4. The first player added is the only one
                 // flagged as primary.
-                int priority = currentGlobalBidGroup.GlobalBidGroupRequestedPlayers.Count + 1;
+                int priority = isPrimary ? 1 : currentGlobalBidGroup.GlobalBidGroupRequestedPlayers.Max(p => p.Priority) + 1;
 
                 GlobalBidGroupRequestedPlayer gbgrp = new GlobalBidGroupRequestedPlayer(player, isPrimary, priority);
 
