@@ -62,11 +62,12 @@ namespace CALMEDOR.ViewModels
 				{
 					int currentPriority = dropPlayer.Priority;
 
-					// Only the Priority values swap; list positions stay as they are. With
-					// priorities 1,2,3 and the player at index 2, the player becomes 2 and the one
-					// above becomes 3. This assumes the neighbour's priority is one less.
-					EditDropPlayersVM.DropPlayers[currentIndex].Priority  = (currentPriority-1);
+					// The Priority values and the list positions both swap with the one above. With
+					// priorities 1,2,3 and the player at index 2, the player becomes 2 at index 1 and
+					// the one above becomes 3 at index 2.
+					EditDropPlayersVM.DropPlayers[currentIndex].Priority  = EditDropPlayersVM.DropPlayers[(currentIndex - 1)].Priority;
 					EditDropPlayersVM.DropPlayers[(currentIndex - 1)].Priority  = (currentPriority);
+					(EditDropPlayersVM.DropPlayers[currentIndex], EditDropPlayersVM.DropPlayers[(currentIndex - 1)]) = (EditDropPlayersVM.DropPlayers[(currentIndex - 1)], EditDropPlayersVM.DropPlayers[currentIndex]);
 					
 					// The list is changed on a copy and then swapped in, because assigning a new
 					// instance raises the change notice for EditDropPlayersVM and
@@ -96,8 +97,9 @@ namespace CALMEDOR.ViewModels
 				{
 					int currentPriority = selectedPlayer.Priority;
 
-					EditDropPlayersVM.DropPlayers[currentIndex].Priority = (currentPriority + 1);
+					EditDropPlayersVM.DropPlayers[currentIndex].Priority = EditDropPlayersVM.DropPlayers[(currentIndex + 1)].Priority;
 					EditDropPlayersVM.DropPlayers[(currentIndex + 1)].Priority = (currentPriority);
+					(EditDropPlayersVM.DropPlayers[currentIndex], EditDropPlayersVM.DropPlayers[(currentIndex + 1)]) = (EditDropPlayersVM.DropPlayers[(currentIndex + 1)], EditDropPlayersVM.DropPlayers[currentIndex]);
 
 					var tempEditDropPlayersVM = EditDropPlayersVM.DeepCopy();
 					tempEditDropPlayersVM.SetUpDownDropButtonVisibility();
