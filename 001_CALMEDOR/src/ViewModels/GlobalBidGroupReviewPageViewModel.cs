@@ -300,6 +300,8 @@ namespace CALMEDOR.ViewModels
 		private async Task UpdateProposedLeagueBidGroups()
 		{
 			IsBusy = true;
+			try
+			{
 
 			GlobalBidGroupInputModel globalBIdGroupInputModel = new GlobalBidGroupInputModel(SiteSettings.SessionID, CurrentGlobalBidGroup);
 			await calmedorWebService.SaveGlobalBidGroupPlayers(globalBIdGroupInputModel);
@@ -312,8 +314,11 @@ namespace CALMEDOR.ViewModels
 			// A new collection is assigned rather than filled in place, so the property change is
 			// raised and the view rebinds.
 			ProposedLeagueBidGroups = new ObservableRangeCollection<CreateGlobalBidGroupVM_LeagueTypeGroup>(leagueTypeGroups);
-
+			}
+			finally
+			{
 			IsBusy = false;
+			}
 		}
 
 		/// <summary>
