@@ -207,13 +207,19 @@ namespace CALMEDOR.ViewModels
         async Task UpdateProposedLeagueBidGroups()
         {
             IsBusy = true;
+            try
+            {
             // Players are saved first so the server computes the proposed league bid groups from
             // the current order and removals, not from stale data.
             await CALMEDORWebAPIService.SaveGlobalBidGroupPlayers(new GlobalBidGroupInputModel(App.sessionID, CurrentGlobalBidGroup));
             var response = await CALMEDORWebAPIService.GetProposedLeagueBidGroupsForGlobalBidGroupVM(new GlobalBidGroupInputModel(App.sessionID, App.CurrentGlobalBidGroup.GlobalBidGroupID) { OrderByUsersSortOrder = OrderTeamsByUsersSortOrder, HideProposedLeagueBidGroupsWithNoAvailableRequestedPlayers = HideProposedLeagueBidGroupsWithNoAvailableRequestedPlayers });
             // Replaces the whole list in one reset notification rather than one event per item.
             ProposedLeagueBidGroups.ReplaceRange(response);
-            IsBusy = false;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         async Task SaveLeaguesWhereExludeStatusHasChanged()
@@ -521,11 +527,11 @@ namespace CALMEDOR.ViewModels
             // treated as no connection.
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
     }
