@@ -100,12 +100,16 @@ namespace CALMEDOR.ViewModels
 
                     this.ShowLocationNotAvilableMessageOnly = true;
 
+                    IsBusy = false;
+
                     return;
                 }
             }
             else
             {
                 this.ShowLocationNotAvilableMessageOnly = true;
+
+                IsBusy = false;
 
                 return;
             }
@@ -196,6 +200,11 @@ namespace CALMEDOR.ViewModels
         [RelayCommand]
         async Task AddFunds()
         {
+            if (this.JoinLeagueRequestInfo == null)
+            {
+                return;
+            }
+
             // The top-up is the shortfall between the purchase fee and the balance. A fee of 25.00
             // with a balance of 10.50 gives 14.50, and any surplus is clamped to 0.
             decimal addFundsBy = this.JoinLeagueRequestInfo.TotalPurchaseFee - this.UserAccountBalance;
@@ -214,6 +223,11 @@ namespace CALMEDOR.ViewModels
         [RelayCommand]
         async Task ApplyRemovePromoCode()
         {
+            if (this.JoinLeagueRequestInfo == null)
+            {
+                return;
+            }
+
             this.ValidationMessage = string.Empty;
 
             // One command toggles the code. When a code is already applied, this clears it locally
@@ -259,6 +273,11 @@ namespace CALMEDOR.ViewModels
         [RelayCommand]
         async Task JoinLeague()
         {
+            if (this.JoinLeagueRequestInfo == null)
+            {
+                return;
+            }
+
             this.ValidationMessage = string.Empty;
 
             ValidationResult validationResult = this.ValidateJoinLeague();
