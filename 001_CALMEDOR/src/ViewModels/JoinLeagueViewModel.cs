@@ -121,7 +121,7 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             await Refresh();
         }
@@ -133,9 +133,9 @@ namespace CALMEDOR.ViewModels
         private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
 
         /// <summary>
@@ -158,12 +158,14 @@ namespace CALMEDOR.ViewModels
                     string message = "CALMEDOR are unable to detect your location. You will be unable to make a deposit or register for a league until we are able to detect that you are not currently in a restricted jurisdiction according to CALMEDOR’s Terms & Conditions.";
                     await Application.Current.MainPage.DisplayAlert("Location not detected", message, "OK");
                     ShowLocationNotAvilableMessageOnly = true;
+                    IsBusy = false;
                     return;
                 }
             }
             else
             {
                 ShowLocationNotAvilableMessageOnly = true;
+                IsBusy = false;
                 return;
             }
             // The balance is read first so AddFunds can work out the shortfall against the league
@@ -181,9 +183,9 @@ namespace CALMEDOR.ViewModels
             {
                 await Application.Current.MainPage.DisplayAlert("Join Failed", joinLeagueRequest.Message, "Ok");
             }
-            // The form is shown even when the request failed, in which case JoinLeagueRequestInfo
-            // keeps its earlier value.
-            ShowJoinLeagueForm = true;
+            // The form is shown whenever request info exists; after a failed request
+            // JoinLeagueRequestInfo keeps its earlier value.
+            ShowJoinLeagueForm = JoinLeagueRequestInfo != null;
             IsBusy = false;
         }
 
