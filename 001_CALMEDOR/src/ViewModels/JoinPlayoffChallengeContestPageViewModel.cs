@@ -173,6 +173,7 @@ public partial class JoinPlayoffChallengeContestPageViewModel : BaseViewModel
             else
             {
                 await Microsoft.Maui.Controls.Application.Current.Windows[0].Page.DisplayAlert("Request Failed", result.Message, "Ok");
+                return;
             }
 
             //populate both lists
