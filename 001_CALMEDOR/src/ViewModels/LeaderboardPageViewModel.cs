@@ -72,10 +72,12 @@ namespace CALMEDOR.ViewModels
             System.Diagnostics.Debug.WriteLine("Leaderboard Page Appearing");
             try
             {
-                // ShowTeamRoster sets this before opening the roster popup. While it is set,
-                // Appearing skips the reload, so the chosen group and team mode are kept.
+                // ShowTeamRoster sets this before opening the roster popup. When it is set, the
+                // next Appearing clears it and skips the reload, so the chosen group and team mode are kept.
                 if (DoNotRefresh)
                 {
+                    DoNotRefresh = false;
+                    KeepRunningTimerFunctions = true;
                     return;
                 }
 
@@ -294,7 +296,7 @@ namespace CALMEDOR.ViewModels
                     // thread. Each tick checks KeepRunningTimerFunctions, so clearing that flag
                     // stops refreshes even if a tick is already queued.
                     _refreshLeaderboardTimer = new System.Threading.Timer(s =>
-                    { if (KeepRunningTimerFunctions == true) { Refresh(); } }
+                    { if (KeepRunningTimerFunctions == true) { Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(async () => { try { await Refresh(); } catch (Exception ex) { System.Diagnostics.Debug.WriteLine("Leaderboard timer refresh Exc: " + ex.Message); } }); } }
                     , null, TimeSpan.Zero, TimeSpan.FromSeconds(30));
 
                     TimerFunctionsStopped = false;
@@ -316,6 +318,7 @@ namespace CALMEDOR.ViewModels
                 // refresh.
                 KeepRunningTimerFunctions = false;
                 _refreshLeaderboardTimer.Dispose();
+                TimerFunctionsStopped = true;
             }
             catch (Exception exc)
             {
