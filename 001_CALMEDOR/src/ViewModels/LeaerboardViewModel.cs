@@ -20,10 +20,11 @@ namespace CALMEDOR.ViewModels
     {
         bool networkConnectionFound = true;
         bool keepRunningTimerFunctions = true;
+        int timerGeneration = 0;
         bool loadingPage = false;
         /// <summary>
-        /// Set once a roster popup is opened. From then on it stays set, so every later Appearing
-        /// returns at once and does no reload and no new timer.
+        /// Set once a roster popup is opened. The next Appearing clears it and returns without a
+        /// reload.
         /// </summary>
         bool doNotRefresh = false;
         Lookup leaderboardTypeFilter;
@@ -121,6 +122,8 @@ namespace CALMEDOR.ViewModels
 
         public AsyncCommand PageAppearingCommand { get; }
 
+        public AsyncCommand PageDisappearingCommand { get; }
+
         public AsyncCommand CloseCommand { get; }
 
         public AsyncCommand ShowAllTeamsCommand { get; }
@@ -137,6 +140,7 @@ namespace CALMEDOR.ViewModels
             LeaderboardRecords = new MvvmHelpers.ObservableRangeCollection<LeaderboardItemForMobile>();
             LeaderboardTypesOptions = new MvvmHelpers.ObservableRangeCollection<Lookup>();
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             CloseCommand = new AsyncCommand(Close);
             ShowAllTeamsCommand = new AsyncCommand(ShowAllTeams);
             ShowMyTeamsCommand = new AsyncCommand(ShowMyTeams);
@@ -152,6 +156,7 @@ namespace CALMEDOR.ViewModels
                 // data and start a second 30-second timer.
                 if (doNotRefresh)
                 {
+                    doNotRefresh = false;
                     return;
                 }
 
@@ -159,9 +164,9 @@ namespace CALMEDOR.ViewModels
                 // below is being rebuilt.
                 loadingPage = true;
 
-                // This writes the field, not the property, so no change notification is raised for
-                // either network property here or in the handler.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                // This writes the property, so change notification is raised for both network
+                // properties here and in the handler.
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 // Subscribed on each full Appearing. Disappearing is the only place that
                 // unsubscribes.
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -240,8 +245,8 @@ namespace CALMEDOR.ViewModels
 
                 await Refresh();
 
-                // If an exception skips this line, the timer started in finally still keeps
-                // running unless the flag was already false.
+                // If an exception skips this line, the timer started in finally still sets the
+                // flag itself.
                 keepRunningTimerFunctions = true;
                 return;
             }
@@ -251,8 +256,8 @@ namespace CALMEDOR.ViewModels
             }
             finally
             {
-                // Runs even after a failure, and runs once per full Appearing. Each call adds
-                // another independent 30-second timer.
+                // Runs even after a failure, and runs once per full Appearing. Each call replaces
+                // any earlier 30-second timer.
                 setupTimerFunctions();
                 loadingPage = false;
             }
@@ -369,20 +374,26 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
         void setupTimerFunctions()
         {
+            keepRunningTimerFunctions = true;
+            var generation = ++timerGeneration;
             Device.StartTimer(TimeSpan.FromSeconds(30), () =>
             {
+                if (!keepRunningTimerFunctions || generation != timerGeneration)
+                {
+                    return false;
+                }
                 Refresh();
-                return keepRunningTimerFunctions;
+                return true;
             });
         }
 
