@@ -65,6 +65,7 @@ namespace CALMEDOR.ViewModels
         {
             keepRunningTimerFunctions = false;
             _refreshUpdateChatStatusTimer.Dispose();
+            timerFunctionsStopped = true;
         }
         
         [RelayCommand]
@@ -77,20 +78,30 @@ namespace CALMEDOR.ViewModels
         {
             if (timerFunctionsStopped)
             {
-                // The callback fires at once and then every 5 seconds on a thread-pool thread.
-                // UpdateChatStatus is started without being awaited, so each tick returns before
-                // its web calls finish.
+                // The callback fires at once and then every 5 seconds on a thread-pool thread and
+                // posts UpdateChatStatus to the main thread without awaiting it, so each tick
+                // returns before its web calls finish.
                 _refreshUpdateChatStatusTimer = new Timer(_ =>
                 {
                     if (keepRunningTimerFunctions)
                     {
-                        UpdateChatStatus();
+                        MainThread.BeginInvokeOnMainThread(async () =>
+                        {
+                            try
+                            {
+                                await UpdateChatStatus();
+                            }
+                            catch (Exception ex)
+                            {
+                                System.Diagnostics.Debug.WriteLine(ex);
+                            }
+                        });
                     }
                     
                     if (!keepRunningTimerFunctions)
 
                     {
-                        // Only a tick that sees keepRunningTimerFunctions cleared sets this flag,
+                        // A tick that sees keepRunningTimerFunctions cleared sets this flag, as does Disappearing,
                         // and setupTimerFunctions builds a new timer only while it is true.
                         timerFunctionsStopped = true;
                     }
@@ -217,6 +228,8 @@ namespace CALMEDOR.ViewModels
             }
             
             updatingMessages = true;
+            try
+            {
 
             ChatInputModel icm = new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID);
             icm.ChatChannelID = ChatChannelID;
@@ -241,7 +254,11 @@ namespace CALMEDOR.ViewModels
                 lastActionedChatEventID = ccs.LastChatChannelEventID;
             }          
             
-            updatingMessages = false;
+            }
+            finally
+            {
+                updatingMessages = false;
+            }
         }
 
         private async Task UpdateUIWithNewMessages(bool showNewMessageIndicator = true)
