@@ -208,6 +208,8 @@ namespace CALMEDOR.ViewModels
                 return;
             // Set before the first await; a call arriving during the requests returns at once.
             updatingMessages = true;
+            try
+            {
 
             ChatChannelState ccs = await CALMEDORWebAPIService.GetLatestActivityStateForChatChannel(
                 new ChatInputModel(App.sessionID, App.ltuid) { ChatChannelID = ChatChannelID});
@@ -226,7 +228,11 @@ namespace CALMEDOR.ViewModels
                 // Same pattern as messages: the old event ID bounds the fetch, then it advances.
                 lastActionedChatEventID = ccs.LastChatChannelEventID;
             }
-            updatingMessages = false;
+            }
+            finally
+            {
+                updatingMessages = false;
+            }
         }
         private async Task UpdateUIWithNewMessages(bool showNewMessageIndicator = true)
         {
