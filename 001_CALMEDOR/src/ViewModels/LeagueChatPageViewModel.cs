@@ -87,6 +87,7 @@ public partial class LeagueChatPageViewModel : BaseViewModel
             if (_updateChatStatusTimer != null)
             {
                 _updateChatStatusTimer.Dispose();
+                timerFunctionsStopped = true;
             }
         }
         catch (Exception ex)
@@ -96,8 +97,8 @@ public partial class LeagueChatPageViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Creates a timer only while timerFunctionsStopped is true. The flag starts true, and only the
-    /// callback sets it back to true, after it sees keepRunningTimerFunctions is false.
+    /// Creates a timer only while timerFunctionsStopped is true. The flag starts true, and is set back
+    /// to true when the timer is disposed, or by the callback after it sees keepRunningTimerFunctions is false.
     /// </summary>
     void setupTimerFunctions()
     {
@@ -106,13 +107,23 @@ public partial class LeagueChatPageViewModel : BaseViewModel
             if (timerFunctionsStopped)
             {
                 // The callback runs on a thread-pool thread, once at once (TimeSpan.Zero) and then
-                // every 5 seconds. UpdateChatStatus is started but not awaited, so a slow poll can
-                // still be running when the next tick fires.
+                // every 5 seconds. UpdateChatStatus is started on the main thread but not awaited by
+                // the callback, so a slow poll can still be running when the next tick fires.
                 _updateChatStatusTimer = new Timer(e =>
                 {
                     if (keepRunningTimerFunctions)
                     {
-                        UpdateChatStatus();
+                        MainThread.BeginInvokeOnMainThread(async () =>
+                        {
+                            try
+                            {
+                                await UpdateChatStatus();
+                            }
+                            catch (Exception ex)
+                            {
+                                updatingChatStatus = false;
+                            }
+                        });
                     }
 
                     if (!keepRunningTimerFunctions)
@@ -443,7 +454,7 @@ public partial class LeagueChatPageViewModel : BaseViewModel
         if(dmChannelUpdated)
         {
             // The whole list is replaced once after the loop, not once per changed channel.
-            DirectMessageChannels.ReplaceRange(LeagueChatVMObject.DirectMessageChannels);
+            DirectMessageChannels.ReplaceRange(LeagueChatVMObject.DirectMessageChannels.FindAll(x => DirectMessageChannels.Contains(x)));
         }
 
         updatingChatStatus = false;
