@@ -85,9 +85,9 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            // Writes the field directly, so bindings on NetworkConnectionFound and
-            // NetworkConnectionNotFound are not notified by this check.
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            // Goes through the property, so bindings on NetworkConnectionFound and
+            // NetworkConnectionNotFound are notified by this check.
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             // Subscribed on every Appearing and removed in Disappearing; the pair must stay
             // balanced or the handler runs more than once per change.
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -114,14 +114,14 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 // Not awaited, so the reload runs in the background of the event and its errors
                 // are not observed here.
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
