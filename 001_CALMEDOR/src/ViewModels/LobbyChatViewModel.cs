@@ -25,6 +25,7 @@ namespace CALMEDOR.ViewModels
         public Action RefreshScrollDown;
         
         private bool keepRunningTimerFunctions = true;
+        private int timerGeneration = 0;
         private bool networkConnectionFound = true;
         public bool NetworkConnectionFound
         {
@@ -76,7 +77,7 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             await Refresh();
@@ -84,8 +85,8 @@ namespace CALMEDOR.ViewModels
             // Reset before starting the timer so a page that disappeared and came back polls
             // again.
             keepRunningTimerFunctions = true;
-            // A new timer starts on each Appearing; one left over from an earlier visit stops only
-            // at its next tick after the flag turns false.
+            // A new timer starts on each Appearing; one left over from an earlier visit stops at
+            // its next tick, since only the newest timer keeps running.
             setupTimerFunctions();
         }
         
@@ -99,24 +100,29 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
         
         void setupTimerFunctions()
         {
+            var generation = ++timerGeneration;
             Device.StartTimer(TimeSpan.FromSeconds(7), () =>
             {   
+                if (generation != timerGeneration)
+                {
+                    return false;
+                }
                 // Not awaited, so a slow request can overlap with the next tick or another
                 // refresh.
                 Refresh();
                 // Returning false ends the timer; it keeps running as long as the page has not
-                // disappeared.
+                // disappeared and no newer timer has started.
                 return keepRunningTimerFunctions;
             });
         }
