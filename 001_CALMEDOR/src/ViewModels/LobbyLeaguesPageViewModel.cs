@@ -813,6 +813,9 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
         }
         catch (Exception e)
         {
+            BusyGridIsVisible = false;
+            IsBusy = false;
+            ShowLeaguesForSale = true;
            
         }
     }
@@ -846,12 +849,14 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
 
             await Refresh();
 
-            // Set only after Refresh returns. Until then a tick may skip its work and mark the
+            // Set after Refresh returns or fails. Until then a tick may skip its work and mark the
             // timer stopped.
             keepRunningTimerFunctions = true;
         }
         catch (Exception e)
         {
+            IsBusy = false;
+            keepRunningTimerFunctions = true;
             
         }
         finally
@@ -1036,7 +1041,14 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
         // Balance and leagues are reloaded each time the popup disappears.
         popup.Disappearing += async (s, e) =>
         {
-            await Refresh();
+            try
+            {
+                await Refresh();
+            }
+            catch (Exception)
+            {
+                IsBusy = false;
+            }
         };
         await MopupService.Instance.PushAsync(popup);
 
