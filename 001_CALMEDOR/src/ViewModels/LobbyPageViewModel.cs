@@ -36,6 +36,8 @@ public partial class LobbyPageViewModel : BaseViewModel
     private async Task Refresh()
     {
         IsBusy = true;
+        try
+        {
 
         var accountBalanceInputModel = new AddFundsInputModel(SiteSettings.SessionID);
         var accountBalanceResponseModel = await calmedorWebService.GetUserAccountBalance(accountBalanceInputModel);
@@ -54,8 +56,11 @@ public partial class LobbyPageViewModel : BaseViewModel
         var categories = await calmedorWebService.GetLeagueCategories();
         // ReplaceRange swaps the whole list, so repeated appearances never duplicate categories.
         LeagueTypeCategories.ReplaceRange(categories);
-
-        IsBusy = false;
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     [RelayCommand]
