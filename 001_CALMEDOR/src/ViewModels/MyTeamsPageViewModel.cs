@@ -22,6 +22,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
     private bool keepRunningTimerFunctions = true;
     private bool timerFunctionsStopped = true;
     private bool firstLoad = true;
+    private bool customNotificationRedirected = false;
 
     /// <summary>
     /// Starts true, so the refresh indicator shows from first display.
@@ -835,7 +836,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
 
                 // Returning true tells AppearingAsync to stop its normal load. LeagueChat and
                 // DraftRoom return true after only storing the team in SiteSettings. Custom
-                // returns true even when no redirect happens. Any other category falls through to
+                // returns true only when a redirect happens. Any other category falls through to
                 // false.
                 switch (launchNotification.LaunchCategory)
                 {
@@ -861,7 +862,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
                         return true;
                     case NotificationTypeLaunchCategory.Custom:
                         await RedirectFromCustomNotification(launchNotification);
-                        return true;
+                        return customNotificationRedirected;
                 }
             }
         }
@@ -902,6 +903,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
     {
         try
         {
+            customNotificationRedirected = false;
             int goToLobby = 0;
             int targetCALMEDORLeagueTypeCategoryID = 0;
 
@@ -917,6 +919,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
                 if (targetCALMEDORLeagueTypeCategoryID == 0) // No redirection specified: Go to Lobby List
                 {
                     await Shell.Current.GoToAsync("//LobbyPage");
+                    customNotificationRedirected = true;
                 }
                 else
                 {
@@ -934,6 +937,7 @@ public partial class MyTeamsPageViewModel : BaseViewModel
 
                         var fullLinkNavigation = "lobbyleaguespage?CALMEDORLeagueTypeCategoryID=" + navLinkCategoryID;
                         await Shell.Current.GoToAsync(fullLinkNavigation);
+                        customNotificationRedirected = true;
                     }
                 }
             }
