@@ -89,6 +89,8 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                UsersTeamsForNav ??= new List<TeamSummaryItemForMobile>();
+                DependencyService.Get<IMessage>()?.LongAlert("Unable to load your teams. Please try again.");
                 return;
             }
             finally
