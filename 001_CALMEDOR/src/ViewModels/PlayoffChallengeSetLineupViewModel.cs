@@ -186,6 +186,7 @@ namespace CALMEDOR.ViewModels
       }
       catch (Exception)
       {
+        this.UsersTeamsForNav = this.UsersTeamsForNav ?? new List<TeamSummaryItemForMobile>();
       }
       finally
       {
@@ -327,7 +328,7 @@ namespace CALMEDOR.ViewModels
         App.teamID = UsersTeamsForNav[leagueIndex].UsersTeamID;
         App.ltuid = UsersTeamsForNav[leagueIndex].LTUID;
 
-        updateViewForSelectedLeague();
+        await updateViewForSelectedLeague();
       }
     }
 
@@ -355,7 +356,7 @@ namespace CALMEDOR.ViewModels
         App.teamID = UsersTeamsForNav[leagueIndex].UsersTeamID;
         App.ltuid = UsersTeamsForNav[leagueIndex].LTUID;
 
-        updateViewForSelectedLeague();
+        await updateViewForSelectedLeague();
       }
     }
 
@@ -374,7 +375,7 @@ namespace CALMEDOR.ViewModels
         App.teamID = selectedTeam.UsersTeamID;
         App.ltuid = selectedTeam.LTUID;
 
-        updateViewForSelectedLeague();
+        await updateViewForSelectedLeague();
       }
     }
 
@@ -456,6 +457,7 @@ namespace CALMEDOR.ViewModels
     {
       // Import and export are refused once rosters are locked, and when the user has no other
       // playoff challenge lineups to copy to or from.
+      if (this.contestConfigurationVM == null) { return; }
       if (this.contestConfigurationVM.RostersLocked == true)
       {
         await Application.Current.MainPage.DisplayAlert("Roster Import", "Rosters are locked.", "OK");
@@ -487,6 +489,7 @@ namespace CALMEDOR.ViewModels
 
     async Task ExportLineup()
     {
+      if (this.contestConfigurationVM == null) { return; }
       if (this.contestConfigurationVM.RostersLocked == true)
       {
         await Application.Current.MainPage.DisplayAlert("Roster Export", "Rosters are locked.", "OK");
