@@ -129,18 +129,18 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            // Assigns the field, not the property, so no property-change notification is raised
-            // for this check.
+            // Assigns the property so the bound indicators are notified of this check.
             if (Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
 
-            // Adds a handler on every appearance; the shown code never removes it.
+            // Removes any earlier handler first so each appearance leaves a single subscription.
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             this.ViewingLeagueDetails = await CALMEDORWebAPIService.GetLeagueDetailsVMForMobile(
@@ -173,14 +173,14 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 // Fire-and-forget reload when the connection returns; any exception from it is not
                 // observed here.
                 _ = Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
