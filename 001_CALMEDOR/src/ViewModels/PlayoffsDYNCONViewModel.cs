@@ -229,11 +229,11 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            // Writes the backing field rather than the property, so no change notification for
-            // NetworkConnectionFound or NetworkConnectionNotFound is raised here; the value only
-            // gates whether Refresh does any work.
-            networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
+            // Writes the property, so NetworkConnectionFound and NetworkConnectionNotFound are
+            // notified; the value also gates whether Refresh does any work.
+            NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
             // The handler is attached on every page appearance.
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             ViewingLeagueDetails = await CALMEDORWebAPIService.GetLeagueDetailsVMForMobile(new CALMEDOR.Shared.Models.LeagueDetailsInputModel(App.sessionID, App.ltuid));
@@ -261,14 +261,17 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
-                // Runs from the connectivity event, which returns void, so the refresh starts
-                // without the handler waiting for it to finish.
-                Refresh();
+                NetworkConnectionFound = true;
+                // Runs from the connectivity event, which returns void, so the load or refresh
+                // starts without the handler waiting for it to finish.
+                if (LeaguePlayoffsVM == null)
+                    Appearing();
+                else
+                    Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
