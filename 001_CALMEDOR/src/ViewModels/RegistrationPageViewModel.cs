@@ -264,9 +264,9 @@ public partial class RegistrationPageViewModel : BaseViewModel
         newUser.ZipCode = Zip;
         newUser.CountryCode = Country.ShortName;
         newUser.PhoneNumber = Phone;
-        // For 5 March 1990 this gives "03/05/1990" (month first). The "/" in the format is the
-        // current culture's date separator, not a literal slash.
-        newUser.Dob = DateOfBirth.ToString("MM/dd/yyyy");
+        // For 5 March 1990 this gives "03/05/1990" (month first). The invariant culture is used,
+        // so the "/" in the format is always a literal slash.
+        newUser.Dob = DateOfBirth.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
         newUser.WhereDidYouHearAboutUs = HowDidYouHearAboutUs.Name;
         newUser.Latitude = geoLocationInfo.Latitude;
         newUser.Longitude = geoLocationInfo.Longitude;
