@@ -340,6 +340,8 @@ namespace CALMEDOR.ViewModels
             States.AddRange(viewModel.States);
             Countries.AddRange(viewModel.Countries);
             HowDidYouHearAboutUsOptions.AddRange(viewModel.HowDidYouHearAboutUsOptions);
+
+            IsBusy = false;
         }
 
         /// <summary>
