@@ -155,14 +155,14 @@ namespace CALMEDOR.ViewModels
                 await updateUnreadChatMessageStatus();
 
                 // A value of 0 means no week was passed in the query, so the current NFL week is
-                // used.
+                // used. Weekly-challenge leagues always stay on week 1.
                 if (ScoreboardWeekOnOpen == 0)
                 {
-                    scoreboardWeek = SiteSettings.NFLWeek;
+                    scoreboardWeek = ViewingLeagueDetails.WeeklyChallengeLeague ? 1 : SiteSettings.NFLWeek;
                 }
                 else
                 {
-                    scoreboardWeek = ScoreboardWeekOnOpen;
+                    scoreboardWeek = ViewingLeagueDetails.WeeklyChallengeLeague ? 1 : ScoreboardWeekOnOpen;
                 }
 
                 // A value of 0 means no team was passed, so the user's own team is shown.
@@ -673,8 +673,11 @@ namespace CALMEDOR.ViewModels
                     {
                         if (keepRunningTimerFunctions == true)
                         {
-                            UpdateScoreboardData();
-                            updateUnreadChatMessageStatus();
+                            MainThread.BeginInvokeOnMainThread(async () =>
+                            {
+                                await UpdateScoreboardData();
+                                await updateUnreadChatMessageStatus();
+                            });
                         }
 
                         // Once the page has disappeared, any tick that still fires marks the timer
@@ -707,8 +710,11 @@ namespace CALMEDOR.ViewModels
                 {
                     if (keepRunningTimerFunctions == true)
                     {
-                        UpdateScoreboardData();
-                        updateUnreadChatMessageStatus();
+                        MainThread.BeginInvokeOnMainThread(async () =>
+                        {
+                            await UpdateScoreboardData();
+                            await updateUnreadChatMessageStatus();
+                        });
                     }
 
                     if (keepRunningTimerFunctions == false)
