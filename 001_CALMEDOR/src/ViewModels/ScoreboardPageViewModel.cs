@@ -3,6 +3,7 @@ using CommunityToolkit.Mvvm.Input;
 using CALMEDOR.Communications;
 using CALMEDOR.Pages;
 using CALMEDOR.Services;
+using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Shapes;
 using Mopups.Services;
 using System;
@@ -177,11 +178,11 @@ namespace CALMEDOR.ViewModels
 
                 if (ScoreboardWeekOnOpen == 0)
                 {
-                    scoreboardWeek = SiteSettings.NFLWeek;
+                    scoreboardWeek = ViewingLeagueDetails.WeeklyChallengeLeague ? 1 : SiteSettings.NFLWeek;
                 }
                 else
                 {
-                    scoreboardWeek = ScoreboardWeekOnOpen;
+                    scoreboardWeek = ViewingLeagueDetails.WeeklyChallengeLeague ? 1 : ScoreboardWeekOnOpen;
                 }
                 // This comes after GetSelectedLeagueAndUsersTeamDetails so that a team passed on
                 // open replaces the user's own team that it assigned.
@@ -1017,8 +1018,11 @@ namespace CALMEDOR.ViewModels
                     {
                         if (keepRunningTimerFunctions)
                         {
-                            UpdateScoreboardData();
-                            updateUnreadChatMessageStatus();
+                            MainThread.BeginInvokeOnMainThread(async () =>
+                            {
+                                await UpdateScoreboardData();
+                                await updateUnreadChatMessageStatus();
+                            });
                         }
                         
                         // Once the page has disappeared, the next tick records that the timer is
@@ -1050,8 +1054,11 @@ namespace CALMEDOR.ViewModels
                 {
                     if (keepRunningTimerFunctions)
                     {
-                        UpdateScoreboardData();
-                        updateUnreadChatMessageStatus();
+                        MainThread.BeginInvokeOnMainThread(async () =>
+                        {
+                            await UpdateScoreboardData();
+                            await updateUnreadChatMessageStatus();
+                        });
                     }
 
                     if (!keepRunningTimerFunctions)
