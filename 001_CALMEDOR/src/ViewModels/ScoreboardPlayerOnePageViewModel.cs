@@ -150,7 +150,11 @@ public partial class ScoreboardPlayerOnePageViewModel : BaseViewModel
             await GetSelectedLeagueAndUsersTeamDetails();
 
             // Set starting viewing week
-            if (ScoreboardWeekOnOpen == 0)
+            if (ViewingLeagueDetails.WeeklyChallengeLeague)
+            {
+                scoreboardWeek = 1;
+            }
+            else if (ScoreboardWeekOnOpen == 0)
             {
                 scoreboardWeek = SiteSettings.NFLWeek;
             }
@@ -610,7 +614,7 @@ public partial class ScoreboardPlayerOnePageViewModel : BaseViewModel
                     {
                         // This call is not awaited. UpdateScoreboardData catches its own
                         // exceptions, so a failed refresh leaves the previous data on screen.
-                        UpdateScoreboardData();
+                        MainThread.BeginInvokeOnMainThread(() => UpdateScoreboardData());
                     }
 
                     // A tick after Disappearing skips the refresh and marks the timer stopped so
@@ -645,7 +649,7 @@ public partial class ScoreboardPlayerOnePageViewModel : BaseViewModel
             {
                 if (keepRunningTimerFunctions)
                 {
-                    UpdateScoreboardData();
+                    MainThread.BeginInvokeOnMainThread(() => UpdateScoreboardData());
                 }
 
                 if (keepRunningTimerFunctions == false)
