@@ -147,10 +147,12 @@ namespace CALMEDOR.ViewModels {
                 // empty roster gives 47.
                 RosterRowHeight = 47 + (43 * rosteredPlayers.Count);
                 Roster = new(rosteredPlayers);
-
-                IsBusy = false;
             }
             catch (Exception) {
+                await Shell.Current.DisplayAlert("Error", "The roster could not be loaded. Please try again.", "OK");
+            }
+            finally {
+                IsBusy = false;
             }
         }
 
