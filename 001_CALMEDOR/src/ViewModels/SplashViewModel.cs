@@ -73,7 +73,7 @@ namespace CALMEDOR.ViewModels
             App.sessionID = appSettings.SessionID;
 
             // initialize the app
-            Launch();
+            await Launch();
         }
 
         private async Task Disappearing()
