@@ -74,12 +74,15 @@ namespace CALMEDOR.ViewModels
             {
                 // The handler is attached on every appearance; Disappearing must detach it each
                 // time or handlers accumulate.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 // do not refresh if returning from team roster popup
                 if (doNotRefresh)
+                {
+                    doNotRefresh = false;
                     return;
+                }
 
                 // reset responsive settings for leagues of a certain type
                 var leagueSettings = await CALMEDORWebAPIService.GetLeagueDetailsVMForMobile(new LeagueDetailsInputModel(App.sessionID, App.ltuid));
@@ -162,11 +165,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
     }
