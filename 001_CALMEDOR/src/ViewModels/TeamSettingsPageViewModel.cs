@@ -63,8 +63,9 @@ public partial class TeamSettingsPageViewModel : BaseViewModel
         {
             await Refresh();
         }
-        catch(Exception)
+        catch(Exception ex)
         {
+            ValidationMessage = ex.Message;
         }
     }
     
@@ -81,7 +82,7 @@ public partial class TeamSettingsPageViewModel : BaseViewModel
     [RelayCommand]
     async Task SaveTeamSettings()
     {
-        if (!IsValid())
+        if (TeamSettingsVMInstance is null || !IsValid())
         {
             return;
         }
