@@ -87,12 +87,13 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 await Refresh();
             }
             catch (Exception ex)
             {
+                await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Operation Failed", ex.Message, "OK");
             }
 
             // Sent even when loading fails, because the exception is caught above.
@@ -111,7 +112,7 @@ namespace CALMEDOR.ViewModels
         private async Task SaveTeamSettings()
         {
             // IsValid sets ValidationMessage itself, so no alert is shown on failure.
-            if (!IsValid())
+            if (TeamSettingsVMInstance == null || !IsValid())
                 return;
 
             var teamSettingsInput = new TeamSettingsInputModel(App.sessionID, App.leagueID, App.teamID);
@@ -241,11 +242,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
     }
