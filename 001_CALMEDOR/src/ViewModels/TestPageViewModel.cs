@@ -64,6 +64,7 @@ public partial class TestPageViewModel : BaseViewModel
         finally
         {
             // This runs in finally, so the counters start polling even when the full load throws.
+            IsBusy = false;
             setupTimerFunctions();
         }
     }
@@ -126,6 +127,7 @@ public partial class TestPageViewModel : BaseViewModel
                 {
                     if(newLeague != null)
                     {
+                        draftLobbyLeagues.Add(newLeague);
                         refreshRequired = true;
                     }
                 }
@@ -260,7 +262,7 @@ public partial class TestPageViewModel : BaseViewModel
             {
                 //zero delay for immediate start
                 _refreshOpenSpotsTimer = new Timer(
-                          callback:       (s) => { if (keepRunningTimerFunctions) {RefreshOpenSpotsCounters();} if (!keepRunningTimerFunctions) { timerFunctionsStopped = true; } },
+                          callback:       (s) => { if (keepRunningTimerFunctions) {Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(() => RefreshOpenSpotsCounters());} if (!keepRunningTimerFunctions) { timerFunctionsStopped = true; } },
                           state:          null,
                           dueTime:        TimeSpan.Zero,                           //Immediately
                           period:         TimeSpan.FromSeconds(10)                  //every ten seconds
