@@ -71,9 +71,8 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                // Writes the backing field directly, so no change notification is raised here and
-                // bound views keep showing the previous connection state.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                // Sets the property so that bound views show the current connection state.
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 // Subscribed on every appearance, so each visit adds another handler unless a
                 // matching unsubscribe runs first.
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -162,7 +161,7 @@ namespace CALMEDOR.ViewModels
         {
             // Passes the offer back to the previous page so the selections made there survive the
             // return trip.
-            await Shell.Current.GoToAsync($"..?TradeOfferSerialized={CurrentTradeOffer.TradeOfferSerialized}");
+            await Shell.Current.GoToAsync($"..?TradeOfferSerialized={CurrentTradeOffer?.TradeOfferSerialized ?? TradeOfferSerialized}");
         }
 
         private async Task Submit()
@@ -249,11 +248,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
