@@ -47,8 +47,10 @@ public partial class TradeCreationMyAssetsPageViewModel : BaseViewModel
 
             await Refresh();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            await Shell.Current.DisplayAlert("Error", "Unable to load your team's assets. Please try again.", "OK");
+            await Shell.Current.GoToAsync("..");
         }
     }
 
