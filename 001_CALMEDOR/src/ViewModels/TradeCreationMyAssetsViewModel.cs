@@ -62,8 +62,8 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
-                // Writes the backing field directly, so bound views get no change notification.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                // Sets the property so bound views receive the change notification.
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 if (doNotRefresh == true)
                 {
@@ -206,11 +206,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
