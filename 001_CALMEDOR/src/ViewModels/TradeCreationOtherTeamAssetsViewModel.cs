@@ -166,6 +166,7 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                await Shell.Current.DisplayAlert("Error", "Unable to load the trade details. Please try again.", "OK");
             }
         }
         /// <summary>
@@ -263,7 +264,14 @@ namespace CALMEDOR.ViewModels
             // this starts a new offer to allow us to choose an opponent first
             CurrentTradeOffer = new TradeOfferViewModelForMobile(App.teamID, OtherTeamInTrade.TeamID);
             CurrentTradeOffer.ViewingTeamID = App.teamID;
-            OtherTeamTradeInfoVM = await CALMEDORWebAPIService.GetOtherTeamInfoForNewTrade(new NewTradeInputModel(App.leagueID, OtherTeamInTrade.TeamID, true));
+            try
+            {
+                OtherTeamTradeInfoVM = await CALMEDORWebAPIService.GetOtherTeamInfoForNewTrade(new NewTradeInputModel(App.leagueID, OtherTeamInTrade.TeamID, true));
+            }
+            catch (Exception)
+            {
+                await Shell.Current.DisplayAlert("Error", "Unable to load the selected team. Please try again.", "OK");
+            }
         }
         /// <summary>
         /// Toggles the player: a second tap removes him. The flag is set on the roster's own
