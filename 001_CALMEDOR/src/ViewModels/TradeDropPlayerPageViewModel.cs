@@ -33,7 +33,9 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
-                // Swallow exception so caller won't stop/interrupt page.
+                // Report the failure and leave the page, since it cannot work without the roster.
+                await Application.Current.Windows[0].Page.DisplayAlert("Action Failed", "Unable to load roster.", "OK");
+                await Shell.Current.GoToAsync("..");
             }
         }
         /// <summary>
@@ -113,6 +115,7 @@ namespace CALMEDOR.ViewModels
                 playerOnRoster.AddedToDropList = true;
                 CurrentTradeOffer.DropPlayers.Add(new TradeDropPlayer(player));
             }
+            TradeOfferSerialized = CurrentTradeOffer.TradeOfferSerialized;
         }
 
         [RelayCommand]
