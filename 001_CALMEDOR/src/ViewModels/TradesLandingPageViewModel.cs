@@ -8,6 +8,7 @@ using CommunityToolkit.Mvvm.Input;
 using System.Net.Http;
 using CALMEDOR.Common;
 using Microsoft.Maui.Controls;
+using Microsoft.Maui.Dispatching;
 using System.Linq;
 using Newtonsoft.Json;
 
@@ -28,26 +29,32 @@ namespace CALMEDOR.ViewModels
 
             // The fetch runs on a thread-pool thread, so IsBusy is cleared only after the whole
             // fetch, including any error popup, has finished.
-            await Task.Run(() => FetchTradeOfferings());
-
-            IsBusy = false;
+            try
+            {
+                await Task.Run(() => FetchTradeOfferings());
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private async Task FetchTradeOfferings()
         {
             // WaitOne blocks, so it is pushed off the calling thread; the mutex is released in the
             // finally block even when the service call throws.
-            await Task.Run(() => mutexTradesOfferings.WaitOne());
-            CollectionResponse<TradeOfferingViewModel> offeringsResult = null;
-
-            try
+            CollectionResponse<TradeOfferingViewModel> offeringsResult = await Task.Run(() =>
             {
-                offeringsResult = await nflFantasyProphetService.FetchTradeOfferingsAsync();
-            }
-            finally
-            {
-                mutexTradesOfferings.ReleaseMutex();
-            }
+                mutexTradesOfferings.WaitOne();
+                try
+                {
+                    return nflFantasyProphetService.FetchTradeOfferingsAsync().GetAwaiter().GetResult();
+                }
+                finally
+                {
+                    mutexTradesOfferings.ReleaseMutex();
+                }
+            });
 
             // A null result and an unsuccessful result both show the error popup; a successful
             // result with an empty or null collection adds nothing and shows no popup.
@@ -55,7 +62,7 @@ namespace CALMEDOR.ViewModels
             {
                 if(offeringsResult.Collection?.Any() == true)
                 {
-                    offeringsResult.Collection.ForEach(o => Offerings.Add(o));
+                    await Application.Current.Dispatcher.DispatchAsync(() => offeringsResult.Collection.ForEach(o => Offerings.Add(o)));
                 }
             }
             else
