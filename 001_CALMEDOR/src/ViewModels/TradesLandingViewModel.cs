@@ -233,7 +233,7 @@ namespace CALMEDOR.ViewModels
                     // Result codes handled here: 4 means the team must drop players before the
                     // trade can go through, 99 means the trade cannot be executed, and anything
                     // else is a generic failure.
-                    var resultCode = response.ResultCode;
+                    var resultCode = response?.ResultCode;
 
                     switch (resultCode)
                     {
@@ -250,7 +250,7 @@ namespace CALMEDOR.ViewModels
                             await Application.Current.MainPage.DisplayAlert("Trade cannot be executed", response.Message, "OK");
                             break;
                         default:
-                            await Application.Current.MainPage.DisplayAlert("Action Failed", response.Message, "OK");
+                            await Application.Current.MainPage.DisplayAlert("Action Failed", response?.Message, "OK");
                             break;
                     }
                 }
