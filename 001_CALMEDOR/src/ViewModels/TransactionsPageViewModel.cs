@@ -82,6 +82,8 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                loadingPage = false;
+                IsBusy = false;
             }
         }
 
