@@ -130,13 +130,15 @@ namespace CALMEDOR.ViewModels
 
                 await Refresh();
 
-                // If loading throws, this line is skipped and the empty catch leaves loadingPage
-                // true, so both filter popups stay disabled until the page appears again.
+                // If loading throws, this line is skipped and the catch clears loadingPage and
+                // IsBusy instead.
                 loadingPage = false;
             }
             catch (Exception e)
             {
-
+                loadingPage = false;
+                IsBusy = false;
+                await Shell.Current.DisplayAlert("Error", e.Message, "OK");
             }
         }
 
