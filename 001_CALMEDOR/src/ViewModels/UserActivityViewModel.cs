@@ -64,7 +64,7 @@ namespace CALMEDOR.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet ? true : false;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet ? true : false;
 
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
@@ -115,9 +115,9 @@ namespace CALMEDOR.ViewModels
         private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
-                this.networkConnectionFound = true;
+                this.NetworkConnectionFound = true;
             else
-                this.networkConnectionFound = false;
+                this.NetworkConnectionFound = false;
         }
 
         private async Task Refresh()
