@@ -35,6 +35,7 @@ public partial class UserAwardPrizeSelectionPageViewModel : BaseViewModel
         }
         catch (Exception)
         {
+            await Microsoft.Maui.Controls.Application.Current.Windows[0].Page.DisplayAlert("Prize options unavailable", "Your prize options could not be loaded. Please try again later.", "OK");
         }
     }
 
@@ -87,6 +88,10 @@ public partial class UserAwardPrizeSelectionPageViewModel : BaseViewModel
 
         int realAwardCredits = 0;
         string awardsNeedingPrizesMessage = string.Empty;
+        if (UserAwardsVM?.Awards == null)
+        {
+            return;
+        }
         foreach (LeaguePrizeOptionUserAward userAward in UserAwardsVM.Awards)
         {
             int prizeSelectedCount = userAward.PrizeOption.PrizeOptions.FindAll(p => p.SelectedPrize).Count;
