@@ -149,6 +149,12 @@ namespace CALMEDOR.ViewModels
         {
             ValidationMessage = string.Empty;
 
+            if (UserVerificationPendingVMObject != null)
+            {
+                if (State != null) { UserVerificationPendingVMObject.State = State.ShortName; }
+                if (Country != null) { UserVerificationPendingVMObject.Country = Country.ShortName; }
+            }
+
             var isValid = IsValid();
 
             if (!isValid)
@@ -163,7 +169,7 @@ namespace CALMEDOR.ViewModels
             var userVerificationPendingInputModel = new UserVerificationPendingInputModel(UserVerificationPendingVMObject);
             userVerificationPendingInputModel.SessionID = SiteSettings.SessionID;
             // Example: 3 July 1994 becomes "07/03/1994", month first.
-            userVerificationPendingInputModel.Dob = DateOfBirth.ToString("MM/dd/yyyy");
+            userVerificationPendingInputModel.Dob = DateOfBirth.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             // The coordinates are the ones captured in AppearingAsync, not a new reading.
             userVerificationPendingInputModel.Latitude = geoLocationInfo.Latitude;
             userVerificationPendingInputModel.Longitude = geoLocationInfo.Longitude;
@@ -201,6 +207,11 @@ namespace CALMEDOR.ViewModels
         bool IsValid()
         {
             bool valid = true;
+
+            if (UserVerificationPendingVMObject == null)
+            {
+                return false;
+            }
 
             if (string.IsNullOrWhiteSpace(UserVerificationPendingVMObject.FirstName))
             {
