@@ -212,6 +212,8 @@ namespace CALMEDOR.ViewModels
                     Country = currentCountry;
                 }
             }
+
+            IsBusy = false;
         }
 
         /// <summary>
@@ -221,6 +223,21 @@ namespace CALMEDOR.ViewModels
         private async Task VerifyAccount()
         {
             ValidationMessage = string.Empty;
+
+            if (UserVerificationPendingVMObject == null)
+            {
+                return;
+            }
+
+            if (State != null)
+            {
+                UserVerificationPendingVMObject.State = State.ShortName;
+            }
+
+            if (Country != null)
+            {
+                UserVerificationPendingVMObject.Country = Country.ShortName;
+            }
 
             bool isValid = IsValid();
 
