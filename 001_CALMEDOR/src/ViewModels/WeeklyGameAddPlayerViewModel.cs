@@ -101,7 +101,7 @@ namespace CALMEDOR.ViewModels
             {
                 // The current access state is read once here. After that,
                 // Connectivity_ConnectivityChanged keeps it updated.
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 IsBusy = true;
@@ -274,11 +274,11 @@ namespace CALMEDOR.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
     }
