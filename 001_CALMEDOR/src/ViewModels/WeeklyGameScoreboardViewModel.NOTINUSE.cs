@@ -267,9 +267,9 @@ namespace CALMEDOR.ViewModels
             {
                 IsBusy = true;
 
-                // This writes the field, not the property, so no change notification is raised for
-                // NetworkConnectionFound or NetworkConnectionNotFound here.
-                networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+                // This writes the property, so change notification is raised for
+                // NetworkConnectionFound and NetworkConnectionNotFound here.
+                NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
                 // Unsubscribed in Disappearing. Each Appearing subscribes once, so appear and
                 // disappear must stay paired.
                 Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -296,6 +296,7 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                UsersTeamsForNav = UsersTeamsForNav ?? new List<TeamSummaryItemForMobile>();
                 return;
             }
             finally
@@ -593,11 +594,11 @@ namespace CALMEDOR.ViewModels
         void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
         {
             // Any state other than Internet, including limited or unknown access, counts as no
-            // connection. The field is written without change notification.
+            // connection. The property is written so that change notification is raised.
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
     }
 }
