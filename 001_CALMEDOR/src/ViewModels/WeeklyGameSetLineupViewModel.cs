@@ -110,7 +110,7 @@ namespace CALMEDOR.ViewModels
             try
             {
                 //check network status and display banner accordingly
-                networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 // This subscribes again on every appearance and never unsubscribes, so after
                 // several visits the handler runs once per appearance.
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -426,17 +426,17 @@ namespace CALMEDOR.ViewModels
         }
 
         /// <summary>
-        /// Like Appearing, this sets only the backing field, so NetworkConnectionNotFound does not
-        /// raise a change notification from here.
+        /// Like Appearing, this sets the NetworkConnectionFound property, so NetworkConnectionNotFound
+        /// raises a change notification from here.
         /// </summary>
         void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 return;
             }
-            networkConnectionFound = false;
+            NetworkConnectionFound = false;
         }
 
     }
