@@ -324,6 +324,21 @@ namespace CALMEDOR.ViewModels
                 }
             }
 
+            if (WithdrawalTypeSelected.LookupID == 1)
+            {//Check selected, State and Country must be picked
+                if (State == null)
+                {
+                    ValidationMessage = "State must be selected.";
+                    return false;
+                }
+
+                if (Country == null)
+                {
+                    ValidationMessage = "Country must be selected.";
+                    return false;
+                }
+            }
+
             // The acknowledgement is checked last, so errors in the fields are reported before it.
             if (!RequestAcknowledged)
             {
