@@ -374,6 +374,12 @@ namespace CALMEDOR.ViewModels
                 return false;
             }
 
+            if (WithdrawalTypeSelected.LookupID == 1 && (State is null || Country is null))
+            {
+                ValidationMessage = "State and country must be selected.";
+                return false;
+            }
+
             if (WithdrawalTypeSelected.LookupID == 2)
             {
                 if (string.IsNullOrEmpty(AccountNumber))
