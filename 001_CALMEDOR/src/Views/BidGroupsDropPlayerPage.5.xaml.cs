@@ -103,7 +103,7 @@ namespace CALMEDOR.Views
 				{
 					bgp.ShowUpButton = false;
 
-					if (c.CollectionBidGroupDropPlayers.IndexOf(bgp) != c.CollectionBidGroupDropPlayers.Count)
+					if (c.CollectionBidGroupDropPlayers.IndexOf(bgp) != c.CollectionBidGroupDropPlayers.Count - 1)
 					{
 						bgp.ShowUpButton = true;
 						topfound = true;
@@ -138,7 +138,7 @@ namespace CALMEDOR.Views
 				{
 					bgp.ShowDownButton = false;
 
-					if (c.CollectionBidGroupDropPlayers.IndexOf(bgp) != c.CollectionBidGroupDropPlayers.Count)
+					if (c.CollectionBidGroupDropPlayers.IndexOf(bgp) != c.CollectionBidGroupDropPlayers.Count - 1)
 					{
 						bgp.ShowDownButton = true;
 						downFound = true;
