@@ -41,15 +41,11 @@ namespace CALMEDOR.Views
             LoadDraftOrderHeaderButton();
         }
         /// <summary>
-        /// Unlike the parameterless constructor, this one never assigns
-        /// StartingRosterCollectionView.ItemTemplate, and the viewModel argument is not stored or
-        /// bound here.
+        /// Builds the page through the parameterless constructor; the viewModel argument is not
+        /// stored or bound here.
         /// </summary>
-        public DraftRoomAdminModePage(DraftRoomMobileVM viewModel)
+        public DraftRoomAdminModePage(DraftRoomMobileVM viewModel) : this()
         {
-            InitializeComponent();
-
-            LoadDraftOrderHeaderButton();
         }
     }
 }
