@@ -1,5 +1,6 @@
 using System;
 using CALMEDOR.Shared.Models;
+using System.Threading;
 using System.Threading.Tasks;
 using CALMEDOR.CommonServices;
 using CALMEDOR.Shared.CoreServices;
@@ -19,6 +20,8 @@ namespace CALMEDOR.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftRoomPage : ContentPage
     {
+        private CancellationTokenSource _timerCts;
+
         public DraftRoomPage()
         {
             // Set before InitializeComponent so the XAML bindings resolve against this view model
@@ -29,12 +32,19 @@ namespace CALMEDOR.Views
 
             // Runs on a thread pool thread. Each pass takes one second off the clock and then
             // waits 1000 ms, so the first tick lands as soon as the page is built.
+            StartTimer();
+        }
+
+        private void StartTimer()
+        {
+            var cts = new CancellationTokenSource();
+            _timerCts = cts;
             Task.Run(async () =>
             {
-                while (true)
+                while (!cts.IsCancellationRequested)
                 {
                     await PropagateTimerTick();
-                    await Task.Delay(1000);
+                    try { await Task.Delay(1000, cts.Token); } catch (TaskCanceledException) { }
                 }
             });
         }
@@ -42,6 +52,8 @@ namespace CALMEDOR.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_timerCts == null)
+                StartTimer();
             var vm = (DraftRoomPageVM) BindingContext;
 
             vm.OnAppearing();
@@ -49,9 +61,11 @@ namespace CALMEDOR.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            _timerCts?.Cancel();
+            _timerCts = null;
             var vm = (DraftRoomPageVM)BindingContext;
 
-            vm.OnAppearing();
+            vm.OnDisappearing();
         }
 
         private async Task PropagateTimerTick()
