@@ -19,11 +19,11 @@ namespace CALMEDOR.Views
 		{
 			AnalyticsService.TrackPageAppearing(nameof(DraftRoomPage));
 			DraftRoomViewModel vm = BindingContext as DraftRoomViewModel;
-			// FirstOrDefault yields null when Picks is empty, and the next line then throws
-			// outside any try block.
+			// FirstOrDefault yields null when Picks is empty; the user's own cell is then
+			// scrolled to.
 			Pick GetMostRecentPick = vm.Picks.Where(i => i.PickNumber == vm.Picks.Max(m => m.PickNumber)).FirstOrDefault();
 
-			if(GetMostRecentPick.UserId == vm.OnTheClockManager.UserId)
+			if(GetMostRecentPick != null && GetMostRecentPick.UserId == vm.OnTheClockManager.UserId)
             {
 				//occurs when pick is made, but pick is dependent on other picks
 				DraftOrderCell VisiblePickCell = vm.DraftOrderCells.LastOrDefault();
