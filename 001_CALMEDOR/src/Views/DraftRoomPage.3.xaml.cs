@@ -92,7 +92,7 @@ namespace CALMEDOR.Views
                 nameof(DraftRoomViewModel.ShowQueueCommand),
                 nameof(DraftRoomViewModel.QueueMenuImageSource),
                 nameof(DraftRoomViewModel.QueueMenuButtonStyle),
-                nameof(DraftRoomViewModel.ShowPlayersCommand)), 1, 0);
+                nameof(DraftRoomViewModel.ShowQueueCommand)), 1, 0);
 
             menuBar.Children.Add(BuildMenuTab(
                 nameof(DraftRoomViewModel.ShowPicksCommand),
