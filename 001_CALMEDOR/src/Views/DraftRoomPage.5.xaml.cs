@@ -101,6 +101,12 @@ namespace CALMEDOR.Views
                 expandCollapseImage.SetBinding(Image.SourceProperty, "StatsSectionExpandCollapseImageSource");
                 var expandCollapseTap = new TapGestureRecognizer();
                 expandCollapseTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                expandCollapseTap.Tapped += (sender, e) =>
+                {
+                    var player = DraftPageViewModel.DraftRankedPlayerResults.FirstOrDefault(x => ReferenceEquals(x, expandCollapseImage.BindingContext));
+                    if (player != null)
+                        player.ShowPlayerStatsSection = !player.ShowPlayerStatsSection;
+                };
                 expandCollapseImage.GestureRecognizers.Add(expandCollapseTap);
 
                 var headshotImage = new Image();
