@@ -77,6 +77,10 @@ namespace CALMEDOR.Views
                 }
             };
 
+            string[] leagueTypes = { "All", "Standard", "BestBall", "Superflex", "SuperflexBestBall", "Rotoviz", "RotovizBestBall", "Empire" };
+            for (int i = 0; i < leagueTypes.Length; i++)
+                ((Button)leagueTypeFilters.Children[i]).CommandParameter = leagueTypes[i];
+
             var teamPriceAll = CreateFilterButton(nameof(DynastyForSaleViewModel.TeamPriceFilterAllStyle), nameof(DynastyForSaleViewModel.SetTeamPriceFilterCommand));
             var teamPriceNext = new Button();
             teamPriceNext.SetBinding(Button.CommandProperty, nameof(DynastyForSaleViewModel.SetTeamPriceFilterCommand));
