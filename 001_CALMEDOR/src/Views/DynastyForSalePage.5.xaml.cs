@@ -33,13 +33,13 @@ namespace CALMEDOR.Views
                                  group record by record.Position into g
                                  select new Position() { Name = PlayerPositions.XW, FirstInitialLastNamePositionAndTeam = "" };
 
-            // Grouping by Name gives one group keyed by the position name, holding that single
-            // header item. With no matching players there are no groups, so the list shows
+            // Grouping the players by position gives one group keyed by the position, holding
+            // every matching player. With no matching players there are no groups, so the list shows
             // nothing.
-            var XWGrouping = XWQueryWR.GroupBy(o => o.Name);
-            // The grouping sequence itself is added as one element of the collection, not its
-            // individual groups.
-            var XWdataSource = new ListCollection<object>() { XWGrouping };
+            var XWGrouping = XWPlayers.GroupBy(o => o.Position);
+            // Each group is added as its own element of the collection.
+            var XWdataSource = new ListCollection<object>();
+            foreach (var positionGroup in XWGrouping) XWdataSource.Add(positionGroup);
             this.flowListView1.ItemsSource = XWdataSource;
 
             //WR
@@ -49,8 +49,9 @@ namespace CALMEDOR.Views
                                group record by record.Position into g
                                select new Position() { Name = PlayerPositions.WR, FirstInitialLastNamePositionAndTeam = "" };
 
-            var WRGrouping = WRQueryWR.GroupBy(o => o.Name);
-            var WRdataSource = new ListCollection<object>() { WRGrouping };
+            var WRGrouping = WRPlayers.GroupBy(o => o.Position);
+            var WRdataSource = new ListCollection<object>();
+            foreach (var positionGroup in WRGrouping) WRdataSource.Add(positionGroup);
             this.flowListView2.ItemsSource = WRdataSource;
 
             //RB 
@@ -60,8 +61,9 @@ namespace CALMEDOR.Views
                                group record by record.Position into g
                                select new Position() { Name = PlayerPositions.RB, FirstInitialLastNamePositionAndTeam = "" };
 
-            var RBGrouping = RBQueryWR.GroupBy(o => o.Name);
-            var RBdataSource = new ListCollection<object>() { RBGrouping };
+            var RBGrouping = RBPlayers.GroupBy(o => o.Position);
+            var RBdataSource = new ListCollection<object>();
+            foreach (var positionGroup in RBGrouping) RBdataSource.Add(positionGroup);
             this.flowListView3.ItemsSource = RBdataSource;
 
             //TE 
@@ -71,8 +73,9 @@ namespace CALMEDOR.Views
                                group record by record.Position into g
                                select new Position() { Name = PlayerPositions.TE, FirstInitialLastNamePositionAndTeam = "" };
 
-            var TEGrouping = TEQueryWR.GroupBy(o => o.Name);
-            var TEdataSource = new ListCollection<object>() { TEGrouping };
+            var TEGrouping = TEPlayers.GroupBy(o => o.Position);
+            var TEdataSource = new ListCollection<object>();
+            foreach (var positionGroup in TEGrouping) TEdataSource.Add(positionGroup);
             this.flowListView4.ItemsSource = TEdataSource;
 
             //IDP
@@ -82,8 +85,9 @@ namespace CALMEDOR.Views
                             group record by record.Position into g
                             select new Position() { Name = PlayerPositions.IDP, FirstInitialLastNamePositionAndTeam = "" };
 
-            var IDPGrouping = IDPQueryWR.GroupBy(o => o.Name);
-            var IDPdataSource = new ListCollection<object>() { IDPGrouping };
+            var IDPGrouping = IDPPlayers.GroupBy(o => o.Position);
+            var IDPdataSource = new ListCollection<object>();
+            foreach (var positionGroup in IDPGrouping) IDPdataSource.Add(positionGroup);
             this.flowListView5.ItemsSource = IDPdataSource;
             #endregion
 
@@ -96,8 +100,9 @@ namespace CALMEDOR.Views
                            group record by record.Position into g
                            select new Position() { Name = PlayerPositions.QB, FirstInitialLastNamePositionAndTeam = "" };
 
-            var QBGrouping = QBQueryQB.GroupBy(o => o.Name);
-            var QBdataSource = new ListCollection<object>() { QBGrouping };
+            var QBGrouping = QBPlayers.GroupBy(o => o.Position);
+            var QBdataSource = new ListCollection<object>();
+            foreach (var positionGroup in QBGrouping) QBdataSource.Add(positionGroup);
             this.flowListView6.ItemsSource = QBdataSource;
             #endregion
         }
