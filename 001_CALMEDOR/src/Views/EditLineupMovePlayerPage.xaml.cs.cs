@@ -7,7 +7,6 @@ using CALMEDOR.Shared.Models;
 
 namespace CALMEDOR.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EditLineupMovePlayerPage : ContentPage
     {
         private void BuildLayout()
