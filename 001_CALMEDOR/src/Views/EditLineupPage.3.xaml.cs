@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace CALMEDOR.Views;
 
 [XamlFilePath("Views\\EditLineupPage.xaml")]
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class EditLineupPage : global::Xamarin.Forms.ContentPage
 {
     [global::System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
