@@ -254,7 +254,7 @@ namespace CALMEDOR.Views
 
             if (viewModel != null)
             {
-                if (viewModel.IsPlayerMoving || !viewModel.Player.IsUnlocked)
+                if (viewModel.Player == null || viewModel.IsPlayerMoving || !viewModel.Player.IsUnlocked)
                 {
                     return;
                 }
