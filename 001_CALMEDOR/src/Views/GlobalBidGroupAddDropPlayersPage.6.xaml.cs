@@ -51,7 +51,7 @@ namespace CALMEDOR.Views
         {
             // Only drag sources whose binding context is a CreateGlobalBidGroupVM_TeamsToPick
             // carry data; anything else leaves the package empty.
-            var ti = ((Layout<Xamarin.Forms.View>)sender).BindingContext as CreateGlobalBidGroupVM_TeamsToPick;
+            var ti = ((BindableObject)sender).BindingContext as CreateGlobalBidGroupVM_TeamsToPick;
             GlobalBidGroupAddDropPlayersViewModel gbVM = BindingContext as GlobalBidGroupAddDropPlayersViewModel;
             var pausedDraft = gbVM.GlobalBid.PreDraftPaused;
             // Nothing is put in the package while the draft is paused, so no drop handler can read
@@ -79,7 +79,7 @@ namespace CALMEDOR.Views
 
         private void DropGestureRecognizer_DragLeave(object sender, DragEventArgs e)
         {
-            var dropLayout = ((View)sender);
+            var dropLayout = sender as View ?? ((sender as Element)?.Parent as View);
             // Values are read by position, not key, so what shows depends on the dictionary's
             // order; a missing slot prints as blank.
             Console.WriteLine(string.Format("{0} {1} {2} {3} {4} {5} {6}",
