@@ -28,11 +28,12 @@ namespace CALMEDOR.Views
             if (BindingContext is GlobalBidGroupAddDropPlayersViewModel globalBidGroupAddDropPlayersViewModel)
             {
                 globalBidGroupAddDropPlayersViewModel.ReturnToBidGroupsLandingCommand.Execute(null);
+                return true;
             }
 
             // Returning true stops the default back navigation, so the command handles leaving the
-            // page, even without a matching view model.
-            return true;
+            // page; without a matching view model the default back navigation runs.
+            return base.OnBackButtonPressed();
         }
 
         protected override async void OnAppearing()
