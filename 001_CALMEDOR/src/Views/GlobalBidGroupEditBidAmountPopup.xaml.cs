@@ -27,8 +27,10 @@ namespace CALMEDOR.Views {
         protected override void OnDisappearing() {
             base.OnDisappearing();
             // Parses the "{0:C0}" text the Entry was bound with, so a currency symbol and group
-            // separators are accepted; text that is not a number throws here.
-            int bidAmount = int.Parse(entryUpdateBidAmount.Text, System.Globalization.NumberStyles.Currency);
+            // separators are accepted; text that is not a number keeps the current bid.
+            if (!int.TryParse(entryUpdateBidAmount.Text, System.Globalization.NumberStyles.Currency,
+                System.Globalization.CultureInfo.CurrentCulture, out int bidAmount))
+                bidAmount = ((ViewModels.GlobalBidGroupEditBidAmountPopupViewModel)BindingContext).PlayerEditing.BidAmount;
             _taskCompletionSource.SetResult(bidAmount);
         }
 
