@@ -13,10 +13,19 @@ namespace CALMEDOR.Views
     public partial class LeagueChatChannelPage : ContentPage
     {
         LeagueChatChannelViewModel viewModel;
+        readonly ChatChannel chatChannel;
         public LeagueChatChannelPage(ChatChannel chatChannel)
         {
             InitializeComponent();
+            this.chatChannel = chatChannel;
             BindingContext = viewModel = new LeagueChatChannelViewModel(Navigation, chatChannel);
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (viewModel == null)
+                BindingContext = viewModel = new LeagueChatChannelViewModel(Navigation, chatChannel);
         }
 
         protected override void OnDisappearing()
@@ -41,7 +50,7 @@ namespace CALMEDOR.Views
 
             
             // Clearing the field makes a second OnDisappearing return early instead of
-            // unsubscribing twice; the page then holds no view model to reuse.
+            // unsubscribing twice; OnAppearing then builds a new view model for the page.
             viewModel = null;
             BindingContext = null;
         }
