@@ -131,7 +131,7 @@ namespace CALMEDOR.Views
                 _vm.ShowUnreadChatMessagesAlert = false;
                 _vm.ShowLeagueCommand.Execute(null);
             }
-            else
+            else if (vm != null)
             {
                 vm.ShowLeaguesModalCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowLeaguesModal(); }, allowsMultipleExecutions: false);
                 vm.ShowPreviousLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowPreviousLeague(); }, allowsMultipleExecutions: false);
