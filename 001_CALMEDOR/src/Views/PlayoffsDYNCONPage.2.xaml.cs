@@ -128,6 +128,11 @@ namespace CALMEDOR.Views
             team2NameLabel.SetBinding(Label.TextProperty, "Match1.Team2TeamName");
             team2NameLabel.SetBinding(StyleProperty, "Match1.Team2Style");
 
+            var team2PointsLabel = new Label { HorizontalTextAlignment = TextAlignment.End };
+            team2PointsLabel.SetBinding(IsVisibleProperty, "Match1.DisplayPoints");
+            team2PointsLabel.SetBinding(Label.TextProperty, "Match1.Team2Points");
+            team2PointsLabel.SetBinding(StyleProperty, "Match1.Team2Style");
+
             var match1Grid = new Grid
             {
                 ColumnDefinitions =
@@ -142,6 +147,7 @@ namespace CALMEDOR.Views
             match1Grid.Children.Add(team1PointsLabel, 2, 0);
             match1Grid.Children.Add(team2SeedingLabel, 0, 1);
             match1Grid.Children.Add(team2NameLabel, 1, 1);
+            match1Grid.Children.Add(team2PointsLabel, 2, 1);
 
             var match1Tap = new TapGestureRecognizer();
             match1Tap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(PlayoffsDYNCONViewModel.ShowMatchupCommand));
