@@ -14,6 +14,7 @@ namespace CALMEDOR.Views
         private Label CreateMatch3Team2NameLabel()
         {
             var label = new Label();
+            label.SetBinding(Label.TextProperty, "Match3.Team2TeamName");
             label.SetBinding(Label.StyleProperty, "Match3.Team2Style");
             return label;
         }
