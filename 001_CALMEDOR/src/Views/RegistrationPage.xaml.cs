@@ -22,36 +22,28 @@ namespace CALMEDOR.Views
                 this.Behaviors.Add(androidStatusBarBehavior);
             }
 
-            // Must come before the picker bindings below. Each one copies the current
-            // BindingContext as its Source, so setting it later would leave those Sources null.
+            // Must come before the lines below. The pickers inherit this BindingContext for
+            // their items and selections.
             BindingContext = new RegistrationViewModel();
             // iOS gets 40 and every other platform gets 60, for both the frame and the date picker
             // inside it.
             DOBFrame.HeightRequest = Device.RuntimePlatform == Device.iOS ? 40 : 60;
             DOB.HeightRequest = Device.RuntimePlatform == Device.iOS ? 40 : 60;
 
-            // The Source is the view model itself, so this binding reads the whole States property
-            // rather than the picker item. The converter then turns that value into a list of
-            // names.
+            // Each display binding reads the Name of the individual picker item.
             StatePicker.ItemDisplayBinding = new Binding
             {
-                Source = BindingContext,
-                Path = "States",
-                Converter = new StateCollectionConvertor()
+                Path = "Name"
             };
 
             CountryPicker.ItemDisplayBinding = new Binding
             {
-                Source = BindingContext,
-                Path = "Countries",
-                Converter = new CountryCollectionConvertor()
+                Path = "Name"
             };
 
             HowDidYouHearAboutUsPicker.ItemDisplayBinding = new Binding
             {
-                Source = BindingContext,
-                Path = "HowDidYouHearAboutUsOptions",
-                Converter = new HowDidYouHearAboutUsCollectionConvertor()
+                Path = "Name"
             };
         }
 
