@@ -74,7 +74,7 @@ namespace CALMEDOR.Views
 
                 // bind certain props to the expander (ones useful for other elements like swipe views )
 
-                expander.SetBinding(Expander.IsExpandedProperty, new Binding(nameof(ScoreboardPlayerPickViewModel.StartingSlot)+"."+nameof(ScoreboardPlayerViewModel.IsExpanded), BindingMode.Default));
+                expander.SetBinding(Expander.IsExpandedProperty, new Binding(nameof(ScoreboardPlayerViewModel.IsExpanded), BindingMode.Default));
                 // The expander's BindingContext becomes the row's StartingSlot, so every binding
                 // in the header and content below resolves relative to that object. This is why
                 // their paths start with ".Team1Player" and not with the row item's own
@@ -285,7 +285,7 @@ namespace CALMEDOR.Views
 
                 // bind certain props to the expander (ones useful for other elements like swipe views )
 
-                expander.SetBinding(Expander.IsExpandedProperty, new Binding(nameof(ScoreboardPlayerPickViewModel.BenchSlot)+"."+nameof(ScoreboardPlayerViewModel.IsExpanded)));
+                expander.SetBinding(Expander.IsExpandedProperty, new Binding(nameof(ScoreboardPlayerViewModel.IsExpanded)));
                 // The BindingContext becomes the row's BenchSlot. The bench header bindings below
                 // therefore use bare property names, with no ".Team1Player" prefix as in the
                 // lineup list.
