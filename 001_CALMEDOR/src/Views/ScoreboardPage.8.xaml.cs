@@ -25,7 +25,7 @@ namespace CALMEDOR.Views
 
             bool enableAds = AdServices.EnableAds;
 
-            if (enableAds)
+            if (!enableAds)
             {
                 BottomBanner.IsVisible = false;
             }
