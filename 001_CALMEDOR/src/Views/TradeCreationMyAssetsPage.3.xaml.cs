@@ -32,9 +32,9 @@ namespace CALMEDOR.Views
         {
             var positionPicker = sender as Picker;
 
-            // A null sender, a cleared selection or an item of another type is ignored, so neither
+            // A null sender, a cleared selection or a binding context of another type is ignored, so neither
             // the position nor the trade suggestions change.
-            if (positionPicker?.SelectedItem is IRosteredPlayerForTradeViewModel rostered_player)
+            if (positionPicker?.BindingContext is IRosteredPlayerForTradeViewModel rostered_player && positionPicker.SelectedItem != null)
             {
                 rostered_player.Position = positionPicker.SelectedItem.ToString();
                 OnPositionPickerUpdated(rostered_player);
