@@ -138,9 +138,8 @@ namespace CALMEDOR.Communications
 		{
 			get
 			{
-				// The null-conditional applies only to the position label. A null team label still
-				// throws on Trim.
-				return this.DroppedPlayerNFLTeamLabel.Trim() + " " + this.DroppedPlayerPositionLabel?.Trim();
+				// The null-conditional applies to both labels, so a null label is left out.
+				return this.DroppedPlayerNFLTeamLabel?.Trim() + " " + this.DroppedPlayerPositionLabel?.Trim();
 			}
 		}
 
