@@ -20,9 +20,9 @@ namespace CALMEDOR.Shared.Models
 
         /// <summary>
         /// Builds HTML markup with a bold nickname; the nickname and message text are inserted
-        /// without any escaping.
+        /// HTML-encoded.
         /// </summary>
-        public string ChatNicknameAndText { get { return ("<b>" + this.ChatNickname + "</b>" + this.ChatText); } }
+        public string ChatNicknameAndText { get { return ("<b>" + System.Net.WebUtility.HtmlEncode(this.ChatNickname) + "</b>" + System.Net.WebUtility.HtmlEncode(this.ChatText)); } }
 
     }
 }
