@@ -242,8 +242,7 @@ namespace CALMEDOR.Communications
             get
             {
 
-                // This matches on "DST", but defenses carry Position "DF" elsewhere in this class,
-                // so a "DF" player falls to the FLEX default.
+                // Defenses carry Position "DF" elsewhere in this class, so "DF" matches with "DST".
                 switch (Position.Trim())
                 {
                     case "QB":
@@ -256,6 +255,7 @@ namespace CALMEDOR.Communications
                         return Application.Current.Resources["LineupMoveTEButton"] as Style;
                     case "PK":
                         return Application.Current.Resources["LineupMovePKButton"] as Style;
+                    case "DF":
                     case "DST":
                         return Application.Current.Resources["LineupMoveDSTButton"] as Style;
                     case "FLEX":
@@ -287,6 +287,7 @@ namespace CALMEDOR.Communications
                             return Application.Current.Resources["LineupMoveTEButtonTextLocked"] as Style;
                         case "PK":
                             return Application.Current.Resources["LineupMovePKButtonTextLocked"] as Style;
+                        case "DF":
                         case "DST":
                             return Application.Current.Resources["LineupMoveDSTButtonTextLocked"] as Style;
                         case "FLEX":
@@ -311,6 +312,7 @@ namespace CALMEDOR.Communications
                             return Application.Current.Resources["LineupMoveTEButtonText"] as Style;
                         case "PK":
                             return Application.Current.Resources["LineupMovePKButtonText"] as Style;
+                        case "DF":
                         case "DST":
                             return Application.Current.Resources["LineupMoveDSTButtonText"] as Style;
                         case "FLEX":
