@@ -96,10 +96,8 @@ namespace CALMEDOR.ViewModels
 
         async Task Appearing()
         {
-            // Sets the field directly, so no change notification is raised and
-            // NetworkConnectionNotFound bindings keep their old value until the
-            // NetworkConnectionFound setter is used.
-            networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
+            // Uses the setter, so NetworkConnectionNotFound bindings are notified too.
+            NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
             // The handler is added on every appearance, and nothing in this class removes it
             // except Disappearing, which no command calls, so repeat visits add further
             // subscriptions.
@@ -115,18 +113,17 @@ namespace CALMEDOR.ViewModels
         }
 
         /// <summary>
-        /// Only the backing field changes here, so the refresh, logout and admin guards see the new
-        /// state but bound views are not notified.
+        /// The setter is used, so the guards see the new state and bound views are notified.
         /// </summary>
         private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
