@@ -122,10 +122,12 @@ namespace CALMEDOR.Tests
             run.Run("tap Verify");
             Assert.Contains("label: City is required.", run.Run("show"));
             run.Run("type City Dublin");
+            run.Run("pick Texas");
             run.Run("tap Verify");
             var shown = run.Run("wait 300") + run.Run("show");
             Assert.Contains("\"siteUserID\": \"42\",\"firstName\": \"Pat\",\"lastName\": \"Lee\",\"address\": \"1 Main St\",\"address2\": \"\",\"city\": \"Dublin\"",
                 run.LastRequest("Account/VerifyUserIdentity"));
+            Assert.Contains("\"state\": \"TX\"", run.LastRequest("Account/VerifyUserIdentity"));
             Assert.Contains("label: We still cannot verify you.", shown);
         }
 
