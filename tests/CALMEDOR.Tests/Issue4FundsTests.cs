@@ -145,6 +145,17 @@ namespace CALMEDOR.Tests
             app.Run("tap Submit");
             Assert.Contains("label: You must acknowledge the withdrawal request terms.", app.Run("show"));
             Assert.Null(app.LastRequest("Account/SubmitWithdrawalRequest"));
+
+            // A user with no state on file must pick one before a check is requested.
+            app.Answer(("Account/GetWithdrawalRequestVM", WithdrawalVM.Replace("\"UserState\":\"OH\"", "\"UserState\":\"\"")));
+            app.Run("back");
+            app.Run("tap Account Transactions");
+            app.Run("tap Withdrawal");
+            app.Run("type Total Amount 40");
+            app.Run("tap RequestAcknowledged");
+            var shown = app.Run("tap Submit");
+            Assert.Contains("label: State must be selected.", shown + app.Run("show"));
+            Assert.Null(app.LastRequest("Account/SubmitWithdrawalRequest"));
         }
 
         [Fact]
