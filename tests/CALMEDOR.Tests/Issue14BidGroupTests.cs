@@ -177,6 +177,26 @@ namespace CALMEDOR.Tests
             Assert.DoesNotContain("-> BidGroupsLandingPage", output);
         }
 
+        const string Refused = """{"Status":false,"Message":"Server busy","ResultCode":0,"Data":null}""";
+
+        [Fact]
+        public void A_bidding_state_that_cannot_be_loaded_says_so_instead_of_an_empty_list()
+        {
+            using var app = StartOnBidGroups(("FAAB/GetFAABStateForLeagueTeam", Refused));
+            var screen = app.Run("show");
+            Assert.Contains("label: Unable to load bidding information. Please try again.", screen);
+            Assert.DoesNotContain("You have not created any bid groups", screen);
+        }
+
+        [Fact]
+        public void An_add_player_page_that_cannot_load_says_so_and_goes_back()
+        {
+            using var app = StartOnBidGroups(("Account/GetNFLTeams", Refused));
+            var output = app.Run("tap Create Bid Group") + app.Run("wait 800");
+            Assert.Contains("toast: Unable to load bid group data. Please try again.", output);
+            Assert.Contains("page: BidGroupsLandingPage", app.Run("show"));
+        }
+
         [Fact]
         public void A_team_with_bidding_disabled_sees_the_reason_and_cannot_create_a_bid_group()
         {
