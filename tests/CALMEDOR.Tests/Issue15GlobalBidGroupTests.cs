@@ -177,6 +177,13 @@ namespace CALMEDOR.Tests
             Assert.Equal("{\"sessionID\": \"S1\",\"globalBidGroupRef\": \"GBG501\"}", app.LastRequest("FAAB/GetGlobalBidGroupUsingRef"));
             app.Run("wait 1500");
 
+            // A cleared bid closed without a number keeps the bid: nothing is sent.
+            app.Run("tap +25");
+            app.Run("type entryUpdateBidAmount");
+            app.Run("tap Close");
+            app.Run("wait 500");
+            Assert.Null(app.LastRequest("FAAB/SetRequestedPlayerBidAmountForProposedLeagueBidGroupAmmendment"));
+
             // A new bid in the first league: the server saves it and answers with it.
             app.Run("tap +25");
             Assert.Contains("entry [entryUpdateBidAmount]: 30", app.Run("show"));
