@@ -285,8 +285,8 @@ public partial class DraftRoomPageViewModel : BaseViewModel
         // the helpers below read TeamRosterSettings.
         TeamRosterSettings = requerimentsViewModel.PositionsDrafted;
 
-        // The pool is only re-filtered when some position must be filled immediately. When the
-        // flag turns false there is no refresh here.
+        // The pool is re-filtered whether or not some position must be filled immediately, so a
+        // flag turning false also lifts the position limit.
         if (requerimentsViewModel.PositionsRequireImmediateFillingToMeetsMinimumRequirements == true)
         {
             PositionsRequireImmediateFillingToMeetMinimumRequirements = true;
@@ -295,6 +295,7 @@ public partial class DraftRoomPageViewModel : BaseViewModel
         else
         {
             PositionsRequireImmediateFillingToMeetMinimumRequirements = false;
+            getFilteredPlayerPool();
         }
     }
 
