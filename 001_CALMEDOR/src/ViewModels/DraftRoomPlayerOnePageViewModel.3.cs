@@ -170,8 +170,8 @@ namespace CALMEDOR.ViewModels
             UpcomingDraftPickRosterRequirementsViewModel upcomingDraftPickRosterRequirementsViewModel = await calmedorWebService.GetUpcomingDraftPickRosterRequirementsViewModel(draftRoomInputModel);
             TeamRosterSettings = upcomingDraftPickRosterRequirementsViewModel.PositionsDrafted;
 
-            // The pool is refreshed only when the requirement is on; when it is off the flag is
-            // set without a refresh, so the list shows the new state only after the next refresh.
+            // The pool is refreshed whether the requirement is on or off, so the list shows the
+            // new state at once.
             if (upcomingDraftPickRosterRequirementsViewModel.PositionsRequireImmediateFillingToMeetsMinimumRequirements)
             {
                 PositionsRequireImmediateFillingToMeetMinimumRequirements = true;
@@ -180,6 +180,7 @@ namespace CALMEDOR.ViewModels
             else
             {
                 PositionsRequireImmediateFillingToMeetMinimumRequirements = false;
+                getFilteredPlayerPool();
             }
         }
 
