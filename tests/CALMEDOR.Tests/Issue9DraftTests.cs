@@ -76,6 +76,15 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Draft_entry_shows_the_teams_when_the_team_list_for_the_header_fails()
+        {
+            using var app = Draft();
+            app.Answer(("Team/GetUsersTeamsForNav", Ok("null")));
+            EnterEntry(app);
+            Assert.Contains("- Mighty Ducks | duckfan", ShowUntil(app, "- Mighty Ducks | duckfan"));
+        }
+
+        [Fact]
         public void Draft_room_shows_the_clock_the_order_the_players_and_the_board()
         {
             using var app = Draft();
@@ -87,6 +96,13 @@ namespace CALMEDOR.Tests
             Assert.Contains("- R\n2", screen.Replace("\r", ""));
             Assert.Contains("- Joe Runner | RB | KC | 6 | 1.5", screen);
             Assert.Contains("- Sam Catcher | WR | DAL | 7 | 2.5", screen);
+
+            // A draft order fetch that fails does not stop later ones.
+            app.Answer(("DraftRoom/GetDraftOrderVMForDraftRoom", Ok("null")), ("DraftRoom/GetDraftState", Ok(DraftState.Replace("\"LastDraftOrderUpdateCounter\":1", "\"LastDraftOrderUpdateCounter\":2"))));
+            app.Run("wait 2000");
+            app.Answer(("DraftRoom/GetDraftOrderVMForDraftRoom", Ok("{\"NumOfPicksTilUsersTeamOnClock\":3,\"UpcomingDraftPicks\":[{\"TeamID\":78,\"DraftRound\":1},{\"TeamID\":77,\"DraftRound\":2},{\"TeamID\":78,\"DraftRound\":3}]}")));
+            for (var i = 0; i < 40 && !screen.Replace("\r", "").Contains("- R\n3"); i++) screen = app.Run("wait 250") + app.Run("show");
+            Assert.Contains("- R\n3", screen.Replace("\r", ""));
 
             app.Run("tap Picks");
             app.Run("tap Draft History");
