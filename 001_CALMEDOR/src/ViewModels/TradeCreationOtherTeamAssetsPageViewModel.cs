@@ -75,7 +75,8 @@ namespace CALMEDOR.ViewModels
 			}
 			catch (Exception ex)
 			{
-
+				await Shell.Current.DisplayAlert("Action Failed", "Unable to load the trade details.", "OK");
+				await Shell.Current.GoToAsync("..");
 			}
 		}
 
