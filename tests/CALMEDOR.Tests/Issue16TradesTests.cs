@@ -126,6 +126,26 @@ namespace CALMEDOR.Tests
             Assert.Contains("page: TradeCreationConfirmPage", app.Run("show"));
         }
 
+        [Fact]
+        public void Trade_pages_whose_data_does_not_load_say_so_and_go_back()
+        {
+            using var app = OpenTrades(("Trade/GetOtherTeamInfoForNewTrade", Ok($$"""{"OtherTeamID":22,"OtherTeamRoster":[{{Chase}}],"OtherTeamDraftPicks":[]}""")));
+            app.Run("tap Create New Trade Offer");
+            app.Run("tap Select Team");
+            app.Run("pick Blitz Brigade");
+            app.Run("wait 500");
+            app.Run("tap TRADE");
+            Assert.Contains("alert: Error — Unable to load your team's assets. Please try again.", app.Run("tap Next") + app.Run("wait 500") + app.Run("show"));
+            app.Run("answer OK");
+            Assert.Contains("page: TradeCreationOtherTeamAssetsPage", app.Run("wait 500") + app.Run("show"));
+
+            app.Run("back");
+            app.Answer(("Team/GetLeagueDetailsVMForMobile", "{\"Status\":true}"));
+            Assert.Contains("alert: Action Failed — Unable to load the trade details.", app.Run("tap Create New Trade Offer") + app.Run("wait 500") + app.Run("show"));
+            app.Run("answer OK");
+            Assert.Contains("page: TradesLandingPage", app.Run("wait 500") + app.Run("show"));
+        }
+
         /// <summary>Accepting an offer that would overflow the roster leads to the drop list.</summary>
         static AppRun AcceptIntoDropList()
         {

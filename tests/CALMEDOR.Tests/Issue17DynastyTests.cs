@@ -89,6 +89,18 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Renewals_or_teams_for_sale_that_do_not_load_say_so()
+        {
+            using var app = Start(("Team/GetDynastyTeamRenewalVM", """{"Status":true}"""), ("Team/GetDynastyForSaleVM", """{"Status":true}"""));
+            Assert.Contains("alert: Error — Unable to load your dynasty renewal details. Please try again.", app.Run("tap Dynasty Renewals") + app.Run("show"));
+            app.Run("answer OK");
+            Assert.DoesNotContain("DynastyTeamsRenewalPage", app.Run("wait 500") + app.Run("show"));
+
+            OpenForSale(app);
+            Assert.Contains("alert: Dynasty For Sale — Sorry, the teams could not be loaded. Please try again.", app.Run("wait 500") + app.Run("show"));
+        }
+
+        [Fact]
         public void A_listed_team_gets_a_new_price_through_its_actions()
         {
             using var app = Start(("DynastyForSale/UpdateDynastyTeamForSalePrice", AppRun.Ok("null", 1)));
