@@ -144,6 +144,14 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void PlayerOne_lineup_that_does_not_load_says_so()
+        {
+            using var app = OpenTeam("\"PlayerOneLeague\":true", "\"PlayerOneLeague\":true",
+                ("PlayerOne/GetThemeForLeague", Ok("{\"CssName\":\"classic\",\"Color1\":\"#102040\",\"Color2\":\"#203060\",\"Color3\":\"#304080\",\"Color4\":\"#4050A0\"}")));
+            Assert.Contains("alert: Error — The roster could not be loaded. Please try again.", ShowUntil(app, "alert:"));
+        }
+
+        [Fact]
         public void A_refused_add_shows_the_servers_message_and_stays_on_the_pool()
         {
             using var app = Weekly();
