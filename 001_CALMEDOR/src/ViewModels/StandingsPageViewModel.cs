@@ -64,9 +64,8 @@ namespace CALMEDOR.ViewModels
             try
             {
                 // ShowTeamRoster sets this flag before opening the popup, so returning to the page
-                // does not reload the standings. Nothing in this class clears it, so every later
-                // Appearing call skips the reload as well.
-                if (doNotRefresh) return;
+                // does not reload the standings. That Appearing clears it, so later ones reload.
+                if (doNotRefresh) { doNotRefresh = false; return; }
 
                 // get league info
                 viewingLeagueDetails = await calmedorWebService.GetLeagueDetailsVMForMobile(new LeagueDetailsInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
