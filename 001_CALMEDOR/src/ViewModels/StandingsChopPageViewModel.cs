@@ -53,6 +53,7 @@ public partial class StandingsChopPageViewModel : BaseViewModel
         {
             if (doNotRefresh)
             {
+                doNotRefresh = false;
                 return;
             }
 
