@@ -457,9 +457,9 @@ namespace CALMEDOR.ViewModels
             {
                 IsBusy = true;
 
-                // This assigns the field, so no PropertyChanged is raised for
-                // NetworkConnectionFound or NetworkConnectionNotFound.
-                networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet) ? true : false;
+                // This assigns the property, so PropertyChanged is raised for
+                // NetworkConnectionFound and NetworkConnectionNotFound.
+                NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet) ? true : false;
                 // Disappearing removes this handler, so each appear and disappear pair leaves
                 // exactly one subscription.
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
@@ -1424,15 +1424,15 @@ namespace CALMEDOR.ViewModels
         }
 
         /// <summary>
-        /// This assigns the field directly, so no PropertyChanged is raised. The value takes effect
+        /// This assigns the property, so PropertyChanged is raised. The value takes effect
         /// the next time a loader checks it.
         /// </summary>
         void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
     }
 }
