@@ -105,6 +105,25 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Weekly_challenge_scoreboard_opens_on_week_1()
+        {
+            using var app = new AppRun(("Team/GetMyTeams", MyTeams.Replace("\"HeadToHeadLeague\":true", "\"WeeklyChallengeLeague\":true")),
+                ("Team/GetSiteMessagesForMobileVM", """{"Status":true,"Data":[]}"""), ("Account/GetMobileBannerAdsForCarousel", """{"Status":true,"Data":[]}"""),
+                ("Account/GetUserAccountBalance", AppRun.Ok("125.5")), ("Team/GetUsersTeamsForNav", Nav("")),
+                ("Team/GetLeagueDetailsVMForMobile", AppRun.Ok("""{"LeagueID":101,"WeeklyChallengeLeague":true,"Teams":[{"TeamID":11,"TeamName":"Gridiron Kings"}]}""")),
+                ("WeeklyContest/GetWeeklyContestConfiguration", AppRun.Ok("""{"StartingLineupSlots":[],"TeamRoster":[]}""")), ("WeeklyContest/GetTeamRoster", AppRun.Ok("[]")),
+                ("Chat/CheckForUnreadLeagueChatMessage", """{"Status":true,"Data":false}"""), ("Team/GetTeamScoreboardStatusForWeek", Status(1)),
+                ("Team/GetMatchupScoreboard", Matchup("Gridiron Kings", 102.5m, "Blitz Brigade", 98m, "J. Allen", "J. Hurts")));
+            app.Start(loggedIn: true);
+            SiteSettings.NFLWeek = 3;
+            app.Run("show");
+            app.Run("tap Gridiron Kings");
+            app.Run("tap Scores");
+            Assert.Contains("page: ScoreboardPage", app.Run("show"));
+            Assert.Equal("{\"leagueID\": \"101\",\"weekNum\": \"1\",\"teamID\": \"11\"}", app.LastRequest("Team/GetTeamScoreboardStatusForWeek"));
+        }
+
+        [Fact]
         public void Scoreboard_refresh_timer_updates_scores_and_stops_when_the_app_sleeps()
         {
             using var app = OpenFromMyTeams("scoreboardpage");
