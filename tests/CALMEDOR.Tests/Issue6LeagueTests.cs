@@ -115,7 +115,7 @@ namespace CALMEDOR.Tests
         {
             using var app = StartOnTeam(("Team/GetContestLeaderboard", Leaderboard), ("Team/GetTeamRosterForCALMEDORLeaderboard", AppRun.Ok("""
                 {"LeagueName":"Main Event 205","TeamName":"Top Dogs","Players":[{"StartingSlot":"QB","FirstName":"Josh","LastName":"Allen","Position":"QB","NFLTeam":"BUF","FantasyPoints":28.4}]}
-                """)));
+                """)), ("Team/GetTeamSettings", Settings));
             OpenLeagueMenu(app);
             app.Run("tap Leaderboard");
             var screen = app.Run("show");
@@ -137,6 +137,16 @@ namespace CALMEDOR.Tests
             app.Run("pick Championship");
             Assert.Contains("label: Championship", app.Run("show"));
             Assert.Equal("{\"sessionID\": \"S1\",\"contestType\": \"me\",\"leaderboardType\": \"champ\"}", app.LastRequest("Team/GetContestLeaderboard"));
+
+            // Once a roster has been seen, coming back to the leaderboard from another page loads it again.
+            var loads = app.Requests().Count(r => r.StartsWith("POST /api/Team/GetLeagueDetailsVMForMobile "));
+            for (var i = 0; i < 2; i++)
+            {
+                app.Run("go teamsettingspage");
+                Assert.Contains("-> LeaderboardPage", app.Run("back"));
+            }
+            Assert.True(app.Requests().Count(r => r.StartsWith("POST /api/Team/GetLeagueDetailsVMForMobile ")) > loads);
+            Assert.Contains("label: Overall", app.Run("show"));
         }
 
         [Fact]
