@@ -13,9 +13,9 @@ namespace CALMEDOR.Communications
         public string ChatText { get { return this.MessageText; } }
         public string ChatNickname { get { return "[" + this.Nickname + "]: "; } }
         /// <summary>
-        /// Bolds the nickname label, e.g. "&lt;b&gt;[Sam]: &lt;/b&gt;hi". MessageText is inserted
-        /// as is.
+        /// Bolds the nickname label, e.g. "&lt;b&gt;[Sam]: &lt;/b&gt;hi". Nickname and MessageText are
+        /// inserted HTML-encoded.
         /// </summary>
-        public string ChatNicknameAndText { get { return "<b>" + ChatNickname + "</b>" + ChatText; } }
+        public string ChatNicknameAndText { get { return "<b>" + System.Net.WebUtility.HtmlEncode(ChatNickname) + "</b>" + System.Net.WebUtility.HtmlEncode(ChatText); } }
     }
 }
