@@ -58,7 +58,7 @@ namespace CALMEDOR.Communications
             get
             {
                 // This throws if Author is null; the team name is bolded with HTML tags.
-                return "<b>" + Author.TeamName + "</b>: " + MessageBodyDecoded; 
+                return "<b>" + System.Net.WebUtility.HtmlEncode(Author.TeamName) + "</b>: " + System.Net.WebUtility.HtmlEncode(MessageBodyDecoded); 
             }
         }
 
