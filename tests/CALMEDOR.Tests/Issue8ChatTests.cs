@@ -112,9 +112,11 @@ namespace CALMEDOR.Tests
             using var app = LobbyChat("Who needs a kicker?");
             Assert.Contains("9:00 AM | <b>[bob]: </b>Anyone drafting tonight?", app.Run("show"));
 
-            app.Answer(("DraftLobby/GetSiteChatMessages", SiteChat("Anyone drafting tonight?", "Count me in")));
+            app.Answer(("DraftLobby/GetSiteChatMessages", SiteChat("Anyone drafting tonight?", "Count me in", "Kelce <3")));
             app.Run("wait 7500");
             Assert.Contains("9:01 AM | <b>[bob]: </b>Count me in", app.Run("show"));
+            // The Html label gets the text encoded, so "<3" shows as typed.
+            Assert.Contains("9:02 AM | <b>[bob]: </b>Kelce &lt;3", app.Run("show"));
 
             var screen = app.Run("tap Submit");
             Assert.Equal("{\"siteUserID\": \"7\",\"message\": \"Who needs a kicker?\"}", app.LastRequest("DraftLobby/InsertSiteChatMessage"));
