@@ -14,9 +14,9 @@ namespace CALMEDOR.Communications
         {
             get
             {
-                // Position is trimmed before matching, so a null Position throws; FLEX, SUPERFLEX
+                // Position is trimmed before matching, and a null Position counts as empty; FLEX, SUPERFLEX
                 // and unknown codes all use the FLEX colour.
-                switch (this.Position.Trim())
+                switch ((this.Position ?? string.Empty).Trim())
                 {
                     case "QB": {
                             return (Microsoft.Maui.Controls.Style)Microsoft.Maui.Controls.Application.Current.Resources["PosColorQB"];
