@@ -314,7 +314,8 @@ sealed class Handset : IConnectivity, IDeviceInfo, IFileSystem, IAppInfo, IVibra
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => ui.OnUiThread), (Action<Action>)(a => ui.Enqueue(a)));
     }
 
-    public static void Uninstall() => Call(typeof(MainThread), "ClearCustomImplementation");
+    /// <summary>A timer the closed app left running may still ask for the main thread: its call goes nowhere.</summary>
+    public static void Uninstall() => Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => false), (Action<Action>)(_ => { }));
 
     static void Call(Type t, string method, params object[] args) =>
         t.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(null, args);
