@@ -38,5 +38,13 @@ namespace CALMEDOR.Tests
             Assert.Contains("MyTeamsPage", screen);
             Assert.Contains("*My Teams", screen);
         }
+
+        [Fact]
+        public void An_empty_answer_to_the_outage_check_at_start_goes_on_to_the_login_screen()
+        {
+            using var app = new AppRun(("Account/GetSystemOutageStatus", ""));
+            Assert.DoesNotContain("error:", app.Start(loggedIn: false));
+            Assert.Contains("LoginPage", app.Run("show"));
+        }
     }
 }
