@@ -111,6 +111,16 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Transactions_whose_league_fails_to_load_still_open_the_type_filter()
+        {
+            using var app = StartOnTeam(("Team/GetLeagueTransactionsVM", Transactions));
+            OpenLeagueMenu(app);
+            app.Answer(("Team/GetLeagueDetailsVMForMobile", """{"Status":false}"""));
+            Assert.Contains("-> TransactionsPage", app.Run("tap Transactions"));
+            Assert.Contains("-> LookupListPopup", app.Run("tap All"));
+        }
+
+        [Fact]
         public void The_leaderboard_shows_the_users_teams_then_all_teams_a_teams_roster_and_another_group()
         {
             using var app = StartOnTeam(("Team/GetContestLeaderboard", Leaderboard), ("Team/GetTeamRosterForCALMEDORLeaderboard", AppRun.Ok("""
