@@ -228,6 +228,16 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Team_settings_that_fail_to_load_show_the_error_and_save_sends_nothing()
+        {
+            using var app = StartOnTeam(("Team/GetTeamSettings", """{"Status":false,"Message":"Team not found."}"""));
+            Assert.DoesNotContain("error:", app.Run("go teamsettingspage"));
+            Assert.Contains("label: Object reference not set to an instance of an object.", app.Run("show"));
+            Assert.DoesNotContain("error:", app.Run("tap Save"));
+            Assert.Null(app.LastRequest("Team/UpdateTeamSettings2022"));
+        }
+
+        [Fact]
         public void Future_draft_picks_show_by_season()
         {
             using var app = StartOnTeam(("Team/GetFutureDraftPicksVM", AppRun.Ok("""
