@@ -13,7 +13,7 @@ public partial class EditLineupMoveStartingSlotPage : ContentPage
         vm = editLineupMoveStartingSlotPageViewModel;
         InitializeComponent();
         // The action rows, with their MOVE button, come from the code template of
-        // EditLineupMoveStartingSlotPage.3.
+        // EditLineupMoveStartingSlotPage.SlotActionTemplate.
         BindableLayout.SetItemTemplate(StartersActionsLayout, CreateLineupActionTemplate());
         BindableLayout.SetItemTemplate(BenchActionsLayout, CreateLineupActionTemplate());
         BindableLayout.SetItemTemplate(IRActionsLayout, CreateLineupActionTemplate());

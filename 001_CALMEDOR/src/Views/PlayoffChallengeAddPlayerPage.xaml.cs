@@ -7,7 +7,7 @@ namespace CALMEDOR.Pages
     public partial class PlayoffChallengeAddPlayerPage : ContentPage
     {
         /// <summary>
-        /// Builds the page in code (InitializeComponent, in .2) and binds it to its view model.
+        /// Builds the page in code (InitializeComponent, in PlayoffChallengeAddPlayerPage.PlayerSearchLayout) and binds it to its view model.
         /// </summary>
         public PlayoffChallengeAddPlayerPage(PlayoffChallengeAddPlayerPageViewModel viewModel)
         {

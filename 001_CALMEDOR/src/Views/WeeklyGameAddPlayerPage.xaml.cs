@@ -9,7 +9,7 @@ namespace CALMEDOR.Pages
         WeeklyGameAddPlayerPage CALMEDORWeeklyGameAddPlayerPage;
 
         /// <summary>
-        /// Builds the page in code (InitializeComponent, in .2) and binds it to its view model.
+        /// Builds the page in code (InitializeComponent, in WeeklyGameAddPlayerPage.AddPlayerLayout) and binds it to its view model.
         /// </summary>
         public WeeklyGameAddPlayerPage(WeeklyChallengeAddPlayerPageViewModel viewModel)
         {
