@@ -4,7 +4,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>The PlayerOne draft room (from My Teams) and the admin mode draft room (More, Admin, League Admin's search).</summary>
-    public class Issue10DraftRoomAdminAndPlayerOneTests
+    public class DraftRoomAdminAndPlayerOneTests
     {
         static string State(int draftState, int onClockTeamID, string onClockTeam, int lastEvent = 0) =>
             "{\"DraftState\":" + draftState + ",\"DraftRound\":1,\"DraftRoundPick\":1,\"OnClockTeamID\":" + onClockTeamID + ",\"OnClockTeamName\":\"" + onClockTeam + "\","

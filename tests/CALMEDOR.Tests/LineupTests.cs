@@ -3,7 +3,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>Set lineup, its moves, edit lineup, the player card and the team selector, from My Teams.</summary>
-    public class Issue11LineupTests
+    public class LineupTests
     {
         const string Allen = """{"PlayerID":"P1","FirstName":"Josh","LastName":"Allen","FirstInitialAndLastName":"J. Allen","Position":"QB","NFLTeam":"BUF","RosterStatus":1}""";
         const string Robinson = """{"PlayerID":"P2","FirstName":"Bijan","LastName":"Robinson","FirstInitialAndLastName":"B. Robinson","Position":"RB","NFLTeam":"ATL","RosterStatus":2}""";

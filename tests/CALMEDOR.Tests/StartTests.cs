@@ -3,7 +3,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>The program starts: outage, logged out and logged in each open their screen.</summary>
-    public class Issue2StartTests
+    public class StartTests
     {
         [Fact]
         public void Outage_shows_the_site_outage_screen_with_the_servers_message()

@@ -4,7 +4,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>Trades: the landing page from the Activity tab, proposing a trade, and dropping players for one.</summary>
-    public class Issue16TradesTests
+    public class TradesTests
     {
         const string Allen = """{"PlayerID":"P1","FirstName":"Josh","LastName":"Allen","FirstInitialAndLastName":"J. Allen","Position":"QB","NFLTeam":"BUF","NextGameOpponent":"@MIA","NextGameKickoff":"Sun 1:00","AvgFantasyPoints":24.5,"AvgFP":24.5}""";
         const string Cook = """{"PlayerID":"P3","FirstName":"James","LastName":"Cook","FirstInitialAndLastName":"J. Cook","Position":"RB","NFLTeam":"BUF","NextGameOpponent":"@MIA","NextGameKickoff":"Sun 1:00","AvgFantasyPoints":14.0,"AvgFP":14.0}""";

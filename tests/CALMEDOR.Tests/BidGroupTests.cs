@@ -3,7 +3,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>League bid groups, from a team's set lineup: landing, add player, drop player, delete, report.</summary>
-    public class Issue14BidGroupTests
+    public class BidGroupTests
     {
         const string Group12 = """
             {"BidGroupID":12,

@@ -4,7 +4,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>Scoreboards (matchup, chop, PlayerOne) and the playoff brackets.</summary>
-    public class Issue13ScoreboardTests
+    public class ScoreboardTests
     {
         const string MyTeams = """
             {"Status":true,"Data":{"MAUIAppVersion":0,"DisplayCarousel":false,"PresentTargetedMobilePopup":false,

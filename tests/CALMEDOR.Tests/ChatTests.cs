@@ -5,7 +5,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>League chat, direct messages, lobby chat and league messages, reached as the program routes to them.</summary>
-    public class Issue8ChatTests
+    public class ChatTests
     {
         static string B64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 

@@ -4,7 +4,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>Weekly and playoff challenge lineups with their add-player pages, and the PlayerOne lineup, opened from My Teams.</summary>
-    public class Issue12ChallengeLineupTests
+    public class ChallengeLineupTests
     {
         const string Search = "Seach by player first and/or last name";
 

@@ -3,7 +3,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>The league menu and its screens: standings, transactions, leaderboard, FAAB balances, team settings, future picks, team selector.</summary>
-    public class Issue6LeagueTests
+    public class LeagueTests
     {
         static readonly string MyTeams = AppRun.Ok("""
             {"MAUIAppVersion":0,"DisplayCarousel":false,"PresentTargetedMobilePopup":false,"Filters":[],

@@ -8,7 +8,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>Dynasty renewals and their actions, the future season deposit, teams for sale and buying one.</summary>
-    public class Issue17DynastyTests
+    public class DynastyTests
     {
         static string Renewals(decimal balance = 500) => AppRun.Ok($$"""
             {"AccountBalance":{{balance}},"OrphanPeriodOpen":true,"FSBOListingPeriodOpen":true,"RenewalExtensionPeriodOpen":true,

@@ -5,7 +5,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>Add funds, withdraw, incomplete purchases and credits, the Activity tab, the More tab with admin.</summary>
-    public class Issue4FundsTests
+    public class FundsTests
     {
         const string Settings = """
             {"Status":true,"Data":{"CCInfoFound":false,"States":[{"LookupID":36,"Name":"Ohio","ShortName":"OH"}],"Countries":[{"LookupID":1,"Name":"United States","ShortName":"US"}],

@@ -4,7 +4,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>Draft entry and draft room, reached from My Teams as a person would.</summary>
-    public class Issue9DraftTests
+    public class DraftTests
     {
         const string DraftState = "{\"DraftState\":1,\"DraftRound\":1,\"DraftRoundPick\":2,\"OnClockTeamID\":78,\"OnClockTeamName\":\"Blue Bears\",\"NextOnClockTeamID\":77,"
             + "\"TimePerPick\":90,\"TimeElapsed\":30,\"LastDraftedLastName\":\"\",\"LastDraftOrderUpdateCounter\":1,\"LastDraftRoomEventID\":0}";

@@ -3,7 +3,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>Global bid groups: created from the bid groups page of a team, and edited from it.</summary>
-    public class Issue15GlobalBidGroupTests
+    public class GlobalBidGroupTests
     {
         const string Teams = """
             [{"LeagueID":101,"CALMEDORLeagueTypeGroupID":1,"CALMEDORLeagueTypeGroupName":"Main Events","LeagueName":"Main Event 101","TeamID":11,"TeamName":"Gridiron Kings","FAABBalance":87},

@@ -4,7 +4,7 @@ using static CALMEDOR.Tests.AppRun;
 namespace CALMEDOR.Tests
 {
     /// <summary>Sign-in, sign-out, forgot password, registration, verification pending and profile.</summary>
-    public class Issue3SignInTests
+    public class SignInTests
     {
         const string Lookups = "{\"States\":[{\"Name\":\"Ohio\",\"ShortName\":\"OH\"},{\"Name\":\"Texas\",\"ShortName\":\"TX\"}]," +
             "\"Countries\":[{\"Name\":\"United States\",\"ShortName\":\"US\"}],\"HowDidYouHearAboutUsOptions\":[{\"Name\":\"A friend\",\"ShortName\":\"FRIEND\"}]}";

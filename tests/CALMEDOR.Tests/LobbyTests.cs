@@ -5,7 +5,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>The Lobby tab: categories, a category's leagues, info and prizes, joining leagues and playoff contests, PlayerOne leagues.</summary>
-    public class Issue7LobbyTests
+    public class LobbyTests
     {
         const string Categories = """
             {"Status":true,"Data":{"LeagueTypeCategories":[

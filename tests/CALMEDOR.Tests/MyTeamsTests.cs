@@ -4,7 +4,7 @@ using Xunit;
 namespace CALMEDOR.Tests
 {
     /// <summary>The My Teams tab: teams, messages, carousel, filters, targeted popup, opening a team, prize selection.</summary>
-    public class Issue5MyTeamsTests
+    public class MyTeamsTests
     {
         static string MyTeams(string filter9 = "true", string popup = "\"PresentTargetedMobilePopup\":false") => AppRun.Ok($$"""
             {"MAUIAppVersion":0,"DisplayCarousel":true,{{popup}},
