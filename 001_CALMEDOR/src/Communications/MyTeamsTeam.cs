@@ -305,8 +305,8 @@ namespace CALMEDOR.Communications
             {
                 var chosenDayOfWeek = DateTime.Now.DayOfWeek;
 
-                decimal myScoreChosenWeek = (decimal)0.00;
-                decimal myOpponentsScoreChosenWeek = (decimal)0.00;
+                decimal myScoreChosenWeek = 0m;
+                decimal myOpponentsScoreChosenWeek = 0m;
 
                 // if system has already rolled over, use score for last week
                 if (SystemRolledOverForWeek)
@@ -350,8 +350,8 @@ namespace CALMEDOR.Communications
             {
                 var chosenDayOfWeek = DateTime.Now.DayOfWeek;
 
-                decimal myScoreChosenWeek = (decimal)0.00;
-                decimal myOpponentsScoreChosenWeek = (decimal)0.00;
+                decimal myScoreChosenWeek = 0m;
+                decimal myOpponentsScoreChosenWeek = 0m;
 
                 // if system has already rolled over, use score for last week
                 if (SystemRolledOverForWeek)
