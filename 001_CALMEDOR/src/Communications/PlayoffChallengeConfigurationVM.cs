@@ -66,7 +66,7 @@ namespace CALMEDOR.Communications
             bool isPlayerInserted = false;
 
             // StartingSlot must be non-null for players with RosterStatus 1, since it is trimmed.
-            if (player.RosterStatus == 1 && player.StartingSlot.Trim() != "")
+            if (player.RosterStatus == (int)RosterStatus.STARTING_LINEUP && player.StartingSlot.Trim() != "")
             {
                 if (player.StartingSlot.ToUpper() == "RBWRTE")
                 {

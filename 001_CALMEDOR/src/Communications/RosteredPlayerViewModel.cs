@@ -217,7 +217,7 @@ namespace CALMEDOR.Communications
             {
                 // A player can't be dropped when dropped during FCFS this week, or when
                 // RosterStatus is 1 and the player is locked.
-                if ((RosterStatus == 1 && Locked) || DroppedDuringFCFSThisWeek)
+                if ((RosterStatus == (int)Communications.RosterStatus.STARTING_LINEUP && Locked) || DroppedDuringFCFSThisWeek)
                 {
  
                     return false;

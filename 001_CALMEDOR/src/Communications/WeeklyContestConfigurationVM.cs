@@ -50,7 +50,7 @@ namespace CALMEDOR.Communications
 			var playerPlaced = false;
 			// Only players with RosterStatus 1 and a stored StartingSlot keep a saved slot;
 			// StartingSlot must not be null here.
-			if (player.RosterStatus == 1 && player.StartingSlot.Trim() != "")
+			if (player.RosterStatus == (int)RosterStatus.STARTING_LINEUP && player.StartingSlot.Trim() != "")
 			{
 				//See if entry has a FLEX designation, if so place it or fill it with the appropriate player, if it exists.
 				if (player.StartingSlot.ToUpper() == "RBWRTE")

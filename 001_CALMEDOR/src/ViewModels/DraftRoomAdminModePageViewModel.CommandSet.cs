@@ -1154,7 +1154,7 @@ namespace CALMEDOR.ViewModels
                 {
                     // Chat is refreshed only while PlayerViewMode is 5. At any other mode, the
                     // tick only checks the stop flag.
-                    if (keepRunningTimerFunctions && PlayerViewMode == 5)
+                    if (keepRunningTimerFunctions && PlayerViewMode == (int)PlayerViewModeEnum.DraftChat)
                     {
                         refreshChatMessages();
                     }

@@ -58,7 +58,7 @@ namespace CALMEDOR.ViewModels
                 {
                     // Chat is only fetched while PlayerViewMode is 5; the timer still ticks every
                     // 5 seconds in other modes.
-                    if ((keepRunningTimerFunctions) && (PlayerViewMode == 5))
+                    if ((keepRunningTimerFunctions) && (PlayerViewMode == (int)PlayerViewModeEnum.DraftChat))
                         refreshChatMessages();
 
                     if (!keepRunningTimerFunctions)

@@ -196,16 +196,16 @@ namespace CALMEDOR.ViewModels
             // 2, because the default case does not overwrite it.
             string pickStatusMsg = "You are " + NumberOfPicksUntilUsersTeamOnClock.ToString() + " picks away";
 
-            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 2)
+            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Paused)
             {
                 pickStatusMsg = "The draft is paused.";
             }
-            else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 3)
+            else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.PendingStart)
             {
                 // State 3 shows no status text at all.
                 pickStatusMsg = string.Empty;
             }
-            else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 4)
+            else if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Overnight)
             {
                 pickStatusMsg = "Overnight pause.";
             }
@@ -223,7 +223,7 @@ namespace CALMEDOR.ViewModels
                         {
                             // A count of 0 in state 0 happens before the draft starts, so it means
                             // the user holds the first pick and is not yet on the clock.
-                            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 0)
+                            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.NotStarted)
                             {
                                 // Until the order is announced or set, a pick count of 0 or more
                                 // is not treated as meaningful, and the user is told the draft is
@@ -389,7 +389,7 @@ namespace CALMEDOR.ViewModels
             // The warning needs four things at once: the draft is running (state 1), it has not
             // already played, 15 seconds or less remain, and the user's team is on the clock.
             // Because the clamped value is used, an overdue clock also counts.
-            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 1 && fifteenSecondWarningPlayed == false && secondsLeftOnClock <= 15 && usersTeamIsOnClock == true) 
+            if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Drafting && fifteenSecondWarningPlayed == false && secondsLeftOnClock <= 15 && usersTeamIsOnClock == true) 
             {
                 PlaySoundAndVibrate(SoundEffect.FifteenSecondsLeftForUsersPick);
                 // Setting the flag means the sound plays only once while the flag stays true, even

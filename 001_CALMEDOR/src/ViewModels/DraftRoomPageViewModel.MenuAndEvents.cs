@@ -553,7 +553,7 @@ namespace CALMEDOR.ViewModels
                 {
                     if (!showingPausedModal)
                     {
-                        if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 2 || DraftRoomVM.DraftStateInfo.DraftCurrentState == 4)
+                        if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Paused || DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Overnight)
                         {
                             showingPausedModal = true;
                             DraftPausedPausedPopupViewModel draftPausedPausedPopupViewModel = new DraftPausedPausedPopupViewModel();
@@ -568,7 +568,7 @@ namespace CALMEDOR.ViewModels
                     }
                     
                     //If the draft phase has changed to running and the UI doesn't show we are in loadup phase
-                    if (!InLoadupPhase && UIDraftState == 0 && DraftRoomVM.DraftStateInfo.DraftCurrentState == 1)
+                    if (!InLoadupPhase && UIDraftState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.NotStarted && DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Drafting)
                     {
                         PlaySoundAndVibrate(SoundEffect.DraftStarted);
                     }
@@ -680,7 +680,7 @@ namespace CALMEDOR.ViewModels
                     // on-clock team instead of the one that just picked.
                     PreviousTeamOnClock = DraftRoomVM.DraftStateInfo.OnClockTeamID;
 
-                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState == 1)
+                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Drafting)
                     {
                         if (userOnClock)
                         {
@@ -698,7 +698,7 @@ namespace CALMEDOR.ViewModels
                 }
 
                 // Check if user is on clock and should show draft button
-                if ((DraftRoomVM.DraftStateInfo.DraftCurrentState == 1 || DraftRoomVM.DraftStateInfo.DraftCurrentState == 4) && userOnClock)
+                if ((DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Drafting || DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Overnight) && userOnClock)
                 { 
                     if (!ShowDraftButton)
                     {

@@ -76,7 +76,7 @@ namespace CALMEDOR.ViewModels
                     // Returns before any flag check, so once the draft has left state 0 or the
                     // order is known, this timer keeps ticking every 20 seconds without calling
                     // the server.
-                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState != 0 || DraftRoomVM.DraftOrderNotificationSent || DraftOrderHasBeenSet)
+                    if (DraftRoomVM.DraftStateInfo.DraftCurrentState != (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.NotStarted || DraftRoomVM.DraftOrderNotificationSent || DraftOrderHasBeenSet)
                         return;
                     if (keepRunningTimerFunctions)
                         _ = checkIfDraftOrderSet();
@@ -105,7 +105,7 @@ namespace CALMEDOR.ViewModels
                     // disposing the timers.
                     SiteSettings._refreshDraftStateTimer = new System.Threading.Timer(async (s) => await refreshDraftState(), null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
                     SiteSettings._refreshChatMessagesTimer = new System.Threading.Timer(async (s) => { if (PlayerViewMode == 5) await refreshChatMessages(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
-                    SiteSettings._refreshDraftOrderTimer = new System.Threading.Timer(async (s) => { if (DraftRoomVM.DraftStateInfo.DraftCurrentState != 0 || DraftRoomVM.DraftOrderNotificationSent || DraftOrderHasBeenSet) return; await checkIfDraftOrderSet(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(20));
+                    SiteSettings._refreshDraftOrderTimer = new System.Threading.Timer(async (s) => { if (DraftRoomVM.DraftStateInfo.DraftCurrentState != (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.NotStarted || DraftRoomVM.DraftOrderNotificationSent || DraftOrderHasBeenSet) return; await checkIfDraftOrderSet(); }, null, TimeSpan.Zero, TimeSpan.FromSeconds(20));
                     timerFunctionsStopped = false;
                 }
             }
