@@ -15,11 +15,11 @@ public partial class DraftPausedPopup : PopupPage
     /// </summary>
     public Task<string> PopupClosedTask => _taskCompletionSource.Task;
 
-    public DraftPausedPopup(int draftState, DraftPausedPausedPopupViewModel draftPausedPausedPopupViewModel)
+    public DraftPausedPopup(int draftState, DraftPausedPopupViewModel draftPausedPopupViewModel)
 	{
         InitializeComponent();
 
-        this.BindingContext = draftPausedPausedPopupViewModel;
+        this.BindingContext = draftPausedPopupViewModel;
         // Tapping outside does nothing. The popup is dismissed through the OK button's
         // CloseCommand.
         this.CloseWhenBackgroundIsClicked = false;

@@ -8,11 +8,11 @@ namespace CALMEDOR.ViewModels
     /// <summary>
     /// View model for the popup shown when a draft is paused; its only action closes it.
     /// </summary>
-    public class DraftPausedPausedPopupViewModel : MvvmHelpers.BaseViewModel
+    public class DraftPausedPopupViewModel : MvvmHelpers.BaseViewModel
     {
         public AsyncCommand CloseCommand { get; }
 
-        public DraftPausedPausedPopupViewModel()
+        public DraftPausedPopupViewModel()
         {
             Title = "Draft Paused";
 

@@ -613,7 +613,7 @@ namespace CALMEDOR.ViewModels
                         if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftState.Paused || DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftState.AdminPaused)
                         { 
                             showingPausedModal = true;
-                            var pausedViewModel = new ViewModels.DraftPausedPausedPopupViewModel();
+                            var pausedViewModel = new ViewModels.DraftPausedPopupViewModel();
                             var modalPage = new Pages.DraftPausedPopup(DraftRoomVM.DraftStateInfo.DraftCurrentState, pausedViewModel);
                             await MopupService.Instance.PushAsync(modalPage);
                             // Awaiting the popup keeps updateRunningDraftMethodInProgress true

@@ -556,8 +556,8 @@ namespace CALMEDOR.ViewModels
                         if (DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Paused || DraftRoomVM.DraftStateInfo.DraftCurrentState == (int)DraftRoomPlayerOnePageViewModel.DraftCurrentState.Overnight)
                         {
                             showingPausedModal = true;
-                            DraftPausedPausedPopupViewModel draftPausedPausedPopupViewModel = new DraftPausedPausedPopupViewModel();
-                            DraftPausedPopup modalPage = new DraftPausedPopup(DraftRoomVM.DraftStateInfo.DraftCurrentState, draftPausedPausedPopupViewModel);
+                            DraftPausedPopupViewModel draftPausedPopupViewModel = new DraftPausedPopupViewModel();
+                            DraftPausedPopup modalPage = new DraftPausedPopup(DraftRoomVM.DraftStateInfo.DraftCurrentState, draftPausedPopupViewModel);
                             await MopupService.Instance.PushAsync(modalPage);
                             // Awaiting the popup's close holds updateRunningDraftMethodInProgress
                             // set, so later polls return early and no further running-draft

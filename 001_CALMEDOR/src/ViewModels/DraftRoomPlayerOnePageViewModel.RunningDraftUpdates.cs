@@ -55,7 +55,7 @@ namespace CALMEDOR.ViewModels
                             DraftRoomVM.DraftStateInfo.DraftCurrentState == (short)DraftCurrentState.Resumed)
                         {
                             showingPausedModal = true;
-                            DraftPausedPausedPopupViewModel vm = new DraftPausedPausedPopupViewModel();
+                            DraftPausedPopupViewModel vm = new DraftPausedPopupViewModel();
                             DraftPausedPopup modalPage = new DraftPausedPopup(DraftRoomVM.DraftStateInfo.DraftCurrentState, vm);
                             // Awaiting PopupClosedTask keeps the in-progress flag set until the
                             // user closes the popup. Until then no pick, event or clock updates
