@@ -16,7 +16,7 @@ namespace CALMEDOR.ViewModels
     /// all teams, filtered by a category, and polls the server every 30 seconds while the page is
     /// shown.
     /// </summary>
-    public class LeaerboardViewModel : ViewModelBase
+    public class LeaderboardViewModel : ViewModelBase
     {
         bool networkConnectionFound = true;
         bool keepRunningTimerFunctions = true;
@@ -134,7 +134,7 @@ namespace CALMEDOR.ViewModels
 
         public AsyncCommand<LeaderboardItemForMobile> ShowTeamRosterCommand { get; }
 
-        public LeaerboardViewModel()
+        public LeaderboardViewModel()
         {
             Title = "Leaderboard";
             LeaderboardRecords = new MvvmHelpers.ObservableRangeCollection<LeaderboardItemForMobile>();
