@@ -276,10 +276,10 @@ public partial class DraftRoomPageViewModel : BaseViewModel
     private async Task getUpcomingDraftPickRosterRequirementsViewModel()
     {
         // Roster needs are requested for the current league and the signed-in team.
-        DraftRoomInputModel drim = new DraftRoomInputModel(DraftRoomVM.LeagueID, SiteSettings.TeamID);
+        DraftRoomInputModel rosterRequirementsInput = new DraftRoomInputModel(DraftRoomVM.LeagueID, SiteSettings.TeamID);
 
         UpcomingDraftPickRosterRequirementsViewModel requerimentsViewModel =
-            await calmedorWebService.GetUpcomingDraftPickRosterRequirementsViewModel(drim);
+            await calmedorWebService.GetUpcomingDraftPickRosterRequirementsViewModel(rosterRequirementsInput);
 
         // The roster settings are stored before the flag is set, because getFilteredPlayerPool and
         // the helpers below read TeamRosterSettings.

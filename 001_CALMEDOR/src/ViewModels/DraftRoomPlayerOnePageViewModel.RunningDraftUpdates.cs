@@ -26,11 +26,11 @@ namespace CALMEDOR.ViewModels
         private async void updateRunningDraft()
         {
             //Stop the timer from occurring if a method is already in progress
-            bool continueWithMehod = !updateRunningDraftMethodInProgress;
+            bool continueWithMethod = !updateRunningDraftMethodInProgress;
             // This runs every second as async void. The flag stays set across every await below,
             // so ticks that arrive during a web call or while the pause popup is open return here
             // and skip that second.
-            if (!continueWithMehod)
+            if (!continueWithMethod)
             {
                 return;
             }

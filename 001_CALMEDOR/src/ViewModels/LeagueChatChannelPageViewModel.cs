@@ -281,10 +281,10 @@ namespace CALMEDOR.ViewModels
                 if (showNewMessageIndicator)
                 {
                     // add the "new" messages separator
-                    var newMessgExtram = new ChatChannelMessage();
-                    newMessgExtram.NewMessageSeparator = true;
+                    var newMessageSeparator = new ChatChannelMessage();
+                    newMessageSeparator.NewMessageSeparator = true;
 
-                    this.ChatMessages.Add(newMessgExtram);
+                    this.ChatMessages.Add(newMessageSeparator);
                 }
               
                 // add the new messages

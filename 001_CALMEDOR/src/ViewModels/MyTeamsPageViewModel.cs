@@ -667,14 +667,14 @@ public partial class MyTeamsPageViewModel : BaseViewModel
         // The alert is awaited, so the rest of the load waits until the user dismisses it.
         if (MyTeamsVMObject.MAUIAppVersion > SiteSettings.AppVersion)
         {
-            var newVesionText = "A new version of the app, v" + MyTeamsVMObject.MAUIAppVersion.ToString() + ", is available for download at https://app-downloads.example/AndroidApp.aspx";
+            var newVersionText = "A new version of the app, v" + MyTeamsVMObject.MAUIAppVersion.ToString() + ", is available for download at https://app-downloads.example/AndroidApp.aspx";
 
             if (DeviceInfo.Platform == DevicePlatform.iOS)
             {
-                newVesionText = "A new version of the app, v" + MyTeamsVMObject.MAUIAppVersion.ToString() + ", is available from the App Store.";
+                newVersionText = "A new version of the app, v" + MyTeamsVMObject.MAUIAppVersion.ToString() + ", is available from the App Store.";
             }
 
-            await Application.Current!.Windows[0].Page!.DisplayAlert("There is a new version of the CALMEDOR mobile app available.", newVesionText, "OK");
+            await Application.Current!.Windows[0].Page!.DisplayAlert("There is a new version of the CALMEDOR mobile app available.", newVersionText, "OK");
         }
     }
 

@@ -303,10 +303,10 @@ namespace CALMEDOR.ViewModels
             var message = "Are you sure you want to deactivate your CALMEDOR account?";
             var result = await Application.Current.Windows[0].Page.DisplayAlert(title, message, "OK", "Cancel");
             // Converts the chosen option's month count, for example "60" becomes 60 for "5 Years".
-            int duratoin = Convert.ToInt32(DurationInMonths.ShortName);
+            int durationMonths = Convert.ToInt32(DurationInMonths.ShortName);
             if (result)
             {
-                var response = await calmedorWebService.DeactivateYourAccount(new SelfExclusionInputModel(SiteSettings.SessionID, duratoin));
+                var response = await calmedorWebService.DeactivateYourAccount(new SelfExclusionInputModel(SiteSettings.SessionID, durationMonths));
                 if (response.Status)
                 {
                     await Application.Current.Windows[0].Page.DisplayAlert("Operation Complete", response.Message, "OK");

@@ -67,10 +67,10 @@ public partial class TradeCreationMyAssetsPageViewModel : BaseViewModel
         // match and are skipped.
         foreach (var tp in CurrentTradeOffer.PlayersInTrade)
         {
-            var tpInTeamAssests = MyTradeInfoVM.InitiatingTeamRoster.Find(x => {  return x.PlayerID == tp.PlayerID; });
-            if (tpInTeamAssests != null)
+            var rosterPlayerInTrade = MyTradeInfoVM.InitiatingTeamRoster.Find(x => {  return x.PlayerID == tp.PlayerID; });
+            if (rosterPlayerInTrade != null)
             {
-                tpInTeamAssests.AddedToTrade = true;
+                rosterPlayerInTrade.AddedToTrade = true;
             }
         }
 
