@@ -2,7 +2,7 @@ using System;
 using FFImageLoading.Forms;
 using CALMEDOR.Shared.Models;
 using CALMEDOR.ViewModels;
-using SelectionChangedEventArgs = Syncfusion.SfListView.XForms.SelectionChangedEventArgs;
+using SelectionChangedEventArgs = Syncfusion.ListView.XForms.SelectionChangedEventArgs;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -13,7 +13,6 @@ using BindingContext = CALMEDOR.ViewModels.DraftRoomViewModel;
 using CALMEDOR.Helpers;
 using Plugin.GoogleAnalytics;
 using Xamarin.CommunityToolkit.Effects;
-using Syncfusion.SfListView.XForms;
 
 namespace CALMEDOR.Views
 {

@@ -5,7 +5,7 @@ using CALMEDOR.Shared.Models;
 using Humanizer;
 using MvvmHelpers;
 using MvvmHelpers.Commands;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using CALMEDOR.ViewModels;
 using Syncfusion.SfAutoComplete.XForms;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;

@@ -1,7 +1,7 @@
 using CALMEDOR.Models;
 using CALMEDOR.ViewModels;
 using CALMEDOR.ViewModels.Base;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -23,7 +23,7 @@ namespace CALMEDOR.Views
         }
 
 
-        void SfListView_ItemTapped(System.Object sender, Syncfusion.SfListView.XForms.ItemTappedEventArgs e)
+        void SfListView_ItemTapped(System.Object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             var listView = sender as SfListView;
             if (listView == null || listView.DataSource == null || listView.DataSource.SelectedItem == null)

@@ -8,10 +8,10 @@ using CALMEDOR.ViewModels;
 using System.Threading.Tasks;
 using CALMEDOR.Shared.Models;
 using Rg.Plugins.Popup.Pages;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using CALMEDOR.Shared;
 using Syncfusion.XForms.Buttons;
-using Syncfusion.XamarinForms.SfShimmer;
+using Syncfusion.XForms.Shimmer;
 
 namespace CALMEDOR.Views
 {
@@ -164,12 +164,12 @@ namespace CALMEDOR.Views
             DBHelper.SaveDiveTeams(App.diveteams);
         }
 
-        private async void ListView_SelectionChanged(object sender, Syncfusion.SfListView.XForms.ItemSelectionChangedEventArgs e)
+        private async void ListView_SelectionChanged(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
         {
             await Task.Delay(1000);
         }
 
-        private async void ListView_SelectionChanged_1(object sender, Syncfusion.SfListView.XForms.ItemSelectionChangedEventArgs e)
+        private async void ListView_SelectionChanged_1(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
         {
             await Task.Delay(1000);
         }
@@ -181,7 +181,7 @@ namespace CALMEDOR.Views
 
         public bool ScrollingDown = false;
         public bool ScrollingUp = false;
-        private void TableView_Scrolled(object sender, Syncfusion.SfListView.XForms.ItemsLayoutScrolledEventArgs e)
+        private void TableView_Scrolled(object sender, Syncfusion.ListView.XForms.ItemsLayoutScrolledEventArgs e)
         {
         }
     }

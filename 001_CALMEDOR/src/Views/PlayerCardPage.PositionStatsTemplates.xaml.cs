@@ -1,4 +1,4 @@
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using CALMEDOR.Shared.Models;
 using CALMEDOR.Shared.Services;
 using Xamarin.Forms;

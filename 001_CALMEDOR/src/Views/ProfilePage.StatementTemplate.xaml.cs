@@ -10,7 +10,7 @@ using CALMEDOR.Services;
 using CALMEDOR.Helpers;
 using CALMEDOR.Validation;
 using CALMEDOR.Shared.Models;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 
 namespace CALMEDOR.Views
 {

@@ -4,7 +4,7 @@ using Xamarin.Forms.Xaml;
 using CALMEDOR.ViewModels;
 using Plugin.GoogleAnalytics;
 using CALMEDOR.Utilities;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 
 namespace CALMEDOR.Views
 {
