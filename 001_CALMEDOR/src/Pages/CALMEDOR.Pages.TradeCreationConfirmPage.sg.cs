@@ -7,7 +7,7 @@ namespace CALMEDOR.Pages
 {
 	public partial class TradeCreationConfirmPage : ContentPage
 	{
-		private sealed partial class bgv
+		private sealed partial class DraftPickRowTemplate
 		{
 			internal object[] parentValues;
 

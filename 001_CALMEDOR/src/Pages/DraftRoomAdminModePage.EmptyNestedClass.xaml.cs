@@ -3,9 +3,9 @@ namespace CALMEDOR.Pages;
 
 public partial class DraftRoomAdminModePage : ContentPage
 {
-    private sealed partial class bbb
+    private sealed partial class RowTemplate
     {
-        public bbb()
+        public RowTemplate()
         {
         }
     }

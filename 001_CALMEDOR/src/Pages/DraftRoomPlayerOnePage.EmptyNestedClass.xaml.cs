@@ -4,11 +4,11 @@ namespace CALMEDOR.Pages;
 
 public partial class DraftRoomPlayerOnePage : ContentPage
 {
-    private sealed partial class bbr {
+    private sealed partial class RowTemplate {
         /// <summary>
         /// Parameterless constructor sets no state; instances carry no fields.
         /// </summary>
-        public bbr() {
+        public RowTemplate() {
         }
     }
 }

@@ -5,7 +5,7 @@ using Microsoft.Maui.Graphics;
 
 namespace CALMEDOR.Pages {
     public partial class EditLineupMovePlayerPage : global::Microsoft.Maui.Controls.ContentPage {
-        private sealed partial class bcf {
+        private sealed partial class StartingSlotActionRowTemplate {
             internal object LoadDataTemplate() {
                 var rsLayout2 = new Grid();
                 rsLayout2.VerticalOptions = LayoutOptions.Start;

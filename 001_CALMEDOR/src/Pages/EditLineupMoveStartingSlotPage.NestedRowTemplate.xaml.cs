@@ -9,7 +9,7 @@ namespace CALMEDOR.Pages
 {
     public partial class EditLineupMoveStartingSlotPage : ContentPage
     {
-        private sealed partial class bck
+        private sealed partial class IRPlayerRowTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -2,7 +2,7 @@ namespace CALMEDOR.Pages;
 
 public partial class LobbyLeaguesPage : ContentPage
 {
-    private sealed partial class beh
+    private sealed partial class RowTemplate
     {
     }
 }

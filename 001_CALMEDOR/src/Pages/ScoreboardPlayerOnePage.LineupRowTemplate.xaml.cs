@@ -6,7 +6,7 @@ using Microsoft.Maui.Graphics;
 namespace CALMEDOR.Pages;
 
 public partial class ScoreboardPlayerOnePage : ContentPage {
-    private sealed partial class bgc {
+    private sealed partial class LineupRowTemplate {
         /// <summary>
         /// Builds one lineup row: a grid for the player, then a separator, stacked with no gap.
         /// Every binding path starts at Team1Player, so the binding context must expose that

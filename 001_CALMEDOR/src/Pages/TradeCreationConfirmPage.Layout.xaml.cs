@@ -206,7 +206,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 		};
 		var offeredPicks = new StackLayout();
 		offeredPicks.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.DraftPicksOfferedByUsersTeam");
-		BindableLayout.SetItemTemplate(offeredPicks, new DataTemplate(new bgv().LoadDataTemplate));
+		BindableLayout.SetItemTemplate(offeredPicks, new DataTemplate(new DraftPickRowTemplate().LoadDataTemplate));
 		offeredPicksContainer.Children.Add(offeredPicks);
 		offeredStack.Children.Add(offeredPicksContainer);
 
@@ -257,7 +257,7 @@ public partial class TradeCreationConfirmPage : ContentPage
 		};
 		var receivedPicks = new StackLayout();
 		receivedPicks.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentTradeOffer.DraftPicksReceivedByUsersTeam");
-		BindableLayout.SetItemTemplate(receivedPicks, new DataTemplate(new bgv().LoadDataTemplate));
+		BindableLayout.SetItemTemplate(receivedPicks, new DataTemplate(new DraftPickRowTemplate().LoadDataTemplate));
 		receivedPicksContainer.Children.Add(receivedPicks);
 		receivedStack.Children.Add(receivedPicksContainer);
 

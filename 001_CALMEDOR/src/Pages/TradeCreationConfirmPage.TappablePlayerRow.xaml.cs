@@ -5,7 +5,7 @@ namespace CALMEDOR.Pages;
 
 public partial class TradeCreationConfirmPage : ContentPage
 {
-	private sealed partial class bgs
+	private sealed partial class TappablePlayerRowTemplate
 	{
 		internal TradeCreationConfirmPage root;
 

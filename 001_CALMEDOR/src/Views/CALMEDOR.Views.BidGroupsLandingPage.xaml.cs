@@ -6,7 +6,7 @@ namespace CALMEDOR.Views {
 
     public partial class BidGroupsLandingPage : Xamarin.Forms.ContentPage {
 
-        private sealed partial class h {
+        private sealed partial class BidGroupCardTemplate {
 
             /// <summary>
             /// Builds one bid-group card: a framed six-row, two-column grid holding the primary
@@ -116,7 +116,7 @@ namespace CALMEDOR.Views {
                 contingencyList.SetBinding(BindableLayout.ItemsSourceProperty, "ContingencyPlayers");
                 // Each contingency row is built by its own nested loader, which needs the ancestor
                 // chain and root so its resource and name lookups work the same way as here.
-                var contingencyLoader = new i();
+                var contingencyLoader = new ContingencyPlayerRowTemplate();
                 var contingencyTemplate = new DataTemplate(contingencyLoader.LoadDataTemplate);
                 // The child loader's ancestor chain is this list, the grid and the card, followed
                 // by this loader's own ancestors, nearest first.
@@ -155,7 +155,7 @@ namespace CALMEDOR.Views {
                     VerticalOptions = LayoutOptions.Start
                 };
                 dropList.SetBinding(BindableLayout.ItemsSourceProperty, "BidGroupDropPlayers");
-                var dropLoader = new j();
+                var dropLoader = new DropPlayerRowTemplate();
                 var dropTemplate = new DataTemplate(dropLoader.LoadDataTemplate);
                 dropLoader.parentValues = WithParents(dropTemplate, dropList, grid, card);
                 dropLoader.root = root;

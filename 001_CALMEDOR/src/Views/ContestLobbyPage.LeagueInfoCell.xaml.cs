@@ -4,7 +4,7 @@ namespace CALMEDOR.Views
 {
     public partial class ContestLobbyPage : ContentPage
     {
-        private sealed partial class r
+        private sealed partial class LeagueCardTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -4,7 +4,7 @@ using Xamarin.Forms.Xaml;
 using System.Runtime.CompilerServices;
 namespace CALMEDOR.Views {
 	public partial class EditLineupMovePlayerPage : global::Xamarin.Forms.ContentPage {
-		private sealed partial class ba {
+		private sealed partial class IRSlotActionRowTemplate {
 			internal object LoadDataTemplate() {
 				// Command bindings resolve against the ancestor page's BindingContext, because the
 				// row's own BindingContext is the move item, not the page view model.

@@ -5,7 +5,7 @@ namespace CALMEDOR.Views
 {
 	public partial class EditLineupPage : ContentPage
 	{
-		private sealed partial class bd
+		private sealed partial class RosterRowTemplate
 		{
 			/// <summary>
 			/// Builds one roster row for the lineup list; each call returns a fresh, unshared view

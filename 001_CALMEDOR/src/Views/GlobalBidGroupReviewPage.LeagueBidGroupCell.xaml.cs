@@ -8,9 +8,9 @@ namespace CALMEDOR.Views
 {
     public partial class GlobalBidGroupReviewPage : ContentPage
     {
-        private sealed partial class cb
+        private sealed partial class LeagueBidGroupTemplates
         {
-            internal sealed partial class cd
+            internal sealed partial class LeagueBidGroupCellTemplate
             {
                 /// <summary>
                 /// Builds one list cell per league bid group: header with league name and FAAB
@@ -103,7 +103,7 @@ namespace CALMEDOR.Views
                     // cell's root layout and cell, followed by this loader's own parents. That
                     // order lets FindResource and FindByName search nearest first and still reach
                     // the page.
-                    var primaryPlayersLoader = new ce
+                    var primaryPlayersLoader = new PrimaryPlayerRowTemplate
                     {
                         parentValues = WithParents(primaryPlayersTemplate, primaryPlayersStackLayout, rootLayout, viewCell),
                         root = root
@@ -127,7 +127,7 @@ namespace CALMEDOR.Views
                     secondaryPlayersStackLayout.Spacing = 0;
                     secondaryPlayersStackLayout.VerticalOptions = LayoutOptions.FillAndExpand;
                     var secondaryPlayersTemplate = new DataTemplate();
-                    var secondaryPlayersLoader = new cf
+                    var secondaryPlayersLoader = new SecondaryPlayerRowTemplate
                     {
                         parentValues = WithParents(secondaryPlayersTemplate, secondaryPlayersStackLayout, rootLayout, viewCell),
                         root = root
@@ -206,7 +206,7 @@ namespace CALMEDOR.Views
                     dropPlayersStackLayout.SetBinding(BindableLayout.ItemsSourceProperty, "DropPlayers");
                     dropPlayersStackLayout.Spacing = 0;
                     var dropPlayersTemplate = new DataTemplate();
-                    var dropPlayersLoader = new cg
+                    var dropPlayersLoader = new DropPlayerRowTemplate
                     {
                         parentValues = WithParents(dropPlayersTemplate, dropPlayersStackLayout, rootLayout, viewCell),
                         root = root

@@ -7,7 +7,7 @@ namespace CALMEDOR.Views
 {
     public partial class GlobalBidGroupReviewPage : ContentPage
     {
-        private sealed partial class bz
+        private sealed partial class RequestedPlayerRowTemplate
         {
             /// <summary>
             /// Builds one review-list row as a two-row grid: row 0 holds the bid box, player

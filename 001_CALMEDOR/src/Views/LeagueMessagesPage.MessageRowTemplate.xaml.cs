@@ -6,7 +6,7 @@ namespace CALMEDOR.Views
 
     public partial class LeagueMessagesPage : Xamarin.Forms.ContentPage
     {
-        private sealed partial class ct
+        private sealed partial class MessageRowTemplate
         {
             /// <summary>
             /// Builds one message-board row by hand: a three-column grid holding the post date and

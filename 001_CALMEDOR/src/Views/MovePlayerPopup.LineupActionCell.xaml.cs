@@ -7,7 +7,7 @@ namespace CALMEDOR.Views
 {
     public partial class MovePlayerPopup
     {
-        private sealed partial class cy
+        private sealed partial class LineupActionRowTemplate
         {
             /// <summary>
             /// Builds one lineup row in code: a 41-unit content row over a 1-unit separator row,

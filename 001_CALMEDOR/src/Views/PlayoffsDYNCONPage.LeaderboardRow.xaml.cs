@@ -4,7 +4,7 @@ namespace CALMEDOR.Views
 {
     public partial class PlayoffsDYNCONPage : ContentPage
     {
-        private sealed partial class dl
+        private sealed partial class LeaderboardRowTemplate
         {
             /// <summary>
             /// Builds the whole row in code; every call creates a new view tree whose bindings

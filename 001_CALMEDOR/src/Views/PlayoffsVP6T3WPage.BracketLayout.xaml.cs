@@ -285,7 +285,7 @@ namespace CALMEDOR.Views
       leaderboardList.Spacing = 1.0;
       leaderboardList.HorizontalOptions = LayoutOptions.FillAndExpand;
       DataTemplate leaderboardTemplate = new DataTemplate();
-      PlayoffsVP6T3WPage.dq leaderboardTemplateLoader = new PlayoffsVP6T3WPage.dq();
+      PlayoffsVP6T3WPage.LeaderboardRowTemplate leaderboardTemplateLoader = new PlayoffsVP6T3WPage.LeaderboardRowTemplate();
       leaderboardTemplateLoader.parentValues = new object[11]
       {
         leaderboardTemplate,

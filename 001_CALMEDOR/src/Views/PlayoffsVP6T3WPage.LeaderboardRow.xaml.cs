@@ -9,7 +9,7 @@ namespace CALMEDOR.Views
     [XamlFilePath("Views\\PlayoffsVP6T3WPage.xaml")]
     public partial class PlayoffsVP6T3WPage : ContentPage
     {
-        private sealed partial class dq
+        private sealed partial class LeaderboardRowTemplate
         {
             internal object LoadDataTemplate()
             {

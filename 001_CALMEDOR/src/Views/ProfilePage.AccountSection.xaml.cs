@@ -31,7 +31,7 @@ namespace CALMEDOR.Pages
 
 			var transactionsList = new ListView();
 			transactionsList.SetBinding(ListView.ItemsSourceProperty, nameof(ProfilePageViewModel.AccountTransactions));
-			transactionsList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)new ds().LoadDataTemplate() });
+			transactionsList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)new AccountTransactionRowTemplate().LoadDataTemplate() });
 
 			var accountTransactionsSection = new StackLayout
 			{

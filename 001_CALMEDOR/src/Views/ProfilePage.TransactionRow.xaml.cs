@@ -4,7 +4,7 @@ namespace CALMEDOR.Pages
 {
     public partial class ProfilePage : ContentPage
     {
-        private sealed partial class ds
+        private sealed partial class AccountTransactionRowTemplate
         {
             /// <summary>
             /// Builds a fresh view tree on every call, so each row gets its own instances; a view

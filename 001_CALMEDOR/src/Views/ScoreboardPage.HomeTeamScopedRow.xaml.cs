@@ -7,7 +7,7 @@ namespace CALMEDOR.Views
 {
     partial class ScoreboardPage
     {
-        sealed partial class ef
+        sealed partial class HomeTeamRowTemplate
         {
             internal object LoadDataTemplate()
             {

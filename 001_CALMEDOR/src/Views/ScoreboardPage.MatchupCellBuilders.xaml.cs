@@ -5,7 +5,7 @@ namespace CALMEDOR.Views
 {
 	public partial class ScoreboardPage : ContentPage
 	{
-		private sealed partial class eg
+		private sealed partial class MatchupRowTemplate
 		{
 			internal object LoadDataTemplate()
 			{

@@ -6,7 +6,7 @@ namespace CALMEDOR.Views
 {
 	public partial class ScoreboardPage : ContentPage
 	{
-		private sealed partial class ei
+		private sealed partial class MatchupCrownRowTemplate
 		{
 			internal object LoadDataTemplate()
 			{

@@ -10,7 +10,7 @@ namespace CALMEDOR.Views
 {
     public partial class ScoreboardPage : ContentPage
     {
-        private sealed partial class ed
+        private sealed partial class MatchupDetailsRowTemplate
         {
             internal object LoadDataTemplate()
             {

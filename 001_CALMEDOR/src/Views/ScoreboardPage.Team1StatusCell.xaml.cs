@@ -5,7 +5,7 @@ namespace CALMEDOR.Views
 {
     public partial class ScoreboardPage : ContentPage
     {
-        private sealed partial class dz
+        private sealed partial class Team1PlayerRowTemplate
         {
             /// <summary>
             /// Builds one scoreboard row. Every binding path starts at Team1Player on the row's

@@ -7,7 +7,7 @@ namespace CALMEDOR.Views {
     
     public partial class ScoreboardPage : Xamarin.Forms.ContentPage {
         
-        private sealed partial class du {
+        private sealed partial class MatchupPlayersRowTemplate {
             internal object LoadDataTemplate() {
                 StackLayout starterSlotsCell = new StackLayout();
 

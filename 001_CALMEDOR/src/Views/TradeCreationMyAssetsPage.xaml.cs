@@ -238,7 +238,7 @@ namespace CALMEDOR.Pages {
 
             var rosterList = new StackLayout();
             rosterList.SetBinding(BindableLayout.ItemsSourceProperty, "MyTradeInfoVM.InitiatingTeamRoster");
-            var rosterTemplateLoader = new TradeCreationMyAssetsPage.ew();
+            var rosterTemplateLoader = new TradeCreationMyAssetsPage.RosteredPlayerRowTemplate();
             var rosterTemplate = new DataTemplate(rosterTemplateLoader.LoadDataTemplate);
             rosterTemplateLoader.parentValues = new object[] {
                 rosterTemplate,

@@ -5,7 +5,7 @@ namespace CALMEDOR.Pages {
     
     public partial class TradeCreationMyAssetsPage : ContentPage {
         
-        private sealed partial class ew {
+        private sealed partial class RosteredPlayerRowTemplate {
             internal object[] parentValues;
             internal TradeCreationMyAssetsPage root;
 

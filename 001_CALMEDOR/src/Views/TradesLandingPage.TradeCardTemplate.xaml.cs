@@ -6,7 +6,7 @@ namespace CALMEDOR.Views
 
     public partial class TradesLandingPage : ContentPage
     {
-        private sealed partial class fc
+        private sealed partial class TradeCardTemplate
         {
             /// <summary>
             /// Builds one trade card. Each of the four lists gets its own DataTemplate whose loader
@@ -56,7 +56,7 @@ namespace CALMEDOR.Views
                 // The chain passed on is ordered from the newest element to the oldest: template,
                 // list, section, card stack, card, then this loader's own parents. Lookups stop at
                 // the first match, so the nearest element wins.
-                var playersOfferedLoader = new fd
+                var playersOfferedLoader = new PlayersOfferedRowTemplate
                 {
                     parentValues = WithParents(playersOfferedTemplate, playersOfferedList, playersTradedSection, cardStack, card),
                     root = this.root
@@ -73,7 +73,7 @@ namespace CALMEDOR.Views
                 var draftPicksTradedSection = CreateSection();
                 var draftPicksOfferedList = CreateItemsList("DraftPicksOffered");
                 var draftPicksOfferedTemplate = new DataTemplate();
-                var draftPicksOfferedLoader = new fe
+                var draftPicksOfferedLoader = new DraftPicksOfferedRowTemplate
                 {
                     parentValues = WithParents(draftPicksOfferedTemplate, draftPicksOfferedList, draftPicksTradedSection, cardStack, card),
                     root = this.root
@@ -89,7 +89,7 @@ namespace CALMEDOR.Views
                 playersReceivedSection.Children.Add(CreatePlayersHeader("PLAYERS RECEIVED"));
                 var playersRequestedList = CreateItemsList("PlayersRequested");
                 var playersRequestedTemplate = new DataTemplate();
-                var playersRequestedLoader = new ff
+                var playersRequestedLoader = new PlayersRequestedRowTemplate
                 {
                     parentValues = WithParents(playersRequestedTemplate, playersRequestedList, playersReceivedSection, cardStack, card),
                     root = this.root
@@ -104,7 +104,7 @@ namespace CALMEDOR.Views
                 var draftPicksReceivedSection = CreateSection();
                 var draftPicksRequestedList = CreateItemsList("DraftPicksRequested");
                 var draftPicksRequestedTemplate = new DataTemplate();
-                var draftPicksRequestedLoader = new fg
+                var draftPicksRequestedLoader = new DraftPicksRequestedRowTemplate
                 {
                     parentValues = WithParents(draftPicksRequestedTemplate, draftPicksRequestedList, draftPicksReceivedSection, cardStack, card),
                     root = this.root
