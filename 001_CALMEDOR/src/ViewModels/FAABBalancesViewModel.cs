@@ -59,6 +59,7 @@ namespace CALMEDOR.ViewModels
             {
                 /// Verify NetWork Connectivity
                 NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+                Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 await Refresh();
             }

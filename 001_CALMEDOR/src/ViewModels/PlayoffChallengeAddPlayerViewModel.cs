@@ -104,6 +104,7 @@ namespace CALMEDOR.ViewModels
                 NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 // Subscribed on every appearance and never removed here, so repeated appearances
                 // attach the handler again.
+                Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
                 IsBusy = true;
                 await getPlayerPool();

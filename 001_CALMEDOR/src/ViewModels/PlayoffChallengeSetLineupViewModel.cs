@@ -157,6 +157,7 @@ namespace CALMEDOR.ViewModels
         // The field is written directly, so no change notification is raised for
         // NetworkConnectionFound or NetworkConnectionNotFound here.
         this.networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
+        Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
         Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
         // Set by ShowPlayerCard so that coming back from a player card skips exactly one reload;

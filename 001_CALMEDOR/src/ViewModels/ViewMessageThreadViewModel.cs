@@ -103,6 +103,7 @@ namespace CALMEDOR.ViewModels
 
             // The handler is added on every appearance, so repeated appearances add it more than
             // once.
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             // Only the first appearance loads; later appearances rely on reconnects and replies to

@@ -102,6 +102,7 @@ namespace CALMEDOR.ViewModels
                 // The current access state is read once here. After that,
                 // Connectivity_ConnectivityChanged keeps it updated.
                 NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
+                Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 IsBusy = true;

@@ -113,6 +113,7 @@ namespace CALMEDOR.ViewModels
                 NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
                 // This subscribes again on every appearance and never unsubscribes, so after
                 // several visits the handler runs once per appearance.
+                Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
                 Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 // The flag is consumed once: it is cleared before returning, so only the very next
