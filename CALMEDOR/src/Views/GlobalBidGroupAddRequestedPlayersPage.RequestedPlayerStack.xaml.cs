@@ -47,12 +47,14 @@ namespace CALMEDOR.Views
 
 				Button upButton = new Button { Text = "▲" };
 				upButton.SetBinding(VisualElement.IsVisibleProperty, nameof(GlobalBidGroupRequestedPlayer.ShowUpButton));
-				// "." binds the whole player object as the parameter, so a handler can tell which
-				// row was pressed; no Command is bound here.
+				// The command comes from the page's BindingContext and "." binds the whole player
+				// object as the parameter, so the command knows which player to move.
+				upButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerUpCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(GlobalBidGroupAddRequestedPlayersPage))));
 				upButton.SetBinding(Button.CommandParameterProperty, ".");
 
 				Button downButton = new Button { Text = "▼" };
 				downButton.SetBinding(VisualElement.IsVisibleProperty, nameof(GlobalBidGroupRequestedPlayer.ShowDownButton));
+				downButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerDownCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(GlobalBidGroupAddRequestedPlayersPage))));
 				downButton.SetBinding(Button.CommandParameterProperty, ".");
 
 				TapGestureRecognizer rowTapGesture = new TapGestureRecognizer();
