@@ -50,12 +50,14 @@ namespace CALMEDOR.Views
 
                 var upButton = new Button();
                 upButton.SetBinding(VisualElement.IsVisibleProperty, nameof(GlobalBidGroupRequestedPlayer.ShowUpButton));
-                // "." binds the whole row item as the parameter, so a shared up/down command knows
-                // which player to move.
+                // The command comes from the page's BindingContext and "." binds the whole row item
+                // as the parameter, so the up/down command knows which player to move.
+                upButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MoveRequestedPlayerUpCommand", source: this));
                 upButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var downButton = new Button();
                 downButton.SetBinding(VisualElement.IsVisibleProperty, nameof(GlobalBidGroupRequestedPlayer.ShowDownButton));
+                downButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MoveRequestedPlayerDownCommand", source: this));
                 downButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var rowTap = new TapGestureRecognizer();
