@@ -112,6 +112,13 @@ namespace CALMEDOR.Tests
             Assert.Null(app.LastRequest("PlayoffChallenge/ExportRoster"));
 
             app.Run("tap Eight Ball (PC $10)");
+            app.Answer(("PlayoffChallenge/ExportRoster", "{\"Status\":false,\"Message\":\"Eight Ball is locked.\"}"));
+            app.Run("tap Export Lineup");
+            Assert.Contains("alert: Roster Export Failed — Eight Ball is locked.", app.Run("answer Yes"));
+            app.Run("answer OK");
+            Assert.Contains("popup: ExportLineupPopup", app.Run("show"));
+
+            app.Answer(("PlayoffChallenge/ExportRoster", Ok("null")));
             Assert.Contains("the 1 selected teams?", app.Run("tap Export Lineup"));
             Assert.Contains("alert: Success — Export Roster Completed.", app.Run("answer Yes"));
             Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"LT9\",\"sourceLTUIDForExport\": \"LT9\",\"destinationLTUIDListForExport\": \"LT8\"}", app.LastRequest("PlayoffChallenge/ExportRoster"));

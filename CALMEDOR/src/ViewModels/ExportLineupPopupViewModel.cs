@@ -135,12 +135,13 @@ public partial class ExportLineupPopupViewModel : BaseViewModel
     }
 
     alertPopup = MopupService.Instance.PopupStack.LastOrDefault();
-    if(alertPopup != null)
+    if(response.Status)
     {
-      await alertPopup.DisplayAlert("Success", "Export Roster Completed.", "OK");
+      await (alertPopup ?? (Page)Shell.Current).DisplayAlert("Success", "Export Roster Completed.", "OK");
       // This is set before the popup is popped.
       LineupExported = true;
-      await MopupService.Instance.PopAsync();
+      if(alertPopup != null)
+        await MopupService.Instance.PopAsync();
     }
     else
     {
