@@ -125,6 +125,23 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void A_refused_import_says_so_and_keeps_the_popup_open()
+        {
+            using var app = OpenTeam("\"PlayoffChallengeLeague\":true", "\"PlayoffChallengeLeague\":true",
+                ("PlayoffChallenge/GetPlayoffChallengeConfiguration", Ok("{\"NumTeamsInPlayerPool\":12,\"OtherTeamsForRosterImportExport\":true,\"StartingLineupSlots\":" + Slots + ",\"TeamRoster\":[" + Allen + "]}")),
+                ("PlayoffChallenge/GetTeamsForUser", Ok("[{\"LTUID\":\"LT9\",\"TeamName\":\"Nine Lives\"},{\"LTUID\":\"LT8\",\"TeamName\":\"Eight Ball\"}]")),
+                ("PlayoffChallenge/ImportRoster", "{\"Status\":false,\"Message\":\"Eight Ball has no lineup.\"}"));
+            ShowUntil(app, "J. Allen");
+            app.Run("tap IMPORT LINEUP");
+            ShowUntil(app, "Eight Ball");
+            app.Run("tap IMPORT");
+            Assert.Contains("alert: Roster Import Failed — Eight Ball has no lineup.", app.Run("answer Yes"));
+            Assert.Contains("\"sourceLTUIDForImport\": \"LT8\"", app.LastRequest("PlayoffChallenge/ImportRoster"));
+            app.Run("answer OK");
+            Assert.Contains("popup: ImportLineupPopup", app.Run("show"));
+        }
+
+        [Fact]
         public void PlayerOne_lineup_shows_the_team_moves_a_player_and_opens_one()
         {
             using var app = OpenTeam("\"PlayerOneLeague\":true", "\"PlayerOneLeague\":true",

@@ -115,11 +115,12 @@ namespace CALMEDOR.ViewModels
             // The popup stack is read again because it may have changed while the import call was
             // awaited.
             popup = MopupService.Instance.PopupStack.LastOrDefault();
-            if (popup != null)
+            if (response.Status)
             {
-                await popup.DisplayAlert("Success", "Import Roster Completed.", "OK");
+                await (popup ?? (Page)Shell.Current).DisplayAlert("Success", "Import Roster Completed.", "OK");
                 LineupImported = true;
-                await MopupService.Instance.PopAsync();
+                if (popup != null)
+                    await MopupService.Instance.PopAsync();
             }
             else
             {
