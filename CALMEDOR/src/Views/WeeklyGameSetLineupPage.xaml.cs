@@ -112,6 +112,7 @@ namespace CALMEDOR.Views
             // content above it.
             var lineupList = new ListView { VerticalOptions = LayoutOptions.FillAndExpand };
             lineupList.SetBinding(ListView.ItemsSourceProperty, nameof(WeeklyGameSetLineupViewModel.Lineup));
+            lineupList.ItemTemplate = CreateLineupSlotTemplate();
 
             // Children are added top to bottom, so this order is the on-screen order of the rows.
             var content = new StackLayout();
