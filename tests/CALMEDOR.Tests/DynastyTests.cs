@@ -118,7 +118,7 @@ namespace CALMEDOR.Tests
         [Fact]
         public void The_future_season_deposit_is_paid_through_its_popup()
         {
-            using var app = Start(("Trade/PayDynastyFutureSeasonDeposit", AppRun.Ok("null", 1, "Deposit of $75 received.")));
+            using var app = Start(("Trade/PayDynastyFutureSeasonDeposit", "null"));
             // As the trade confirmation does when the server answers 17: the popup on the team's deposit status.
             SiteSettings.LTUID = "L21T3";
             var viewModel = new DynastyFutureSeasonDepositPopupViewModel(app.Phone.Services.GetRequiredService<IFFPCWebService>())
@@ -131,6 +131,11 @@ namespace CALMEDOR.Tests
             Assert.Contains("The deposit amount for your team, Delta Dawgs, in Dynasty Delta is", screen);
             Assert.DoesNotContain("button: Add Funds", screen);
 
+            // A deposit call that brings back no answer says so and leaves the popup open.
+            Assert.Contains("Deposit Failed", app.Run("tap Pay Deposit"));
+            app.Run("answer OK");
+            Assert.Contains("popup:", app.Run("show"));
+            app.Answer(("Trade/PayDynastyFutureSeasonDeposit", AppRun.Ok("null", 1, "Deposit of $75 received.")));
             Assert.Contains("Deposit of $75 received.", app.Run("tap Pay Deposit"));
             Assert.Equal("{\"ltuid\": \"L21T3\",\"sessionID\": \"S1\"}", app.LastRequest("Trade/PayDynastyFutureSeasonDeposit"));
             app.Run("answer OK");

@@ -83,6 +83,7 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception ex)
             {
+                await Microsoft.Maui.Controls.Application.Current.Windows[0].Page.DisplayAlert("Deposit Failed", ex.Message, "OK");
             }
         }
 
