@@ -40,14 +40,14 @@ namespace CALMEDOR.Views
             var completePurchaseButton = new Button();
             completePurchaseButton.SetBinding(Button.CommandProperty, nameof(DynastyTeamsRenewalViewModel.CompletePurchaseCommand));
 
-            var teamsToRenewList = new SfListView();
+            var teamsToRenewList = new SfListView { ItemTemplate = new DataTemplate(LoadDataTemplate) };
             teamsToRenewList.SetBinding(SfListView.ItemsSourceProperty, "RenewalsVM.TeamsToRenew");
 
             var renewedTeamsShowHideButton = new Button();
             renewedTeamsShowHideButton.SetBinding(Button.TextProperty, nameof(DynastyTeamsRenewalViewModel.RenewedTeamsShowHideButtonLabel));
             renewedTeamsShowHideButton.SetBinding(Button.CommandProperty, nameof(DynastyTeamsRenewalViewModel.ShowRenewedTeamsSectionCommand));
 
-            var teamsAlreadyRenewedList = new SfListView();
+            var teamsAlreadyRenewedList = new SfListView { ItemTemplate = RenewedTeamTemplate };
             teamsAlreadyRenewedList.SetBinding(SfListView.ItemsSourceProperty, nameof(DynastyTeamsRenewalViewModel.TeamsAlreadyRenewed));
             teamsAlreadyRenewedList.SetBinding(VisualElement.IsVisibleProperty, nameof(DynastyTeamsRenewalViewModel.ShowRenewedTeamsList));
 
