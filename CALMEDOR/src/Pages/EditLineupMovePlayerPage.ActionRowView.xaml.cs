@@ -37,13 +37,13 @@ public partial class EditLineupMovePlayerPage : ContentPage
             }
         };
 
-        // The slot button has fixed text and style and no command, so tapping it does nothing.
+        // Slot style and label come from the row's target slot; the button has no command.
         var slotButton = new Button
         {
-            Style = FindStyle("LineupMoveFLEXButton"),
-            Text = "BN",
             Margin = new Thickness(1)
         };
+        slotButton.SetBinding(VisualElement.StyleProperty, "TargetStartingSlot.StartingSlotButtonStyle");
+        slotButton.SetBinding(Button.TextProperty, "TargetStartingSlot.SlotLabelFormatted");
         Grid.SetRow(slotButton, 0);
         Grid.SetColumn(slotButton, 0);
         rowGrid.Children.Add(slotButton);
