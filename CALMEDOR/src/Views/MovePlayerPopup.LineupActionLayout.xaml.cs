@@ -39,6 +39,7 @@ namespace CALMEDOR.Views
             nameLabel.SetBinding(Label.TextProperty, "TargetPlayer.FirstInitialAndLastName");
 
             var playerTap = new TapGestureRecognizer();
+            playerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
             // The tap passes the TargetPlayer object itself, not its name, as the command
             // parameter.
             playerTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(LineupActionForMobile.TargetPlayer));
@@ -79,6 +80,7 @@ namespace CALMEDOR.Views
 
             var actionButton = new Button();
             actionButton.SetBinding(Button.TextProperty, nameof(LineupActionForMobile.ActionButtonLabel));
+            actionButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ExecuteLineupActionCommand", source: this));
             // "." binds the whole LineupActionForMobile as the parameter, so whatever command
             // handles the button gets the full action, not only the player.
             actionButton.SetBinding(Button.CommandParameterProperty, ".");
