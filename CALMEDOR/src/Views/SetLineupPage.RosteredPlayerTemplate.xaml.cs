@@ -17,6 +17,7 @@ public partial class SetLineupPage : ContentPage
 		{
 			var positionSlotButton = new Button();
 			positionSlotButton.SetBinding(Button.StyleProperty, "PositionSlotButtonStyle");
+			positionSlotButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerCommand", source: this));
 			// The "." path passes the whole row item as the command parameter, so a shared
 			// page-level command can tell which player was tapped. The other tappable controls in
 			// the row follow the same rule.
@@ -25,25 +26,30 @@ public partial class SetLineupPage : ContentPage
 
 			var moveButton = new Button();
 			moveButton.SetBinding(Button.StyleProperty, "LineupMoveButtonTextStyle");
+			moveButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerCommand", source: this));
 			moveButton.SetBinding(Button.CommandParameterProperty, ".");
 			moveButton.SetBinding(Button.IsVisibleProperty, "ShowMoveButton");
 
 			var moveTargetButton = new Button();
+			moveTargetButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerCommand", source: this));
 			moveTargetButton.SetBinding(Button.CommandParameterProperty, ".");
 			// The move target button shares ShowMoveButton with the move button, so the two are
 			// always shown or hidden together.
 			moveTargetButton.SetBinding(Button.IsVisibleProperty, "ShowMoveButton");
 
 			var lockedButton = new ImageButton();
+			lockedButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.MovePlayerCommand", source: this));
 			lockedButton.SetBinding(ImageButton.CommandParameterProperty, ".");
 			lockedButton.SetBinding(ImageButton.IsVisibleProperty, "ShowLockedImage");
 
 			var headshotButton = new ImageButton();
+			headshotButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
 			headshotButton.SetBinding(ImageButton.CommandParameterProperty, ".");
 			headshotButton.SetBinding(ImageButton.SourceProperty, "HeadshotImageUrl");
 
 			var nameButton = new Button();
 			nameButton.SetBinding(Button.TextProperty, "FirstInitialAndLastName");
+			nameButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
 			nameButton.SetBinding(Button.CommandParameterProperty, ".");
 
 			var injuryStatusLabel = new Label();
