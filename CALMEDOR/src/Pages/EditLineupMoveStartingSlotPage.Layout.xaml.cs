@@ -29,7 +29,7 @@ public partial class EditLineupMoveStartingSlotPage : ContentPage
 
         View CreateSection(string visiblePath, string actionsPath)
         {
-            var actionsView = new CollectionView();
+            var actionsView = new CollectionView { ItemTemplate = CreateLineupActionTemplate() };
             actionsView.SetBinding(ItemsView.ItemsSourceProperty, actionsPath);
 
             var section = new VerticalStackLayout { actionsView };
