@@ -14,7 +14,7 @@ public partial class SetLineupPlayerOnePage : ContentPage
     {
         // Each realized row runs this factory and gets its own views. Every binding without an
         // explicit source resolves against that row's RosteredPlayerViewModel. The page view model
-        // is captured only for the name tap.
+        // is captured as the source of the row's move and player card commands.
         return new DataTemplate(() =>
         {
             // Columns 0 to 2 hold controls in row 0 only. The star column takes the remaining
@@ -37,6 +37,7 @@ public partial class SetLineupPlayerOnePage : ContentPage
             };
 
             var positionSlotButton = new Button();
+            positionSlotButton.SetBinding(Button.CommandProperty, new Binding(nameof(SetLineupPlayerOnePageViewModel.MovePlayerCommand), source: viewModel));
             positionSlotButton.SetBinding(VisualElement.StyleProperty, nameof(RosteredPlayerViewModel.PositionSlotButtonStyle));
             // "." passes the row's own item, so a shared handler can tell which player was tapped.
             positionSlotButton.SetBinding(Button.CommandParameterProperty, ".");
@@ -46,12 +47,14 @@ public partial class SetLineupPlayerOnePage : ContentPage
             var moveLabel = new Label();
             moveLabel.SetBinding(VisualElement.StyleProperty, nameof(RosteredPlayerViewModel.LineupMoveButtonTextStyle));
             var moveLabelTap = new TapGestureRecognizer();
+            moveLabelTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(SetLineupPlayerOnePageViewModel.MovePlayerCommand), source: viewModel));
             moveLabelTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             moveLabel.GestureRecognizers.Add(moveLabelTap);
             moveLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(RosteredPlayerViewModel.ShowMoveButton));
 
             var moveBorder = new Border { Content = moveLabel };
             var moveBorderTap = new TapGestureRecognizer();
+            moveBorderTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(SetLineupPlayerOnePageViewModel.MovePlayerCommand), source: viewModel));
             moveBorderTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             moveBorder.GestureRecognizers.Add(moveBorderTap);
             moveBorder.SetBinding(VisualElement.IsVisibleProperty, nameof(RosteredPlayerViewModel.ShowMoveButton));
@@ -62,6 +65,7 @@ public partial class SetLineupPlayerOnePage : ContentPage
 
             var lockedImage = new Image();
             var lockedImageTap = new TapGestureRecognizer();
+            lockedImageTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(SetLineupPlayerOnePageViewModel.MovePlayerCommand), source: viewModel));
             lockedImageTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             lockedImage.GestureRecognizers.Add(lockedImageTap);
             lockedImage.SetBinding(VisualElement.IsVisibleProperty, nameof(RosteredPlayerViewModel.ShowLockedImage));
@@ -69,6 +73,7 @@ public partial class SetLineupPlayerOnePage : ContentPage
 
             var headshotImage = new Image();
             var headshotImageTap = new TapGestureRecognizer();
+            headshotImageTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(SetLineupPlayerOnePageViewModel.ShowPlayerCardCommand), source: viewModel));
             headshotImageTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             headshotImage.GestureRecognizers.Add(headshotImageTap);
             headshotImage.SetBinding(Image.SourceProperty, nameof(RosteredPlayerViewModel.HeadshotImageUrl));
