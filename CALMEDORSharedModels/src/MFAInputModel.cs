@@ -1,4 +1,4 @@
-namespace CALMEDOR.Shared.Models
+namespace CALMEDOR.Communications
 {
     /// <summary>
     /// model for inputting parameters for MFA API

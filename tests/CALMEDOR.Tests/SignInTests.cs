@@ -43,6 +43,30 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void SignIn_AccountNeedingACode_ReachesMyTeamsOnlyAfterTheCode()
+        {
+            using var run = new AppRun(("Account/LoginPreMFA", Ok("null")), ("Account/CheckMFALoginPage", Ok("true")),
+                ("Account/ResendMFA", Ok("null", resultCode: 1)), ("Account/ValidateMFACode", Ok("2")), ("Account/Login", Ok("null")));
+            run.Start(loggedIn: false);
+            var screen = SignIn(run, "pat@example.com", "secret1");
+            Assert.Contains("label: Enter the verification code", screen);
+            Assert.DoesNotContain("page: MyTeamsPage", screen);
+            Assert.Equal("{\"Email\": \"pat@example.com\"}", run.LastRequest("Account/CheckMFALoginPage"));
+            Assert.Null(run.LastRequest("Account/Login"));
+            run.Run("type Verification code 111111");
+            run.Run("tap Verify");
+            Assert.Contains("label: The code you have entered is incorrect, please generate a new code.", run.Run("wait 300") + run.Run("show"));
+            Assert.Null(run.LastRequest("Account/Login"));
+            run.Answer(("Account/ValidateMFACode", Ok("1")));
+            run.Run("type Verification code 123456");
+            run.Run("tap Verify");
+            var shown = run.Run("wait 500") + run.Run("show");
+            Assert.Contains("\"MFACode\": \"123456\"", run.LastRequest("Account/ValidateMFACode"));
+            Assert.Contains("\"email\": \"pat@example.com\",\"password\": \"secret1\"", run.LastRequest("Account/Login"));
+            Assert.Contains("page: MyTeamsPage", shown);
+        }
+
+        [Fact]
         public void SignIn_EmptyFields_SendNothing()
         {
             using var run = new AppRun();

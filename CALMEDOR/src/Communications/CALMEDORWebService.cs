@@ -254,6 +254,34 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
 		return responseModel;
 	}
 
+    public async Task<ResponseModel> CheckMFALoginPage(MFAInputModel inputModel)
+    {
+        var payload = @"{""Email"": """ + JsonString(inputModel.Email) + @"""}";
+        ResponseModel responseModel = await GetResponseModelNewtonsoft("Account/CheckMFALoginPage", payload);
+        return responseModel;
+    }
+
+    public async Task<int> ResendMFA(MFAInputModel inputModel)
+    {
+        var payload = @"{""Email"": """ + JsonString(inputModel.Email) + @""",""SessionID"": """ + inputModel.SessionID + @"""}";
+        ResponseModel responseModel = await GetResponseModel("Account/ResendMFA", payload);
+        return responseModel.ResultCode;
+    }
+
+    public async Task<ResponseModel> CreateMFACode(MFAInputModel inputModel)
+    {
+        var payload = @"{""Email"": """ + JsonString(inputModel.Email) + @""",""SessionID"": """ + inputModel.SessionID + @"""}";
+        ResponseModel responseModel = await GetResponseModel("Account/CreateMFACode", payload);
+        return responseModel;
+    }
+
+    public async Task<int> ValidateMFACode(MFAInputModel inputModel)
+    {
+        var payload = @"{""Email"": """ + JsonString(inputModel.Email) + @""",""MFACode"": """ + JsonString(inputModel.MFACode) + @""",""SessionID"": """ + inputModel.SessionID + @"""}";
+        var responseModel = await GetResponseModelNewtonsoft("Account/ValidateMFACode", payload);
+        return Convert.ToInt32(responseModel.Data);
+    }
+
 	public async Task<ResponseModel> Logout(LogoutInputModel inputModel)
 	{
         var payload = @"{""sessionID"": """ + inputModel.SessionID + @"""}";

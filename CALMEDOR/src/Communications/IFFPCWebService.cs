@@ -45,6 +45,10 @@ namespace CALMEDOR.Communications
         /// </summary>
         Task<ResponseModel> LoginPreMFA(LoginCredentialsInputModel inputModel);
         Task<ResponseModel> Login(LoginCredentialsInputModel inputModel);
+        Task<ResponseModel> CheckMFALoginPage(MFAInputModel inputModel);
+        Task<int> ResendMFA(MFAInputModel inputModel);
+        Task<ResponseModel> CreateMFACode(MFAInputModel inputModel);
+        Task<int> ValidateMFACode(MFAInputModel inputModel);
         Task<ResponseModel> Logout(LogoutInputModel inputModel);
         Task<ResponseModel> CheckAppDownloadTracker(AppDownloadTrackerInputModel inputModel);
         /// <summary>

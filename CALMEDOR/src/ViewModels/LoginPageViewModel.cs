@@ -38,7 +38,7 @@ namespace CALMEDOR.ViewModels
         public bool showGenerateNewCode = false;
 
         [ObservableProperty]
-        public bool showResendCode = false;
+        public bool showResendCode = true;
 
         public LoginPageViewModel(IFFPCWebService calmedorWebService)
         {
@@ -71,20 +71,46 @@ namespace CALMEDOR.ViewModels
             inputModel.Email = EmailAddress;
             inputModel.Password = Password;
 
-            // Only the pre-MFA response decides success; the result of Login itself is not
-            // inspected.
+            // Only the pre-MFA response and the MFA check decide success; the result of Login
+            // itself is not inspected.
             ResponseModel response = await calmedorWebService.LoginPreMFA(inputModel);
             if (response.Status)
             {
-                await calmedorWebService.Login(inputModel);
-                // Session variables are read after Login using the same SessionID sent with the
-                // credentials.
-                var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
-                SiteSettings.IsLoggedIn = true;
-                SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
-                // Navigation happens before download tracking, so the teams page opens even if the
-                // tracker call is slow or fails.
-                await Shell.Current.GoToAsync("//MyTeamsPage");
+                ResponseModel mfaResponse = await calmedorWebService.CheckMFALoginPage(new MFAInputModel(EmailAddress));
+                if (!mfaResponse.Status)
+                {
+                    LoginValidationMessage = "MFA authentication has failed, please contact support";
+                }
+                // Data tells whether this email needs a code: the code view opens and Login waits
+                // for ValidateMFA. Status 2 from the resend asks for a fresh code, 3 means the phone
+                // is invalid.
+                else if (Convert.ToBoolean(mfaResponse.Data))
+                {
+                    int mfaStatus = await calmedorWebService.ResendMFA(new MFAInputModel(EmailAddress));
+                    if (mfaStatus == 2)
+                    {
+                        await calmedorWebService.CreateMFACode(new MFAInputModel(EmailAddress));
+                    }
+                    else if (mfaStatus == 3)
+                    {
+                        MFAStatusMessagesColor = Colors.Red;
+                        MFAStatusMessages = "Your phone number is currently invalid. please update your number via the web application or contact support.";
+                    }
+                    ShowMFAView = true;
+                    ShowLoginView = false;
+                }
+                else
+                {
+                    await calmedorWebService.Login(inputModel);
+                    // Session variables are read after Login using the same SessionID sent with the
+                    // credentials.
+                    var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
+                    SiteSettings.IsLoggedIn = true;
+                    SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
+                    // Navigation happens before download tracking, so the teams page opens even if the
+                    // tracker call is slow or fails.
+                    await Shell.Current.GoToAsync("//MyTeamsPage");
+                }
 
                 string appVersion = DeviceInfo.Current.VersionString;
                 DevicePlatform devPlatform = DeviceInfo.Current.Platform;
@@ -108,21 +134,54 @@ namespace CALMEDOR.ViewModels
         }
 
         [RelayCommand]
-        public void GenerateNewMFACode()
+        public async Task GenerateNewMFACode()
         {
-
+            await calmedorWebService.CreateMFACode(new MFAInputModel(EmailAddress));
+            MFAStatusMessagesColor = Colors.Green;
+            MFAStatusMessages = "Your new code has been sent to your device.";
+            ShowGenerateNewCode = false;
+            ShowResendCode = true;
+            UserInputMFA = string.Empty;
         }
 
         [RelayCommand]
-        public void ValidateMFA()
+        public async Task ValidateMFA()
         {
-            
+            // Only 1 accepts the code; the password kept from the form then finishes the login.
+            if (await calmedorWebService.ValidateMFACode(new MFAInputModel(EmailAddress, UserInputMFA)) == 1)
+            {
+                await calmedorWebService.Login(new LoginCredentialsInputModel { SessionID = SiteSettings.SessionID, Email = EmailAddress, Password = Password });
+                var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
+                SiteSettings.IsLoggedIn = true;
+                SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
+                await Shell.Current.GoToAsync("//MyTeamsPage");
+            }
+            else
+            {
+                MFAStatusMessagesColor = Colors.Red;
+                MFAStatusMessages = "The code you have entered is incorrect, please generate a new code.";
+                ShowGenerateNewCode = true;
+                ShowResendCode = false;
+            }
         }
 
         [RelayCommand]
-        public void ResendMFACode()
+        public async Task ResendMFACode()
         {
-
+            // Status 2 means the code has expired and only a new code helps; 1 means it was resent.
+            int mfaStatus = await calmedorWebService.ResendMFA(new MFAInputModel(EmailAddress));
+            if (mfaStatus == 2)
+            {
+                MFAStatusMessagesColor = Colors.Red;
+                MFAStatusMessages = "Your code has expired, please generate a new code.";
+                ShowResendCode = false;
+                ShowGenerateNewCode = true;
+            }
+            else if (mfaStatus == 1)
+            {
+                MFAStatusMessagesColor = Colors.Green;
+                MFAStatusMessages = "Your code has been resent to your device";
+            }
         }
     }
 }
