@@ -181,6 +181,12 @@ namespace CALMEDOR.Tests
             var screen = app.Run("show").Replace("\r", "");
             Assert.Contains("label: Blitz Brigade\n  label: $\n  label: 1,000\n  label: Gridiron Kings\n  label: $\n  label: 735", screen);
             Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L101T11\"}", app.LastRequest("FAAB/GetFAABBalancesForLeagueTeams"));
+            // Coming back to the page from another loads the balances again and shows each team once.
+            app.Run("go teamsettingspage");
+            Assert.Contains("-> FAABBalancesPage", app.Run("back"));
+            var again = app.Run("wait 300") + app.Run("show");
+            Assert.Equal(2, app.Requests().Count(r => r.Contains("FAAB/GetFAABBalancesForLeagueTeams")));
+            Assert.Equal(2, again.Split("label: Blitz Brigade").Length);
         }
 
         [Fact]

@@ -78,9 +78,8 @@ namespace CALMEDOR.ViewModels
             }
             /// Get the list of FAAB Balances
             var teamFAABBalances = await calmedorWebService.GetFAABBalancesForLeagueTeams(new FAABStateInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
-            // Appends without clearing first, so each appearance adds the fetched teams again
-            // after any already shown.
-            TeamFAABBalances.AddRange(teamFAABBalances, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+            // Replaces the list, so each appearance shows the fetched teams once.
+            TeamFAABBalances.ReplaceRange(teamFAABBalances);
         }
         private async Task Close()
         {
