@@ -84,6 +84,7 @@ namespace CALMEDOR.Views
                 // The button's visibility follows the item's ShowRemoveButton flag, so the item
                 // decides when removal is allowed.
                 removeButton.SetBinding(VisualElement.IsVisibleProperty, nameof(QueuedPlayerForMobile.ShowRemoveButton));
+                removeButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.RemovePlayerFromQueueCommand", source: this));
                 removeButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var draftButton = new Button { Text = "Draft" };

@@ -59,6 +59,7 @@ public partial class DraftRoomPage : ContentPage
             var removeButton = new Button { Text = "Remove" };
             // Visibility is bound per player, so a row may show either button, both or neither.
             removeButton.SetBinding(IsVisibleProperty, nameof(QueuedPlayerForMobile.ShowRemoveButton));
+            removeButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.RemovePlayerFromQueueCommand", source: this));
             removeButton.SetBinding(Button.CommandParameterProperty, ".");
 
             var draftButton = new Button { Text = "Draft" };
