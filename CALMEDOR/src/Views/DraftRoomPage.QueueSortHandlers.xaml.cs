@@ -25,10 +25,10 @@ namespace CALMEDOR.Views
                 var player = button.BindingContext as QueuedPlayerForMobile;
                 player.ShowAddButton = false;
                 player.ShowRemoveButton = true;
-                // Remove drops the first matching entry, so a player already earlier in the queue
-                // ends up moved to the end.
-                DraftingTeam.Queue.Insert(DraftingTeam.Queue.Count, player);
+                // Remove drops the player where it already stands, before it is appended, so a
+                // player already earlier in the queue ends up moved to the end.
                 DraftingTeam.Queue.Remove(player);
+                DraftingTeam.Queue.Insert(DraftingTeam.Queue.Count, player);
                 DraftingTeam.Save();
                 //removing two lines below will cause drag-drop issues
                 DraftingTeam.Queue = new List<QueuedPlayerForMobile>();
