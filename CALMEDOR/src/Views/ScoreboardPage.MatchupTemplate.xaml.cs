@@ -42,6 +42,8 @@ namespace CALMEDOR.Views
                 };
 
                 var tap = new TapGestureRecognizer();
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowMatchupDetailsCommand",
+                    source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(ScoreboardPage))));
                 // Binding the parameter to "." passes the row's whole binding context, the full
                 // matchup item, rather than a single property.
                 tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
