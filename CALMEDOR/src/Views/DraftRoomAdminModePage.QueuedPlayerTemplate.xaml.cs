@@ -46,6 +46,7 @@ namespace CALMEDOR.Views
                 var nameTap = new TapGestureRecognizer();
                 // Binding to "." passes the whole row item, not one of its properties, as the tap
                 // parameter.
+                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromQueueCommand", source: this));
                 nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 nameLabel.GestureRecognizers.Add(nameTap);
 
@@ -89,6 +90,7 @@ namespace CALMEDOR.Views
 
                 var draftButton = new Button { Text = "Draft" };
                 draftButton.SetBinding(VisualElement.IsVisibleProperty, nameof(QueuedPlayerForMobile.ShowDraftButton));
+                draftButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.DraftPlayerFromQueueCommand", source: this));
                 draftButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 // The column indexes here must match the four column definitions above.

@@ -33,8 +33,8 @@ public partial class DraftRoomPage : ContentPage
             fullName.SetBinding(Label.TextProperty, nameof(QueuedPlayerForMobile.FullName));
 
             var nameTap = new TapGestureRecognizer();
-            // Path "." passes the whole queued player as the parameter, not one property; no
-            // Command is bound here, so tapping does nothing until one is set.
+            // Path "." passes the whole queued player as the parameter, not one property.
+            nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromQueueCommand", source: this));
             nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             fullName.GestureRecognizers.Add(nameTap);
 
@@ -64,6 +64,7 @@ public partial class DraftRoomPage : ContentPage
 
             var draftButton = new Button { Text = "Draft" };
             draftButton.SetBinding(IsVisibleProperty, nameof(QueuedPlayerForMobile.ShowDraftButton));
+            draftButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.DraftPlayerFromQueueCommand", source: this));
             draftButton.SetBinding(Button.CommandParameterProperty, ".");
 
             // The horizontal order here fixes the left-to-right order of the detail columns.
