@@ -24,11 +24,13 @@ namespace CALMEDOR.Views
 
         var commishStatusButton = new ImageButton();
         commishStatusButton.SetBinding(ImageButton.SourceProperty, nameof(DraftLobbyLeague.CommishStatusIconSource));
+        commishStatusButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.ShowCommishInfoModalCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(ContestLobbyPage))));
         commishStatusButton.SetBinding(ImageButton.CommandParameterProperty, ".");
 
         var draftRoundsButton = new ImageButton();
         draftRoundsButton.SetBinding(VisualElement.IsVisibleProperty, nameof(DraftLobbyLeague.ShowDraftRoundsIcon));
         draftRoundsButton.SetBinding(ImageButton.SourceProperty, nameof(DraftLobbyLeague.DraftRoundsIconSource));
+        draftRoundsButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.ShowDraftRoundsInfoModalCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(ContestLobbyPage))));
         draftRoundsButton.SetBinding(ImageButton.CommandParameterProperty, ".");
 
         var rosterSizeImage = new Image();
@@ -52,6 +54,7 @@ namespace CALMEDOR.Views
         // Plain Images have no command of their own, so taps on them go through gesture
         // recognizers carrying the same row item.
         var rosterSizeTap = new TapGestureRecognizer();
+        rosterSizeTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowRosterSizeInfoModalCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(ContestLobbyPage))));
         rosterSizeTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
         rosterSizeImage.GestureRecognizers.Add(rosterSizeTap);
 
