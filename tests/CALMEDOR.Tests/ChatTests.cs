@@ -56,6 +56,16 @@ namespace CALMEDOR.Tests
             Assert.Equal("{\"sessionID\": \"S1\",\"ltuid\": \"L1\",\"chatChannelID\": \"500\",\"message\": \"" + B64("Go Sharks!") + "\"}", app.LastRequest("Chat/AddMessageToChatChannel"));
             Assert.Contains("Sharks | Go Sharks! | now", screen);
             Assert.Contains("entry [Start typing...]: \n", screen.ReplaceLineEndings("\n"));
+
+            // Back on the chat page, the poll takes the message just read as read: it fetches no new post
+            // (which would raise the unread alert).
+            app.Answer(("Chat/GetLeagueChatVM", Ok("{\"LeagueChatChannel\":{\"ChatChannelID\":500,\"LeagueChannel\":true,\"ParticipantsList\":\"Gridiron League Chat\",\"LastPostedMessage\":{\"ReadByUser\":true,"
+                    + ChatMessage(901, 7, "Sharks", "Go Sharks!", "now")[1..] + "},\"DirectMessageChannels\":[]}")),
+                ("Chat/GetLastPostedMessageForUsersChatChannels", Ok("[{\"ChatChannelID\":500,\"LeagueChannel\":true,\"LastPostedChatChannelMessageID\":901}]")),
+                ("Chat/GetChatChannelMessage", Ok(ChatMessage(901, 7, "Sharks", "Go Sharks!", "now"))));
+            Assert.Contains("Gridiron League Chat | now", app.Run("tap arrow_left_white.png") + app.Run("wait 1000") + app.Run("show"));
+            Assert.Equal(2, app.Requests().Count(r => r.Contains("Chat/GetLastPostedMessageForUsersChatChannels")));
+            Assert.Null(app.LastRequest("Chat/GetChatChannelMessage"));
         }
 
         [Fact]

@@ -179,6 +179,8 @@ public partial class LeagueChatPageViewModel : BaseViewModel
         bool unreadMessages = false;
 
         LeagueChatVMObject = await calmedorWebService.GetLeagueChatVM(new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID));
+        // Cleared so each load records every channel once, with the read state just fetched.
+        ChatChannelReadState.Clear();
 
         // A channel with no posts adds no read state and cannot trigger the unread alert.
         if (LeagueChatVMObject.LeagueChatChannel.LastPostedMessage != null)
