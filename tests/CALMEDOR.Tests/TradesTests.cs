@@ -183,5 +183,16 @@ namespace CALMEDOR.Tests
             Assert.Contains("alert: Action Failed — You must select 1 player(s) to drop.", app.Run("tap SET DROP PLAYERS"));
             Assert.Null(app.LastRequest("Trade/SetTradeDropPlayers"));
         }
+
+        [Fact]
+        public void A_refused_drop_list_shows_the_servers_message_and_stays()
+        {
+            using var app = AcceptIntoDropList();
+            app.Answer(("Trade/SetTradeDropPlayers", "{\"Status\":false,\"Message\":\"The trade offer is no longer pending.\"}"));
+            app.Run("tap DROP");
+            Assert.Contains("alert: Action Failed — The trade offer is no longer pending.", app.Run("tap SET DROP PLAYERS") + app.Run("wait 500"));
+            app.Run("answer OK");
+            Assert.Contains("page: TradeDropPlayerPage", app.Run("wait 500") + app.Run("show"));
+        }
     }
 }

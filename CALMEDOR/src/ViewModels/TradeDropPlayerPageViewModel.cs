@@ -138,8 +138,14 @@ namespace CALMEDOR.ViewModels
             else 
             {  // Saving players saves offer because offer is already saved to DB.
                 SetTradeDropPlayersInputModel stdpinput = new SetTradeDropPlayersInputModel(SiteSettings.LTUID, SiteSettings.SessionID, CurrentTradeOffer.TradeOfferID, CurrentTradeOffer.DropPlayersSerializedForSaving);
-                await calmedorWebService.SetTradeDropPlayers(stdpinput);
-                // Navigation happens only after the save call returns without throwing.
+                ResponseModel response = await calmedorWebService.SetTradeDropPlayers(stdpinput);
+                // Navigation happens only after the server accepts the save; a refusal shows its
+                // message and keeps the page.
+                if (!response.Status)
+                {
+                    await Application.Current.Windows[0].Page.DisplayAlert("Action Failed", response.Message, "OK");
+                    return;
+                }
                 string uri = "..";
                 await Shell.Current.GoToAsync(uri);
             }
