@@ -206,5 +206,19 @@ namespace CALMEDOR.Tests
             Assert.DoesNotContain("Create Bid Group", screen);
             Assert.DoesNotContain("Josh Jacobs", screen);
         }
+
+        [Fact]
+        public void A_refused_delete_shows_the_servers_message_and_keeps_the_bid_group()
+        {
+            using var app = StartOnBidGroups(
+                ("FAAB/GetDeleteBidGroupVM", AppRun.Ok("""{"BidGroupID":12,"CreatedFromGlobalBidGroup":false}""")),
+                ("FAAB/DeleteBidGroup", """{"Status":false,"Message":"Bidding has closed for this period."}"""));
+            app.Run("tap Delete");
+            app.Run("wait 500");
+            var output = app.Run("tap Delete") + app.Run("wait 800");
+            Assert.Contains("alert: Delete Failed — Bidding has closed for this period.", output);
+            Assert.DoesNotContain("toast: Bid group deleted.", output + app.Run("answer OK") + app.Run("wait 500"));
+            Assert.Contains("popup: BidGroupDeletePopup", app.Run("show"));
+        }
     }
 }

@@ -66,9 +66,14 @@ namespace CALMEDOR.ViewModels
         async Task DeleteSingleBidGroup()
         {
             var InputData = new FAABBidGroupInputModel(SiteSettings.SessionID, SiteSettings.LTUID, BidGroupID);
-            await calmedorWebService.DeleteBidGroup(InputData);
-            // This is set only after the delete call returns. If that call throws, the action
-            // stays unchanged and the popup remains open.
+            ResponseModel response = await calmedorWebService.DeleteBidGroup(InputData);
+            // This is set only after the server accepts the delete. If that call throws or the
+            // server refuses, the action stays unchanged and the popup remains open.
+            if (!response.Status)
+            {
+                await Application.Current.Windows[0].Page.DisplayAlert("Delete Failed", response.Message, "OK");
+                return;
+            }
             PopupAction = "singlebidgroupdeleted";
             await MopupService.Instance.PopAsync(true);
         }
@@ -77,7 +82,12 @@ namespace CALMEDOR.ViewModels
         async Task DeleteGlobalBidGroup()
         {
             var InputData = new FAABBidGroupInputModel(SiteSettings.SessionID, BidGroupID);
-            await calmedorWebService.DeleteGlobalBidGroup(InputData);
+            ResponseModel response = await calmedorWebService.DeleteGlobalBidGroup(InputData);
+            if (!response.Status)
+            {
+                await Application.Current.Windows[0].Page.DisplayAlert("Delete Failed", response.Message, "OK");
+                return;
+            }
             PopupAction = "globalbidgroupdeleted";
             await MopupService.Instance.PopAsync(true);
         }
