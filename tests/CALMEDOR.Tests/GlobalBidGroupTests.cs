@@ -200,6 +200,12 @@ namespace CALMEDOR.Tests
             app.Run("wait 1000");
             Assert.Contains("- Edwards, Gus | RB | LAC | 0 | 0 | [DROP]", app.Run("show"));
             app.Run("tap DROP");
+            // A refused save says so and keeps the popup open.
+            app.Answer(("FAAB/SetDropPlayerAmmendmentsForProposedLeagueBidGroup", "{\"Status\":false,\"Message\":\"Bidding has closed.\"}"));
+            Assert.Contains("alert: Update Failed — Bidding has closed.", app.Run("tap Save") + app.Run("wait 1000"));
+            app.Run("answer OK");
+            Assert.Contains("popup: GlobalBidGroupEditDropPlayersPopup", app.Run("show"));
+            app.Answer(("FAAB/SetDropPlayerAmmendmentsForProposedLeagueBidGroup", "{\"Status\":true}"));
             app.Run("tap Save");
             app.Run("wait 1000");
             Assert.Equal("{\"sessionID\": \"S1\",\"globalBidGroupID\": \"501\",\"leagueID\": \"101\",\"dropPlayerList\": \"P20|P21\"}",

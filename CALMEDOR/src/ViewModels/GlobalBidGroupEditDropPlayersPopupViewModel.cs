@@ -191,9 +191,15 @@ namespace CALMEDOR.ViewModels
 
 			vModel.DropPlayerList = dropPlayerIDs;
 
-			await calmedorWebService.SetDropPlayerAmmendmentsForProposedLeagueBidGroup(vModel);
+			ResponseModel response = await calmedorWebService.SetDropPlayerAmmendmentsForProposedLeagueBidGroup(vModel);
+			if (!response.Status)
+			{
+				await Application.Current.Windows[0].Page.DisplayAlert("Update Failed", response.Message, "OK");
+				return;
+			}
 
-			// This is set only after the save call returns, so a failed save leaves "cancelled".
+			// This is set only after the server accepts the save, so a failed save leaves
+			// "cancelled".
 			PopupAction = "updated";
 
 			await MopupService.Instance.PopAsync();
