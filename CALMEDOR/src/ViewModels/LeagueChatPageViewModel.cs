@@ -468,17 +468,17 @@ public partial class LeagueChatPageViewModel : BaseViewModel
         var sessVars = new ChatInputModel(SiteSettings.SessionID, SiteSettings.LTUID);
         sessVars.ChatChannelID = channel.ChatChannelID;
 
-        // The local flag changes only after the service call returns. If the call throws, the
-        // toggle stays as it was.
+        // The local flag changes only when the server reports success. If the call throws or
+        // is refused, the toggle stays as it was.
         if(channel.ChannelMuted)
         {
-            await calmedorWebService.UnmuteChatChannelNotifications(sessVars);
-            channel.ChannelMuted = false;
+            if ((await calmedorWebService.UnmuteChatChannelNotifications(sessVars)).Status)
+                channel.ChannelMuted = false;
         }
         else
         {
-            await calmedorWebService.MuteChatChannelNotifications(sessVars);
-            channel.ChannelMuted = true;
+            if ((await calmedorWebService.MuteChatChannelNotifications(sessVars)).Status)
+                channel.ChannelMuted = true;
         }
     }
 
