@@ -176,5 +176,18 @@ namespace CALMEDOR.Tests
             Assert.Null(app.LastRequest("DraftRoom/DraftPlayer"));
             app.Run("back");
         }
+
+        [Fact]
+        public void PlayerOne_refused_autodraft_shows_the_servers_message()
+        {
+            using var app = Draft();
+            app.Answer(("DraftRoom/SetTeamAutoDraftState", "{\"Status\":false,\"Message\":\"Autodraft cannot be changed now.\"}"));
+            EnterPlayerOneRoom(app);
+            app.Run("tap Settings");
+            var output = app.Run("pick Autodraft On") + app.Run("wait 1000");
+            Assert.Contains("toast: Autodraft cannot be changed now.", output);
+            Assert.DoesNotContain("has been updated", output);
+            PausePolling(app);
+        }
     }
 }

@@ -273,9 +273,9 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
     private async Task updateAutoDraftState(int newState)
     {
         AutoDraftStateInputModel input = new AutoDraftStateInputModel(DraftRoomVM.LeagueID, SiteSettings.TeamID, newState);
-        await calmedorWebService.SetTeamAutoDraftState(input);
+        var response = await calmedorWebService.SetTeamAutoDraftState(input);
         var cancellationTokenSource = new CancellationTokenSource();
-        await Toast.Make("Your auto draft state has been updated.", CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cancellationTokenSource.Token);
+        await Toast.Make(response.Status ? "Your auto draft state has been updated." : response.Message, CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cancellationTokenSource.Token);
         await getAutoDraftState();
 
     }
@@ -308,9 +308,9 @@ public partial class DraftRoomPlayerOnePageViewModel : BaseViewModel
         model.SessionID = SiteSettings.SessionID;
         model.LTUID = SiteSettings.LTUID;
         model.DraftSpeedSetting = newSpeed;
-        await calmedorWebService.SetPlayerOneDraftSpeed(model);
+        var response = await calmedorWebService.SetPlayerOneDraftSpeed(model);
         var cancellationTokenSource = new CancellationTokenSource();
-        await Toast.Make("Draft speed has been updated.", CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cancellationTokenSource.Token);
+        await Toast.Make(response.Status ? "Draft speed has been updated." : response.Message, CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cancellationTokenSource.Token);
         await getDraftSpeed();
     }
     private async Task getDraftSpeed()
