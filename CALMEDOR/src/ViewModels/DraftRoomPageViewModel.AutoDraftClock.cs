@@ -123,10 +123,10 @@ namespace CALMEDOR.ViewModels
         private async Task updateAutoDraftState(int newState)
         {
             AutoDraftStateInputModel updateAutoDraftState = new(DraftRoomVM.LeagueID, SiteSettings.TeamID, newState);
-            await calmedorWebService.SetTeamAutoDraftState(updateAutoDraftState);
+            var response = await calmedorWebService.SetTeamAutoDraftState(updateAutoDraftState);
 
             CancellationTokenSource cancellationTokenSource1 = new CancellationTokenSource();
-            await Toast.Make("Your auto draft state has been updated.", CommunityToolkit.Maui.Core.ToastDuration.Short).Show(cancellationTokenSource1.Token);
+            await Toast.Make(response.Status ? "Your auto draft state has been updated." : response.Message, CommunityToolkit.Maui.Core.ToastDuration.Short).Show(cancellationTokenSource1.Token);
             // This reload runs after the toast, so the new state reaches the bindings only after
             // the server confirms it.
             await getAutoDraftState();
