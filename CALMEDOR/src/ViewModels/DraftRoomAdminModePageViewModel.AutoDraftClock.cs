@@ -106,12 +106,12 @@ namespace CALMEDOR.ViewModels
         private async Task updateAutoDraftState(int newState)
         {
             AutoDraftStateInputModel inputModel = new AutoDraftStateInputModel(DraftRoomVM.LeagueID, SiteSettings.TeamID, newState);
-            await calmedorWebService.SetTeamAutoDraftState(inputModel);
+            var response = await calmedorWebService.SetTeamAutoDraftState(inputModel);
 
             var cts = new CancellationTokenSource();
-            // The toast runs whether or not the server call succeeded, because its result is not
-            // checked.
-            await Toast.Make("Your auto draft state has been updated.", CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cts.Token);
+            // The toast says the state was updated only when the server accepts it, else it
+            // shows the server's message.
+            await Toast.Make(response.Status ? "Your auto draft state has been updated." : response.Message, CommunityToolkit.Maui.Core.ToastDuration.Short, 14).Show(cts.Token);
 
             await getAutoDraftState();
         }
