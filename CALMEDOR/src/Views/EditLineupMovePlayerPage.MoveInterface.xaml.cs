@@ -249,6 +249,7 @@ namespace CALMEDOR.Views
                 var nameLabel = new Label { FontAttributes = FontAttributes.Bold };
                 nameLabel.SetBinding(Label.TextProperty, "TargetPlayer.FirstInitialAndLastName");
                 var playerTap = new TapGestureRecognizer();
+                playerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
                 playerTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(LineupActionForMobile.TargetPlayer));
                 nameLabel.GestureRecognizers.Add(playerTap);
 
@@ -289,10 +290,13 @@ namespace CALMEDOR.Views
 
                 var moveToOpenSlotButton = new Button();
                 moveToOpenSlotButton.SetBinding(Button.TextProperty, nameof(LineupActionForMobile.MoveToOpenSlotLabel));
+                moveToOpenSlotButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ExecuteLineupActionCommand", source: this));
+                moveToOpenSlotButton.SetBinding(Button.CommandParameterProperty, ".");
                 openSlotLayout.Children.Add(moveToOpenSlotButton);
 
                 var actionButton = new Button();
                 actionButton.SetBinding(Button.TextProperty, nameof(LineupActionForMobile.ActionButtonLabel));
+                actionButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ExecuteLineupActionCommand", source: this));
                 // The "." path passes the whole LineupActionForMobile item as the button's
                 // parameter, not just one property.
                 actionButton.SetBinding(Button.CommandParameterProperty, ".");
