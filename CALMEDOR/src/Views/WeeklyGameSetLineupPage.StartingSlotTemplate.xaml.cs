@@ -1,4 +1,5 @@
 using CALMEDOR.Shared.Models;
+using CALMEDOR.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -63,12 +64,14 @@ namespace CALMEDOR.Views
                 addButton.SetBinding(VisualElement.IsVisibleProperty, nameof(StartingLineupSlot.ShowAddButton));
                 // "." binds the whole slot as the parameter, so the add handler knows which
                 // position to fill even though no player is present yet.
+                addButton.SetBinding(Button.CommandProperty, new Binding(nameof(WeeklyGameSetLineupViewModel.AddPlayerCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(WeeklyGameSetLineupViewModel))));
                 addButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var deleteButton = new Button();
                 deleteButton.SetBinding(VisualElement.IsVisibleProperty, nameof(StartingLineupSlot.ShowDeleteButton));
                 // Delete passes only the Player, not the slot. The handler therefore receives null
                 // if the button is visible on an empty slot.
+                deleteButton.SetBinding(Button.CommandProperty, new Binding(nameof(WeeklyGameSetLineupViewModel.DeletePlayerCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(WeeklyGameSetLineupViewModel))));
                 deleteButton.SetBinding(Button.CommandParameterProperty, nameof(StartingLineupSlot.Player));
 
                 // Children are added left to right in display order. Reordering the Add calls
