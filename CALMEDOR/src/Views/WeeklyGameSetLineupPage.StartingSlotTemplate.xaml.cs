@@ -30,6 +30,7 @@ namespace CALMEDOR.Views
                 nameLabel.SetBinding(Label.TextProperty, "Player.FirstInitialAndLastName");
 
                 var playerTap = new TapGestureRecognizer();
+                playerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(WeeklyGameSetLineupViewModel.PlayerCardCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(WeeklyGameSetLineupViewModel))));
                 playerTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(StartingLineupSlot.Player));
                 playerInfo.GestureRecognizers.Add(playerTap);
 
