@@ -82,7 +82,8 @@ namespace CALMEDOR.Views
                 ((Button)leagueTypeFilters.Children[i]).CommandParameter = leagueTypes[i];
 
             var teamPriceAll = CreateFilterButton(nameof(DynastyForSaleViewModel.TeamPriceFilterAllStyle), nameof(DynastyForSaleViewModel.SetTeamPriceFilterCommand));
-            var teamPriceNext = new Button();
+            teamPriceAll.CommandParameter = "All";
+            var teamPriceNext = new Button { CommandParameter = "77" };
             teamPriceNext.SetBinding(Button.CommandProperty, nameof(DynastyForSaleViewModel.SetTeamPriceFilterCommand));
 
             // In the tab grid, row 0 holds the tabs and row 1 the underlines, each in the same
