@@ -26,6 +26,7 @@ namespace CALMEDOR.Views
                 var nameLabel = new Label();
                 nameLabel.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.FirstInitialAndLastName));
                 var nameTap = new TapGestureRecognizer();
+                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(EditLineupPage))));
                 // The "." path passes the row's whole view model as the command parameter, not one
                 // of its properties.
                 nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
