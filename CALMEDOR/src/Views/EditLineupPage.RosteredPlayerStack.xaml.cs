@@ -15,8 +15,9 @@ namespace CALMEDOR.Views
         private static DataTemplate CreateRosteredPlayerTemplate()
         {
             // The factory runs once for each row the list builds, so every view is created inside
-            // it; views made outside would be shared between rows. All bindings resolve against
-            // that row's BindingContext, expected to be a RosteredPlayerViewModel.
+            // it; views made outside would be shared between rows. All bindings but the two
+            // commands, which come from the page's BindingContext, resolve against that row's
+            // BindingContext, expected to be a RosteredPlayerViewModel.
             return new DataTemplate(() =>
             {
                 var headshotImage = new Image();
@@ -54,6 +55,7 @@ namespace CALMEDOR.Views
                 moveButton.SetBinding(Button.TextProperty, nameof(RosteredPlayerViewModel.MoveButtonLabel));
                 // A hidden button takes no space, so the lock image shifts left into its place.
                 moveButton.SetBinding(VisualElement.IsVisibleProperty, nameof(RosteredPlayerViewModel.ShowMoveButton));
+                moveButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.MovePlayerCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(EditLineupPage))));
                 moveButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var lockedImage = new Image();
