@@ -164,8 +164,8 @@ namespace CALMEDOR.Views
             if (viewModel != null)
             {
                 // IsPlayerMoving blocks a second move on the same slot while the awaited Save
-                // below is still running. Locked players are never moved.
-                if (viewModel.IsPlayerMoving || !viewModel.Player.IsUnlocked)
+                // below is still running. Empty slots and locked players are never moved.
+                if (viewModel.Player == null || viewModel.IsPlayerMoving || !viewModel.Player.IsUnlocked)
                 {
                     return;
                 }
