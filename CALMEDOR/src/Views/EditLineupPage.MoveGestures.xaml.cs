@@ -51,8 +51,9 @@ namespace CALMEDOR.Views
         }
 
         /// <summary>
-        /// The row template is built in code. Each binding path is resolved against the row's item,
-        /// so "Player.X" paths need the slot to expose a Player.
+        /// The row template is built in code. Each binding path but the player card command, which
+        /// comes from the page's BindingContext, is resolved against the row's item, so "Player.X"
+        /// paths need the slot to expose a Player.
         /// </summary>
         void SetLayout()
         {
@@ -79,6 +80,7 @@ namespace CALMEDOR.Views
                 nameLabel.SetBinding(Label.TextProperty, "Player.FirstInitialAndLastName");
 
                 TapGestureRecognizer playerTap = new TapGestureRecognizer();
+                playerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
                 playerTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Player");
 
                 Label injuryLabel = new Label();
