@@ -98,12 +98,14 @@ namespace CALMEDOR.Views
                 var addButton = new Button();
                 addButton.SetBinding(VisualElement.IsVisibleProperty, "ShowPCAddButton");
                 // Add receives the slot itself, since an empty slot has no player to pass.
+                addButton.SetBinding(Button.CommandProperty, new Binding(nameof(PlayoffChallengeSetLineupViewModel.AddPlayerCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(PlayoffChallengeSetLineupViewModel))));
                 addButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var deleteButton = new Button();
                 deleteButton.SetBinding(VisualElement.IsVisibleProperty, "ShowPCDeleteButton");
                 // Delete receives only the bound Player, so its command must not expect a slot
                 // object.
+                deleteButton.SetBinding(Button.CommandProperty, new Binding(nameof(PlayoffChallengeSetLineupViewModel.DeletePlayerCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(PlayoffChallengeSetLineupViewModel))));
                 deleteButton.SetBinding(Button.CommandParameterProperty, "Player");
 
                 return new ViewCell
