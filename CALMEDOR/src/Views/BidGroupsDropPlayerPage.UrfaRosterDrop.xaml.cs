@@ -56,8 +56,10 @@ namespace CALMEDOR.Views
                 nameLabel.SetBinding(Label.TextProperty, nameof(FAABRosteredPlayer.FullName));
 
                 var nameTap = new TapGestureRecognizer();
-                // Binding the parameter to "." passes the whole row item, not a single property,
-                // to whatever command is later set on the tap.
+                // The command comes from the page's view model, and binding the parameter to "."
+                // passes the whole row item, not a single property, so the card opens for the
+                // player that was tapped.
+                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(BidGroupsDropPlayerPage))));
                 nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 nameLabel.GestureRecognizers.Add(nameTap);
 
@@ -87,8 +89,9 @@ namespace CALMEDOR.Views
 
                 var dropButton = new Button { Text = "Drop" };
                 dropButton.SetBinding(VisualElement.IsVisibleProperty, nameof(FAABRosteredPlayer.ShowDropButton));
-                // The Drop button also hands over the whole row item; it shows only while
-                // ShowDropButton is true.
+                // The Drop button also hands over the whole row item to the page view model's
+                // DropPlayerCommand; it shows only while ShowDropButton is true.
+                dropButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.DropPlayerCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(BidGroupsDropPlayerPage))));
                 dropButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 return new StackLayout
