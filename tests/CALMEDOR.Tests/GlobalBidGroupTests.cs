@@ -220,6 +220,25 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void A_review_that_cannot_load_says_so_and_goes_back()
+        {
+            using var app = StartOnBidGroups("""
+                {"BidGroupID":9,"CreatedFromGlobalBidGroup":true,"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501",
+                 "BidGroupRequestedPlayers":[{"BidGroupID":9,"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","BidAmount":30,"PrimaryPlayer":true,"Priority":1}],"BidGroupDropPlayers":[]}
+                """,
+                ("FAAB/GetGlobalBidGroupUsingRef", AppRun.Ok("""
+                    {"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501","PrimaryPurposeCode":1,"LeagueBidGroupsCreated":true,
+                     "GlobalBidGroupRequestedPlayers":[{"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","PlayerName":"Nacua, Puka","BidAmount":30,"Priority":1}]}
+                    """)),
+                ("FAAB/GetCreateGlobalBidGroupVM", """{"Status":false,"Message":"Server busy","ResultCode":0,"Data":null}"""));
+            var output = app.Run("tap Edit") + app.Run("wait 1500");
+            Assert.Contains("alert: Error — Unable to load the proposed bid groups. Please try again.", output);
+            app.Run("answer OK");
+            app.Run("wait 500");
+            Assert.Contains("page: BidGroupsLandingPage", app.Run("show"));
+        }
+
+        [Fact]
         public void A_bid_over_1000_is_refused_with_its_message_and_nothing_is_saved()
         {
             using var app = StartCreating();
