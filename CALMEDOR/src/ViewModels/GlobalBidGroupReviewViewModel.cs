@@ -171,7 +171,8 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
-
+                await Shell.Current.DisplayAlert("Error", "Unable to load the proposed bid groups. Please try again.", "OK");
+                await Shell.Current.GoToAsync("..");
             }
             finally
             {
