@@ -978,7 +978,7 @@ public partial class BidGroupsAddPlayerPageViewModel : BaseViewModel
 
     /// <summary>
     /// Only players present in the current free-agent page can be removed. The remaining players
-    /// keep their priority values, and only their order is re-sorted.
+    /// are re-sorted and renumbered from 1 by SortPlayersByPriority.
     /// </summary>
     [RelayCommand]
     async Task RemovePlayer(BidGroupRequestedPlayer player)

@@ -1037,8 +1037,8 @@ namespace CALMEDOR.ViewModels
             if (CurrentBidGroup.BidGroupRequestedPlayers.Exists(p => p.PlayerID == player.PlayerID))
             {
                 var tempBidGroup = CurrentBidGroup.DeepCopy();
-                // Remaining priorities are only re-sorted here, not renumbered, so a gap can
-                // remain where the removed player was.
+                // SortPlayersByPriority renumbers the remaining priorities from 1, so no gap is
+                // left where the removed player was.
                 tempBidGroup.BidGroupRequestedPlayers.RemoveAll(p => p.PlayerID == player.PlayerID);
                 tempBidGroup.SortPlayersByPriority();
                 CurrentBidGroup = tempBidGroup;
