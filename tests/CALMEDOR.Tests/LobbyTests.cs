@@ -74,6 +74,32 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void A_league_added_to_the_category_shows_at_the_next_open_spots_tick_and_an_unchanged_tick_leaves_the_list_alone()
+        {
+            using var app = StartOnLobby();
+            app.Run("tap Classic 12-team leagues");
+            app.Run("wait 1000");
+            app.Answer(("DraftLobby/GetLeagueTypeCategoryVM", Category.Replace("]}}", ",{\"LeagueID\":303,\"LeagueName\":\"Classic Charlie\",\"NumberOfTeams\":12,\"NumberOfUnownedTeams\":7,\"DraftStartsWhenFull\":true,\"ShowDraftStartLabel\":true,\"DraftRounds\":20}]}}")),
+                ("DraftLobby/GetOpenSpotsSummaryForUpcomingLeagues", OpenSpots.Replace("}]}", "},{\"LeagueID\":303,\"NumberOfUnownedTeams\":7,\"NumberOfTeams\":12}]}")));
+            // Leaving the app and coming back restarts the timer, whose first tick runs at once.
+            app.Run("sleep");
+            app.Run("resume");
+            var screen = app.Run("wait 1000") + app.Run("show");
+            Assert.Contains("Classic Charlie", screen);
+            Assert.DoesNotContain("Classic Bravo", screen);
+            Assert.Contains("\"getLeagues\": \"False\",\"applyFilters\": \"True\"", app.LastRequest("DraftLobby/GetLeagueTypeCategoryVM"));
+
+            var leagues = ((LobbyLeaguesPageViewModel)PageModel()).LobbyLeagues;
+            var changes = 0;
+            leagues.CollectionChanged += (s, e) => changes++;
+            app.Run("sleep");
+            app.Run("resume");
+            app.Run("wait 1000");
+            Assert.Equal(0, changes);
+            Assert.Equal(new[] { 301, 303 }, leagues.Select(l => l.LeagueID));
+        }
+
+        [Fact]
         public void Category_info_opens_the_categorys_rules_and_a_leagues_prizes_open_in_a_popup()
         {
             using var app = StartOnLobby(("DraftLobby/GetPrizeIconInfoForLeague", AppRun.Ok("\"1st place: $1,000\"")));

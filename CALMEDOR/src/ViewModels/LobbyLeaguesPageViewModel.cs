@@ -46,8 +46,8 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
     [ObservableProperty]
     ObservableRangeCollection<DraftLobbyLeague> lobbyLeagues = new ObservableRangeCollection<DraftLobbyLeague>();
     /// <summary>
-    /// Backing list for LobbyLeagues. The timer removes full leagues here, and the screen is
-    /// rebuilt from it.
+    /// Backing list for LobbyLeagues. The timer removes full leagues and adds new ones here, and
+    /// the screen is rebuilt from it.
     /// </summary>
     List<DraftLobbyLeague> draftLobbyLeagues = new List<DraftLobbyLeague>();
 
@@ -917,9 +917,9 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
     {
         try
         {
-            LeagueTypeCategoryInputModel inputModel = new LeagueTypeCategoryInputModel(SiteSettings.SessionID, CALMEDORLeagueTypeCategoryID, false);
-            // The category is fetched again for its OpenTeamsCount and for each league's latest
-            // draft start data.
+            LeagueTypeCategoryInputModel inputModel = new LeagueTypeCategoryInputModel(SiteSettings.SessionID, CALMEDORLeagueTypeCategoryID, false, true, DraftSpeedTypeSatelliteFilterList, DraftDaySatelliteFilterList, LeagueFormatSatelliteFilterList, EntryFeeSatelliteFilterList, DraftTypeDynastyFilterList, EntryFeeDynastyFilterList);
+            // The category is fetched again, with the filters shown, for its OpenTeamsCount, for
+            // each league's latest draft start data and for leagues added since the list was built.
             CALMEDORLeagueTypeCategory categoryVM = await calmedorWebService.GetLeagueTypeCategoryVM(inputModel);
             // This assignment runs on the timer thread, not through MainThread.
             Category.OpenTeamsCount = categoryVM.OpenTeamsCount;
@@ -934,12 +934,14 @@ public partial class LobbyLeaguesPageViewModel : BaseViewModel
 
                 DraftLobbyLeague? draftLobbyLeague = LobbyLeagues.FirstOrDefault(x => x.LeagueID == los.LeagueID);
                 DraftLobbyLeague? leagueInMostRecentList = categoryVM.Leagues.Find(x => x.LeagueID == los.LeagueID);
-                // Leagues not on screen are skipped. If such a league is present in the latest
-                // category data, the list is marked for a rebuild.
+                // A league not on screen that has open teams and is present in the latest
+                // category data is new: it is added to the backing list and the list is marked
+                // for a rebuild.
                 if (draftLobbyLeague == null)
                 {
-                    if (leagueInMostRecentList != null)
+                    if (leagueInMostRecentList != null && los.NumberOfUnownedTeams != 0)
                     {
+                        draftLobbyLeagues.Add(leagueInMostRecentList);
                         refreshData = true;
                     }
                     continue;
