@@ -106,8 +106,8 @@ namespace CALMEDOR.Views
 
         /// <summary>
         /// Runs whenever a swipe image receives a binding context, so it rebuilds all six
-        /// navigation commands on the page's view model and runs ShowLeagueCommand each time. It
-        /// reads the page's BindingContext, not the image's.
+        /// navigation commands on the page's view model. It reads the page's BindingContext, not
+        /// the image's.
         /// </summary>
         private void leagueChannelNotificationImage_BindingContextChanged(object sender, EventArgs e)
         {
@@ -121,27 +121,20 @@ namespace CALMEDOR.Views
                 // running is ignored instead of starting a second one.
                 _vm.ShowLeaguesModalCommand = new MvvmHelpers.Commands.AsyncCommand(async() => { await _vm.ShowLeaguesModal(); }, allowsMultipleExecutions: false);
                 _vm.ShowPreviousLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await _vm.ShowPreviousLeague(); }, allowsMultipleExecutions: false);
-                _vm.ShowLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await _vm.ShowLeague(); }, allowsMultipleExecutions: false);
+                // The unread alert is cleared when the user taps through to the league.
+                _vm.ShowLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { _vm.ShowUnreadChatMessagesAlert = false; await _vm.ShowLeague(); }, allowsMultipleExecutions: false);
                 _vm.ShowNextLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await _vm.ShowNextLeague(); }, allowsMultipleExecutions: false);
                 _vm.ShowRosterCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await _vm.ShowRoster(); }, allowsMultipleExecutions: false);
                 _vm.ShowLiveScoringCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await _vm.ShowLiveScoring(); }, allowsMultipleExecutions: false);
-
-                // The unread alert is cleared before ShowLeagueCommand runs, so the league view
-                // opens without it.
-                _vm.ShowUnreadChatMessagesAlert = false;
-                _vm.ShowLeagueCommand.Execute(null);
             }
             else if (vm != null)
             {
                 vm.ShowLeaguesModalCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowLeaguesModal(); }, allowsMultipleExecutions: false);
                 vm.ShowPreviousLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowPreviousLeague(); }, allowsMultipleExecutions: false);
-                vm.ShowLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowLeague(); }, allowsMultipleExecutions: false);
+                vm.ShowLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { vm.ShowUnreadChatMessagesAlert = false; await vm.ShowLeague(); }, allowsMultipleExecutions: false);
                 vm.ShowNextLeagueCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowNextLeague(); }, allowsMultipleExecutions: false);
                 vm.ShowRosterCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowRoster(); }, allowsMultipleExecutions: false);
                 vm.ShowLiveScoringCommand = new MvvmHelpers.Commands.AsyncCommand(async () => { await vm.ShowLiveScoring(); }, allowsMultipleExecutions: false);
-
-                vm.ShowUnreadChatMessagesAlert = false;
-                vm.ShowLeagueCommand.Execute(null);
             }
         }
     }
