@@ -17,6 +17,8 @@ namespace CALMEDOR.Views
             // Must run before setting BindingContext so the compiled bindings have elements to
             // attach to.
             InitializeComponent();
+            // OnAppearing reads the view model through ScoreboardPageViewModelInstance.
+            ScoreboardPageViewModelInstance = vm;
             BindingContext = vm;
         }
     }
