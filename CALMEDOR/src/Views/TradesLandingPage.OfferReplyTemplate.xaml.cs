@@ -53,12 +53,14 @@ namespace CALMEDOR.Views
                 // Visibility follows the offer's own flag, so the button appears only when that
                 // offer allows the action.
                 acceptButton.SetBinding(IsVisibleProperty, nameof(TradeOfferViewModelForMobile.ShowAcceptButton));
+                acceptButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.AcceptTradeCommand", source: this));
                 // The path "." passes the whole offer as the parameter, so whatever handles the
                 // tap knows which offer it came from.
                 acceptButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var rejectButton = new Button { Text = "Reject" };
                 rejectButton.SetBinding(IsVisibleProperty, nameof(TradeOfferViewModelForMobile.ShowRejectButton));
+                rejectButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.RejectTradeCommand", source: this));
                 rejectButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 var buttonsLayout = new StackLayout
