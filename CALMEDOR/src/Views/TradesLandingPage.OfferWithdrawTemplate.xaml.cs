@@ -50,6 +50,7 @@ namespace CALMEDOR.Views
                 withdrawLayout.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOfferViewModelForMobile.ShowWithdrawButton));
 
                 var withdrawButton = new Button { Text = "Withdraw" };
+                withdrawButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.WithdrawTradeCommand", source: this));
                 // The "." path passes the whole offer as the command parameter, letting a single
                 // withdraw command know which offer was tapped.
                 withdrawButton.SetBinding(Button.CommandParameterProperty, ".");
