@@ -55,6 +55,7 @@ namespace CALMEDOR.Views
                 avgFantasyPointsLabel.SetBinding(Label.TextProperty, nameof(RosteredPlayerForTradeViewModel.AvgFantasyPoints));
 
                 var addPlayerButton = new Button();
+                addPlayerButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.AddPlayerToTradeOfferCommand", source: this));
                 // Same "." binding: the button hands its own row's view model to the command, so
                 // each button acts only on the player in that row.
                 addPlayerButton.SetBinding(Button.CommandParameterProperty, ".");
