@@ -31,6 +31,7 @@ namespace CALMEDOR.Views
                 nameLabel.SetBinding(Label.TextProperty, nameof(RosteredPlayerForTradeViewModel.FirstInitialAndLastName));
 
                 var playerTap = new TapGestureRecognizer();
+                playerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
                 // Binding to "." passes the whole row's RosteredPlayerForTradeViewModel as the
                 // parameter, not one of its properties, so the tap handler gets the row's player
                 // object.
