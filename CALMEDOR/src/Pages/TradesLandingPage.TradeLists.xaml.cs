@@ -16,10 +16,6 @@ public partial class TradesLandingPage : ContentPage
     {
         InitializeComponent();
 
-        // The page is its own binding source, so XAML bindings resolve against these three list
-        // properties.
-        BindingContext = this;
-
         // Mock data
         IncomingTradesList = new ObservableCollection<Trade>
         {
@@ -36,5 +32,9 @@ public partial class TradesLandingPage : ContentPage
         DeclinedTradesList = new ObservableCollection<Trade>
         {
         };
+
+        // The page is its own binding source, so XAML bindings resolve against these three list
+        // properties; it is set once they are filled, as they raise no change notice.
+        BindingContext = this;
     }
 }
