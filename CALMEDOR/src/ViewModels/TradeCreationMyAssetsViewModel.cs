@@ -78,7 +78,8 @@ namespace CALMEDOR.ViewModels
             }
             catch(Exception)
             {
-
+                await Shell.Current.DisplayAlert("Error", "Unable to load your team's assets. Please try again.", "OK");
+                await Shell.Current.GoToAsync("..");
             }
         }
 
