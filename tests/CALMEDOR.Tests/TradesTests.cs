@@ -177,6 +177,17 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void A_player_on_the_drop_list_opens_his_card()
+        {
+            using var app = AcceptIntoDropList();
+            app.Answer(("Team/GetPlayerCard", Ok("""{"PlayerID":"P3","FirstName":"James","LastName":"Cook","Position":"RB","NFLTeam":"BUF","News":[],"CurrentSeasonWeeklyStats":[],"PreviousSeasonWeeklyStats":[]}""")),
+                ("Team/CheckWatchListVM", Ok("\"\"")));
+            Assert.Contains("-> PlayerCardPage", app.Run("tap J. Cook"));
+            Assert.Contains("label: James Cook", app.Run("wait 500") + app.Run("show"));
+            Assert.Equal("{\"leagueID\": \"101\",\"playerID\": \"P3\"}", app.LastRequest("Team/GetPlayerCard"));
+        }
+
+        [Fact]
         public void Setting_the_drop_list_without_enough_players_says_how_many_to_pick()
         {
             using var app = AcceptIntoDropList();
