@@ -19,6 +19,11 @@ namespace CALMEDOR.ViewModels
         /// page appears.
         /// </summary>
         public string TradeOfferSerialized { get; set; } = "";
+        /// <summary>
+        /// Set before opening a player card so the return visit keeps the drop choices made here
+        /// instead of rebuilding them from the query value.
+        /// </summary>
+        public bool doNotRefresh;
         public ObservableRangeCollection<RosteredPlayerViewModel> Roster { get; set; }
 
         private DropPlayersForTradeViewModel dropPlayerPageVM = null;
@@ -65,6 +70,11 @@ namespace CALMEDOR.ViewModels
         #region Command Events
         async Task Appearing()
         {
+            if (doNotRefresh)
+            {
+                doNotRefresh = false;
+                return;
+            }
             await Refresh();
         }
         async Task Disappearing()
@@ -72,8 +82,8 @@ namespace CALMEDOR.ViewModels
 
         }
         /// <summary>
-        /// Rebuilds everything on each appearance, including on return from the player card, so
-        /// drop choices not yet sent back by Back or SetDropPlayers are lost.
+        /// Rebuilds everything from the query value on each appearance except the return from the
+        /// player card, which keeps the drop choices not yet sent back by Back or SetDropPlayers.
         /// </summary>
         async Task Refresh()
         {
@@ -113,6 +123,7 @@ namespace CALMEDOR.ViewModels
             {
                 return;
             }
+            doNotRefresh = true;
             string page = $"PlayerCardPage?SourcePageID=1&LeagueID={App.leagueID}&PlayerID={playerSelected.PlayerID}";
             await Shell.Current.GoToAsync(page);
 
