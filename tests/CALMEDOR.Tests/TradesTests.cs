@@ -177,14 +177,21 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
-        public void A_player_on_the_drop_list_opens_his_card()
+        public void A_player_on_the_drop_list_opens_his_card_and_the_drops_picked_stay_on_return()
         {
             using var app = AcceptIntoDropList();
+            app.Run("tap DROP");
             app.Answer(("Team/GetPlayerCard", Ok("""{"PlayerID":"P3","FirstName":"James","LastName":"Cook","Position":"RB","NFLTeam":"BUF","News":[],"CurrentSeasonWeeklyStats":[],"PreviousSeasonWeeklyStats":[]}""")),
                 ("Team/CheckWatchListVM", Ok("\"\"")));
             Assert.Contains("-> PlayerCardPage", app.Run("tap J. Cook"));
             Assert.Contains("label: James Cook", app.Run("wait 500") + app.Run("show"));
             Assert.Equal("{\"leagueID\": \"101\",\"playerID\": \"P3\"}", app.LastRequest("Team/GetPlayerCard"));
+
+            var screen = app.Run("back") + app.Run("wait 500") + app.Run("show");
+            Assert.Contains("page: TradeDropPlayerPage", screen);
+            Assert.Contains("button: REMOVE", screen);
+            app.Run("tap SET DROP PLAYERS");
+            Assert.Equal("{\"ltuid\": \"L101T11\",\"sessionID\": \"S1\",\"tradeOfferID\": \"501\",\"playersDropped\": \"P3\"}", app.LastRequest("Trade/SetTradeDropPlayers"));
         }
 
         [Fact]

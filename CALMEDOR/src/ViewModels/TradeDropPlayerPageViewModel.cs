@@ -16,6 +16,9 @@ namespace CALMEDOR.ViewModels
         private TradeOfferViewModelForMobile currentTradeOffer;
 
         public string TradeOfferSerialized { get; set; }
+        // Set by ShowPlayerCard so the return from the card keeps the drop choices made here:
+        // Shell gives the page its first query value again on the way back.
+        public bool doNotRefresh = false;
         [ObservableProperty]
         public ObservableCollection<RosteredPlayerViewModel> roster = new ObservableCollection<RosteredPlayerViewModel>();
 
@@ -29,6 +32,12 @@ namespace CALMEDOR.ViewModels
         {
             try
             {
+                // One-shot flag: cleared here, so only the next appearance is skipped.
+                if (doNotRefresh)
+                {
+                    doNotRefresh = false;
+                    return;
+                }
                 await Refresh();
             }
             catch (Exception)
@@ -39,8 +48,9 @@ namespace CALMEDOR.ViewModels
             }
         }
         /// <summary>
-        /// Rebuilds the offer from the query value each time the page appears, then asks the
-        /// service for this team's roster and drop requirements.
+        /// Rebuilds the offer from the query value each time the page appears, except on return
+        /// from the player card, then asks the service for this team's roster and drop
+        /// requirements.
         /// </summary>
         async Task Refresh()
         {
@@ -84,6 +94,7 @@ namespace CALMEDOR.ViewModels
             { 
                 return;
             }
+            doNotRefresh = true;
             string pcp = "playercardpage";
             string uri = pcp + "?SourcePageID=" + "1" + "&" + "LeagueID=" + SiteSettings.LeagueID + "&" + "PlayerID=" + playerSelected.PlayerID;
             await Shell.Current.GoToAsync(uri);
