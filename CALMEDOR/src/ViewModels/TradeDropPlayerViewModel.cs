@@ -75,7 +75,16 @@ namespace CALMEDOR.ViewModels
                 doNotRefresh = false;
                 return;
             }
-            await Refresh();
+            try
+            {
+                await Refresh();
+            }
+            catch (Exception)
+            {
+                // Report the failure and leave the page, since it cannot work without the roster.
+                await Application.Current.MainPage.DisplayAlert("Action Failed", "Unable to load roster.", "OK");
+                await Shell.Current.GoToAsync("..");
+            }
         }
         async Task Disappearing()
         {
