@@ -179,7 +179,13 @@ namespace CALMEDOR.ViewModels
             }
             else
             {
-                await CALMEDORWebAPIService.SetTradeDropPlayers(new SetTradeDropPlayersInputModel(App.ltuid, App.sessionID, CurrentTradeOffer.TradeOfferID, CurrentTradeOffer.DropPlayersSerializedForSaving));
+                ResponseModel response = await CALMEDORWebAPIService.SetTradeDropPlayers(new SetTradeDropPlayersInputModel(App.ltuid, App.sessionID, CurrentTradeOffer.TradeOfferID, CurrentTradeOffer.DropPlayersSerializedForSaving));
+                // a refusal shows the server's message and keeps the page
+                if (!response.Status)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Action Failed", response.Message, "OK");
+                    return;
+                }
                 // return to teams page
                 string page = $"..";
                 await Shell.Current.GoToAsync(page);
