@@ -34,6 +34,16 @@ namespace CALMEDOR.Tests
              "Warnings":[{"LeagueID":202,"LeagueName":"Keeper 202","TeamName":"Blitz Brigade","WarningMessage":"Nacua, Puka is not a free agent in this league"}]}}
             """;
 
+        // A league bid group made from global bid group GBG501, and that global bid group.
+        const string FromGlobal = """
+            {"BidGroupID":9,"CreatedFromGlobalBidGroup":true,"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501",
+             "BidGroupRequestedPlayers":[{"BidGroupID":9,"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","BidAmount":30,"PrimaryPlayer":true,"Priority":1}],"BidGroupDropPlayers":[]}
+            """;
+        const string GlobalRef = """
+            {"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501","PrimaryPurposeCode":1,"LeagueBidGroupsCreated":true,
+             "GlobalBidGroupRequestedPlayers":[{"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","PlayerName":"Nacua, Puka","BidAmount":30,"Priority":1}]}
+            """;
+
         /// <summary>From My Teams: the (dynasty) team, then its lineup page's Bid Groups.</summary>
         static AppRun StartOnBidGroups(string pendingBidGroups, params (string, string)[] answers)
         {
@@ -160,14 +170,8 @@ namespace CALMEDOR.Tests
         [Fact]
         public void Editing_a_global_bid_group_sends_the_new_bid_amount_the_drop_players_and_the_update()
         {
-            using var app = StartOnBidGroups("""
-                {"BidGroupID":9,"CreatedFromGlobalBidGroup":true,"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501",
-                 "BidGroupRequestedPlayers":[{"BidGroupID":9,"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","BidAmount":30,"PrimaryPlayer":true,"Priority":1}],"BidGroupDropPlayers":[]}
-                """,
-                ("FAAB/GetGlobalBidGroupUsingRef", AppRun.Ok("""
-                    {"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501","PrimaryPurposeCode":1,"LeagueBidGroupsCreated":true,
-                     "GlobalBidGroupRequestedPlayers":[{"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","PlayerName":"Nacua, Puka","BidAmount":30,"Priority":1}]}
-                    """)),
+            using var app = StartOnBidGroups(FromGlobal,
+                ("FAAB/GetGlobalBidGroupUsingRef", AppRun.Ok(GlobalRef)),
                 ("FAAB/GetProposedLeagueBidGroupEditDropPlayersVM", AppRun.Ok("""
                     {"LeagueID":101,"DropPlayers":[{"LeagueID":101,"PlayerID":"P20","PlayerName":"Pollard, Tony","Position":"RB","Priority":1,"Valid":true}],
                      "RosteredPlayers":[{"PlayerID":"P20","FirstName":"Tony","LastName":"Pollard","PlayerName":"Pollard, Tony","Position":"RB","NFLTeam":"TEN"},
@@ -222,14 +226,8 @@ namespace CALMEDOR.Tests
         [Fact]
         public void A_review_that_cannot_load_says_so_and_goes_back()
         {
-            using var app = StartOnBidGroups("""
-                {"BidGroupID":9,"CreatedFromGlobalBidGroup":true,"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501",
-                 "BidGroupRequestedPlayers":[{"BidGroupID":9,"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","BidAmount":30,"PrimaryPlayer":true,"Priority":1}],"BidGroupDropPlayers":[]}
-                """,
-                ("FAAB/GetGlobalBidGroupUsingRef", AppRun.Ok("""
-                    {"GlobalBidGroupID":501,"GlobalBidGroupRef":"GBG501","PrimaryPurposeCode":1,"LeagueBidGroupsCreated":true,
-                     "GlobalBidGroupRequestedPlayers":[{"PlayerID":"P10","FirstName":"Puka","LastName":"Nacua","PositionCode":"WR","NFLTeam":"LAR","PlayerName":"Nacua, Puka","BidAmount":30,"Priority":1}]}
-                    """)),
+            using var app = StartOnBidGroups(FromGlobal,
+                ("FAAB/GetGlobalBidGroupUsingRef", AppRun.Ok(GlobalRef)),
                 ("FAAB/GetCreateGlobalBidGroupVM", """{"Status":false,"Message":"Server busy","ResultCode":0,"Data":null}"""));
             var output = app.Run("tap Edit") + app.Run("wait 1500");
             Assert.Contains("alert: Error — Unable to load the proposed bid groups. Please try again.", output);
