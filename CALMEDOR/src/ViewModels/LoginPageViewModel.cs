@@ -101,15 +101,9 @@ namespace CALMEDOR.ViewModels
                 }
                 else
                 {
-                    await calmedorWebService.Login(inputModel);
-                    // Session variables are read after Login using the same SessionID sent with the
-                    // credentials.
-                    var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
-                    SiteSettings.IsLoggedIn = true;
-                    SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
                     // Navigation happens before download tracking, so the teams page opens even if the
                     // tracker call is slow or fails.
-                    await Shell.Current.GoToAsync("//MyTeamsPage");
+                    await CompleteLogin(inputModel);
                 }
 
                 string appVersion = DeviceInfo.Current.VersionString;
@@ -133,6 +127,20 @@ namespace CALMEDOR.ViewModels
             }
         }
 
+        /// <summary>
+        /// Logs in with credentials the server has accepted, reads the session and opens My Teams.
+        /// </summary>
+        async Task CompleteLogin(LoginCredentialsInputModel inputModel)
+        {
+            await calmedorWebService.Login(inputModel);
+            // Session variables are read after Login using the same SessionID sent with the
+            // credentials.
+            var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
+            SiteSettings.IsLoggedIn = true;
+            SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
+            await Shell.Current.GoToAsync("//MyTeamsPage");
+        }
+
         [RelayCommand]
         public async Task GenerateNewMFACode()
         {
@@ -150,11 +158,7 @@ namespace CALMEDOR.ViewModels
             // Only 1 accepts the code; the password kept from the form then finishes the login.
             if (await calmedorWebService.ValidateMFACode(new MFAInputModel(EmailAddress, UserInputMFA)) == 1)
             {
-                await calmedorWebService.Login(new LoginCredentialsInputModel { SessionID = SiteSettings.SessionID, Email = EmailAddress, Password = Password });
-                var sessVarsResult = await calmedorWebService.GetSessVars(SiteSettings.SessionID);
-                SiteSettings.IsLoggedIn = true;
-                SiteSettings.SiteUserID = sessVarsResult.SiteUserID;
-                await Shell.Current.GoToAsync("//MyTeamsPage");
+                await CompleteLogin(new LoginCredentialsInputModel { SessionID = SiteSettings.SessionID, Email = EmailAddress, Password = Password });
             }
             else
             {
