@@ -44,9 +44,9 @@ namespace CALMEDOR.Views
                 var nameLabel = new Label();
                 nameLabel.SetBinding(Label.TextProperty, nameof(QueuedPlayerForMobile.FullName));
                 var nameTap = new TapGestureRecognizer();
+                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromQueueCommand", source: this));
                 // Binding to "." passes the whole row item, not one of its properties, as the tap
                 // parameter.
-                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromQueueCommand", source: this));
                 nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 nameLabel.GestureRecognizers.Add(nameTap);
 
