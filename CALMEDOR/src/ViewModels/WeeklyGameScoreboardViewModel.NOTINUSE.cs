@@ -518,14 +518,16 @@ namespace CALMEDOR.ViewModels
         async Task UpdateScoreboardData()
         {
             // The two stats modes load the single matchup for the viewed team. The team scores
-            // mode loads every matchup for the week and replaces the whole Matchups list.
+            // mode loads every matchup for the week and replaces the whole Matchups list. The
+            // league comes from the loaded details, not App.leagueID, so it stays paired with the
+            // viewed team when a league switch made offline has not loaded yet.
             if (ShowLessStats || ShowMoreStats)
             {
-                MatchupScoreboardVMInstance = await CALMEDORWebAPIService.GetMatchupScoreboardVM(new MatchupScoreboardInputModel(App.leagueID, ScoreboardWeek, ViewingLeagueTeamDetails.TeamID));
+                MatchupScoreboardVMInstance = await CALMEDORWebAPIService.GetMatchupScoreboardVM(new MatchupScoreboardInputModel(ViewingLeagueDetails.LeagueID, ScoreboardWeek, ViewingLeagueTeamDetails.TeamID));
             }
             else
             {
-                IEnumerable<MatchupScoreSummaryForMobile> allMatchups = await CALMEDORWebAPIService.GetAllMatchupScores(new MatchupScoreboardInputModel(App.leagueID, ScoreboardWeek));
+                IEnumerable<MatchupScoreSummaryForMobile> allMatchups = await CALMEDORWebAPIService.GetAllMatchupScores(new MatchupScoreboardInputModel(ViewingLeagueDetails.LeagueID, ScoreboardWeek));
 
                 Matchups.ReplaceRange(allMatchups);
             }
