@@ -26,10 +26,7 @@ public partial class ScoreboardPage : ContentPage
         // ScoreboardPageViewModel.
         tapGesture.SetBinding(TapGestureRecognizer.CommandProperty,
             new Binding(nameof(ScoreboardPageViewModel.ShowTeamDetailsCommand),
-                source: new RelativeSource(RelativeSourceMode.FindAncestorBindingContext)
-                {
-                    AncestorType = typeof(ScoreboardPageViewModel)
-                }));
+                source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScoreboardPageViewModel))));
         // "." passes the whole matchup object as the command parameter, so the command knows which
         // team was tapped.
         tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
