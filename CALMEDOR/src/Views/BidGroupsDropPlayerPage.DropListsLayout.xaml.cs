@@ -17,11 +17,10 @@ namespace CALMEDOR.Views
             backButtonBehavior.SetBinding(BackButtonBehavior.CommandProperty, $"{nameof(BidGroupsDropPlayerViewModel.BackCommand)}");
             Shell.SetBackButtonBehavior(this, backButtonBehavior);
 
-            // The whole page stays hidden while DropPlayerSet is false, so neither list shows
-            // until the view model reports a drop player.
-            this.SetBinding(IsVisibleProperty, $"{nameof(BidGroupsDropPlayerViewModel.DropPlayerSet)}");
-
             var bidGroupDropPlayerCollection = new SfListView();
+            // The drop list stays hidden while DropPlayerSet is false; the roster below always
+            // shows, so the first drop player can be picked from it.
+            bidGroupDropPlayerCollection.SetBinding(IsVisibleProperty, $"{nameof(BidGroupsDropPlayerViewModel.DropPlayerSet)}");
             bidGroupDropPlayerCollection.SetBinding(SfListView.ItemsSourceProperty, $"{nameof(BidGroupsDropPlayerViewModel.CurrentBidGroup)}.{nameof(BidGroup.BidGroupDropPlayers)}", BindingMode.TwoWay);
             // Tapping a drop player runs SaveBidGroupCommand, so each tap saves the group straight
             // away.
