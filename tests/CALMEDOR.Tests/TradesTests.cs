@@ -160,6 +160,16 @@ namespace CALMEDOR.Tests
         }
 
         [Fact]
+        public void Accepting_when_the_server_names_the_users_own_team_as_overfull_leads_to_the_drop_list()
+        {
+            using var app = OpenTrades(("Trade/AcceptTradeOffer2021", """{"Status":false,"Message":"Roster would exceed the limit.","ResultCode":4,"Data":11}"""),
+                ("Trade/GetTradeDropPlayersForTeamVM", Ok($$"""{"ResultCode":4,"NumPlayersToDrop":1,"Roster":[{{Allen}},{{Cook}}],"DropList":[]}""")));
+            app.Run("tap Accept");
+            app.Run("answer Yes");
+            Assert.Contains("page: TradeDropPlayerPage", app.Run("wait 500") + app.Run("show"));
+        }
+
+        [Fact]
         public void Accepting_into_a_full_roster_asks_for_players_to_drop_and_sets_them()
         {
             using var app = AcceptIntoDropList();

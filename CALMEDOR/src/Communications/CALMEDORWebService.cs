@@ -1078,7 +1078,7 @@ public class CALMEDORWebService(HttpClient httpClient) : IFFPCWebService
                 {
                     if (tradeResponseData == 0 || tradeResponseData == usersTeamID)
                     {
-                        saveRosterInfo = true;
+                        saveRosterInfo = false;
                     }
                     else
                     {
