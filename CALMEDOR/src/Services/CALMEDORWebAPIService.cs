@@ -1856,11 +1856,11 @@ namespace CALMEDOR.Services
                     int usersTeamIDFromValidation = 0;
                     if (int.TryParse(responseModel.Data.ToString(), out usersTeamIDFromValidation))
                     {
-                        // A team ID of 0, or one equal to the user's team, means the validation
-                        // result belongs to this user and should be shown.
+                        // A team ID of 0, or one equal to the user's team, means the roster
+                        // problem belongs to this user; the result code is kept as it is.
                         if (usersTeamIDFromValidation == 0 || usersTeamIDFromValidation == usersTeamID)
                         {
-                            continueOn = true;
+                            continueOn = false;
                         }
                         else
                         {
@@ -1878,8 +1878,8 @@ namespace CALMEDOR.Services
 
                 if (continueOn)
                 {
-                    // Reached for object replies and for the user's own team ID. If Data is a
-                    // plain value, the cast throws here, outside the try block.
+                    // Reached for object replies. If Data is some other plain value, the cast
+                    // throws here, outside the try block.
                     TradeRosterValidationResult result = ((JObject)responseModel.Data).ToObject<TradeRosterValidationResult>();
                     responseModel.RosterValidationInfo = result;
                 }
