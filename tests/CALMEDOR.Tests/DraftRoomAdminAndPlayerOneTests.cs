@@ -62,7 +62,7 @@ namespace CALMEDOR.Tests
             return ShowUntil(app, until);
         }
 
-        static string EnterAdminRoom(AppRun app)
+        static string EnterAdminRoom(AppRun app, string until = "[icon_draft.png]")
         {
             app.Answer(("Account/GetMembershipRolesForUser", Ok("[{\"RoleID\":\"r1\",\"RoleName\":\"ManualDraftAdmin\"}]")),
                 ("Account/AdminLeagueSearch", Ok("[{\"LeagueID\":901,\"LeagueName\":\"PlayerOne Cup\"}]", resultCode: 1)));
@@ -75,7 +75,7 @@ namespace CALMEDOR.Tests
             app.Run("tap Search");
             ShowUntil(app, "[DRAFT]");
             app.Run("tap DRAFT");
-            return ShowUntil(app, "[icon_draft.png]");
+            return ShowUntil(app, until);
         }
 
         [Fact]
@@ -138,6 +138,21 @@ namespace CALMEDOR.Tests
             app.Run("answer Yes");
             app.Run("wait 1000");
             Assert.Equal("{\"leagueID\": \"901\",\"teamID\": \"92\",\"playerID\": \"P1\"}", app.LastRequest("DraftRoom/DraftPlayer"));
+            app.Run("back");
+        }
+
+        [Fact]
+        public void Admin_room_whose_first_load_failed_loads_again_on_return_from_a_player_card()
+        {
+            using var app = Draft();
+            app.Answer(("DraftRoom/GetDraftState", Ok(State(1, 92, "Bot Team"))), ("DraftRoom/GetTeamDraftQueue", "{\"Status\":false}"));
+            EnterAdminRoom(app, until: "Bot Team");
+            app.Answer(("DraftRoom/GetTeamDraftQueue", Ok("[]")));
+            app.Run("tap Players");
+            app.Run("tap Joe Runner");
+            app.Run("back");
+            app.Run("wait 1000");
+            Assert.Equal(2, app.Requests().Count(r => r.StartsWith("POST /api/DraftRoom/GetDraftRoomAdminModeDetails ")));
             app.Run("back");
         }
 

@@ -350,8 +350,8 @@ namespace CALMEDOR.ViewModels
                     startTimerFunctions();      // IF user returns from browsing draft board or player card, timer functions are stopped, restart them
                     return;
                 }
-                // Cleared before any await. A later Appearing, including one after a load that
-                // threw, takes the restart-only path above and does not load again.
+                // Cleared before any await. A later Appearing takes the restart-only path above,
+                // unless this load threw before the room was populated: then it loads again.
                 firstLoad = false;
 
                 if (Application.Current != null)
@@ -408,6 +408,10 @@ namespace CALMEDOR.ViewModels
             }
             catch (Exception)
             {
+                if (!draftRoomVMPopulated)
+                {
+                    firstLoad = true;
+                }
                 return;
             }
             finally
