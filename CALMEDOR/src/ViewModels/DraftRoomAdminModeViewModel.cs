@@ -1347,7 +1347,7 @@ namespace CALMEDOR.ViewModels
 
                 // The flag is cleared before the first await, so an appearance during this load
                 // does not start a second full load. The draft room actions set it back to true to
-                // force a full reload.
+                // force a full reload, as does a load that throws before the room is populated.
                 firstLoad = false;
 
                 // The background is not red since it's not their turn to pick...
@@ -1419,6 +1419,10 @@ namespace CALMEDOR.ViewModels
                 Console.WriteLine("Appearing ... " + er.Message);
                 ShowAvailablePlayersPanel();
                 DependencyService.Get<IMessage>().LongAlert("The draft room could not be loaded.");
+                if (!draftRoomVMPopulated)
+                {
+                    firstLoad = true;
+                }
                 return;
             }
             finally
