@@ -1,4 +1,5 @@
 using CALMEDOR.Communications;
+using CALMEDOR.ViewModels;
 using Xunit;
 
 namespace CALMEDOR.Tests
@@ -20,13 +21,13 @@ namespace CALMEDOR.Tests
             {"PlayoffsConfigCode":"4T2W","TeamInH2HMatchup":true,"LeagueStartNFLWeek":1,"LeagueLastNFLWeekIncludingPlayoffsAndContestChampionships":17,"ViewingNFLWeek":{{week}},"ViewingLeagueWeek":{{week}}}
             """);
 
-        static string Player(int teamID, string name, string nflTeam, decimal points) =>
-            $$"""{"TeamID":{{teamID}},"Position":"QB","NFLTeam":"{{nflTeam}}","FirstInitialAndLastName":"{{name}}","FantasyPoints":{{points}},"StatsText":"2 TD","GameStatus":"F","Locked":true,"GameHomeTeam":"{{nflTeam}}","GameVisitorTeam":"MIA","GameHomeTeamScore":31,"GameVisitorScore":10}""";
+        static string Player(int teamID, string name, string nflTeam, decimal points, string gameStatus = "F") =>
+            $$"""{"TeamID":{{teamID}},"Position":"QB","NFLTeam":"{{nflTeam}}","FirstInitialAndLastName":"{{name}}","FantasyPoints":{{points}},"StatsText":"2 TD","GameStatus":"{{gameStatus}}","Locked":true,"GameHomeTeam":"{{nflTeam}}","GameVisitorTeam":"MIA","GameHomeTeamScore":31,"GameVisitorScore":10}""";
 
-        static string Matchup(string home, decimal homePoints, string away, decimal awayPoints, string homeQB, string awayQB) => AppRun.Ok($$"""
+        static string Matchup(string home, decimal homePoints, string away, decimal awayPoints, string homeQB, string awayQB, string homeQBStatus = "F") => AppRun.Ok($$"""
             {"HomeTeamID":11,"HomeTeamName":"{{home}}","HomeTeamProjectedFantasyPoints":110.4,"HomeTeamFantasyPoints":{{homePoints}},
              "AwayTeamID":12,"AwayTeamName":"{{away}}","AwayTeamProjectedFantasyPoints":99.1,"AwayTeamFantasyPoints":{{awayPoints}},
-             "StartingSlots":[{"SlotLabel":"QB","Team1Player":{{Player(11, homeQB, "BUF", 24.3m)}},"Team2Player":{{Player(12, awayQB, "PHI", 19.8m)}}}],"BenchSlots":[]}
+             "StartingSlots":[{"SlotLabel":"QB","Team1Player":{{Player(11, homeQB, "BUF", 24.3m, homeQBStatus)}},"Team2Player":{{Player(12, awayQB, "PHI", 19.8m)}}}],"BenchSlots":[]}
             """);
 
         const string AllMatchups = """
@@ -102,6 +103,22 @@ namespace CALMEDOR.Tests
             app.Run("tap Red Zone Raiders");
             Assert.Equal("{\"leagueID\": \"101\",\"weekNum\": \"2\",\"teamID\": \"13\"}", app.LastRequest("Team/GetMatchupScoreboard"));
             Assert.Contains("T. Brady | 24.3 | 2 TD | BUF 31  MIA 10 | F | 19.8 | D. Prescott", app.Run("show"));
+        }
+
+        [Fact]
+        public void Each_side_of_a_starting_slot_takes_the_colour_of_its_own_players_game()
+        {
+            using var app = OpenFromMyTeams("scoreboardpage");
+            app.Answer(("Team/GetTeamScoreboardStatusForWeek", Status(2)), ("Team/GetMatchupScoreboard", Matchup("Gridiron Kings", 102.5m, "Blitz Brigade", 98m, "J. Allen", "J. Hurts", homeQBStatus: "Final")));
+            app.Run("tap PreviousWeek");
+            var page = Shell.Current.CurrentPage;
+            var slot = ((ScoreboardPageViewModel)page.BindingContext).MatchupScoreboardVMInstance.StartingSlots[0];
+            var row = (View)((DataTemplate)page.Resources["ScoreboardStartingSlotTemplate"]).CreateContent();
+            row.BindingContext = slot;
+            var labels = row.GetVisualTreeDescendants().OfType<Label>().ToList();
+            Assert.NotEqual(slot.Team1Player.GameStatusTextColor, slot.Team2Player.GameStatusTextColor);
+            Assert.Equal(slot.Team1Player.GameStatusTextColor, labels.Single(l => l.Text == "J. Allen").TextColor);
+            Assert.All(labels.Where(l => l.Text == "J. Hurts" || l.Text == "19.8"), l => Assert.Equal(slot.Team2Player.GameStatusTextColor, l.TextColor));
         }
 
         [Fact]
